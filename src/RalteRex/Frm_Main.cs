@@ -1,19 +1,9 @@
 using DevComponents.DotNetBar;
-using SDKNETFrameWorkLib;
-using RalteRex.Code;
-using RalteRex.DataBankAddressEmailTableAdapters;
-using RalteRex.DataBranchTableAdapters;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
-using RalteRex.DustReportsTableAdapters;
 using RalteRex.Forms;
-using RalteRex.Forms.FrmTAX;
 using RalteRex.Properties;
-using RalteRex.Report;
-using RalteRex.Report.Analysis;
 using RalteRex.SharedV;
-using RalteRex.Tables.Adapters;
-using RalteRex.Tables.Reports;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -44,7 +34,7 @@ namespace RalteRex
                 {
                     Forms.SysFrm_SystemSetting frmSic = new Forms.SysFrm_SystemSetting();
                     frmSic.Tag = LangArEn;
-                    frmSic.Show();
+                    frmSic.ShowDialog();
 
                     try
                     {
@@ -578,7 +568,7 @@ namespace RalteRex
                     { return; }
                     try
                     {
-                        var resultCheked = Cls_EntityConnect.dbBranchCS.ExecuteQuery<int>("SELECT name FROM sys.databases WHERE name={0}", Path.GetFileName(openFIleDialog.FileName)).ToList();
+                        var resultCheked = Cls_EntityConnect.dbBranchCS.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name={0}", Path.GetFileName(openFIleDialog.FileName).Replace(".mdf", "")).ToList();
                         if (resultCheked.Count > 0) { MessageBox.Show(LangArEn == 0 ? "خطأ .. لايمكن الاتصال بقاعدة البيانات المحددة ! لان السيرفر الحالي يحتوي على قاعدة بيانات بنفس الاسم " : "Error .. can not connect to the database specified! Because the current server contains a database with the same name", RalteRex.SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.DefaultDesktopOnly); return; }
                         // Database is left empty, so the connection opens on the login's default
                         // database instead of the one being attached.
@@ -840,9 +830,9 @@ namespace RalteRex
                     {
                         string BranchNum = "";
                         // Characters are collected from the end of brNm backwards until the last
-                        // '.', so BranchNum holds them in reverse order. "a.xyz" gives "zyx". If
-                        // there is no '.', Substring(-1) throws and the empty catch skips setting
-                        // the branch.
+                        // '.', so BranchNum holds the text after it: "a.lck_12" gives "lck_12".
+                        // If there is no '.', Substring(-1) throws and the empty catch skips
+                        // setting the branch.
                         int QuryStr1 = RalteRex.SharedV.SharedSV.brNm.Length - 1;
                         while (QuryStr1 < 10000)
                         {
@@ -850,14 +840,14 @@ namespace RalteRex
                             {
                                 break;
                             }
-                            BranchNum += RalteRex.SharedV.SharedSV.brNm.Substring(QuryStr1, 1);
+                            BranchNum = RalteRex.SharedV.SharedSV.brNm.Substring(QuryStr1, 1) + BranchNum;
                             QuryStr1 = QuryStr1 - 1;
                         }
                         // A result of four characters or fewer leaves BranchNumber unchanged and
                         // branch selection enabled.
                         if (!string.IsNullOrEmpty(BranchNum) && BranchNum.Length > 4)
                         {
-                            RalteRex.SharedV.SharedSV.BranchNumber = BranchNum.Replace("_kcl", "").Trim();
+                            RalteRex.SharedV.SharedSV.BranchNumber = BranchNum.Replace("lck_", "").Trim();
                             bubbleButton_SelectBranch.Enabled = false;
 
                         }

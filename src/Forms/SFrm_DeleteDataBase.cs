@@ -1,0 +1,42 @@
+using RalteRex.DbClasses.linqC;
+using RalteRex.SharedV;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace RalteRex.Forms
+{
+    /// <summary>Deletes the chosen company database, with the databases of its branches.</summary>
+    public partial class SFrm_DeleteDataBase : Form
+    {
+        private ListBox listBox_DataBases = new ListBox { Dock = DockStyle.Fill };
+        private Button button_Delete = new Button { Dock = DockStyle.Bottom, Text = "حذف - Delete" };
+
+        public SFrm_DeleteDataBase(List<string> dataBases)
+        {
+            Text = "حذف قاعدة بيانات - Delete database";
+            Width = 360;
+            Height = 300;
+            Controls.Add(listBox_DataBases);
+            Controls.Add(button_Delete);
+            listBox_DataBases.Items.AddRange(dataBases.ToArray());
+            button_Delete.Click += button_Delete_Click;
+        }
+
+        private void button_Delete_Click(object sender, EventArgs e)
+        {
+            string name = listBox_DataBases.SelectedItem as string;
+            if (name == null || MessageBox.Show("حذف قاعدة البيانات؟ - Delete the database? " + name, SharedSV.ProdectNam, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+                return;
+            using (var db = new User_DataDataContext(SharedSV.ConnectionString("master")))
+            {
+                var names = db.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name = {0} OR name LIKE {1}", name, name.Replace("DBPROERP", "PROERP") + "[_]%").ToList();
+                foreach (string dataBase in names)
+                    db.ExecuteCommand("DROP DATABASE [" + dataBase + "]");
+            }
+            listBox_DataBases.Items.Remove(name);
+            MessageBox.Show("تم الحذف - Deleted: " + name, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+    }
+}

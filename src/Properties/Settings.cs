@@ -1,0 +1,53 @@
+namespace RalteRex.Properties
+{
+    /// <summary>The connection settings, read from App.config (user scope, so they can be saved).</summary>
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+    {
+        private static Settings defaultInstance = (Settings)Synchronized(new Settings());
+
+        public static Settings Default
+        {
+            get { return defaultInstance; }
+        }
+
+        [global::System.Configuration.UserScopedSetting()]
+        [global::System.Configuration.DefaultSettingValue("127.0.0.1,14330")]
+        public string ServerName
+        {
+            get { return (string)this["ServerName"]; }
+            set { this["ServerName"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSetting()]
+        [global::System.Configuration.DefaultSettingValue("DBPROERP_default")]
+        public string DataBase
+        {
+            get { return (string)this["DataBase"]; }
+            set { this["DataBase"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSetting()]
+        [global::System.Configuration.DefaultSettingValue("sa")]
+        public string UserName
+        {
+            get { return (string)this["UserName"]; }
+            set { this["UserName"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSetting()]
+        [global::System.Configuration.DefaultSettingValue("")]
+        public string UserPass
+        {
+            get { return (string)this["UserPass"]; }
+            set { this["UserPass"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSetting()]
+        [global::System.Configuration.DefaultSettingValue("1")]
+        public int UserID
+        {
+            get { return (int)this["UserID"]; }
+            set { this["UserID"] = value; }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using RalteRex.DbClasses.linqC;
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace RalteRex.SharedV
+{
+    /// <summary>The values that every screen shares: connection, user, settings and helpers.</summary>
+    public static class SharedSV
+    {
+        public static string ProdectNam = "RalteRex";
+        public static bool vDemo = true;
+        public static int UserID;
+        public static string gUserName = "";
+        public static string gServerName = "";
+        public static string UsrName = "";
+        public static string UsrPass = "";
+        public static string Qut = "'";
+        public static string DBNo = "";
+        public static string BranchNumber = "1";
+        public static string BranchCS = "";
+        public static string brNm = "";
+        public static T_SYSSETTING Settings_Sys;
+        public static ClsTString TString = new ClsTString();
+        public static ClsDebLog DebLog = new ClsDebLog();
+
+        /// <summary>Connection string of a database on the configured server.</summary>
+        public static string ConnectionString(string dataBase)
+        {
+            return "Server=" + gServerName + ";Database=" + dataBase + ";UID=" + UsrName + ";PWD=" + Qut + UsrPass + Qut;
+        }
+    }
+
+    public class ClsTString
+    {
+        /// <summary>True when the permission flag at position pos of flags is set ("1").</summary>
+        public bool ChkStatShow(string flags, int pos)
+        {
+            return flags != null && pos >= 0 && pos < flags.Length && flags[pos] == '1';
+        }
+    }
+
+    public class ClsDebLog
+    {
+        /// <summary>Appends the error, with where it happened, to ErrorLog.txt beside the program.</summary>
+        public void writeLog(string place, Exception ex, bool withStack)
+        {
+            try
+            {
+                File.AppendAllText(Path.Combine(Application.StartupPath, "ErrorLog.txt"), DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + " " + place + " " + ex.Message + (withStack ? Environment.NewLine + ex.StackTrace : "") + Environment.NewLine);
+            }
+            catch { }
+        }
+    }
+}

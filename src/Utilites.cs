@@ -1,0 +1,14 @@
+namespace RalteRex
+{
+    public static class Utilites
+    {
+        /// <summary>
+        /// The activation number of a machine id. This build holds no activation transform: the
+        /// answer is a number that no activation counter holds, so no copy is ever activated.
+        /// </summary>
+        public static string RetScrt1(string machineId)
+        {
+            return "-1";
+        }
+    }
+}
