@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace RalteRex.Tests
@@ -18,7 +21,7 @@ namespace RalteRex.Tests
             var queue = new Queue<Action<Form>>(answers);
             var handled = new HashSet<Form>();
             Seen = new List<string>();
-            var timer = new Timer { Interval = 50 };
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
@@ -61,12 +64,6 @@ namespace RalteRex.Tests
             }
         }
 
-        /// <summary>Clicks the button of a message box or form that gives result.</summary>
-        public static Action<Form> Press(DialogResult result)
-        {
-            return form => All<Button>(form).First(b => b.DialogResult == result).PerformClick();
-        }
-
         /// <summary>Clicks the button whose text contains text.</summary>
         public static Action<Form> Click(string text)
         {
@@ -78,7 +75,7 @@ namespace RalteRex.Tests
         {
             return form =>
             {
-                All<ComboBox>(form).Last(c => !(c.Text == "" && c.Items.Count > 0) && c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                All<ComboBox>(form).Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 All<Button>(form).First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
             };
         }
@@ -88,6 +85,61 @@ namespace RalteRex.Tests
         {
             var menu = (DevComponents.DotNetBar.RadialMenu)main.Controls["radialMenu_Setting"];
             menu.Items.First(i => i.Name == name).RaiseClick();
+        }
+    
+        /// <summary>
+        /// Runs the main window on a thread of its own as the program does (Application.Run), runs
+        /// step on it once it is shown, and stops the copy of the program that the step started.
+        /// Returns that copy's command line, or null when the step started none.
+        /// </summary>
+        public static string Restarted(Action<Frm_Main> step)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                var main = new Frm_Main();
+                main.Shown += (s, e) =>
+                {
+                    try
+                    {
+                        step(main);
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex;
+                    }
+                    if (!main.IsDisposed)
+                        main.Close();
+                };
+                Application.Run(main);
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            string me = Process.GetCurrentProcess().Id.ToString();
+            string started = null;
+            foreach (string dir in Directory.GetDirectories("/proc").Where(d => Path.GetFileName(d).All(char.IsDigit)))
+            {
+                string stat;
+                try
+                {
+                    stat = System.IO.File.ReadAllText(dir + "/stat");
+                }
+                catch (IOException)
+                {
+                    continue;
+                }
+                if (stat.Substring(stat.LastIndexOf(')') + 2).Split(' ')[1] != me)
+                    continue;
+                string command = System.IO.File.ReadAllText(dir + "/cmdline").Replace('\0', ' ');
+                if (!command.Contains("testhost"))
+                    continue;
+                Process.GetProcessById(int.Parse(Path.GetFileName(dir))).Kill();
+                started = command;
+            }
+            if (error != null)
+                throw error;
+            return started;
         }
     }
 }

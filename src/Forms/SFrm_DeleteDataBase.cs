@@ -31,7 +31,7 @@ namespace RalteRex.Forms
                 return;
             using (var db = new User_DataDataContext(SharedSV.ConnectionString("master")))
             {
-                var names = db.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name = {0} OR name LIKE {1}", name, name.Replace("DBPROERP", "PROERP") + "[_]%").ToList();
+                var names = db.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name = {0} OR name LIKE {1}", name, name.Replace("DBPROERP", "PROERP") + "_%").ToList();
                 foreach (string dataBase in names)
                     db.ExecuteCommand("DROP DATABASE [" + dataBase + "]");
             }

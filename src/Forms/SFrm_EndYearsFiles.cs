@@ -20,7 +20,7 @@ namespace RalteRex.Forms
             Controls.Add(listBox_Archives);
             Controls.Add(button_Open);
             using (var db = new User_DataDataContext(SharedSV.ConnectionString("master")))
-                listBox_Archives.Items.AddRange(db.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name LIKE {0} ORDER BY name", SharedSV.DBNo + "[_]Endsyr[_]%").ToArray());
+                listBox_Archives.Items.AddRange(db.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name LIKE {0} ORDER BY name", SharedSV.DBNo + "_Endsyr_%").ToArray());
             button_Open.Click += button_Open_Click;
         }
 

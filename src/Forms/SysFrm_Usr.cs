@@ -39,6 +39,8 @@ namespace RalteRex.Forms
 
         private void button_Save_Click(object sender, EventArgs e)
         {
+            dataGridView_Users.EndEdit();
+            BindingContext[users].EndCurrentEdit();
             using (var db = Cls_EntityConnect.dbBranchRt)
             {
                 foreach (DataRow row in users.Rows)

@@ -29,24 +29,76 @@ namespace RalteRex
             frm.Show();
         }
 
+        /// <summary>Opens the alarms window on tab with rows, or says that there is nothing to show.</summary>
+        private void ShowAlarm(int tab, System.Collections.IList rows)
+        {
+            if (rows.Count == 0)
+            {
+                MessageBox.Show(LangArEn == 0 ? "لا توجد تنبيهات" : "There are no alarms", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            Forms.SysFrm_AutoAlarm frm = new Forms.SysFrm_AutoAlarm(tab, rows);
+            frm.Tag = LangArEn;
+            showChild(frm);
+        }
+
+        private static string DateAfter(int days)
+        {
+            return DateTime.Now.AddDays(days).ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>Alarm: the items whose stock in all stores is at or under their reorder level.</summary>
         private void ItemDataImport()
         {
+            using (var db = Cls_EntityConnect.dbBranchCS)
+                ShowAlarm(0, (from i in db.T_Items
+                              let qty = db.T_STKSQTies.Where(s => s.itmNo == i.Itm_No).Sum(s => s.stkQty) ?? 0
+                              where i.ReorderLevel != null && qty <= i.ReorderLevel
+                              orderby i.Itm_No
+                              select new { i.Itm_No, i.Arb_Des, i.Eng_Des, Qty = qty, i.ReorderLevel }).ToList());
         }
 
+        /// <summary>Alarm: the lines of items whose expiry date has passed or comes within 30 days.</summary>
         private void AlarmDataExpitem()
         {
+            string limit = DateAfter(30);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+                ShowAlarm(1, (from d in db.T_INVDETs
+                              join h in db.T_INVHEDs on d.InvId equals h.InvHed_ID
+                              where h.IfDel == 0 && d.DatExper != null && d.DatExper != "" && d.DatExper.CompareTo(limit) <= 0
+                              orderby d.DatExper
+                              select new { d.ItmNo, d.ItmDes, d.StoreNo, d.RunCod, d.DatExper }).Distinct().ToList());
         }
 
+        /// <summary>Alarm: the bank papers (cheques) whose date has passed or comes within 30 days.</summary>
         private void AlarmPeaperBanksDate()
         {
+            string limit = DateAfter(30);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+                ShowAlarm(2, (from g in db.T_GDHEADs
+                              where g.ChekNo != null && g.ChekNo != "" && g.gdGDate.CompareTo(limit) <= 0
+                              orderby g.gdGDate
+                              select new { g.gdNo, g.ChekNo, g.BName, g.gdGDate, g.gdTot }).ToList());
         }
 
+        /// <summary>Alarm: the employees with a document that has ended or ends within 30 days.</summary>
         private void EmpDocAlarm()
         {
+            string limit = DateAfter(30);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+                ShowAlarm(3, db.T_EmpDocs.Where(d => d.DocEnd.CompareTo(limit) <= 0).Select(d => d.EmpNo).Distinct().ToList()
+                    .Select(e => new Forms.SysFrm_AutoAlarm.ColumnDictinary(e)).ToList());
         }
 
+        /// <summary>Alarm: the invoices whose due date has passed.</summary>
         private void InvoiceByDuoe()
         {
+            string today = DateAfter(0);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+                ShowAlarm(4, (from h in db.T_INVHEDs
+                              where h.IfDel == 0 && h.DueDate != null && h.DueDate != "" && h.DueDate.CompareTo(today) < 0
+                              orderby h.DueDate
+                              select new { h.InvNo, h.InvTyp, h.GDat, h.DueDate, h.CusVenNm, h.InvNet }).ToList());
         }
 
         /// <summary>

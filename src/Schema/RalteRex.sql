@@ -24,6 +24,60 @@ CREATE TABLE [dbo].[T_Branch] (
     [Branch_NameE] nvarchar(100) NULL
 )
 GO
+CREATE TABLE [dbo].[T_Items] (
+    [Itm_No] nvarchar(30) NOT NULL PRIMARY KEY,
+    [Arb_Des] nvarchar(100) NULL,
+    [Eng_Des] nvarchar(100) NULL,
+    [ReorderLevel] float NULL
+)
+GO
+CREATE TABLE [dbo].[T_STKSQTY] (
+    [stk_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [storeNo] int NULL,
+    [itmNo] nvarchar(30) NULL,
+    [stkQty] float NULL
+)
+GO
+CREATE TABLE [dbo].[T_INVHED] (
+    [InvHed_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [InvNo] nvarchar(20) NULL,
+    [InvTyp] int NULL,
+    [IfDel] int NULL,
+    [GDat] nvarchar(10) NULL,
+    [HDat] nvarchar(10) NULL,
+    [DueDate] nvarchar(10) NULL,
+    [CusVenNm] nvarchar(100) NULL,
+    [InvNet] float NULL
+)
+GO
+CREATE TABLE [dbo].[T_INVDET] (
+    [InvDet_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [InvId] int NULL,
+    [ItmNo] nvarchar(30) NULL,
+    [ItmDes] nvarchar(100) NULL,
+    [StoreNo] int NULL,
+    [RealQty] float NULL,
+    [DatExper] nvarchar(10) NULL,
+    [RunCod] nvarchar(50) NULL
+)
+GO
+CREATE TABLE [dbo].[T_GDHEAD] (
+    [gdhead_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [gdNo] nvarchar(20) NULL,
+    [gdLok] bit NULL,
+    [gdGDate] nvarchar(10) NULL,
+    [ChekNo] nvarchar(50) NULL,
+    [BName] nvarchar(100) NULL,
+    [gdTot] float NULL
+)
+GO
+CREATE TABLE [dbo].[T_EmpDocs] (
+    [EmpDoc_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [EmpNo] nvarchar(20) NULL,
+    [DocName] nvarchar(100) NULL,
+    [DocEnd] nvarchar(10) NULL
+)
+GO
 INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground]) VALUES (1, 0)
 INSERT INTO [dbo].[T_Users] ([UsrNo], [UsrNamA], [UsrNamE]) VALUES (1, N'المدير', N'Admin')
 INSERT INTO [dbo].[T_Permissions] ([UsrNo], [PassQty]) VALUES (1, N'0000000000000000000000000000000000000000')
