@@ -10,9 +10,6 @@ using RalteRex.DbClasses.linqC;
 using RalteRex.SharedV;
 using RalteRex.Forms;
 using SSSDateTime.Date.HijriGreg;
-using System.Net.Http;
-using System.Text.Json;
-using System.Net.Http.Headers;
 
 namespace RalteRex.Forms
 {

@@ -1,3 +1,10 @@
+using C1.Win.C1FlexGrid;
+using DevComponents.DotNetBar;
+using DevComponents.Editors;
+using RalteRex.DbClasses.linqC;
+using SSSDateTime.Date.HijriGreg;
+using System.Collections.Generic;
+using System.Linq;
 using RalteRex.SharedV;
 using System;
 using System.Data;
@@ -107,6 +114,71 @@ namespace RalteRex.Forms
                 return false;
             }
             catch { return true; }
+        }
+    }
+
+    /// <summary>Transfer in (invoice type 5): items that another store sent come into the voucher's store.</summary>
+    public partial class INVFrm_TransferIn : IInvDocumentForm
+    {
+        private int LangArEn;
+        private User_DataDataContext dbInstance;
+        private List<string> _StorePr;
+        private T_INVSETTING _InvSetting;
+        private HijriGregDates n = new HijriGregDates();
+        private Cls_InvDocument document;
+
+        public FormState State { get; set; }
+
+        public T_INVHED data_this { get; set; }
+
+        /// <summary>The database of the branch SharedSV.BranchNumber (ValidData switches it to read another branch).</summary>
+        public User_DataDataContext db => dbInstance ?? (dbInstance = new User_DataDataContext(SharedSV.ConnectionString(SharedSV.DBNo.Replace("DBPROERP", "PROERP") + "_" + SharedSV.BranchNumber)));
+
+        public INVFrm_TransferIn()
+        {
+            InitializeComponent();
+            document = new Cls_InvDocument(this, 5, () => CheckRemotDate() && ValidData());
+            Load += (s, e) =>
+            {
+                LangArEn = Tag is int lang ? lang : 0;
+                _InvSetting = Cls_InvDocument.InvSettingOf(db, 5);
+                _StorePr = Cls_InvDocument.StoresBarred();
+                using (var rt = DbClasses.Cls_EntityConnect.dbBranchRt)
+                    CmbBranch.DataSource = rt.FillBranch_2("").ToList();
+                CmbBranch.DisplayMember = LangArEn == 0 ? "Branch_Name" : "Branch_NameE";
+                CmbBranch.ValueMember = "Branch_no";
+            };
+        }
+
+        private C1FlexGrid FlxInv = new C1FlexGrid { Name = "FlxInv" };
+        private SuperTabControl superTabControl_Info = new SuperTabControl { Name = "superTabControl_Info" };
+        private TextBox textBox_ID = new TextBox { Name = "textBox_ID", Width = 80 };
+        private TextBox txtGDate = new TextBox { Name = "txtGDate", Width = 90 };
+        private TextBox txtHDate = new TextBox { Name = "txtHDate", Width = 90 };
+        private TextBox txtStoreOutNo = new TextBox { Name = "txtStoreOutNo", Width = 60 };
+        private TextBox txtStoreInOn = new TextBox { Name = "txtStoreInOn", Width = 60 };
+        private CheckBox checkBox_Chash = new CheckBox { Name = "checkBox_Chash", Text = "مستودعات - Stores", Checked = true, AutoSize = true };
+        private TextBox txtStoreInNam = new TextBox { Name = "txtStoreInNam", Width = 150, ReadOnly = true };
+        private SwitchButton switchButton_TransTyp = new SwitchButton { Name = "switchButton_TransTyp", Text = "من فرع آخر - From another branch", AutoSize = true };
+        private ComboBox CmbBranch = new ComboBox { Name = "CmbBranch", DropDownStyle = ComboBoxStyle.DropDownList };
+        private Button button_New = new Button { Name = "button_New", Text = "جديد - New" };
+        private Button button_Save = new Button { Name = "button_Save", Text = "حفظ - Save" };
+        private DoubleInput txtTotalQ = new DoubleInput { Name = "txtTotalQ", ReadOnly = true };
+        private DoubleInput txtDueAmountLoc = new DoubleInput { Name = "txtDueAmountLoc", ReadOnly = true };
+        private DoubleInput txtTotTax = new DoubleInput { Name = "txtTotTax", ReadOnly = true };
+        private DoubleInput txtTotDis = new DoubleInput { Name = "txtTotDis", ReadOnly = true };
+        private TextBox txtDebit1 = new TextBox { Name = "txtDebit1" };
+        private TextBox txtCredit1 = new TextBox { Name = "txtCredit1" };
+        private CheckBox checkBox_CostGaidTax = new CheckBox { Name = "checkBox_CostGaidTax", Text = "قيد الضريبة - Tax entry", AutoSize = true };
+        private CheckBox checkBox_GaidDis = new CheckBox { Name = "checkBox_GaidDis", Text = "قيد الخصم - Discount entry", AutoSize = true };
+
+        private void InitializeComponent()
+        {
+            Text = "تحويل وارد - Transfer in";
+            Cls_InvDocument.Layout(this, FlxInv, superTabControl_Info,
+                new[] { ("الرقم - No", (Control)textBox_ID), ("التاريخ - Date", txtGDate), ("هجري - Hijri", txtHDate), ("إلى مستودع - Into store", txtStoreOutNo), ("من مستودع - From store", txtStoreInOn), (null, txtStoreInNam), (null, checkBox_Chash), (null, button_New), (null, button_Save) },
+                Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtDebit1, txtCredit1, checkBox_CostGaidTax, checkBox_GaidDis,
+                    ("فرع آخر - Other branch", new (string, Control)[] { (null, switchButton_TransTyp), ("الفرع - Branch", CmbBranch) })));
         }
     }
 }

@@ -154,7 +154,7 @@ namespace RalteRex.Tests
                         Ui.Click("Open")(form);
                     });
                     Assert.Equal("12", SharedSV.BranchNumber);
-                    Assert.False(main.Controls["bubbleButton_SelectBranch"].Enabled);
+                    Assert.False(main.Controls.Find("bubbleButton_SelectBranch", true)[0].Enabled);
                     Assert.Contains(archive, SharedSV.BranchCS);
                     Assert.Equal("PROERP_default_1", SharedSV.brNm);
                     main.Close();

@@ -83,7 +83,7 @@ namespace RalteRex.Tests
         /// <summary>Clicks the item name of the main window's radial settings menu.</summary>
         public static void Menu(Frm_Main main, string name)
         {
-            var menu = (DevComponents.DotNetBar.RadialMenu)main.Controls["radialMenu_Setting"];
+            var menu = (DevComponents.DotNetBar.RadialMenu)main.Controls.Find("radialMenu_Setting", true)[0];
             menu.Items.First(i => i.Name == name).RaiseClick();
         }
     

@@ -22,6 +22,25 @@ namespace RalteRex
             Text = SharedSV.ProdectNam + " - " + SharedSV.DBNo;
         }
 
+        /// <summary>The screens that the main window opens, one button each.</summary>
+        private static readonly parameterws[] Screens =
+        {
+            new parameterws("INVFrm_TransferIn") { vtitle = "تحويل وارد - Transfer in", invtype = 5, StockOnly = true },
+            new parameterws("INVFrm_TransferOut") { vtitle = "تحويل صادر - Transfer out", invtype = 6, StockOnly = true },
+            new parameterws("INFrm_MOpenQuantities") { vtitle = "كميات أول المدة - Opening quantities", invtype = 10, StockOnly = true },
+        };
+
+        /// <summary>Opens the screen of the clicked button with the values its parameterws gives.</summary>
+        private void button_Screen_Click(object sender, EventArgs e)
+        {
+            var screen = (parameterws)((Control)sender).Tag;
+            SharedSV.InvTyp = screen.invtype;
+            Form frm = (Form)Activator.CreateInstance(Type.GetType("RalteRex.Forms." + screen.name));
+            frm.Text = screen.vtitle;
+            frm.Tag = LangArEn;
+            showChild(frm);
+        }
+
         /// <summary>Shows a screen inside the main window.</summary>
         private void showChild(Form frm)
         {

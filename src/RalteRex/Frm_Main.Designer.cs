@@ -24,6 +24,7 @@ namespace RalteRex
         {
             this.radialMenu_Setting = new DevComponents.DotNetBar.RadialMenu();
             this.bubbleButton_SelectBranch = new DevComponents.DotNetBar.BubbleButton();
+            this.panel_Screens = new System.Windows.Forms.FlowLayoutPanel();
             this.SuspendLayout();
             //
             // radialMenu_Setting
@@ -46,7 +47,6 @@ namespace RalteRex
                 NewItem("radialMenuItem_ChangeDataBase", "تغيير قاعدة البيانات - Change database"),
                 NewItem("radialMenuItem_PathSetting", "إعدادات المسار - Path settings"),
                 NewItem("radialMenuItem_OpenCloseTheYear", "فتح سنة مقفلة - Open a closed year")});
-            this.radialMenu_Setting.Location = new System.Drawing.Point(12, 12);
             this.radialMenu_Setting.Name = "radialMenu_Setting";
             this.radialMenu_Setting.Size = new System.Drawing.Size(120, 40);
             this.radialMenu_Setting.Text = "الإعدادات";
@@ -54,16 +54,28 @@ namespace RalteRex
             //
             // bubbleButton_SelectBranch
             //
-            this.bubbleButton_SelectBranch.Location = new System.Drawing.Point(140, 12);
             this.bubbleButton_SelectBranch.Name = "bubbleButton_SelectBranch";
             this.bubbleButton_SelectBranch.Size = new System.Drawing.Size(120, 40);
             this.bubbleButton_SelectBranch.Text = "الفرع";
             //
+            // panel_Screens: the settings menu, the branch, then one button a screen
+            //
+            this.panel_Screens.Dock = System.Windows.Forms.DockStyle.Top;
+            this.panel_Screens.Height = 50;
+            this.panel_Screens.Name = "panel_Screens";
+            this.panel_Screens.Controls.Add(this.radialMenu_Setting);
+            this.panel_Screens.Controls.Add(this.bubbleButton_SelectBranch);
+            foreach (parameterws screen in Screens)
+            {
+                var button = new System.Windows.Forms.Button { Name = "button_" + screen.name, Text = screen.vtitle, Tag = screen, Size = new System.Drawing.Size(160, 40) };
+                button.Click += new System.EventHandler(this.button_Screen_Click);
+                this.panel_Screens.Controls.Add(button);
+            }
+            //
             // Frm_Main
             //
             this.ClientSize = new System.Drawing.Size(1000, 650);
-            this.Controls.Add(this.radialMenu_Setting);
-            this.Controls.Add(this.bubbleButton_SelectBranch);
+            this.Controls.Add(this.panel_Screens);
             this.IsMdiContainer = true;
             this.Name = "Frm_Main";
             this.Text = "RalteRex";
@@ -72,5 +84,6 @@ namespace RalteRex
 
         private DevComponents.DotNetBar.RadialMenu radialMenu_Setting;
         private DevComponents.DotNetBar.BubbleButton bubbleButton_SelectBranch;
+        private System.Windows.Forms.FlowLayoutPanel panel_Screens;
     }
 }

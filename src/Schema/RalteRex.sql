@@ -3,7 +3,9 @@
 CREATE TABLE [dbo].[T_SYSSETTING] (
     [SYSSETTING_ID] int NOT NULL PRIMARY KEY,
     [IsNotBackground] bit NULL,
-    [BackgroundPic] image NULL
+    [BackgroundPic] image NULL,
+    [AccSupDes] nvarchar(10) NULL,
+    [AccCusDes] nvarchar(10) NULL
 )
 GO
 CREATE TABLE [dbo].[T_Users] (
@@ -14,7 +16,8 @@ CREATE TABLE [dbo].[T_Users] (
 GO
 CREATE TABLE [dbo].[T_Permissions] (
     [UsrNo] int NOT NULL PRIMARY KEY,
-    [PassQty] nvarchar(100) NULL
+    [PassQty] nvarchar(100) NULL,
+    [StorePr] nvarchar(200) NULL
 )
 GO
 CREATE TABLE [dbo].[T_Branch] (
@@ -28,7 +31,18 @@ CREATE TABLE [dbo].[T_Items] (
     [Itm_No] nvarchar(30) NOT NULL PRIMARY KEY,
     [Arb_Des] nvarchar(100) NULL,
     [Eng_Des] nvarchar(100) NULL,
-    [ReorderLevel] float NULL
+    [ReorderLevel] float NULL,
+    [ItmUnt] nvarchar(30) NULL,
+    [ItmUntE] nvarchar(30) NULL,
+    [ItmTyp] int NULL,
+    [ItmTax] float NULL,
+    [LastCost] float NULL,
+    [DefultUnit] int NULL,
+    [Price1] float NULL,
+    [Price2] float NULL,
+    [Price3] float NULL,
+    [Price4] float NULL,
+    [Price5] float NULL
 )
 GO
 CREATE TABLE [dbo].[T_STKSQTY] (
@@ -47,18 +61,40 @@ CREATE TABLE [dbo].[T_INVHED] (
     [HDat] nvarchar(10) NULL,
     [DueDate] nvarchar(10) NULL,
     [CusVenNm] nvarchar(100) NULL,
-    [InvNet] float NULL
+    [InvNet] float NULL,
+    [InvQty] float NULL,
+    [InvTax] float NULL,
+    [InvDisVal] float NULL,
+    [StoreNo] nvarchar(20) NULL,
+    [StoreNoTo] nvarchar(20) NULL,
+    [DebitAcc] nvarchar(30) NULL,
+    [CreditAcc] nvarchar(30) NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVDET] (
     [InvDet_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [InvId] int NULL,
+    [InvSer] int NULL,
     [ItmNo] nvarchar(30) NULL,
     [ItmDes] nvarchar(100) NULL,
+    [ItmDesE] nvarchar(100) NULL,
+    [ItmUnt] nvarchar(30) NULL,
+    [ItmUntE] nvarchar(30) NULL,
     [StoreNo] int NULL,
+    [Qty] float NULL,
+    [Price] float NULL,
+    [ItmDis] float NULL,
+    [Cost] float NULL,
+    [ItmUntPak] float NULL,
     [RealQty] float NULL,
+    [itmInvDsc] float NULL,
     [DatExper] nvarchar(10) NULL,
-    [RunCod] nvarchar(50) NULL
+    [RunCod] nvarchar(50) NULL,
+    [LineDetails] nvarchar(200) NULL,
+    [ItmWight] float NULL,
+    [ItmTyp] int NULL,
+    [Amount] float NULL,
+    [ItmTax] float NULL
 )
 GO
 CREATE TABLE [dbo].[T_GDHEAD] (
@@ -71,6 +107,27 @@ CREATE TABLE [dbo].[T_GDHEAD] (
     [gdTot] float NULL
 )
 GO
+CREATE TABLE [dbo].[T_GDDET] (
+    [gdDET_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [gdID] int NULL,
+    [AccNo] nvarchar(30) NULL,
+    [gdValue] float NULL
+)
+GO
+CREATE TABLE [dbo].[T_AccDef] (
+    [AccDef_No] nvarchar(30) NOT NULL PRIMARY KEY,
+    [Arb_Des] nvarchar(100) NULL,
+    [Eng_Des] nvarchar(100) NULL,
+    [Lev] int NULL,
+    [Sts] int NULL,
+    [MaxLemt] float NULL
+)
+GO
+CREATE TABLE [dbo].[T_INVSETTING] (
+    [InvID] int NOT NULL PRIMARY KEY,
+    [InvSetting] nvarchar(50) NULL
+)
+GO
 CREATE TABLE [dbo].[T_EmpDocs] (
     [EmpDoc_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [EmpNo] nvarchar(20) NULL,
@@ -78,7 +135,10 @@ CREATE TABLE [dbo].[T_EmpDocs] (
     [DocEnd] nvarchar(10) NULL
 )
 GO
-INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground]) VALUES (1, 0)
+INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground], [AccSupDes], [AccCusDes]) VALUES (1, 0, N'', N'')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (5, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (6, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (10, N'0000000000')
 INSERT INTO [dbo].[T_Users] ([UsrNo], [UsrNamA], [UsrNamE]) VALUES (1, N'المدير', N'Admin')
 INSERT INTO [dbo].[T_Permissions] ([UsrNo], [PassQty]) VALUES (1, N'0000000000000000000000000000000000000000')
 INSERT INTO [dbo].[T_Branch] ([Branch_ID], [Branch_no], [Branch_Name], [Branch_NameE]) VALUES (1, N'1', N'الفرع الرئيسي', N'Main branch')

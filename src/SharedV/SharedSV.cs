@@ -1,5 +1,7 @@
 using RalteRex.DbClasses.linqC;
+using SSSDateTime.Date.HijriGreg;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 
@@ -21,8 +23,23 @@ namespace RalteRex.SharedV
         public static string BranchCS = "";
         public static string brNm = "";
         public static T_SYSSETTING Settings_Sys;
+        public static string UserPassQty = "";
+        public static int InvTyp;
+        public static int SSSTyp;
+        public static string SFrmTyp = "";
         public static ClsTString TString = new ClsTString();
         public static ClsDebLog DebLog = new ClsDebLog();
+
+        /// <summary>Today, Gregorian and Hijri ("yyyy/MM/dd").</summary>
+        public static string Gdate => new HijriGregDates().GDateNow("yyyy/MM/dd");
+
+        public static string Hdate => new HijriGregDates().HDateNow("yyyy/MM/dd");
+
+        /// <summary>True when date is a date written "yyyy/MM/dd" (Gregorian or Hijri).</summary>
+        public static bool CheckDate(string date)
+        {
+            return DateTime.TryParseExact(date, "yyyy/MM/dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime _);
+        }
 
         /// <summary>Connection string of a database on the configured server.</summary>
         public static string ConnectionString(string dataBase)
@@ -37,6 +54,12 @@ namespace RalteRex.SharedV
         public bool ChkStatShow(string flags, int pos)
         {
             return flags != null && pos >= 0 && pos < flags.Length && flags[pos] == '1';
+        }
+
+        /// <summary>The text trimmed, or "0" when it is empty.</summary>
+        public string TEmpty(string text)
+        {
+            return string.IsNullOrWhiteSpace(text) ? "0" : text.Trim();
         }
     }
 

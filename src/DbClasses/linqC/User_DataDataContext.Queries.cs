@@ -16,5 +16,11 @@ namespace RalteRex.DbClasses.linqC
         {
             return T_Branches.Where(b => b.Branch_no.Contains(filter)).OrderBy(b => b.Branch_ID);
         }
+    
+        /// <summary>The document of type invTyp numbered invNo (a blank one when there is none, never null).</summary>
+        public T_INVHED StockInvHead(int invTyp, string invNo)
+        {
+            return T_INVHEDs.FirstOrDefault(h => h.InvTyp == invTyp && h.InvNo == invNo) ?? new T_INVHED { InvNo = "" };
+        }
     }
 }

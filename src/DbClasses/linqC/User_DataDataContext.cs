@@ -23,6 +23,8 @@ namespace RalteRex.DbClasses.linqC
         public Table<T_INVDET> T_INVDETs => GetTable<T_INVDET>();
         public Table<T_GDHEAD> T_GDHEADs => GetTable<T_GDHEAD>();
         public Table<T_EmpDoc> T_EmpDocs => GetTable<T_EmpDoc>();
+        public Table<T_AccDef> T_AccDefs => GetTable<T_AccDef>();
+        public Table<T_INVSETTING> T_INVSETTINGs => GetTable<T_INVSETTING>();
     }
 
     [Table(Name = "dbo.T_Branch")]
@@ -49,6 +51,10 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(100)")]
         public string PassQty { get; set; }
+
+        /// <summary>The stores barred to the user: store numbers separated by commas.</summary>
+        [Column(DbType = "NVarChar(200)")]
+        public string StorePr { get; set; }
     }
 
     [Table(Name = "dbo.T_SYSSETTING")]
@@ -62,6 +68,14 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Image", UpdateCheck = UpdateCheck.Never, CanBeNull = true)]
         public Binary BackgroundPic { get; set; }
+
+        /// <summary>The fiscal year's first day ("yyyy/MM/dd").</summary>
+        [Column(DbType = "NVarChar(10)")]
+        public string AccSupDes { get; set; }
+
+        /// <summary>The fiscal year's last day ("yyyy/MM/dd").</summary>
+        [Column(DbType = "NVarChar(10)")]
+        public string AccCusDes { get; set; }
     }
 
     [Table(Name = "dbo.T_Users")]
@@ -91,6 +105,39 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Float")]
         public double? ReorderLevel { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string ItmUnt { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string ItmUntE { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? ItmTyp { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? ItmTax { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? LastCost { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? DefultUnit { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Price1 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Price2 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Price3 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Price4 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Price5 { get; set; }
     }
 
     [Table(Name = "dbo.T_STKSQTY")]
@@ -138,6 +185,41 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Float")]
         public double? InvNet { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? InvQty { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? InvTax { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? InvDisVal { get; set; }
+
+        [Column(DbType = "NVarChar(20)")]
+        public string StoreNo { get; set; }
+
+        [Column(DbType = "NVarChar(20)")]
+        public string StoreNoTo { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string DebitAcc { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string CreditAcc { get; set; }
+
+        private EntitySet<T_INVDET> _T_INVDETs;
+
+        public T_INVHED()
+        {
+            _T_INVDETs = new EntitySet<T_INVDET>(d => d.T_INVHED = this, d => d.T_INVHED = null);
+        }
+
+        [Association(Storage = "_T_INVDETs", ThisKey = "InvHed_ID", OtherKey = "InvId")]
+        public EntitySet<T_INVDET> T_INVDETs
+        {
+            get { return _T_INVDETs; }
+            set { _T_INVDETs.Assign(value); }
+        }
     }
 
     [Table(Name = "dbo.T_INVDET")]
@@ -149,23 +231,104 @@ namespace RalteRex.DbClasses.linqC
         [Column(DbType = "Int")]
         public int? InvId { get; set; }
 
+        [Column(DbType = "Int")]
+        public int? InvSer { get; set; }
+
         [Column(DbType = "NVarChar(30)")]
         public string ItmNo { get; set; }
 
         [Column(DbType = "NVarChar(100)")]
         public string ItmDes { get; set; }
 
+        [Column(DbType = "NVarChar(100)")]
+        public string ItmDesE { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string ItmUnt { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string ItmUntE { get; set; }
+
         [Column(DbType = "Int")]
         public int? StoreNo { get; set; }
 
         [Column(DbType = "Float")]
+        public double? Qty { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Price { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? ItmDis { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Cost { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? ItmUntPak { get; set; }
+
+        [Column(DbType = "Float")]
         public double? RealQty { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? itmInvDsc { get; set; }
 
         [Column(DbType = "NVarChar(10)")]
         public string DatExper { get; set; }
 
         [Column(DbType = "NVarChar(50)")]
         public string RunCod { get; set; }
+
+        [Column(DbType = "NVarChar(200)")]
+        public string LineDetails { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? ItmWight { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? ItmTyp { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Amount { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? ItmTax { get; set; }
+
+        private EntityRef<T_INVHED> _T_INVHED;
+
+        [Association(Storage = "_T_INVHED", ThisKey = "InvId", OtherKey = "InvHed_ID", IsForeignKey = true)]
+        public T_INVHED T_INVHED
+        {
+            get { return _T_INVHED.Entity; }
+            set
+            {
+                T_INVHED previous = _T_INVHED.Entity;
+                if (previous == value && _T_INVHED.HasLoadedOrAssignedValue)
+                    return;
+                if (previous != null)
+                {
+                    _T_INVHED.Entity = null;
+                    previous.T_INVDETs.Remove(this);
+                }
+                _T_INVHED.Entity = value;
+                if (value != null)
+                {
+                    value.T_INVDETs.Add(this);
+                    InvId = value.InvHed_ID;
+                }
+                else
+                    InvId = null;
+            }
+        }
+
+        private EntityRef<T_Item> _T_Item;
+
+        [Association(Storage = "_T_Item", ThisKey = "ItmNo", OtherKey = "Itm_No", IsForeignKey = true)]
+        public T_Item T_Item
+        {
+            get { return _T_Item.Entity; }
+            set { _T_Item.Entity = value; }
+        }
     }
 
     [Table(Name = "dbo.T_GDHEAD")]
@@ -207,5 +370,44 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(10)")]
         public string DocEnd { get; set; }
+    }
+
+    [Table(Name = "dbo.T_AccDef")]
+    public partial class T_AccDef
+    {
+        [Column(DbType = "NVarChar(30) NOT NULL", IsPrimaryKey = true, CanBeNull = false)]
+        public string AccDef_No { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string Arb_Des { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string Eng_Des { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Lev { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Sts { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? MaxLemt { get; set; }
+
+        /// <summary>Not columns: the account's journal totals, filled by the screens that check its limit.</summary>
+        public double? Debit { get; set; }
+
+        public double? Credit { get; set; }
+
+        public double? Balance { get; set; }
+    }
+
+    [Table(Name = "dbo.T_INVSETTING")]
+    public partial class T_INVSETTING
+    {
+        [Column(DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        public int InvID { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string InvSetting { get; set; }
     }
 }

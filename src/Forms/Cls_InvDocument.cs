@@ -1,0 +1,382 @@
+using C1.Win.C1FlexGrid;
+using DevComponents.DotNetBar;
+using DevComponents.Editors;
+using RalteRex.DbClasses.linqC;
+using RalteRex.SharedV;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace RalteRex.Forms
+{
+    /// <summary>What a document screen holds that the shared document code reads and sets.</summary>
+    public interface IInvDocumentForm
+    {
+        FormState State { get; set; }
+
+        T_INVHED data_this { get; set; }
+
+        User_DataDataContext db { get; }
+    }
+
+    /// <summary>
+    /// What every document screen does alike, written once: its layout, a new document, item entry
+    /// in the lines grid FlxInv, the totals, saving the header (T_INVHED) and the lines (T_INVDET)
+    /// with the screen's invoice type and their stock (T_STKSQTY), and showing a saved document by
+    /// its number. Each screen creates one, handing its invoice type, its own checks before a save
+    /// and how it shows a saved document's lines.
+    /// </summary>
+    public class Cls_InvDocument
+    {
+        /// <summary>How each invoice type moves the stock of its lines' stores: +1 in, -1 out.</summary>
+        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 5, 1 }, { 6, -1 }, { 10, 1 } };
+
+        /// <summary>The header boxes and the T_INVHED columns that keep them.</summary>
+        private static readonly (string control, Func<T_INVHED, string> get, Action<T_INVHED, string> set)[] Header =
+        {
+            ("textBox_ID", h => h.InvNo, (h, v) => h.InvNo = v),
+            ("txtGDate", h => h.GDat, (h, v) => h.GDat = v),
+            ("txtHDate", h => h.HDat, (h, v) => h.HDat = v),
+            ("txtStoreOutNo", h => h.StoreNo, (h, v) => h.StoreNo = v),
+            ("txtStoreInOn", h => h.StoreNoTo, (h, v) => h.StoreNoTo = v),
+            ("txtCredit1", h => h.CreditAcc, (h, v) => h.CreditAcc = v),
+            ("txtDebit1", h => h.DebitAcc, (h, v) => h.DebitAcc = v),
+        };
+
+        private readonly Form form;
+        private readonly IInvDocumentForm doc;
+        private readonly C1FlexGrid grid;
+        private readonly Func<bool> checks;
+        private readonly Action<List<T_INVDET>> setLines;
+        public readonly int InvTyp;
+
+        public Cls_InvDocument(Form form, int invTyp, Func<bool> checks, Action<List<T_INVDET>> setLines = null)
+        {
+            this.form = form;
+            doc = (IInvDocumentForm)form;
+            InvTyp = invTyp;
+            this.checks = checks;
+            this.setLines = setLines ?? ShowLines;
+            grid = (C1FlexGrid)Find("FlxInv");
+            grid.Cols.Count = 40;
+            string[] captions = { "م", "رقم الصنف - Item", "الصنف", "الوحدة - Unit", "Item", "Unit", "المستودع - Store", "الكمية - Qty", "السعر - Price", "الخصم - Disc." };
+            for (int c = 0; c < grid.Cols.Count; c++)
+            {
+                grid.Cols[c].Caption = c < captions.Length ? captions[c] : c == 27 ? "الصلاحية - Expiry" : c == 35 ? "التشغيلة - Batch" : c.ToString();
+                grid.Cols[c].Visible = c < captions.Length || c == 12 || c == 24 || c == 27 || c == 35;
+                grid.Cols[c].AllowEditing = c == 1 || c == 7 || c == 8 || c == 9 || c == 27 || c == 35;
+            }
+            grid.AfterEdit += Grid_AfterEdit;
+            Find("textBox_ID").KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Enter)
+                    Show(Find("textBox_ID").Text);
+            };
+            Find("button_New").Click += (s, e) => New();
+            Find("button_Save").Click += (s, e) => Save();
+            form.Load += (s, e) => New();
+        }
+
+        private Control Find(string name)
+        {
+            return form.Controls.Find(name, true).FirstOrDefault();
+        }
+
+        private void SetValue(string name, double value)
+        {
+            if (Find(name) is DoubleInput box)
+                box.Value = value;
+        }
+
+        private static double Number(object value)
+        {
+            double.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out double number);
+            return number;
+        }
+
+        private int LastDataRow()
+        {
+            int row = grid.Rows.Count - 1;
+            while (row > 0 && string.IsNullOrEmpty(Convert.ToString(grid.GetData(row, 1))))
+                row--;
+            return row;
+        }
+
+        /// <summary>Lays a document screen out: header fields on top, the lines grid, the info tabs below.</summary>
+        public static void Layout(Form form, C1FlexGrid grid, SuperTabControl tabs, (string caption, Control control)[] header, params (string title, (string caption, Control control)[] fields)[] pages)
+        {
+            FlowLayoutPanel Row((string caption, Control control)[] fields)
+            {
+                var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true };
+                foreach (var (caption, control) in fields)
+                {
+                    if (caption != null)
+                        panel.Controls.Add(new Label { Text = caption, AutoSize = true, Margin = new Padding(3, 7, 0, 0) });
+                    panel.Controls.Add(control);
+                }
+                return panel;
+            }
+            form.Size = new System.Drawing.Size(1000, 600);
+            grid.Dock = DockStyle.Fill;
+            tabs.Dock = DockStyle.Bottom;
+            tabs.Height = 110;
+            foreach (var (title, fields) in pages)
+            {
+                var page = new TabPage(title);
+                page.Controls.Add(Row(fields));
+                tabs.TabPages.Add(page);
+            }
+            var top = Row(header);
+            top.Dock = DockStyle.Top;
+            form.Controls.Add(grid);
+            form.Controls.Add(tabs);
+            form.Controls.Add(top);
+        }
+
+        /// <summary>The info tabs of a document screen: 0 totals, 1 journal accounts, 5 separate entries (tax, discount), and extra ones in between.</summary>
+        public static (string, (string, Control)[])[] InfoTabs(DoubleInput totalQ, DoubleInput dueAmount, DoubleInput totTax, DoubleInput totDis, TextBox debit, TextBox credit, CheckBox gaidTax, CheckBox gaidDis, params (string, (string, Control)[])[] extra)
+        {
+            var tabs = new List<(string, (string, Control)[])>
+            {
+                ("الإجماليات - Totals", new[] { ("الكمية - Qty", (Control)totalQ), ("الصافي - Net", dueAmount), ("الضريبة - Tax", totTax), ("الخصم - Discount", totDis) }),
+                ("القيد - Entry", new[] { ("مدين - Debit", (Control)debit), ("دائن - Credit", credit) }),
+            };
+            tabs.AddRange(extra);
+            while (tabs.Count < 5)
+                tabs.Add(("-", new (string, Control)[0]));
+            tabs.Add(("قيود منفصلة - Separate entries", new (string, Control)[] { (null, gaidTax), (null, gaidDis) }));
+            return tabs.ToArray();
+        }
+
+        /// <summary>The settings row of an invoice type.</summary>
+        public static T_INVSETTING InvSettingOf(User_DataDataContext db, int invTyp)
+        {
+            return db.T_INVSETTINGs.First(i => i.InvID == invTyp);
+        }
+
+        /// <summary>The stores that the user may not use ("store no" texts).</summary>
+        public static List<string> StoresBarred()
+        {
+            using (var db = DbClasses.Cls_EntityConnect.dbBranchRt)
+                return (db.Get_PermissionID(SharedSV.UserID).StorePr ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).ToList();
+        }
+
+        /// <summary>A new document: the next number of the type, today's dates, one empty line.</summary>
+        public void New()
+        {
+            doc.State = FormState.New;
+            doc.data_this = new T_INVHED();
+            foreach (var field in Header)
+                if (Find(field.control) is Control box)
+                {
+                    box.Text = "";
+                    box.Tag = null;
+                }
+            var numbers = doc.db.T_INVHEDs.Where(h => h.InvTyp == InvTyp).Select(h => h.InvNo).ToList();
+            Find("textBox_ID").Text = (numbers.Select(n => int.TryParse(n, out int no) ? no : 0).DefaultIfEmpty(0).Max() + 1).ToString();
+            Find("txtGDate").Text = SharedSV.Gdate;
+            Find("txtHDate").Text = SharedSV.Hdate;
+            grid.Rows.Count = 1;
+            grid.Rows.Count = 2;
+            Totals();
+        }
+
+        private void Grid_AfterEdit(object sender, RowColEventArgs e)
+        {
+            int row = e.Row;
+            if (e.Col == 1)
+                EnterItem(row);
+            grid.SetData(row, 12, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 11)));
+            grid.SetData(row, 38, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 8)));
+            if (row == grid.Rows.Count - 1 && !string.IsNullOrEmpty(Convert.ToString(grid.GetData(row, 1))))
+                grid.Rows.Count++;
+            Totals();
+        }
+
+        /// <summary>Fills a line from the item whose number was typed in column 1.</summary>
+        private void EnterItem(int row)
+        {
+            string itemNo = Convert.ToString(grid.GetData(row, 1)).Trim();
+            T_Item item = doc.db.T_Items.FirstOrDefault(i => i.Itm_No == itemNo);
+            if (item == null)
+            {
+                if (itemNo != "")
+                    MessageBox.Show("الصنف غير موجود - The item does not exist: " + itemNo, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                for (int c = 1; c < grid.Cols.Count; c++)
+                    grid.SetData(row, c, null);
+                return;
+            }
+            string store = Convert.ToString(grid.GetData(row, 6));
+            if (store == "")
+                store = SharedSV.TString.TEmpty(Find("txtStoreOutNo")?.Text);
+            int storeNo = int.Parse(store == "0" ? "1" : store);
+            grid.SetData(row, 0, row);
+            grid.SetData(row, 2, item.Arb_Des);
+            grid.SetData(row, 3, item.ItmUnt);
+            grid.SetData(row, 4, item.Eng_Des);
+            grid.SetData(row, 5, item.ItmUntE);
+            grid.SetData(row, 6, storeNo);
+            if (Number(grid.GetData(row, 7)) == 0)
+                grid.SetData(row, 7, 1.0);
+            grid.SetData(row, 8, item.Price1 ?? 0);
+            grid.SetData(row, 9, 0.0);
+            grid.SetData(row, 10, item.LastCost ?? 0);
+            grid.SetData(row, 11, 1.0);
+            grid.SetData(row, 13, 0.0);
+            grid.SetData(row, 18, item.DefultUnit ?? 1);
+            grid.SetData(row, 19, item.Price1 ?? 0);
+            grid.SetData(row, 20, item.Price2 ?? 0);
+            grid.SetData(row, 21, item.Price3 ?? 0);
+            grid.SetData(row, 22, item.Price4 ?? 0);
+            grid.SetData(row, 23, item.Price5 ?? 0);
+            grid.SetData(row, 24, doc.db.T_STKSQTies.Where(s => s.itmNo == itemNo && s.storeNo == storeNo).Sum(s => s.stkQty) ?? 0);
+            grid.SetData(row, 27, "");
+            grid.SetData(row, 31, item.ItmTax ?? 0);
+            grid.SetData(row, 32, item.ItmTyp ?? 0);
+            grid.SetData(row, 33, false);
+            grid.SetData(row, 35, "");
+        }
+
+        /// <summary>The totals of the lines: quantity, discount, tax and the net amount.</summary>
+        public void Totals()
+        {
+            double qty = 0, discount = 0, tax = 0, net = 0;
+            for (int r = 1; r <= LastDataRow(); r++)
+            {
+                double amount = Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 8)) - Number(grid.GetData(r, 9));
+                qty += Number(grid.GetData(r, 7));
+                discount += Number(grid.GetData(r, 9));
+                tax += amount * Number(grid.GetData(r, 31)) / 100;
+                net += amount + amount * Number(grid.GetData(r, 31)) / 100;
+            }
+            SetValue("txtTotalQ", qty);
+            SetValue("txtTotDis", discount);
+            SetValue("txtTotTax", tax);
+            SetValue("txtDueAmountLoc", net);
+        }
+
+        /// <summary>Moves the stock of the lines' stores by their quantities, each line counted with its sign (-1 takes a saved line back).</summary>
+        private void BookStock(IEnumerable<(T_INVDET line, int sign)> moves)
+        {
+            if (!StockSign.TryGetValue(InvTyp, out int direction))
+                return;
+            foreach (var move in moves.GroupBy(m => new { m.line.ItmNo, m.line.StoreNo }))
+            {
+                T_STKSQTY stock = doc.db.T_STKSQTies.FirstOrDefault(s => s.itmNo == move.Key.ItmNo && s.storeNo == move.Key.StoreNo);
+                if (stock == null)
+                    doc.db.T_STKSQTies.InsertOnSubmit(stock = new T_STKSQTY { itmNo = move.Key.ItmNo, storeNo = move.Key.StoreNo, stkQty = 0 });
+                stock.stkQty += direction * move.Sum(m => m.sign * (m.line.RealQty ?? 0));
+            }
+        }
+
+        /// <summary>Runs the screen's checks, then saves the header and the lines and books their stock.</summary>
+        public bool Save()
+        {
+            SharedSV.InvTyp = InvTyp;
+            grid.EndEdit();
+            for (int r = 1; r <= LastDataRow(); r++)
+                grid.SetData(r, 12, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 11)));
+            Totals();
+            if (!checks())
+                return false;
+            T_INVHED head = doc.data_this;
+            var saved = head.T_INVDETs.ToList();
+            if (doc.State == FormState.New)
+                doc.db.T_INVHEDs.InsertOnSubmit(head);
+            head.T_INVDETs.Clear();
+            doc.db.T_INVDETs.DeleteAllOnSubmit(saved);
+            foreach (var field in Header)
+                if (Find(field.control) is Control box)
+                    field.set(head, field.control == "txtDebit1" ? Convert.ToString(box.Tag) : box.Text);
+            head.InvTyp = InvTyp;
+            head.IfDel = 0;
+            head.InvNet = ((DoubleInput)Find("txtDueAmountLoc")).Value;
+            head.InvQty = ((DoubleInput)Find("txtTotalQ")).Value;
+            head.InvTax = ((DoubleInput)Find("txtTotTax")).Value;
+            head.InvDisVal = ((DoubleInput)Find("txtTotDis")).Value;
+            var lines = new List<T_INVDET>();
+            for (int r = 1; r <= LastDataRow(); r++)
+            {
+                lines.Add(new T_INVDET
+                {
+                    T_INVHED = head,
+                    InvSer = r,
+                    ItmNo = Convert.ToString(grid.GetData(r, 1)).Trim(),
+                    ItmDes = Convert.ToString(grid.GetData(r, 2)),
+                    ItmUnt = Convert.ToString(grid.GetData(r, 3)),
+                    ItmDesE = Convert.ToString(grid.GetData(r, 4)),
+                    ItmUntE = Convert.ToString(grid.GetData(r, 5)),
+                    StoreNo = (int)Number(grid.GetData(r, 6)),
+                    Qty = Number(grid.GetData(r, 7)),
+                    Price = Number(grid.GetData(r, 8)),
+                    ItmDis = Number(grid.GetData(r, 9)),
+                    Cost = Number(grid.GetData(r, 10)),
+                    ItmUntPak = Number(grid.GetData(r, 11)),
+                    RealQty = Number(grid.GetData(r, 12)),
+                    itmInvDsc = Number(grid.GetData(r, 13)),
+                    DatExper = Convert.ToString(grid.GetData(r, 27)),
+                    ItmTax = Number(grid.GetData(r, 31)),
+                    ItmTyp = (int)Number(grid.GetData(r, 32)),
+                    ItmWight = Equals(grid.GetData(r, 33), true) ? 1 : 0,
+                    RunCod = Convert.ToString(grid.GetData(r, 35)),
+                    LineDetails = Convert.ToString(grid.GetData(r, 36)),
+                    Amount = Number(grid.GetData(r, 38)),
+                });
+            }
+            doc.db.T_INVDETs.InsertAllOnSubmit(lines);
+            BookStock(saved.Select(l => (l, -1)).Concat(lines.Select(l => (l, 1))));
+            doc.db.SubmitChanges();
+            doc.State = FormState.Edit;
+            MessageBox.Show("تم الحفظ - Saved", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            return true;
+        }
+
+        /// <summary>Shows the saved document of the screen's type numbered invNo, or a new one under that number.</summary>
+        public void Show(string invNo)
+        {
+            T_INVHED head = doc.db.StockInvHead(InvTyp, invNo);
+            if (head.InvHed_ID == 0)
+            {
+                New();
+                Find("textBox_ID").Text = invNo;
+                return;
+            }
+            doc.data_this = head;
+            doc.State = FormState.Edit;
+            foreach (var field in Header)
+                if (Find(field.control) is Control box)
+                {
+                    box.Text = field.get(head);
+                    if (field.control == "txtDebit1")
+                        box.Tag = box.Text;
+                }
+            setLines(head.T_INVDETs.OrderBy(d => d.InvSer).ToList());
+            grid.Rows.Count = LastDataRow() + 2;
+            Totals();
+        }
+
+        /// <summary>Shows a document's lines in the grid, with the stock of each line's store.</summary>
+        private void ShowLines(List<T_INVDET> lines)
+        {
+            grid.Rows.Count = lines.Count + 1;
+            for (int r = 1; r <= lines.Count; r++)
+            {
+                T_INVDET line = lines[r - 1];
+                object[] values = { line.InvSer, line.ItmNo, line.ItmDes, line.ItmUnt, line.ItmDesE, line.ItmUntE, line.StoreNo, Math.Abs(line.Qty ?? 0), line.Price, line.ItmDis, line.Cost, line.ItmUntPak, Math.Abs(line.RealQty ?? 0), line.itmInvDsc };
+                for (int c = 0; c < values.Length; c++)
+                    grid.SetData(r, c, values[c]);
+                grid.SetData(r, 24, (line.RealQty ?? 0) + (doc.db.T_STKSQTies.Where(s => s.itmNo == line.ItmNo && s.storeNo == line.StoreNo).Sum(s => s.stkQty) ?? 0));
+                grid.SetData(r, 25, line.InvDet_ID);
+                grid.SetData(r, 27, line.DatExper);
+                grid.SetData(r, 31, line.ItmTax);
+                grid.SetData(r, 32, line.ItmTyp);
+                grid.SetData(r, 33, line.ItmWight != 0);
+                grid.SetData(r, 35, line.RunCod);
+                grid.SetData(r, 36, line.LineDetails);
+                grid.SetData(r, 38, line.Amount);
+            }
+        }
+    }
+}

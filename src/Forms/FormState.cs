@@ -1,0 +1,9 @@
+namespace RalteRex.Forms
+{
+    /// <summary>What a document screen shows: a new document being entered, or a saved one opened for editing.</summary>
+    public enum FormState
+    {
+        New,
+        Edit
+    }
+}
