@@ -134,7 +134,7 @@ namespace RalteRex.Forms
                     T_INVHED tINVHED = db.StockInvHead(SharedSV.InvTyp, this.textBox_ID.Text);
                     if ((!string.IsNullOrEmpty(tINVHED.InvNo) || tINVHED.InvHed_ID > 0) && tINVHED.InvHed_ID != data_this.InvHed_ID)
                     {
-                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         this.textBox_ID.Focus();
                         flag = false;
                         return flag;
@@ -151,7 +151,7 @@ namespace RalteRex.Forms
                             if (this.FlxInv.GetData(i, j) + "" == "" && j != 4)
                             {
 
-                                MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. تأكد من تعبئة جميع البيانات المطلوبة" : "We must not be empty value .. Please make sure there are items in the bill.", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. تأكد من تعبئة جميع البيانات المطلوبة" : "The operation can not be completed .. make sure all the required data are filled", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                 this.FlxInv.Row = i;
                                 this.FlxInv.Col = j;
                                 this.FlxInv.Focus();

@@ -59,7 +59,7 @@ namespace RalteRex.Forms
                     // already holds it. A match on the voucher's own ID is allowed.
                     if ((!string.IsNullOrEmpty(dt.InvNo) || dt.InvHed_ID > 0) && dt.InvHed_ID != data_this.InvHed_ID)
                     {
-                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         textBox_ID.Focus();
                         bRtn = false;
                         return bRtn;

@@ -66,7 +66,7 @@ namespace RalteRex.Forms
                         if (db_dt.InvHed_ID != data_this.InvHed_ID)
                         {
 
-                            MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             textBox_ID.Focus();
                             return false;
                         }

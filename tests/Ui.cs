@@ -19,7 +19,7 @@ namespace RalteRex.Tests
         public static void Run(Action step, params Action<Form>[] answers)
         {
             var queue = new Queue<Action<Form>>(answers);
-            var handled = new HashSet<Form>();
+            var handled = new HashSet<Form>(Application.OpenForms.Cast<Form>());
             Seen = new List<string>();
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -78,6 +78,23 @@ namespace RalteRex.Tests
                 All<ComboBox>(form).Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 All<Button>(form).First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
             };
+        }
+
+        /// <summary>Types text into a cell of a lines grid as a user does, ending the edit.</summary>
+        public static void Type(C1.Win.C1FlexGrid.C1FlexGrid grid, int row, int col, string text)
+        {
+            grid.Row = row;
+            grid.Col = col;
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+            grid.EndEdit();
+        }
+
+        /// <summary>Clicks the main window's button of the screen T and returns the screen it opened.</summary>
+        public static T Screen<T>(Frm_Main main) where T : Form
+        {
+            ((Button)main.Controls.Find("button_" + typeof(T).Name, true)[0]).PerformClick();
+            return main.MdiChildren.OfType<T>().Last();
         }
 
         /// <summary>Clicks the item name of the main window's radial settings menu.</summary>

@@ -66,7 +66,7 @@ namespace RalteRex.Forms
             {
                 grid.Cols[c].Caption = c < captions.Length ? captions[c] : c == 27 ? "الصلاحية - Expiry" : c == 35 ? "التشغيلة - Batch" : c.ToString();
                 grid.Cols[c].Visible = c < captions.Length || c == 12 || c == 24 || c == 27 || c == 35;
-                grid.Cols[c].AllowEditing = c == 1 || c == 7 || c == 8 || c == 9 || c == 27 || c == 35;
+                grid.Cols[c].AllowEditing = c == 1 || c == 6 || c == 7 || c == 8 || c == 9 || c == 27 || c == 35;
             }
             grid.AfterEdit += Grid_AfterEdit;
             Find("textBox_ID").KeyDown += (s, e) =>
@@ -188,11 +188,19 @@ namespace RalteRex.Forms
             int row = e.Row;
             if (e.Col == 1)
                 EnterItem(row);
+            if (e.Col == 6)
+                grid.SetData(row, 24, StockIn(Convert.ToString(grid.GetData(row, 1)), (int)Number(grid.GetData(row, 6))));
             grid.SetData(row, 12, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 11)));
             grid.SetData(row, 38, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 8)));
             if (row == grid.Rows.Count - 1 && !string.IsNullOrEmpty(Convert.ToString(grid.GetData(row, 1))))
                 grid.Rows.Count++;
             Totals();
+        }
+
+        /// <summary>The stock of an item in a store.</summary>
+        private double StockIn(string itemNo, int storeNo)
+        {
+            return doc.db.T_STKSQTies.Where(s => s.itmNo == itemNo && s.storeNo == storeNo).Sum(s => s.stkQty) ?? 0;
         }
 
         /// <summary>Fills a line from the item whose number was typed in column 1.</summary>
@@ -231,7 +239,7 @@ namespace RalteRex.Forms
             grid.SetData(row, 21, item.Price3 ?? 0);
             grid.SetData(row, 22, item.Price4 ?? 0);
             grid.SetData(row, 23, item.Price5 ?? 0);
-            grid.SetData(row, 24, doc.db.T_STKSQTies.Where(s => s.itmNo == itemNo && s.storeNo == storeNo).Sum(s => s.stkQty) ?? 0);
+            grid.SetData(row, 24, StockIn(itemNo, storeNo));
             grid.SetData(row, 27, "");
             grid.SetData(row, 31, item.ItmTax ?? 0);
             grid.SetData(row, 32, item.ItmTyp ?? 0);
@@ -367,7 +375,7 @@ namespace RalteRex.Forms
                 object[] values = { line.InvSer, line.ItmNo, line.ItmDes, line.ItmUnt, line.ItmDesE, line.ItmUntE, line.StoreNo, Math.Abs(line.Qty ?? 0), line.Price, line.ItmDis, line.Cost, line.ItmUntPak, Math.Abs(line.RealQty ?? 0), line.itmInvDsc };
                 for (int c = 0; c < values.Length; c++)
                     grid.SetData(r, c, values[c]);
-                grid.SetData(r, 24, (line.RealQty ?? 0) + (doc.db.T_STKSQTies.Where(s => s.itmNo == line.ItmNo && s.storeNo == line.StoreNo).Sum(s => s.stkQty) ?? 0));
+                grid.SetData(r, 24, (line.RealQty ?? 0) + StockIn(line.ItmNo, line.StoreNo ?? 0));
                 grid.SetData(r, 25, line.InvDet_ID);
                 grid.SetData(r, 27, line.DatExper);
                 grid.SetData(r, 31, line.ItmTax);

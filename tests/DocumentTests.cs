@@ -1,0 +1,227 @@
+using C1.Win.C1FlexGrid;
+using RalteRex.DbClasses;
+using RalteRex.DbClasses.linqC;
+using RalteRex.Forms;
+using RalteRex.SharedV;
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RalteRex.Tests
+{
+    /// <summary>The document screens opened from the main window: entry, save, show again, and their checks.</summary>
+    [Collection("program")]
+    public class DocumentTests
+    {
+        private static void Stock(string item, int store, double qty)
+        {
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                if (!db.T_Items.Any(i => i.Itm_No == item))
+                    db.T_Items.InsertOnSubmit(new T_Item { Itm_No = item, Arb_Des = "صنف " + item, Eng_Des = "Item " + item, ItmUnt = "حبة", ItmUntE = "Piece", Price1 = 10, DefultUnit = 1, Price2 = 0, Price3 = 0, Price4 = 0, Price5 = 0 });
+                db.T_STKSQTies.InsertOnSubmit(new T_STKSQTY { itmNo = item, storeNo = store, stkQty = qty });
+                db.SubmitChanges();
+            }
+        }
+
+        private static double? StockOf(string item, int store)
+        {
+            using (var db = Cls_EntityConnect.dbBranchCS)
+                return db.T_STKSQTies.Where(s => s.itmNo == item && s.storeNo == store).Sum(s => s.stkQty);
+        }
+
+        private static C1FlexGrid Grid(Form screen)
+        {
+            return (C1FlexGrid)screen.Controls.Find("FlxInv", true)[0];
+        }
+
+        private static void Set(Form screen, string box, string text)
+        {
+            screen.Controls.Find(box, true)[0].Text = text;
+        }
+
+        private static void Line(Form screen, int row, string item, string qty)
+        {
+            Ui.Type(Grid(screen), row, 1, item);
+            Ui.Type(Grid(screen), row, 7, qty);
+        }
+
+        private static string Save(Form screen)
+        {
+            Ui.Run(() => Ui.Click("Save")(screen));
+            Assert.True(Ui.Seen.Count == 1, string.Join(" | ", Ui.Seen));
+            return Ui.Seen[0];
+        }
+
+        [Fact]
+        public void TransferOut_SavesHeaderLinesAndStock_ShowsTheVoucherByItsNumber_AndEditsIt()
+        {
+            Stock("OUT1", 1, 10);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INVFrm_TransferOut>(main);
+                string number = screen.Controls.Find("textBox_ID", true)[0].Text;
+                Set(screen, "txtStoreOutNo", "1");
+                Set(screen, "txtStoreInOn", "2");
+                Line(screen, 1, "OUT1", "4");
+                Assert.Equal("صنف OUT1", Grid(screen).GetData(1, 2));
+                Assert.Equal(10.0, Convert.ToDouble(Grid(screen).GetData(1, 24)));
+                Assert.Contains("Saved", Save(screen));
+                Assert.Equal(6, StockOf("OUT1", 1));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    T_INVHED head = db.StockInvHead(6, number);
+                    Assert.Equal("2", head.StoreNoTo);
+                    Assert.Equal(4, head.T_INVDETs.Single().RealQty);
+                }
+
+                Ui.Click("New")(screen);
+                Assert.Equal("", Grid(screen).GetData(1, 1) ?? "");
+                var id = (TextBox)screen.Controls.Find("textBox_ID", true)[0];
+                id.Text = number;
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(id, new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.Equal("OUT1", Grid(screen).GetData(1, 1));
+                Assert.Equal(4.0, Convert.ToDouble(Grid(screen).GetData(1, 7)));
+                Assert.Equal("1", screen.Controls.Find("txtStoreOutNo", true)[0].Text);
+
+                Ui.Type(Grid(screen), 1, 7, "3");
+                Assert.Contains("Saved", Save(screen));
+                Assert.Equal(7, StockOf("OUT1", 1));
+                main.Close();
+            }
+        }
+    
+        [Fact]
+        public void TransferOut_ValidData_RefusesEachBadVoucherWithItsMessage()
+        {
+            Stock("VAL1", 1, 2);
+            string start = SharedSV.Settings_Sys.AccSupDes, end = SharedSV.Settings_Sys.AccCusDes;
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INVFrm_TransferOut>(main);
+                Set(screen, "txtStoreOutNo", "1");
+                Line(screen, 1, "VAL1", "1");
+                Assert.Contains("You Should Enter The Store", Save(screen));
+
+                Set(screen, "txtStoreInOn", "2");
+                Ui.Type(Grid(screen), 1, 7, "5");
+                Assert.StartsWith("الكمية المدخلة اكبر من الكمية الموجودة", Save(screen));
+
+                Ui.Type(Grid(screen), 1, 7, "1");
+                Ui.Type(Grid(screen), 1, 27, "2030/01/01");
+                Assert.StartsWith("لا يمكن حفظ تاريخ الصلاحية بدون رقم التصنيع", Save(screen));
+                Ui.Type(Grid(screen), 1, 27, "");
+                Ui.Type(Grid(screen), 1, 35, "B9");
+                Assert.StartsWith("لا يمكن حفظ رقم التصنيع بدون تاريخ الصلاحية", Save(screen));
+                Ui.Type(Grid(screen), 1, 35, "");
+
+                SharedSV.Settings_Sys.AccSupDes = "2000/01/01";
+                SharedSV.Settings_Sys.AccCusDes = "2000/12/31";
+                try
+                {
+                    Assert.StartsWith("لا يمكن إتمام العملية .. لقد تخطيت السنة المالية", Save(screen));
+                }
+                finally
+                {
+                    SharedSV.Settings_Sys.AccSupDes = start;
+                    SharedSV.Settings_Sys.AccCusDes = end;
+                }
+                Assert.Equal(2, StockOf("VAL1", 1));
+                Assert.Contains("Saved", Save(screen));
+                Assert.Equal(1, StockOf("VAL1", 1));
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void TransferOut_RefusesAStoreBarredToTheUser()
+        {
+            Stock("BAR1", 3, 5);
+            using (var db = Cls_EntityConnect.dbBranchRt)
+            {
+                db.T_Permissions.Single(p => p.UsrNo == 1).StorePr = "3";
+                db.SubmitChanges();
+            }
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INVFrm_TransferOut>(main);
+                    Set(screen, "txtStoreOutNo", "3");
+                    Set(screen, "txtStoreInOn", "2");
+                    Line(screen, 1, "BAR1", "1");
+                    Assert.StartsWith("تم حظر استخدام المستودع رقم  [ 3 ]", Save(screen));
+                    main.Close();
+                }
+            }
+            finally
+            {
+                using (var db = Cls_EntityConnect.dbBranchRt)
+                {
+                    db.T_Permissions.Single(p => p.UsrNo == 1).StorePr = null;
+                    db.SubmitChanges();
+                }
+            }
+        }
+
+        [Fact]
+        public void TransferIn_ReceivesNoMoreThanTheSourceStoreSent()
+        {
+            Stock("IN1", 4, 10);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var sent = Ui.Screen<INVFrm_TransferOut>(main);
+                Set(sent, "txtStoreOutNo", "4");
+                Set(sent, "txtStoreInOn", "5");
+                Line(sent, 1, "IN1", "6");
+                Assert.Contains("Saved", Save(sent));
+
+                var received = Ui.Screen<INVFrm_TransferIn>(main);
+                Set(received, "txtStoreOutNo", "5");
+                Set(received, "txtStoreInOn", "4");
+                Line(received, 1, "IN1", "7");
+                Assert.Contains("أكبر من إجمالي الكمية الفعلية التي تم إخراجها", Save(received));
+                Ui.Type(Grid(received), 1, 7, "6");
+                Assert.Contains("Saved", Save(received));
+                Assert.Equal(4, StockOf("IN1", 4));
+                Assert.Equal(6, StockOf("IN1", 5));
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void OpeningQuantities_SavesTheStock_AndSetLinesShowsTheSavedVoucher()
+        {
+            Stock("OPN1", 7, 0);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_MOpenQuantities>(main);
+                string number = screen.Controls.Find("textBox_ID", true)[0].Text;
+                Ui.Type(Grid(screen), 1, 1, "OPN1");
+                Ui.Type(Grid(screen), 1, 6, "7");
+                Ui.Type(Grid(screen), 1, 7, "12");
+                Ui.Type(Grid(screen), 1, 35, "LOT1");
+                Ui.Type(Grid(screen), 1, 27, "2031/05/01");
+                Assert.Contains("Saved", Save(screen));
+                Assert.Equal(12, StockOf("OPN1", 7));
+
+                Ui.Click("New")(screen);
+                var id = (TextBox)screen.Controls.Find("textBox_ID", true)[0];
+                id.Text = number;
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(id, new object[] { new KeyEventArgs(Keys.Enter) });
+                Assert.Equal("OPN1", Grid(screen).GetData(1, 1));
+                Assert.Equal(12.0, Convert.ToDouble(Grid(screen).GetData(1, 12)));
+                Assert.Equal("LOT1", Grid(screen).GetData(1, 35));
+                Assert.Equal(24.0, Convert.ToDouble(Grid(screen).GetData(1, 24)));
+                Assert.True(Grid(screen).Cols[27].Visible);
+                main.Close();
+            }
+        }
+    }
+}
