@@ -4,10 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
-using DevComponents.Editors.DateTimeAdv;
-using SSS;
 using RalteRex.DbClasses.linqC;
 using RalteRex.Properties;
 using RalteRex.SharedV;
@@ -20,7 +17,7 @@ namespace RalteRex.Forms
         {
             try
             {
-                FlxStkQty.Clear(ClearFlags.Content, 1, 1, 1, 1);
+                FlxStkQty.Clear(ClearFlags.Content, 1, 1, FlxStkQty.Rows.Count - 1, 1);
                 using (var Db = new User_DataDataContext(SharedSV.BranchCS))
                 {
                     // The context is disposed here, so the list must be fully loaded before
@@ -132,6 +129,9 @@ namespace RalteRex.Forms
                         {
                             // The removal is done before the line values and invoice totals are
                             // recalculated, so GetInvTot never counts the merged quantity twice.
+                            // Removing a row above the matched line moves that line up by one.
+                            if (i > FlxInv.Row)
+                                i--;
                             FlxInv.RemoveItem(FlxInv.Row);
                             FlxInv.SetData(i, 12,
                                 double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(i, 7) + "")) *
@@ -166,7 +166,7 @@ namespace RalteRex.Forms
                 FlxInv.SetData(FlxInv.Row, 8, _Items.AvrageCost.Value * Pack / RateValue);
             else if (CmbInvPrice.SelectedIndex == 3 && _Items.StartCost.Value != 0)
                 FlxInv.SetData(FlxInv.Row, 8, _Items.StartCost.Value * Pack / RateValue);
-            else if (CmbInvPrice.SelectedIndex == 4 && (int)_Items.FirstCost.Value != 0)
+            else if (CmbInvPrice.SelectedIndex == 4 && _Items.FirstCost.Value != 0)
                 FlxInv.SetData(FlxInv.Row, 8, _Items.FirstCost.Value * Pack / RateValue);
         }
 
@@ -230,7 +230,7 @@ namespace RalteRex.Forms
                     _rTblINVHed.InvHed_ID != data_this.InvHed_ID)
                 {
                     MessageBox.Show(
-                        LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing",
+                        LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it",
                         SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     textBox_ID.Focus();
                     return false;

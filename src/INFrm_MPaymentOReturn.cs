@@ -56,7 +56,7 @@ namespace RalteRex.Forms
 			else if (this.CmbInvSide.SelectedIndex > 0 && this.txtCustNo.Text == "" && SharedSV.SSSLev != "M")
 			{
 				MessageBox.Show((this.LangArEn == 0) ? "يجب تحديد العميل / المورد لهذه البضاعة قبل إتمام عملية الحفظ" : "You must specify the Customer/Supplier of these goods ", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-				this.CmbLegate.Focus();
+				this.txtCustNo.Focus();
 				result = false;
 			}
 			else
@@ -68,7 +68,7 @@ namespace RalteRex.Forms
 					T_INVHED v = this.db.StockInvHead(SharedSV.InvTyp, this.textBox_ID.Text);
 					if ((!string.IsNullOrEmpty(v.InvNo) || v.InvHed_ID > 0L) && v.InvHed_ID != this.data_this.InvHed_ID)
 					{
-						MessageBox.Show((this.LangArEn == 0) ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+						MessageBox.Show((this.LangArEn == 0) ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						this.textBox_ID.Focus();
 						return false;
 					}

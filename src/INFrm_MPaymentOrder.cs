@@ -1,11 +1,4 @@
-using App_WhatsApp.Properties;
 using C1.Win.C1FlexGrid;
-using Gregorian2Hijri;
-using Gregorian2Hijri.DateConversion;
-using PharmacyIntegrationTrack.WebServices;
-using Softgroup.Resize;
-using Spire.Pdf;
-using SSSLanguage;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -17,17 +10,11 @@ using System.IO.Ports;
 using System.Linq;
 using System.Resources;
 using System.Security.Cryptography.X509Certificates;
-using System.Text.Json;
 using System.Timers;
-using System.Web.UI;
-using System.Web.UI.WebControls;
 using System.Windows.Forms;
-using System.Windows.Interop;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
-using RalteRex.My.Resources;
 using RalteRex.SharedV;
-using WhatsAppApi;
 
 namespace RalteRex.Forms
 {
@@ -72,7 +59,7 @@ namespace RalteRex.Forms
             {
                 MessageBox.Show(LangArEn == 0 ? "يجب تحديد العميل / المورد لهذه البضاعة قبل إتمام عملية الحفظ" : "You must specify the Customer/Supplier of these goods ", SharedSV.ProdectNam,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
-                CmbLegate.Focus();
+                txtCustNo.Focus();
                 ValidData = false;
             }
             else if (txtTotalQ.Value <= 0)
@@ -90,7 +77,7 @@ namespace RalteRex.Forms
                     EditInvC = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
                     if ((string.IsNullOrEmpty(EditInvC.InvNo) == false | EditInvC.InvHed_ID > 0) && EditInvC.InvHed_ID != data_this.InvHed_ID)
                     {
-                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         textBox_ID.Focus();
                         ValidData = false;
                         return ValidData;

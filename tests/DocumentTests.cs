@@ -25,16 +25,7 @@ namespace RalteRex.Tests
             }
         }
 
-        private static double? StockOf(string item, int store)
-        {
-            using (var db = Cls_EntityConnect.dbBranchCS)
-                return db.T_STKSQTies.Where(s => s.itmNo == item && s.storeNo == store).Sum(s => s.stkQty);
-        }
 
-        private static C1FlexGrid Grid(Form screen)
-        {
-            return (C1FlexGrid)screen.Controls.Find("FlxInv", true)[0];
-        }
 
         private static void Set(Form screen, string box, string text)
         {
@@ -43,16 +34,10 @@ namespace RalteRex.Tests
 
         private static void Line(Form screen, int row, string item, string qty)
         {
-            Ui.Type(Grid(screen), row, 1, item);
-            Ui.Type(Grid(screen), row, 7, qty);
+            Ui.Type(Ui.Grid(screen), row, 1, item);
+            Ui.Type(Ui.Grid(screen), row, 7, qty);
         }
 
-        private static string Save(Form screen)
-        {
-            Ui.Run(() => Ui.Click("Save")(screen));
-            Assert.True(Ui.Seen.Count == 1, string.Join(" | ", Ui.Seen));
-            return Ui.Seen[0];
-        }
 
         [Fact]
         public void TransferOut_SavesHeaderLinesAndStock_ShowsTheVoucherByItsNumber_AndEditsIt()
@@ -66,10 +51,10 @@ namespace RalteRex.Tests
                 Set(screen, "txtStoreOutNo", "1");
                 Set(screen, "txtStoreInOn", "2");
                 Line(screen, 1, "OUT1", "4");
-                Assert.Equal("صنف OUT1", Grid(screen).GetData(1, 2));
-                Assert.Equal(10.0, Convert.ToDouble(Grid(screen).GetData(1, 24)));
-                Assert.Contains("Saved", Save(screen));
-                Assert.Equal(6, StockOf("OUT1", 1));
+                Assert.Equal("صنف OUT1", Ui.Grid(screen).GetData(1, 2));
+                Assert.Equal(10.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(6, Ui.StockOf("OUT1", 1));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
                     T_INVHED head = db.StockInvHead(6, number);
@@ -78,17 +63,17 @@ namespace RalteRex.Tests
                 }
 
                 Ui.Click("New")(screen);
-                Assert.Equal("", Grid(screen).GetData(1, 1) ?? "");
+                Assert.Equal("", Ui.Grid(screen).GetData(1, 1) ?? "");
                 var id = (TextBox)screen.Controls.Find("textBox_ID", true)[0];
                 id.Text = number;
                 typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(id, new object[] { new KeyEventArgs(Keys.Enter) });
-                Assert.Equal("OUT1", Grid(screen).GetData(1, 1));
-                Assert.Equal(4.0, Convert.ToDouble(Grid(screen).GetData(1, 7)));
+                Assert.Equal("OUT1", Ui.Grid(screen).GetData(1, 1));
+                Assert.Equal(4.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 7)));
                 Assert.Equal("1", screen.Controls.Find("txtStoreOutNo", true)[0].Text);
 
-                Ui.Type(Grid(screen), 1, 7, "3");
-                Assert.Contains("Saved", Save(screen));
-                Assert.Equal(7, StockOf("OUT1", 1));
+                Ui.Type(Ui.Grid(screen), 1, 7, "3");
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(7, Ui.StockOf("OUT1", 1));
                 main.Close();
             }
         }
@@ -104,34 +89,34 @@ namespace RalteRex.Tests
                 var screen = Ui.Screen<INVFrm_TransferOut>(main);
                 Set(screen, "txtStoreOutNo", "1");
                 Line(screen, 1, "VAL1", "1");
-                Assert.Contains("You Should Enter The Store", Save(screen));
+                Assert.Contains("You Should Enter The Store", Ui.Save(screen));
 
                 Set(screen, "txtStoreInOn", "2");
-                Ui.Type(Grid(screen), 1, 7, "5");
-                Assert.StartsWith("الكمية المدخلة اكبر من الكمية الموجودة", Save(screen));
+                Ui.Type(Ui.Grid(screen), 1, 7, "5");
+                Assert.StartsWith("الكمية المدخلة اكبر من الكمية الموجودة", Ui.Save(screen));
 
-                Ui.Type(Grid(screen), 1, 7, "1");
-                Ui.Type(Grid(screen), 1, 27, "2030/01/01");
-                Assert.StartsWith("لا يمكن حفظ تاريخ الصلاحية بدون رقم التصنيع", Save(screen));
-                Ui.Type(Grid(screen), 1, 27, "");
-                Ui.Type(Grid(screen), 1, 35, "B9");
-                Assert.StartsWith("لا يمكن حفظ رقم التصنيع بدون تاريخ الصلاحية", Save(screen));
-                Ui.Type(Grid(screen), 1, 35, "");
+                Ui.Type(Ui.Grid(screen), 1, 7, "1");
+                Ui.Type(Ui.Grid(screen), 1, 27, "2030/01/01");
+                Assert.StartsWith("لا يمكن حفظ تاريخ الصلاحية بدون رقم التصنيع", Ui.Save(screen));
+                Ui.Type(Ui.Grid(screen), 1, 27, "");
+                Ui.Type(Ui.Grid(screen), 1, 35, "B9");
+                Assert.StartsWith("لا يمكن حفظ رقم التصنيع بدون تاريخ الصلاحية", Ui.Save(screen));
+                Ui.Type(Ui.Grid(screen), 1, 35, "");
 
                 SharedSV.Settings_Sys.AccSupDes = "2000/01/01";
                 SharedSV.Settings_Sys.AccCusDes = "2000/12/31";
                 try
                 {
-                    Assert.StartsWith("لا يمكن إتمام العملية .. لقد تخطيت السنة المالية", Save(screen));
+                    Assert.StartsWith("لا يمكن إتمام العملية .. لقد تخطيت السنة المالية", Ui.Save(screen));
                 }
                 finally
                 {
                     SharedSV.Settings_Sys.AccSupDes = start;
                     SharedSV.Settings_Sys.AccCusDes = end;
                 }
-                Assert.Equal(2, StockOf("VAL1", 1));
-                Assert.Contains("Saved", Save(screen));
-                Assert.Equal(1, StockOf("VAL1", 1));
+                Assert.Equal(2, Ui.StockOf("VAL1", 1));
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(1, Ui.StockOf("VAL1", 1));
                 main.Close();
             }
         }
@@ -154,7 +139,7 @@ namespace RalteRex.Tests
                     Set(screen, "txtStoreOutNo", "3");
                     Set(screen, "txtStoreInOn", "2");
                     Line(screen, 1, "BAR1", "1");
-                    Assert.StartsWith("تم حظر استخدام المستودع رقم  [ 3 ]", Save(screen));
+                    Assert.StartsWith("تم حظر استخدام المستودع رقم  [ 3 ]", Ui.Save(screen));
                     main.Close();
                 }
             }
@@ -179,17 +164,17 @@ namespace RalteRex.Tests
                 Set(sent, "txtStoreOutNo", "4");
                 Set(sent, "txtStoreInOn", "5");
                 Line(sent, 1, "IN1", "6");
-                Assert.Contains("Saved", Save(sent));
+                Assert.Contains("Saved", Ui.Save(sent));
 
                 var received = Ui.Screen<INVFrm_TransferIn>(main);
                 Set(received, "txtStoreOutNo", "5");
                 Set(received, "txtStoreInOn", "4");
                 Line(received, 1, "IN1", "7");
-                Assert.Contains("أكبر من إجمالي الكمية الفعلية التي تم إخراجها", Save(received));
-                Ui.Type(Grid(received), 1, 7, "6");
-                Assert.Contains("Saved", Save(received));
-                Assert.Equal(4, StockOf("IN1", 4));
-                Assert.Equal(6, StockOf("IN1", 5));
+                Assert.Contains("أكبر من إجمالي الكمية الفعلية التي تم إخراجها", Ui.Save(received));
+                Ui.Type(Ui.Grid(received), 1, 7, "6");
+                Assert.Contains("Saved", Ui.Save(received));
+                Assert.Equal(4, Ui.StockOf("IN1", 4));
+                Assert.Equal(6, Ui.StockOf("IN1", 5));
                 main.Close();
             }
         }
@@ -203,23 +188,23 @@ namespace RalteRex.Tests
                 main.Show();
                 var screen = Ui.Screen<INFrm_MOpenQuantities>(main);
                 string number = screen.Controls.Find("textBox_ID", true)[0].Text;
-                Ui.Type(Grid(screen), 1, 1, "OPN1");
-                Ui.Type(Grid(screen), 1, 6, "7");
-                Ui.Type(Grid(screen), 1, 7, "12");
-                Ui.Type(Grid(screen), 1, 35, "LOT1");
-                Ui.Type(Grid(screen), 1, 27, "2031/05/01");
-                Assert.Contains("Saved", Save(screen));
-                Assert.Equal(12, StockOf("OPN1", 7));
+                Ui.Type(Ui.Grid(screen), 1, 1, "OPN1");
+                Ui.Type(Ui.Grid(screen), 1, 6, "7");
+                Ui.Type(Ui.Grid(screen), 1, 7, "12");
+                Ui.Type(Ui.Grid(screen), 1, 35, "LOT1");
+                Ui.Type(Ui.Grid(screen), 1, 27, "2031/05/01");
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(12, Ui.StockOf("OPN1", 7));
 
                 Ui.Click("New")(screen);
                 var id = (TextBox)screen.Controls.Find("textBox_ID", true)[0];
                 id.Text = number;
                 typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(id, new object[] { new KeyEventArgs(Keys.Enter) });
-                Assert.Equal("OPN1", Grid(screen).GetData(1, 1));
-                Assert.Equal(12.0, Convert.ToDouble(Grid(screen).GetData(1, 12)));
-                Assert.Equal("LOT1", Grid(screen).GetData(1, 35));
-                Assert.Equal(24.0, Convert.ToDouble(Grid(screen).GetData(1, 24)));
-                Assert.True(Grid(screen).Cols[27].Visible);
+                Assert.Equal("OPN1", Ui.Grid(screen).GetData(1, 1));
+                Assert.Equal(12.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 12)));
+                Assert.Equal("LOT1", Ui.Grid(screen).GetData(1, 35));
+                Assert.Equal(24.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
+                Assert.True(Ui.Grid(screen).Cols[27].Visible);
                 main.Close();
             }
         }

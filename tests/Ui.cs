@@ -90,6 +90,27 @@ namespace RalteRex.Tests
             grid.EndEdit();
         }
 
+        /// <summary>The lines grid (or another grid) of a screen.</summary>
+        public static C1.Win.C1FlexGrid.C1FlexGrid Grid(Form screen, string name = "FlxInv")
+        {
+            return (C1.Win.C1FlexGrid.C1FlexGrid)screen.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>Clicks a document screen's Save and returns the one message that answers it.</summary>
+        public static string Save(Form screen)
+        {
+            Run(() => Click("Save")(screen));
+            Xunit.Assert.True(Seen.Count == 1, string.Join(" | ", Seen));
+            return Seen[0];
+        }
+
+        /// <summary>The stock of an item in a store of the branch database.</summary>
+        public static double? StockOf(string item, int store)
+        {
+            using (var db = DbClasses.Cls_EntityConnect.dbBranchCS)
+                return db.T_STKSQTies.Where(s => s.itmNo == item && s.storeNo == store).Sum(s => s.stkQty);
+        }
+
         /// <summary>Clicks the main window's button of the screen T and returns the screen it opened.</summary>
         public static T Screen<T>(Frm_Main main) where T : Form
         {

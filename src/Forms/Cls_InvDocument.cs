@@ -31,7 +31,7 @@ namespace RalteRex.Forms
     public class Cls_InvDocument
     {
         /// <summary>How each invoice type moves the stock of its lines' stores: +1 in, -1 out.</summary>
-        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 5, 1 }, { 6, -1 }, { 10, 1 } };
+        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 5, 1 }, { 6, -1 }, { 10, 1 }, { 17, -1 }, { 20, 1 } };
 
         /// <summary>The header boxes and the T_INVHED columns that keep them.</summary>
         private static readonly (string control, Func<T_INVHED, string> get, Action<T_INVHED, string> set)[] Header =
@@ -43,7 +43,43 @@ namespace RalteRex.Forms
             ("txtStoreInOn", h => h.StoreNoTo, (h, v) => h.StoreNoTo = v),
             ("txtCredit1", h => h.CreditAcc, (h, v) => h.CreditAcc = v),
             ("txtDebit1", h => h.DebitAcc, (h, v) => h.DebitAcc = v),
+            ("txtCustNo", h => h.CusVenNo, (h, v) => h.CusVenNo = v),
+            ("CmbLegate", h => Convert.ToString(h.MndNo), (h, v) => h.MndNo = int.TryParse(v, out int no) ? no : (int?)null),
+            ("CmbInvSide", h => Convert.ToString(h.InvSide), (h, v) => h.InvSide = int.TryParse(v, out int side) ? side : (int?)null),
         };
+
+        /// <summary>A header box's value: a list's chosen value (its index when it has no data source), the account number that txtDebit1 keeps in Tag, or the text.</summary>
+        private static string Read(Control box)
+        {
+            if (box is ComboBox list)
+                return list.DataSource != null ? Convert.ToString(list.SelectedValue) : list.SelectedIndex.ToString();
+            return box.Name == "txtDebit1" ? Convert.ToString(box.Tag) : box.Text;
+        }
+
+        private static void Write(Control box, string value)
+        {
+            if (box is ComboBox list)
+            {
+                int index = 0;
+                for (int i = 0; i < list.Items.Count; i++)
+                    if ((list.DataSource != null ? Convert.ToString(list.Items[i].GetType().GetProperty(list.ValueMember).GetValue(list.Items[i])) : i.ToString()) == value)
+                        index = i;
+                if (list.Items.Count > 0)
+                    list.SelectedIndex = index;
+                return;
+            }
+            box.Text = value;
+            if (box.Name == "txtDebit1")
+                box.Tag = value;
+        }
+
+        /// <summary>Fills a representatives list: a blank first entry (none chosen), then T_Mndob.</summary>
+        public static void FillLegates(ComboBox list, User_DataDataContext db, int langArEn)
+        {
+            list.DisplayMember = langArEn == 0 ? "Arb_Des" : "Eng_Des";
+            list.ValueMember = "Mnd_ID";
+            list.DataSource = new[] { new T_Mndob { Mnd_ID = 0, Arb_Des = "", Eng_Des = "" } }.Concat(db.T_Mndobs.OrderBy(m => m.Mnd_ID)).ToList();
+        }
 
         private readonly Form form;
         private readonly IInvDocumentForm doc;
@@ -135,18 +171,19 @@ namespace RalteRex.Forms
             form.Controls.Add(top);
         }
 
-        /// <summary>The info tabs of a document screen: 0 totals, 1 journal accounts, 5 separate entries (tax, discount), and extra ones in between.</summary>
+        /// <summary>The info tabs of a document screen: 0 totals, 1 journal accounts, 5 separate entries (tax, discount), and extra ones in between. A control the screen lacks is null.</summary>
         public static (string, (string, Control)[])[] InfoTabs(DoubleInput totalQ, DoubleInput dueAmount, DoubleInput totTax, DoubleInput totDis, TextBox debit, TextBox credit, CheckBox gaidTax, CheckBox gaidDis, params (string, (string, Control)[])[] extra)
         {
+            (string, Control)[] Present(params (string, Control)[] fields) => fields.Where(f => f.Item2 != null).ToArray();
             var tabs = new List<(string, (string, Control)[])>
             {
-                ("الإجماليات - Totals", new[] { ("الكمية - Qty", (Control)totalQ), ("الصافي - Net", dueAmount), ("الضريبة - Tax", totTax), ("الخصم - Discount", totDis) }),
-                ("القيد - Entry", new[] { ("مدين - Debit", (Control)debit), ("دائن - Credit", credit) }),
+                ("الإجماليات - Totals", Present(("الكمية - Qty", totalQ), ("الصافي - Net", dueAmount), ("الضريبة - Tax", totTax), ("الخصم - Discount", totDis))),
+                ("القيد - Entry", Present(("مدين - Debit", debit), ("دائن - Credit", credit))),
             };
             tabs.AddRange(extra);
             while (tabs.Count < 5)
                 tabs.Add(("-", new (string, Control)[0]));
-            tabs.Add(("قيود منفصلة - Separate entries", new (string, Control)[] { (null, gaidTax), (null, gaidDis) }));
+            tabs.Add(("قيود منفصلة - Separate entries", Present((null, gaidTax), (null, gaidDis))));
             return tabs.ToArray();
         }
 
@@ -170,10 +207,7 @@ namespace RalteRex.Forms
             doc.data_this = new T_INVHED();
             foreach (var field in Header)
                 if (Find(field.control) is Control box)
-                {
-                    box.Text = "";
-                    box.Tag = null;
-                }
+                    Write(box, "");
             var numbers = doc.db.T_INVHEDs.Where(h => h.InvTyp == InvTyp).Select(h => h.InvNo).ToList();
             Find("textBox_ID").Text = (numbers.Select(n => int.TryParse(n, out int no) ? no : 0).DefaultIfEmpty(0).Max() + 1).ToString();
             Find("txtGDate").Text = SharedSV.Gdate;
@@ -251,13 +285,15 @@ namespace RalteRex.Forms
         public void Totals()
         {
             double qty = 0, discount = 0, tax = 0, net = 0;
+            bool taxed = Find("txtTotTax") != null;
             for (int r = 1; r <= LastDataRow(); r++)
             {
                 double amount = Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 8)) - Number(grid.GetData(r, 9));
+                double lineTax = taxed ? amount * Number(grid.GetData(r, 31)) / 100 : 0;
                 qty += Number(grid.GetData(r, 7));
                 discount += Number(grid.GetData(r, 9));
-                tax += amount * Number(grid.GetData(r, 31)) / 100;
-                net += amount + amount * Number(grid.GetData(r, 31)) / 100;
+                tax += lineTax;
+                net += amount + lineTax;
             }
             SetValue("txtTotalQ", qty);
             SetValue("txtTotDis", discount);
@@ -285,7 +321,10 @@ namespace RalteRex.Forms
             SharedSV.InvTyp = InvTyp;
             grid.EndEdit();
             for (int r = 1; r <= LastDataRow(); r++)
+            {
                 grid.SetData(r, 12, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 11)));
+                grid.SetData(r, 38, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 8)));
+            }
             Totals();
             if (!checks())
                 return false;
@@ -297,13 +336,13 @@ namespace RalteRex.Forms
             doc.db.T_INVDETs.DeleteAllOnSubmit(saved);
             foreach (var field in Header)
                 if (Find(field.control) is Control box)
-                    field.set(head, field.control == "txtDebit1" ? Convert.ToString(box.Tag) : box.Text);
+                    field.set(head, Read(box));
             head.InvTyp = InvTyp;
             head.IfDel = 0;
             head.InvNet = ((DoubleInput)Find("txtDueAmountLoc")).Value;
             head.InvQty = ((DoubleInput)Find("txtTotalQ")).Value;
-            head.InvTax = ((DoubleInput)Find("txtTotTax")).Value;
-            head.InvDisVal = ((DoubleInput)Find("txtTotDis")).Value;
+            head.InvTax = (Find("txtTotTax") as DoubleInput)?.Value;
+            head.InvDisVal = (Find("txtTotDis") as DoubleInput)?.Value;
             var lines = new List<T_INVDET>();
             for (int r = 1; r <= LastDataRow(); r++)
             {
@@ -355,11 +394,7 @@ namespace RalteRex.Forms
             doc.State = FormState.Edit;
             foreach (var field in Header)
                 if (Find(field.control) is Control box)
-                {
-                    box.Text = field.get(head);
-                    if (field.control == "txtDebit1")
-                        box.Tag = box.Text;
-                }
+                    Write(box, field.get(head));
             setLines(head.T_INVDETs.OrderBy(d => d.InvSer).ToList());
             grid.Rows.Count = LastDataRow() + 2;
             Totals();

@@ -28,6 +28,9 @@ namespace RalteRex
             new parameterws("INVFrm_TransferIn") { vtitle = "تحويل وارد - Transfer in", invtype = 5, StockOnly = true },
             new parameterws("INVFrm_TransferOut") { vtitle = "تحويل صادر - Transfer out", invtype = 6, StockOnly = true },
             new parameterws("INFrm_MOpenQuantities") { vtitle = "كميات أول المدة - Opening quantities", invtype = 10, StockOnly = true },
+            new parameterws("INFrm_MPaymentOrder") { vtitle = "أمر صرف - Issue order", invtype = 17, StockOnly = true },
+            new parameterws("INFrm_MPaymentOReturn") { vtitle = "مرتجع أمر صرف - Issue order return", invtype = 20, StockOnly = true },
+            new parameterws("INFrm_Fact") { vtitle = "فاتورة بالتكلفة - Cost invoice", invtype = 11 },
         };
 
         /// <summary>Opens the screen of the clicked button with the values its parameterws gives.</summary>

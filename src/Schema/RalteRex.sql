@@ -4,6 +4,7 @@ CREATE TABLE [dbo].[T_SYSSETTING] (
     [SYSSETTING_ID] int NOT NULL PRIMARY KEY,
     [IsNotBackground] bit NULL,
     [BackgroundPic] image NULL,
+    [Seting] nvarchar(100) NULL,
     [AccSupDes] nvarchar(10) NULL,
     [AccCusDes] nvarchar(10) NULL
 )
@@ -37,6 +38,9 @@ CREATE TABLE [dbo].[T_Items] (
     [ItmTyp] int NULL,
     [ItmTax] float NULL,
     [LastCost] float NULL,
+    [AvrageCost] float NULL,
+    [StartCost] float NULL,
+    [FirstCost] float NULL,
     [DefultUnit] int NULL,
     [Price1] float NULL,
     [Price2] float NULL,
@@ -68,7 +72,10 @@ CREATE TABLE [dbo].[T_INVHED] (
     [StoreNo] nvarchar(20) NULL,
     [StoreNoTo] nvarchar(20) NULL,
     [DebitAcc] nvarchar(30) NULL,
-    [CreditAcc] nvarchar(30) NULL
+    [CreditAcc] nvarchar(30) NULL,
+    [MndNo] int NULL,
+    [CusVenNo] nvarchar(30) NULL,
+    [InvSide] int NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVDET] (
@@ -128,6 +135,12 @@ CREATE TABLE [dbo].[T_INVSETTING] (
     [InvSetting] nvarchar(50) NULL
 )
 GO
+CREATE TABLE [dbo].[T_Mndob] (
+    [Mnd_ID] int NOT NULL PRIMARY KEY,
+    [Arb_Des] nvarchar(100) NULL,
+    [Eng_Des] nvarchar(100) NULL
+)
+GO
 CREATE TABLE [dbo].[T_EmpDocs] (
     [EmpDoc_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [EmpNo] nvarchar(20) NULL,
@@ -135,10 +148,13 @@ CREATE TABLE [dbo].[T_EmpDocs] (
     [DocEnd] nvarchar(10) NULL
 )
 GO
-INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground], [AccSupDes], [AccCusDes]) VALUES (1, 0, N'', N'')
+INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground], [Seting], [AccSupDes], [AccCusDes]) VALUES (1, 0, N'0000000000000000000000000000000000000000', N'', N'')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (5, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (6, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (10, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (11, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (17, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (20, N'0000000000')
 INSERT INTO [dbo].[T_Users] ([UsrNo], [UsrNamA], [UsrNamE]) VALUES (1, N'المدير', N'Admin')
 INSERT INTO [dbo].[T_Permissions] ([UsrNo], [PassQty]) VALUES (1, N'0000000000000000000000000000000000000000')
 INSERT INTO [dbo].[T_Branch] ([Branch_ID], [Branch_no], [Branch_Name], [Branch_NameE]) VALUES (1, N'1', N'الفرع الرئيسي', N'Main branch')

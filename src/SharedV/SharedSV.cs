@@ -26,6 +26,7 @@ namespace RalteRex.SharedV
         public static string UserPassQty = "";
         public static int InvTyp;
         public static int SSSTyp;
+        public static string SSSLev = "";
         public static string SFrmTyp = "";
         public static ClsTString TString = new ClsTString();
         public static ClsDebLog DebLog = new ClsDebLog();

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -21,6 +22,35 @@ namespace RalteRex.DbClasses.linqC
         public T_INVHED StockInvHead(int invTyp, string invNo)
         {
             return T_INVHEDs.FirstOrDefault(h => h.InvTyp == invTyp && h.InvNo == invNo) ?? new T_INVHED { InvNo = "" };
+        }
+    
+        /// <summary>True when the store holds at least qty of the item.</summary>
+        public bool StockStoreMnd(string itmNo, double qty, int storeNo)
+        {
+            return (T_STKSQTies.Where(s => s.itmNo == itmNo && s.storeNo == storeNo).Sum(s => s.stkQty) ?? 0) >= qty;
+        }
+
+        /// <summary>
+        /// What the lines of documents (not deleted) chosen by holder hold of an item from a store:
+        /// issued (17) less returned (20), less sold (1) plus returned sales (3).
+        /// </summary>
+        private double Held(string itmNo, int storeNo, System.Linq.Expressions.Expression<Func<T_INVDET, bool>> holder)
+        {
+            var lines = T_INVDETs.Where(holder).Where(d => d.ItmNo == itmNo && d.StoreNo == storeNo && d.T_INVHED.IfDel == 0);
+            double Sum(int invTyp) => Math.Abs(lines.Where(d => d.T_INVHED.InvTyp == invTyp).Sum(d => d.RealQty) ?? 0);
+            return Sum(17) - Sum(20) - Sum(1) + Sum(3);
+        }
+
+        /// <summary>True when the representative holds at least qty of the item from the store, counting num (what the document being edited already returned) as held.</summary>
+        public bool StockStoreMndReturn(string itmNo, int mndNo, double qty, int storeNo, double num)
+        {
+            return Held(itmNo, storeNo, d => d.T_INVHED.MndNo == mndNo) + num >= qty;
+        }
+
+        /// <summary>The same for a customer or supplier account.</summary>
+        public bool StockStoreCustReturn(string itmNo, string custNo, double qty, int storeNo, double num)
+        {
+            return Held(itmNo, storeNo, d => d.T_INVHED.CusVenNo == custNo) + num >= qty;
         }
     }
 }

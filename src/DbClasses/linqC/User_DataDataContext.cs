@@ -25,6 +25,7 @@ namespace RalteRex.DbClasses.linqC
         public Table<T_EmpDoc> T_EmpDocs => GetTable<T_EmpDoc>();
         public Table<T_AccDef> T_AccDefs => GetTable<T_AccDef>();
         public Table<T_INVSETTING> T_INVSETTINGs => GetTable<T_INVSETTING>();
+        public Table<T_Mndob> T_Mndobs => GetTable<T_Mndob>();
     }
 
     [Table(Name = "dbo.T_Branch")]
@@ -68,6 +69,10 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Image", UpdateCheck = UpdateCheck.Never, CanBeNull = true)]
         public Binary BackgroundPic { get; set; }
+
+        /// <summary>The system's switches, one flag a position ("1" on).</summary>
+        [Column(DbType = "NVarChar(100)")]
+        public string Seting { get; set; }
 
         /// <summary>The fiscal year's first day ("yyyy/MM/dd").</summary>
         [Column(DbType = "NVarChar(10)")]
@@ -120,6 +125,15 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Float")]
         public double? LastCost { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? AvrageCost { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? StartCost { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? FirstCost { get; set; }
 
         [Column(DbType = "Int")]
         public int? DefultUnit { get; set; }
@@ -206,6 +220,16 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(30)")]
         public string CreditAcc { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? MndNo { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string CusVenNo { get; set; }
+
+        /// <summary>Whom the document is for: 0 a representative, 1 a customer or supplier.</summary>
+        [Column(DbType = "Int")]
+        public int? InvSide { get; set; }
 
         private EntitySet<T_INVDET> _T_INVDETs;
 
@@ -409,5 +433,18 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(50)")]
         public string InvSetting { get; set; }
+    }
+
+    [Table(Name = "dbo.T_Mndob")]
+    public partial class T_Mndob
+    {
+        [Column(DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        public int Mnd_ID { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string Arb_Des { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string Eng_Des { get; set; }
     }
 }
