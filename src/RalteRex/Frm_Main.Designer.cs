@@ -61,7 +61,7 @@ namespace RalteRex
             // panel_Screens: the settings menu, the branch, then one button a screen
             //
             this.panel_Screens.Dock = System.Windows.Forms.DockStyle.Top;
-            this.panel_Screens.Height = 50;
+            this.panel_Screens.AutoSize = true;
             this.panel_Screens.Name = "panel_Screens";
             this.panel_Screens.Controls.Add(this.radialMenu_Setting);
             this.panel_Screens.Controls.Add(this.bubbleButton_SelectBranch);
@@ -77,6 +77,7 @@ namespace RalteRex
             this.ClientSize = new System.Drawing.Size(1000, 650);
             this.Controls.Add(this.panel_Screens);
             this.IsMdiContainer = true;
+            this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.Name = "Frm_Main";
             this.Text = "RalteRex";
             this.ResumeLayout(false);
