@@ -6,39 +6,18 @@ using RalteRex.SharedV;
 using DevComponents.DotNetBar;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
-using RalteRex.PrintV;
-using DevComponents.TreeGX;
-using DevComponents.DotNetBar.SuperGrid;
-using System.Windows.Controls;
-using DevComponents.DotNetBar.SuperGrid.Style;
 using C1.Win.C1FlexGrid;
 using System.Web;
-using Spire.Pdf;
 using System.Runtime.Remoting.Messaging;
 using System.Data.Linq.SqlClient;
-using SpreadsheetGear;
-using DevComponents.DotNetBar.Rendering;
 using System.Data.SqlClient;
-using RalteRex.PARAMETR;
-using C1.Win.C1FlexGrid.Util;
 using System.Data.Linq;
-using System.ServiceProcess;
-using SDKNETFrameWorkLib;
 using System.Net.Mail;
-using RalteRex.SClasses;
-using Spire.Barcode;
 using RalteRex.Properties;
-using System.Web.UI;
-using System.Net.Http;
-using FRK;
-using DevComponents.DotNetBar.Controls;
-using PharmacyIntegrationTrack.WebServices;
 using System.Security.Principal;
 using Microsoft.Win32;
 using System.Xml.Serialization;
-using C1.Win.C1FlexGrid.Data;
 using System.Security.Cryptography;
-using ThoughtWorks.QRCode.Codec;
 
 namespace RalteRex.Forms
 {
@@ -78,7 +57,7 @@ namespace RalteRex.Forms
                 ValidData = false;
             }
 
-            else if (((this.txtPaymentLoc.Value + this.doubleInput_NetWorkLoc.Value + this.doubleInput_CreditLoc.Value) != this.txtTotalAmLoc.Value))
+            else if (Math.Round(this.txtPaymentLoc.Value + this.doubleInput_NetWorkLoc.Value + this.doubleInput_CreditLoc.Value, 2) != Math.Round(this.txtTotalAmLoc.Value, 2))
             {
                 MessageBox.Show(LangArEn == 0 ? "يجب ان يكون مجموع المدفوعات النقدية والآجلة مساوية لصافي الفاتورة .. يرجى التاكد من المدفوعات!" : "You must be the total cash payments and futures is equal to the net invoice .. Please confirm the payments!", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // Tab index 1 holds the payment fields, so switching to it shows the user the
@@ -111,7 +90,7 @@ namespace RalteRex.Forms
                     T_INVHED _INVHED = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
                     if ((!string.IsNullOrEmpty(_INVHED.InvNo) || _INVHED.InvHed_ID > 0) && _INVHED.InvHed_ID != data_this.InvHed_ID)
                     {
-                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         this.textBox_ID.Focus();
                         ValidData = false;
                         goto amr;

@@ -1,17 +1,7 @@
 using C1.Win.C1FlexGrid;
-using C1.Win.C1FlexGrid.Util;
-using C1.Win.C1TrueDBGrid;
 using DevComponents.DotNetBar;
-using DevComponents.DotNetBar.SuperGrid;
 using DevComponents.Editors;
-using FastReport;
-using FRK;
-using JacksiroKe.MdiTabCtrl;
-using QRCoder;
-using SDKNETFrameWorkLib;
-using Syn.Bll;
 using RalteRex.DbClasses.linqC;
-using RalteRex.SharedC;
 using RalteRex.SharedV;
 using System;
 using System.Collections.Generic;
@@ -20,10 +10,6 @@ using System.Data.Linq;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using ThoughtWorks.QRCode.Codec;
-using ThoughtWorks.QRCode.Codec.Data;
-using ThoughtWorks.QRCode.Codec.Util;
-using zatca;
 using Application = System.Windows.Forms.Application;
 using Image = System.Drawing.Image;
 using Regex = System.Text.RegularExpressions.Regex;
@@ -92,7 +78,7 @@ namespace RalteRex.Forms
                     // only when it belongs to a different header ID than the one being edited.
                     if ((string.IsNullOrEmpty(t.InvNo) == false || t.InvHed_ID > 0) && !(t.InvHed_ID == this.data_this.InvHed_ID))
                     {
-                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         this.textBox_ID.Focus();
                         _bolret = false;
                         goto rety;

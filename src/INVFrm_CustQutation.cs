@@ -2,14 +2,7 @@ using System;
 using System.Windows.Forms;
 using RalteRex.SharedV;
 using RalteRex;
-using System.Text.Json;
-using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Views.Grid;
 using Microsoft.Win32;
-using DevExpress.XtraEditors;
-using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.Base;
-using DevComponents.DotNetBar.SuperGrid;
 
 namespace RalteRex.Forms
 {

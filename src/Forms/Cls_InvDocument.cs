@@ -31,7 +31,7 @@ namespace RalteRex.Forms
     public class Cls_InvDocument
     {
         /// <summary>How each invoice type moves the stock of its lines' stores: +1 in, -1 out.</summary>
-        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 5, 1 }, { 6, -1 }, { 10, 1 }, { 17, -1 }, { 20, 1 } };
+        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 4, -1 }, { 5, 1 }, { 6, -1 }, { 10, 1 }, { 17, -1 }, { 20, 1 } };
 
         /// <summary>The header boxes and the T_INVHED columns that keep them.</summary>
         private static readonly (string control, Func<T_INVHED, string> get, Action<T_INVHED, string> set)[] Header =
@@ -46,13 +46,26 @@ namespace RalteRex.Forms
             ("txtCustNo", h => h.CusVenNo, (h, v) => h.CusVenNo = v),
             ("CmbLegate", h => Convert.ToString(h.MndNo), (h, v) => h.MndNo = int.TryParse(v, out int no) ? no : (int?)null),
             ("CmbInvSide", h => Convert.ToString(h.InvSide), (h, v) => h.InvSide = int.TryParse(v, out int side) ? side : (int?)null),
+            ("txtCustNo2", h => h.CusVenNo2, (h, v) => h.CusVenNo2 = v),
+            ("checkBox_Chash", h => Convert.ToString(h.IsCash ?? 1), (h, v) => h.IsCash = v == "1" ? 1 : 0),
+            ("txtPaymentLoc", h => Text(h.CashPay), (h, v) => h.CashPay = Number(v)),
+            ("doubleInput_NetWorkLoc", h => Text(h.NetworkPay), (h, v) => h.NetworkPay = Number(v)),
+            ("doubleInput_CreditLoc", h => Text(h.CreditPay), (h, v) => h.CreditPay = Number(v)),
+            ("txtTotCostLocExtrnal", h => Text(h.CostExternal), (h, v) => h.CostExternal = Number(v)),
         };
+
+        private static string Text(double? value)
+        {
+            return Convert.ToString(value ?? 0, CultureInfo.InvariantCulture);
+        }
 
         /// <summary>A header box's value: a list's chosen value (its index when it has no data source), the account number that txtDebit1 keeps in Tag, or the text.</summary>
         private static string Read(Control box)
         {
             if (box is ComboBox list)
                 return list.DataSource != null ? Convert.ToString(list.SelectedValue) : list.SelectedIndex.ToString();
+            if (box is CheckBox check)
+                return check.Checked ? "1" : "0";
             return box.Name == "txtDebit1" ? Convert.ToString(box.Tag) : box.Text;
         }
 
@@ -66,6 +79,11 @@ namespace RalteRex.Forms
                         index = i;
                 if (list.Items.Count > 0)
                     list.SelectedIndex = index;
+                return;
+            }
+            if (box is CheckBox check)
+            {
+                check.Checked = value != "0";
                 return;
             }
             box.Text = value;
@@ -112,6 +130,11 @@ namespace RalteRex.Forms
             };
             Find("button_New").Click += (s, e) => New();
             Find("button_Save").Click += (s, e) => Save();
+            if (Find("checkBox_Chash") is CheckBox cashBox && Find("checkBox_Credit") is CheckBox creditBox)
+            {
+                cashBox.CheckedChanged += (s, e) => { creditBox.Checked = !cashBox.Checked; Recalculate(); };
+                creditBox.CheckedChanged += (s, e) => cashBox.Checked = !creditBox.Checked;
+            }
             form.Load += (s, e) => New();
         }
 
@@ -228,7 +251,7 @@ namespace RalteRex.Forms
             grid.SetData(row, 38, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 8)));
             if (row == grid.Rows.Count - 1 && !string.IsNullOrEmpty(Convert.ToString(grid.GetData(row, 1))))
                 grid.Rows.Count++;
-            Totals();
+            Recalculate();
         }
 
         /// <summary>The stock of an item in a store.</summary>
@@ -295,10 +318,30 @@ namespace RalteRex.Forms
                 tax += lineTax;
                 net += amount + lineTax;
             }
+            double cost = 0;
+            for (int r = 1; r <= LastDataRow(); r++)
+                cost += Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 10));
+            SetValue("txtInvCost", cost);
+            SetValue("txtTotalAmLoc", net);
             SetValue("txtTotalQ", qty);
             SetValue("txtTotDis", discount);
             SetValue("txtTotTax", tax);
             SetValue("txtDueAmountLoc", net);
+        }
+
+        /// <summary>
+        /// The totals after a line or the payment mode changed, and on a screen with payments the
+        /// split: what the network box does not pay goes to the cash box of a cash document or the
+        /// credit box of a credit one.
+        /// </summary>
+        private void Recalculate()
+        {
+            Totals();
+            if (!(Find("checkBox_Chash") is CheckBox cash) || !(Find("doubleInput_CreditLoc") is DoubleInput credit))
+                return;
+            double rest = Math.Round(((DoubleInput)Find("txtTotalAmLoc")).Value - ((DoubleInput)Find("doubleInput_NetWorkLoc")).Value, 2);
+            SetValue("txtPaymentLoc", cash.Checked ? rest : 0);
+            credit.Value = cash.Checked ? 0 : rest;
         }
 
         /// <summary>Moves the stock of the lines' stores by their quantities, each line counted with its sign (-1 takes a saved line back).</summary>

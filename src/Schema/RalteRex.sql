@@ -5,6 +5,7 @@ CREATE TABLE [dbo].[T_SYSSETTING] (
     [IsNotBackground] bit NULL,
     [BackgroundPic] image NULL,
     [Seting] nvarchar(100) NULL,
+    [LineOfInvoices] int NULL,
     [AccSupDes] nvarchar(10) NULL,
     [AccCusDes] nvarchar(10) NULL
 )
@@ -75,7 +76,13 @@ CREATE TABLE [dbo].[T_INVHED] (
     [CreditAcc] nvarchar(30) NULL,
     [MndNo] int NULL,
     [CusVenNo] nvarchar(30) NULL,
-    [InvSide] int NULL
+    [InvSide] int NULL,
+    [IsCash] int NULL,
+    [CashPay] float NULL,
+    [NetworkPay] float NULL,
+    [CreditPay] float NULL,
+    [CostExternal] float NULL,
+    [CusVenNo2] nvarchar(30) NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVDET] (
@@ -127,7 +134,8 @@ CREATE TABLE [dbo].[T_AccDef] (
     [Eng_Des] nvarchar(100) NULL,
     [Lev] int NULL,
     [Sts] int NULL,
-    [MaxLemt] float NULL
+    [MaxLemt] float NULL,
+    [StopInvTyp] int NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVSETTING] (
@@ -148,9 +156,12 @@ CREATE TABLE [dbo].[T_EmpDocs] (
     [DocEnd] nvarchar(10) NULL
 )
 GO
-INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground], [Seting], [AccSupDes], [AccCusDes]) VALUES (1, 0, N'0000000000000000000000000000000000000000', N'', N'')
+INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground], [Seting], [LineOfInvoices], [AccSupDes], [AccCusDes]) VALUES (1, 0, N'0000000000000000000000000000000000000000', 100, N'', N'')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (5, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (6, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (4, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (7, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (8, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (10, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (11, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (17, N'0000000000')

@@ -24,6 +24,12 @@ namespace RalteRex.DbClasses.linqC
             return T_INVHEDs.FirstOrDefault(h => h.InvTyp == invTyp && h.InvNo == invNo) ?? new T_INVHED { InvNo = "" };
         }
     
+        /// <summary>The account numbered accDefNo, without its balance (a blank one when there is none, never null).</summary>
+        public T_AccDef StockAccDefWithOutBalance(string accDefNo)
+        {
+            return T_AccDefs.FirstOrDefault(a => a.AccDef_No == accDefNo) ?? new T_AccDef { AccDef_No = "" };
+        }
+
         /// <summary>True when the store holds at least qty of the item.</summary>
         public bool StockStoreMnd(string itmNo, double qty, int storeNo)
         {

@@ -74,6 +74,10 @@ namespace RalteRex.DbClasses.linqC
         [Column(DbType = "NVarChar(100)")]
         public string Seting { get; set; }
 
+        /// <summary>How many lines a new invoice's grid holds.</summary>
+        [Column(DbType = "Int")]
+        public int? LineOfInvoices { get; set; }
+
         /// <summary>The fiscal year's first day ("yyyy/MM/dd").</summary>
         [Column(DbType = "NVarChar(10)")]
         public string AccSupDes { get; set; }
@@ -226,6 +230,26 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(30)")]
         public string CusVenNo { get; set; }
+
+        /// <summary>1 a cash document, 0 a credit one.</summary>
+        [Column(DbType = "Int")]
+        public int? IsCash { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? CashPay { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? NetworkPay { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? CreditPay { get; set; }
+
+        /// <summary>The document's outside costs (freight and the like).</summary>
+        [Column(DbType = "Float")]
+        public double? CostExternal { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string CusVenNo2 { get; set; }
 
         /// <summary>Whom the document is for: 0 a representative, 1 a customer or supplier.</summary>
         [Column(DbType = "Int")]
@@ -416,6 +440,10 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Float")]
         public double? MaxLemt { get; set; }
+
+        /// <summary>What the account may not do: 1 pay cash, 2 buy or sell on credit.</summary>
+        [Column(DbType = "Int")]
+        public int? StopInvTyp { get; set; }
 
         /// <summary>Not columns: the account's journal totals, filled by the screens that check its limit.</summary>
         public double? Debit { get; set; }

@@ -1,0 +1,78 @@
+using C1.Win.C1FlexGrid;
+using DevComponents.DotNetBar;
+using DevComponents.Editors;
+using RalteRex.DbClasses.linqC;
+using RalteRex.SharedV;
+using SSSDateTime.Date.HijriGreg;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace RalteRex.Forms
+{
+    /// <summary>Supplier quotation (invoice type 8): prices that a supplier offers; it moves no stock.</summary>
+    public partial class INFrm_SuppQutation : IInvDocumentForm
+    {
+        private int LangArEn;
+        private User_DataDataContext dbInstance;
+        private List<string> _StorePr;
+        private T_INVSETTING _InvSetting;
+        private HijriGregDates n = new HijriGregDates();
+        private Cls_InvDocument document;
+        private T_SYSSETTING _SysSetting = SharedSV.Settings_Sys;
+
+        public FormState State { get; set; }
+
+        public T_INVHED data_this { get; set; }
+
+        public User_DataDataContext db => dbInstance ?? (dbInstance = new User_DataDataContext(SharedSV.BranchCS));
+
+        public INFrm_SuppQutation()
+        {
+            InitializeComponent();
+            document = new Cls_InvDocument(this, 8, ValidData);
+            Load += (s, e) =>
+            {
+                LangArEn = Tag is int lang ? lang : 0;
+                _InvSetting = Cls_InvDocument.InvSettingOf(db, 8);
+                _StorePr = Cls_InvDocument.StoresBarred();
+                Cls_InvDocument.FillLegates(CmbLegate, db, LangArEn);
+            };
+        }
+
+        private C1FlexGrid FlxInv = new C1FlexGrid { Name = "FlxInv" };
+        private SuperTabControl superTabControl_Info = new SuperTabControl { Name = "superTabControl_Info" };
+        private TextBox textBox_ID = new TextBox { Name = "textBox_ID", Width = 80 };
+        private TextBox txtGDate = new TextBox { Name = "txtGDate", Width = 90 };
+        private TextBox txtHDate = new TextBox { Name = "txtHDate", Width = 90 };
+        private CheckBox checkBox_Chash = new CheckBox { Name = "checkBox_Chash", Text = "نقدي - Cash", Checked = true, AutoSize = true };
+        private TextBox txtCustNo = new TextBox { Name = "txtCustNo", Width = 90 };
+        private CheckBox checkBox_Credit = new CheckBox { Name = "checkBox_Credit", Text = "آجل - Credit", AutoSize = true };
+        private DoubleInput txtPaymentLoc = new DoubleInput { Name = "txtPaymentLoc" };
+        private DoubleInput doubleInput_NetWorkLoc = new DoubleInput { Name = "doubleInput_NetWorkLoc" };
+        private DoubleInput doubleInput_CreditLoc = new DoubleInput { Name = "doubleInput_CreditLoc" };
+        private DoubleInput txtTotalAmLoc = new DoubleInput { Name = "txtTotalAmLoc", ReadOnly = true };
+        private TextBox txtCustNo2 = new TextBox { Name = "txtCustNo2", Width = 90 };
+        private ComboBox CmbLegate = new ComboBox { Name = "CmbLegate", DropDownStyle = ComboBoxStyle.DropDownList, Width = 150 };
+        private DoubleInput txtInvCost = new DoubleInput { Name = "txtInvCost", ReadOnly = true };
+        private Button button_New = new Button { Name = "button_New", Text = "جديد - New" };
+        private Button button_Save = new Button { Name = "button_Save", Text = "حفظ - Save" };
+        private DoubleInput txtTotalQ = new DoubleInput { Name = "txtTotalQ", ReadOnly = true };
+        private DoubleInput txtDueAmountLoc = new DoubleInput { Name = "txtDueAmountLoc", ReadOnly = true };
+        private DoubleInput txtTotTax = new DoubleInput { Name = "txtTotTax", ReadOnly = true };
+        private DoubleInput txtTotDis = new DoubleInput { Name = "txtTotDis", ReadOnly = true };
+        private TextBox txtDebit1 = new TextBox { Name = "txtDebit1" };
+        private TextBox txtCredit1 = new TextBox { Name = "txtCredit1" };
+        private CheckBox checkBox_CostGaidTax = new CheckBox { Name = "checkBox_CostGaidTax", Text = "قيد الضريبة - Tax entry", AutoSize = true };
+        private CheckBox checkBox_GaidDis = new CheckBox { Name = "checkBox_GaidDis", Text = "قيد الخصم - Discount entry", AutoSize = true };
+
+        private void InitializeComponent()
+        {
+            Text = "عرض سعر مورد - Supplier quotation";
+            Cls_InvDocument.Layout(this, FlxInv, superTabControl_Info,
+                new[] { ("الرقم - No", (Control)textBox_ID), ("التاريخ - Date", txtGDate), ("هجري - Hijri", txtHDate), ("المورد - Supplier", txtCustNo), ("الحساب 2 - Account 2", txtCustNo2), ("المندوب - Representative", CmbLegate), (null, checkBox_Chash), (null, checkBox_Credit), (null, button_New), (null, button_Save) },
+                Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtDebit1, txtCredit1, checkBox_CostGaidTax, checkBox_GaidDis,
+                    ("الدفع - Payment", new (string, Control)[] { ("الصافي - Net", txtTotalAmLoc), ("نقدي - Cash", txtPaymentLoc), ("شبكة - Network", doubleInput_NetWorkLoc), ("آجل - Credit", doubleInput_CreditLoc) }),
+                    ("التكلفة - Cost", new (string, Control)[] { ("التكلفة - Cost", txtInvCost) })));
+        }
+    }
+}
