@@ -1,7 +1,4 @@
 using C1.Win.C1FlexGrid;
-using Microsoft.SqlServer.Management.Smo;
-using SSS;
-using RalteRex.DBQuary;
 using RalteRex.DbClasses.linqC;
 using RalteRex.Properties;
 using RalteRex.SharedV; 
@@ -9,11 +6,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using TS_ArNum.SSSDate.ArNumbers;
 using DevComponents.DotNetBar;
-using C1.Win.C1Input;
-using C1.Win.C1BarCode;
-using RalteRex.Forms.Familys;
 
 namespace RalteRex.Forms
 {
@@ -126,7 +119,7 @@ namespace RalteRex.Forms
 
                 if ((!string.IsNullOrEmpty(theinv.InvNo) || theinv.InvHed_ID > 0) && !(theinv.InvHed_ID == data_this.InvHed_ID))
                 {
-                    MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     textBox_ID.Focus();
                     return false;
                 }

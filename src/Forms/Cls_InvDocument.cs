@@ -31,7 +31,7 @@ namespace RalteRex.Forms
     public class Cls_InvDocument
     {
         /// <summary>How each invoice type moves the stock of its lines' stores: +1 in, -1 out.</summary>
-        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 4, -1 }, { 5, 1 }, { 6, -1 }, { 10, 1 }, { 17, -1 }, { 20, 1 } };
+        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 4, -1 }, { 5, 1 }, { 6, -1 }, { 10, 1 }, { 14, -1 }, { 17, -1 }, { 20, 1 } };
 
         /// <summary>The header boxes and the T_INVHED columns that keep them.</summary>
         private static readonly (string control, Func<T_INVHED, string> get, Action<T_INVHED, string> set)[] Header =
@@ -47,6 +47,8 @@ namespace RalteRex.Forms
             ("CmbLegate", h => Convert.ToString(h.MndNo), (h, v) => h.MndNo = int.TryParse(v, out int no) ? no : (int?)null),
             ("CmbInvSide", h => Convert.ToString(h.InvSide), (h, v) => h.InvSide = int.TryParse(v, out int side) ? side : (int?)null),
             ("txtCustNo2", h => h.CusVenNo2, (h, v) => h.CusVenNo2 = v),
+            ("CmbCarComp", h => h.CarComp, (h, v) => h.CarComp = v),
+            ("CmbCarType", h => h.CarType, (h, v) => h.CarType = v),
             ("checkBox_Chash", h => Convert.ToString(h.IsCash ?? 1), (h, v) => h.IsCash = v == "1" ? 1 : 0),
             ("txtPaymentLoc", h => Text(h.CashPay), (h, v) => h.CashPay = Number(v)),
             ("doubleInput_NetWorkLoc", h => Text(h.NetworkPay), (h, v) => h.NetworkPay = Number(v)),
@@ -62,7 +64,7 @@ namespace RalteRex.Forms
         /// <summary>A header box's value: a list's chosen value (its index when it has no data source), the account number that txtDebit1 keeps in Tag, or the text.</summary>
         private static string Read(Control box)
         {
-            if (box is ComboBox list)
+            if (box is ComboBox list && list.DropDownStyle == ComboBoxStyle.DropDownList)
                 return list.DataSource != null ? Convert.ToString(list.SelectedValue) : list.SelectedIndex.ToString();
             if (box is CheckBox check)
                 return check.Checked ? "1" : "0";
@@ -71,7 +73,7 @@ namespace RalteRex.Forms
 
         private static void Write(Control box, string value)
         {
-            if (box is ComboBox list)
+            if (box is ComboBox list && list.DropDownStyle == ComboBoxStyle.DropDownList)
             {
                 int index = 0;
                 for (int i = 0; i < list.Items.Count; i++)
@@ -332,13 +334,17 @@ namespace RalteRex.Forms
         /// <summary>
         /// The totals after a line or the payment mode changed, and on a screen with payments the
         /// split: what the network box does not pay goes to the cash box of a cash document or the
-        /// credit box of a credit one.
+        /// credit box of a credit one; a screen with no credit box is paid in full.
         /// </summary>
         private void Recalculate()
         {
             Totals();
-            if (!(Find("checkBox_Chash") is CheckBox cash) || !(Find("doubleInput_CreditLoc") is DoubleInput credit))
+            if (!(Find("doubleInput_CreditLoc") is DoubleInput credit))
+            {
+                SetValue("txtPaymentLoc", ((DoubleInput)Find("txtDueAmountLoc")).Value);
                 return;
+            }
+            var cash = (CheckBox)Find("checkBox_Chash");
             double rest = Math.Round(((DoubleInput)Find("txtTotalAmLoc")).Value - ((DoubleInput)Find("doubleInput_NetWorkLoc")).Value, 2);
             SetValue("txtPaymentLoc", cash.Checked ? rest : 0);
             credit.Value = cash.Checked ? 0 : rest;

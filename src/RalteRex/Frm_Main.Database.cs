@@ -34,6 +34,8 @@ namespace RalteRex
             new parameterws("INFrm_PuchaesReturn") { vtitle = "مرتجع مشتريات - Purchase return", invtype = 4 },
             new parameterws("INFrm_SuppQutation") { vtitle = "عرض سعر مورد - Supplier quotation", invtype = 8 },
             new parameterws("INVFrm_CustQutation") { vtitle = "عرض سعر عميل - Customer quotation", invtype = 7 },
+            new parameterws("CVFrm_CarFixingOrder") { vtitle = "أمر إصلاح سيارة - Car repair order", invtype = 14 },
+            new parameterws("CVFrm_CarFixingPOSOrders") { vtitle = "نقطة بيع الصيانة - Car repair POS order", invtype = 14, pos = true },
         };
 
         /// <summary>Opens the screen of the clicked button with the values its parameterws gives.</summary>
@@ -41,6 +43,7 @@ namespace RalteRex
         {
             var screen = (parameterws)((Control)sender).Tag;
             SharedSV.InvTyp = screen.invtype;
+            SharedSV._IsPOS = screen.pos;
             Form frm = (Form)Activator.CreateInstance(Type.GetType("RalteRex.Forms." + screen.name));
             frm.Text = screen.vtitle;
             frm.Tag = LangArEn;

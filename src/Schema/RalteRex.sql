@@ -34,6 +34,12 @@ CREATE TABLE [dbo].[T_Items] (
     [Arb_Des] nvarchar(100) NULL,
     [Eng_Des] nvarchar(100) NULL,
     [ReorderLevel] float NULL,
+    [ItmCat] int NULL,
+    [Unit1] int NULL,
+    [Unit2] int NULL,
+    [Unit3] int NULL,
+    [Unit4] int NULL,
+    [Unit5] int NULL,
     [ItmUnt] nvarchar(30) NULL,
     [ItmUntE] nvarchar(30) NULL,
     [ItmTyp] int NULL,
@@ -82,7 +88,9 @@ CREATE TABLE [dbo].[T_INVHED] (
     [NetworkPay] float NULL,
     [CreditPay] float NULL,
     [CostExternal] float NULL,
-    [CusVenNo2] nvarchar(30) NULL
+    [CusVenNo2] nvarchar(30) NULL,
+    [CarComp] nvarchar(50) NULL,
+    [CarType] nvarchar(50) NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVDET] (
@@ -130,6 +138,8 @@ CREATE TABLE [dbo].[T_GDDET] (
 GO
 CREATE TABLE [dbo].[T_AccDef] (
     [AccDef_No] nvarchar(30) NOT NULL PRIMARY KEY,
+    [AccDef_ID] int IDENTITY(1,1) NOT NULL,
+    [Mobile] nvarchar(30) NULL,
     [Arb_Des] nvarchar(100) NULL,
     [Eng_Des] nvarchar(100) NULL,
     [Lev] int NULL,
@@ -149,6 +159,18 @@ CREATE TABLE [dbo].[T_Mndob] (
     [Eng_Des] nvarchar(100) NULL
 )
 GO
+CREATE TABLE [dbo].[T_CATEGORY] (
+    [CAT_ID] int NOT NULL PRIMARY KEY,
+    [CAT_No] nvarchar(20) NULL,
+    [Arb_Des] nvarchar(100) NULL
+)
+GO
+CREATE TABLE [dbo].[T_Unit] (
+    [Unit_ID] int NOT NULL PRIMARY KEY,
+    [Arb_Des] nvarchar(50) NULL,
+    [Eng_Des] nvarchar(50) NULL
+)
+GO
 CREATE TABLE [dbo].[T_EmpDocs] (
     [EmpDoc_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [EmpNo] nvarchar(20) NULL,
@@ -164,6 +186,7 @@ INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (7, N'0000000000
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (8, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (10, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (11, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (14, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (17, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (20, N'0000000000')
 INSERT INTO [dbo].[T_Users] ([UsrNo], [UsrNamA], [UsrNamE]) VALUES (1, N'المدير', N'Admin')

@@ -28,6 +28,9 @@ namespace RalteRex.SharedV
         public static int SSSTyp;
         public static string SSSLev = "";
         public static string SFrmTyp = "";
+        public static int AccTyp;
+        public static bool _IsPOS;
+        public static string CurrentLang = "0";
         public static ClsTString TString = new ClsTString();
         public static ClsDebLog DebLog = new ClsDebLog();
 

@@ -1,5 +1,6 @@
 // Stand-ins for DevComponents DotNetBar editors and containers (a vendor library that no registry
-// serves): a number box, a tab control and an on/off switch, each a plain WinForms control.
+// serves): a number box, a tab control, an on/off switch and a text box with a button, each a plain
+// WinForms control.
 using System;
 using System.Globalization;
 using System.Windows.Forms;
@@ -48,6 +49,22 @@ namespace DevComponents.DotNetBar
         {
             get => Checked;
             set => Checked = value;
+        }
+    }
+}
+
+namespace DevComponents.DotNetBar.Controls
+{
+    /// <summary>Stand-in for DotNetBar's TextBoxX: a text box with a small button that raises ButtonCustomClick.</summary>
+    public class TextBoxX : System.Windows.Forms.TextBox
+    {
+        public event System.EventHandler ButtonCustomClick;
+
+        public TextBoxX()
+        {
+            var button = new System.Windows.Forms.Button { Text = "...", Dock = System.Windows.Forms.DockStyle.Right, Width = 24, Cursor = System.Windows.Forms.Cursors.Default };
+            button.Click += (s, e) => ButtonCustomClick?.Invoke(this, e);
+            Controls.Add(button);
         }
     }
 }

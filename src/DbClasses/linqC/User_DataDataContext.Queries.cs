@@ -30,6 +30,24 @@ namespace RalteRex.DbClasses.linqC
             return T_AccDefs.FirstOrDefault(a => a.AccDef_No == accDefNo) ?? new T_AccDef { AccDef_No = "" };
         }
 
+        /// <summary>The account whose id is accDefId.</summary>
+        public T_AccDef StockAccDefs(int accDefId)
+        {
+            return T_AccDefs.First(a => a.AccDef_ID == accDefId);
+        }
+
+        /// <summary>The account numbered accNo (a blank one when there is none, never null).</summary>
+        public T_AccDef SelectAccRootByCode(string accNo)
+        {
+            return StockAccDefWithOutBalance(accNo);
+        }
+
+        /// <summary>The items that have a unit, by category, with their units and category.</summary>
+        public IEnumerable<T_Item> StockItemListcat()
+        {
+            return T_Items.Where(i => i.Unit1 != null).OrderBy(i => i.ItmCat).ThenBy(i => i.Itm_No).ToList();
+        }
+
         /// <summary>True when the store holds at least qty of the item.</summary>
         public bool StockStoreMnd(string itmNo, double qty, int storeNo)
         {

@@ -26,6 +26,8 @@ namespace RalteRex.DbClasses.linqC
         public Table<T_AccDef> T_AccDefs => GetTable<T_AccDef>();
         public Table<T_INVSETTING> T_INVSETTINGs => GetTable<T_INVSETTING>();
         public Table<T_Mndob> T_Mndobs => GetTable<T_Mndob>();
+        public Table<T_CATEGORY> T_CATEGORies => GetTable<T_CATEGORY>();
+        public Table<T_Unit> T_Units => GetTable<T_Unit>();
     }
 
     [Table(Name = "dbo.T_Branch")]
@@ -114,6 +116,83 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Float")]
         public double? ReorderLevel { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? ItmCat { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Unit1 { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Unit2 { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Unit3 { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Unit4 { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Unit5 { get; set; }
+
+        private EntityRef<T_Unit> _T_Unit = default(EntityRef<T_Unit>);
+
+        /// <summary>The item's unit 1.</summary>
+        [Association(Storage = "_T_Unit", ThisKey = "Unit1", OtherKey = "Unit_ID", IsForeignKey = true)]
+        public T_Unit T_Unit
+        {
+            get { return _T_Unit.Entity; }
+            set { _T_Unit.Entity = value; }
+        }
+
+        private EntityRef<T_Unit> _T_Unit1 = default(EntityRef<T_Unit>);
+
+        /// <summary>The item's unit 2.</summary>
+        [Association(Storage = "_T_Unit1", ThisKey = "Unit2", OtherKey = "Unit_ID", IsForeignKey = true)]
+        public T_Unit T_Unit1
+        {
+            get { return _T_Unit1.Entity; }
+            set { _T_Unit1.Entity = value; }
+        }
+
+        private EntityRef<T_Unit> _T_Unit2 = default(EntityRef<T_Unit>);
+
+        /// <summary>The item's unit 3.</summary>
+        [Association(Storage = "_T_Unit2", ThisKey = "Unit3", OtherKey = "Unit_ID", IsForeignKey = true)]
+        public T_Unit T_Unit2
+        {
+            get { return _T_Unit2.Entity; }
+            set { _T_Unit2.Entity = value; }
+        }
+
+        private EntityRef<T_Unit> _T_Unit3 = default(EntityRef<T_Unit>);
+
+        /// <summary>The item's unit 4.</summary>
+        [Association(Storage = "_T_Unit3", ThisKey = "Unit4", OtherKey = "Unit_ID", IsForeignKey = true)]
+        public T_Unit T_Unit3
+        {
+            get { return _T_Unit3.Entity; }
+            set { _T_Unit3.Entity = value; }
+        }
+
+        private EntityRef<T_Unit> _T_Unit4 = default(EntityRef<T_Unit>);
+
+        /// <summary>The item's unit 5.</summary>
+        [Association(Storage = "_T_Unit4", ThisKey = "Unit5", OtherKey = "Unit_ID", IsForeignKey = true)]
+        public T_Unit T_Unit4
+        {
+            get { return _T_Unit4.Entity; }
+            set { _T_Unit4.Entity = value; }
+        }
+
+        private EntityRef<T_CATEGORY> _T_CATEGORY = default(EntityRef<T_CATEGORY>);
+
+        [Association(Storage = "_T_CATEGORY", ThisKey = "ItmCat", OtherKey = "CAT_ID", IsForeignKey = true)]
+        public T_CATEGORY T_CATEGORY
+        {
+            get { return _T_CATEGORY.Entity; }
+            set { _T_CATEGORY.Entity = value; }
+        }
 
         [Column(DbType = "NVarChar(30)")]
         public string ItmUnt { get; set; }
@@ -250,6 +329,12 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(30)")]
         public string CusVenNo2 { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string CarComp { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string CarType { get; set; }
 
         /// <summary>Whom the document is for: 0 a representative, 1 a customer or supplier.</summary>
         [Column(DbType = "Int")]
@@ -426,6 +511,12 @@ namespace RalteRex.DbClasses.linqC
         [Column(DbType = "NVarChar(30) NOT NULL", IsPrimaryKey = true, CanBeNull = false)]
         public string AccDef_No { get; set; }
 
+        [Column(DbType = "Int NOT NULL IDENTITY", IsDbGenerated = true, AutoSync = AutoSync.OnInsert)]
+        public int AccDef_ID { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string Mobile { get; set; }
+
         [Column(DbType = "NVarChar(100)")]
         public string Arb_Des { get; set; }
 
@@ -473,6 +564,32 @@ namespace RalteRex.DbClasses.linqC
         public string Arb_Des { get; set; }
 
         [Column(DbType = "NVarChar(100)")]
+        public string Eng_Des { get; set; }
+    }
+
+    [Table(Name = "dbo.T_CATEGORY")]
+    public partial class T_CATEGORY
+    {
+        [Column(DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        public int CAT_ID { get; set; }
+
+        [Column(DbType = "NVarChar(20)")]
+        public string CAT_No { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string Arb_Des { get; set; }
+    }
+
+    [Table(Name = "dbo.T_Unit")]
+    public partial class T_Unit
+    {
+        [Column(DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        public int Unit_ID { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string Arb_Des { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
         public string Eng_Des { get; set; }
     }
 }

@@ -1,0 +1,89 @@
+using RalteRex.SharedV;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace RalteRex.Forms
+{
+    /// <summary>
+    /// Lists the rows of the table that SharedSV.SFrmTyp names, with the columns that it is given,
+    /// and hands back the chosen row: SerachNo, its first column, and Serach_No, its key ("" when
+    /// nothing is chosen).
+    /// </summary>
+    public partial class SFrm_Search : Form
+    {
+        /// <summary>A column of the list: its Arabic and English captions, and whether it is shown.</summary>
+        public class SColumnDictinary
+        {
+            public string AText;
+            public string EText;
+            public bool IfDefault;
+
+            public SColumnDictinary(string aText, string eText, bool ifDefault, string format = "")
+            {
+                AText = aText;
+                EText = eText;
+                IfDefault = ifDefault;
+            }
+        }
+
+        /// <summary>The table and key column of each search kind.</summary>
+        private static readonly Dictionary<string, (string table, string key)> Kinds = new Dictionary<string, (string, string)>
+        {
+            { "T_AccDef", ("T_AccDef", "AccDef_ID") },
+            { "AccDefID_Setting", ("T_AccDef", "AccDef_ID") },
+        };
+
+        public Dictionary<string, SColumnDictinary> columns_Names_visible = new Dictionary<string, SColumnDictinary>();
+        public string SerachNo = "";
+        public string Serach_No = "";
+
+        private TextBox textBox_Filter = new TextBox { Dock = DockStyle.Top };
+        private DataGridView dataGridView_Rows = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
+        private Button button_Choose = new Button { Dock = DockStyle.Bottom, Text = "اختيار - Choose" };
+        private DataTable rows = new DataTable();
+
+        public SFrm_Search()
+        {
+            Text = "بحث - Search";
+            Width = 600;
+            Height = 400;
+            Controls.Add(dataGridView_Rows);
+            Controls.Add(textBox_Filter);
+            Controls.Add(button_Choose);
+            Load += SFrm_Search_Load;
+            textBox_Filter.TextChanged += (s, e) => rows.DefaultView.RowFilter = string.Join(" OR ", columns_Names_visible.Keys.Select(c => "Convert([" + c + "], 'System.String') LIKE '%" + textBox_Filter.Text.Replace("'", "''").Replace("[", "[[]").Replace("%", "[%]").Replace("*", "[*]") + "%'"));
+            button_Choose.Click += (s, e) => Choose();
+            dataGridView_Rows.CellDoubleClick += (s, e) => Choose();
+        }
+
+        private void SFrm_Search_Load(object sender, EventArgs e)
+        {
+            var (table, key) = Kinds[SharedSV.SFrmTyp];
+            var columns = columns_Names_visible.Keys.Concat(new[] { key }).Distinct().Select(c => "[" + c + "]");
+            using (var adapter = new SqlDataAdapter("SELECT " + string.Join(", ", columns) + " FROM [" + table + "]", SharedSV.BranchCS))
+                adapter.Fill(rows);
+            dataGridView_Rows.DataSource = rows.DefaultView;
+            bool arabic = !(Tag is int lang) || lang == 0;
+            foreach (DataGridViewColumn column in dataGridView_Rows.Columns)
+            {
+                column.Visible = columns_Names_visible.TryGetValue(column.Name, out SColumnDictinary shown) && shown.IfDefault;
+                if (shown != null)
+                    column.HeaderText = arabic ? shown.AText : shown.EText;
+            }
+        }
+
+        private void Choose()
+        {
+            if (dataGridView_Rows.CurrentRow == null)
+                return;
+            var row = ((DataRowView)dataGridView_Rows.CurrentRow.DataBoundItem).Row;
+            SerachNo = Convert.ToString(row[0]);
+            Serach_No = Convert.ToString(row[Kinds[SharedSV.SFrmTyp].key]);
+            DialogResult = DialogResult.OK;
+        }
+    }
+}
