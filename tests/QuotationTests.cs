@@ -110,7 +110,7 @@ namespace RalteRex.Tests
             finally
             {
                 SharedSV.Settings_Sys.Seting = seting;
-                File.Delete(script);
+                Directory.Delete(Path.GetDirectoryName(script), true);
             }
         }
 
