@@ -120,7 +120,7 @@ namespace RalteRex.Forms
             string[] captions = { "م", "رقم الصنف - Item", "الصنف", "الوحدة - Unit", "Item", "Unit", "المستودع - Store", "الكمية - Qty", "السعر - Price", "الخصم - Disc." };
             for (int c = 0; c < grid.Cols.Count; c++)
             {
-                grid.Cols[c].Caption = c < captions.Length ? captions[c] : c == 27 ? "الصلاحية - Expiry" : c == 35 ? "التشغيلة - Batch" : c.ToString();
+                grid.Cols[c].Caption = c < captions.Length ? captions[c] : c == 12 ? "الكمية بالوحدة الصغرى - Base qty" : c == 24 ? "المخزون - Stock" : c == 27 ? "الصلاحية - Expiry" : c == 35 ? "التشغيلة - Batch" : c.ToString();
                 grid.Cols[c].Visible = c < captions.Length || c == 12 || c == 24 || c == 27 || c == 35;
                 grid.Cols[c].AllowEditing = c == 1 || c == 6 || c == 7 || c == 8 || c == 9 || c == 27 || c == 35;
             }
@@ -180,6 +180,7 @@ namespace RalteRex.Forms
                 return panel;
             }
             form.Size = new System.Drawing.Size(1000, 600);
+            form.WindowState = FormWindowState.Maximized;
             grid.Dock = DockStyle.Fill;
             tabs.Dock = DockStyle.Bottom;
             tabs.Height = 110;

@@ -74,7 +74,7 @@ namespace RalteRex
             //
             // Frm_Main
             //
-            this.ClientSize = new System.Drawing.Size(1000, 650);
+            this.ClientSize = new System.Drawing.Size(1240, 740);
             this.Controls.Add(this.panel_Screens);
             this.IsMdiContainer = true;
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
