@@ -32,10 +32,6 @@ namespace RalteRex.Tests
             }
         }
 
-        private static T Box<T>(Form screen, string name) where T : Control
-        {
-            return (T)screen.Controls.Find(name, true)[0];
-        }
 
         [Fact]
         public void CarRepairOrder_NeedsTheCarsMakeAndType_IsPaidInFull_AndTakesItsParts()
@@ -49,14 +45,14 @@ namespace RalteRex.Tests
                 Ui.Type(Ui.Grid(order), 1, 1, "OIL");
                 Ui.Type(Ui.Grid(order), 1, 6, "14");
                 Ui.Type(Ui.Grid(order), 1, 7, "4");
-                Assert.Equal(120, Box<DevComponents.Editors.DoubleInput>(order, "txtPaymentLoc").Value);
+                Assert.Equal(120, Ui.Box<DevComponents.Editors.DoubleInput>(order, "txtPaymentLoc").Value);
                 Assert.StartsWith("الرجاء ادخال بعض ماركات السيارات", Ui.Save(order));
-                Box<ComboBox>(order, "CmbCarComp").Text = "تويوتا";
-                Box<ComboBox>(order, "CmbCarType").Text = "كامري";
+                Ui.Box<ComboBox>(order, "CmbCarComp").Text = "تويوتا";
+                Ui.Box<ComboBox>(order, "CmbCarType").Text = "كامري";
                 Assert.Contains("Saved", Ui.Save(order));
                 Assert.Equal(before - 4, Ui.StockOf("OIL", 14));
                 using (var db = Cls_EntityConnect.dbBranchCS)
-                    Assert.Equal("كامري", db.StockInvHead(14, Box<TextBox>(order, "textBox_ID").Text).CarType);
+                    Assert.Equal("كامري", db.StockInvHead(14, Ui.Box<TextBox>(order, "textBox_ID").Text).CarType);
                 main.Close();
             }
         }
@@ -73,10 +69,10 @@ namespace RalteRex.Tests
                 Ui.Type(Ui.Grid(pos), 1, 1, "OIL");
                 Ui.Type(Ui.Grid(pos), 1, 6, "14");
                 Ui.Type(Ui.Grid(pos), 1, 7, "2");
-                Assert.Equal(60, Box<DevComponents.Editors.DoubleInput>(pos, "txtPaymentLoc").Value);
+                Assert.Equal(60, Ui.Box<DevComponents.Editors.DoubleInput>(pos, "txtPaymentLoc").Value);
 
-                var debit6 = Box<DevComponents.DotNetBar.Controls.TextBoxX>(pos, "txtDebit6");
-                Box<TabControl>(pos, "superTabControl_Info").SelectedTab = (TabPage)debit6.Parent.Parent;
+                var debit6 = Ui.Box<DevComponents.DotNetBar.Controls.TextBoxX>(pos, "txtDebit6");
+                Ui.Box<TabControl>(pos, "superTabControl_Info").SelectedTab = (TabPage)debit6.Parent.Parent;
                 Ui.Run(() => Ui.All<Button>(debit6).Single().PerformClick(), search =>
                 {
                     var grid = Ui.All<DataGridView>(search).Single();
@@ -88,10 +84,10 @@ namespace RalteRex.Tests
                 Ui.Run(() => Ui.All<Button>(debit6).Single().PerformClick());
                 Assert.Equal("", debit6.Text);
 
-                Box<TextBox>(pos, "txtCustNo").Text = "1201";
+                Ui.Box<TextBox>(pos, "txtCustNo").Text = "1201";
                 Ui.Click("Customer")(pos);
-                Assert.Equal("1201", Box<TextBox>(pos, "txtDebit5").Tag);
-                Assert.Equal("عميل الصيانة", Box<TextBox>(pos, "txtDebit5").Text);
+                Assert.Equal("1201", Ui.Box<TextBox>(pos, "txtDebit5").Tag);
+                Assert.Equal("عميل الصيانة", Ui.Box<TextBox>(pos, "txtDebit5").Text);
 
                 // The print reads its report file beside the program, as the program ships it.
                 string report = System.IO.Path.Combine(Application.StartupPath, "Rpt", "ReportsCar", "CarRepInvSal.frx");

@@ -14,16 +14,6 @@ namespace RalteRex.Tests
     [Collection("program")]
     public class DocumentTests
     {
-        private static void Stock(string item, int store, double qty)
-        {
-            using (var db = Cls_EntityConnect.dbBranchCS)
-            {
-                if (!db.T_Items.Any(i => i.Itm_No == item))
-                    db.T_Items.InsertOnSubmit(new T_Item { Itm_No = item, Arb_Des = "صنف " + item, Eng_Des = "Item " + item, ItmUnt = "حبة", ItmUntE = "Piece", Price1 = 10, DefultUnit = 1, Price2 = 0, Price3 = 0, Price4 = 0, Price5 = 0 });
-                db.T_STKSQTies.InsertOnSubmit(new T_STKSQTY { itmNo = item, storeNo = store, stkQty = qty });
-                db.SubmitChanges();
-            }
-        }
 
 
 
@@ -32,17 +22,12 @@ namespace RalteRex.Tests
             screen.Controls.Find(box, true)[0].Text = text;
         }
 
-        private static void Line(Form screen, int row, string item, string qty)
-        {
-            Ui.Type(Ui.Grid(screen), row, 1, item);
-            Ui.Type(Ui.Grid(screen), row, 7, qty);
-        }
 
 
         [Fact]
         public void TransferOut_SavesHeaderLinesAndStock_ShowsTheVoucherByItsNumber_AndEditsIt()
         {
-            Stock("OUT1", 1, 10);
+            Ui.Item("OUT1", 1, 10);
             using (var main = new Frm_Main())
             {
                 main.Show();
@@ -50,7 +35,7 @@ namespace RalteRex.Tests
                 string number = screen.Controls.Find("textBox_ID", true)[0].Text;
                 Set(screen, "txtStoreOutNo", "1");
                 Set(screen, "txtStoreInOn", "2");
-                Line(screen, 1, "OUT1", "4");
+                Ui.Line(screen, 1, "OUT1", null, "4");
                 Assert.Equal("صنف OUT1", Ui.Grid(screen).GetData(1, 2));
                 Assert.Equal(10.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
                 Assert.Contains("Saved", Ui.Save(screen));
@@ -81,14 +66,14 @@ namespace RalteRex.Tests
         [Fact]
         public void TransferOut_ValidData_RefusesEachBadVoucherWithItsMessage()
         {
-            Stock("VAL1", 1, 2);
+            Ui.Item("VAL1", 1, 2);
             string start = SharedSV.Settings_Sys.AccSupDes, end = SharedSV.Settings_Sys.AccCusDes;
             using (var main = new Frm_Main())
             {
                 main.Show();
                 var screen = Ui.Screen<INVFrm_TransferOut>(main);
                 Set(screen, "txtStoreOutNo", "1");
-                Line(screen, 1, "VAL1", "1");
+                Ui.Line(screen, 1, "VAL1", null, "1");
                 Assert.Contains("You Should Enter The Store", Ui.Save(screen));
 
                 Set(screen, "txtStoreInOn", "2");
@@ -124,7 +109,7 @@ namespace RalteRex.Tests
         [Fact]
         public void TransferOut_RefusesAStoreBarredToTheUser()
         {
-            Stock("BAR1", 3, 5);
+            Ui.Item("BAR1", 3, 5);
             using (var db = Cls_EntityConnect.dbBranchRt)
             {
                 db.T_Permissions.Single(p => p.UsrNo == 1).StorePr = "3";
@@ -138,7 +123,7 @@ namespace RalteRex.Tests
                     var screen = Ui.Screen<INVFrm_TransferOut>(main);
                     Set(screen, "txtStoreOutNo", "3");
                     Set(screen, "txtStoreInOn", "2");
-                    Line(screen, 1, "BAR1", "1");
+                    Ui.Line(screen, 1, "BAR1", null, "1");
                     Assert.StartsWith("تم حظر استخدام المستودع رقم  [ 3 ]", Ui.Save(screen));
                     main.Close();
                 }
@@ -156,20 +141,20 @@ namespace RalteRex.Tests
         [Fact]
         public void TransferIn_ReceivesNoMoreThanTheSourceStoreSent()
         {
-            Stock("IN1", 4, 10);
+            Ui.Item("IN1", 4, 10);
             using (var main = new Frm_Main())
             {
                 main.Show();
                 var sent = Ui.Screen<INVFrm_TransferOut>(main);
                 Set(sent, "txtStoreOutNo", "4");
                 Set(sent, "txtStoreInOn", "5");
-                Line(sent, 1, "IN1", "6");
+                Ui.Line(sent, 1, "IN1", null, "6");
                 Assert.Contains("Saved", Ui.Save(sent));
 
                 var received = Ui.Screen<INVFrm_TransferIn>(main);
                 Set(received, "txtStoreOutNo", "5");
                 Set(received, "txtStoreInOn", "4");
-                Line(received, 1, "IN1", "7");
+                Ui.Line(received, 1, "IN1", null, "7");
                 Assert.Contains("أكبر من إجمالي الكمية الفعلية التي تم إخراجها", Ui.Save(received));
                 Ui.Type(Ui.Grid(received), 1, 7, "6");
                 Assert.Contains("Saved", Ui.Save(received));
@@ -182,7 +167,7 @@ namespace RalteRex.Tests
         [Fact]
         public void OpeningQuantities_SavesTheStock_AndSetLinesShowsTheSavedVoucher()
         {
-            Stock("OPN1", 7, 0);
+            Ui.Item("OPN1", 7, 0);
             using (var main = new Frm_Main())
             {
                 main.Show();

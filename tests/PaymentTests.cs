@@ -20,22 +20,16 @@ namespace RalteRex.Tests
             {
                 if (!db.T_Mndobs.Any(m => m.Mnd_ID == 3))
                     db.T_Mndobs.InsertOnSubmit(new T_Mndob { Mnd_ID = 3, Arb_Des = "سالم", Eng_Des = "Salem" });
-                db.T_Items.InsertOnSubmit(new T_Item { Itm_No = item, Arb_Des = "صنف " + item, Eng_Des = "Item " + item, ItmUnt = "حبة", ItmUntE = "Piece", Price1 = 20, LastCost = lastCost, AvrageCost = 0, StartCost = 0, FirstCost = 0.5, DefultUnit = 1, Price2 = 0, Price3 = 0, Price4 = 0, Price5 = 0 });
-                db.T_STKSQTies.InsertOnSubmit(new T_STKSQTY { itmNo = item, storeNo = store, stkQty = qty });
                 db.SubmitChanges();
             }
+            Ui.Item(item, store, qty, 20, lastCost, 0.5);
         }
-
-
-
 
         private static void ToRepresentative(Form screen, string item, int store, string qty)
         {
             ((ComboBox)screen.Controls.Find("CmbInvSide", true)[0]).SelectedIndex = 0;
             ((ComboBox)screen.Controls.Find("CmbLegate", true)[0]).SelectedValue = 3;
-            Ui.Type(Ui.Grid(screen), 1, 1, item);
-            Ui.Type(Ui.Grid(screen), 1, 6, store.ToString());
-            Ui.Type(Ui.Grid(screen), 1, 7, qty);
+            Ui.Line(screen, 1, item, store, qty);
         }
 
         [Fact]

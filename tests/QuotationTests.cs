@@ -14,32 +14,13 @@ namespace RalteRex.Tests
     [Collection("program")]
     public class QuotationTests
     {
-        private static void Item(string item, int store, double qty)
-        {
-            using (var db = Cls_EntityConnect.dbBranchCS)
-            {
-                db.T_Items.InsertOnSubmit(new T_Item { Itm_No = item, Arb_Des = "صنف " + item, Eng_Des = "Item " + item, ItmUnt = "حبة", ItmUntE = "Piece", Price1 = 10, LastCost = 6, DefultUnit = 1, Price2 = 0, Price3 = 0, Price4 = 0, Price5 = 0 });
-                db.T_STKSQTies.InsertOnSubmit(new T_STKSQTY { itmNo = item, storeNo = store, stkQty = qty });
-                db.SubmitChanges();
-            }
-        }
 
-        private static void Line(Form screen, string item, int store, string qty)
-        {
-            Ui.Type(Ui.Grid(screen), 1, 1, item);
-            Ui.Type(Ui.Grid(screen), 1, 6, store.ToString());
-            Ui.Type(Ui.Grid(screen), 1, 7, qty);
-        }
 
-        private static T Box<T>(Form screen, string name) where T : Control
-        {
-            return (T)screen.Controls.Find(name, true)[0];
-        }
 
         [Fact]
         public void PurchaseReturn_PaysByTheChosenMode_TakesStockBack_AndRefusesBadPayments()
         {
-            Item("PR1", 11, 20);
+            Ui.Item("PR1", 11, 20, 10, 6);
             using (var db = Cls_EntityConnect.dbBranchCS)
             {
                 db.T_AccDefs.InsertAllOnSubmit(new[]
@@ -53,22 +34,22 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INFrm_PuchaesReturn>(main);
-                Line(screen, "PR1", 11, "3");
+                Ui.Line(screen, 1, "PR1", 11, "3");
                 Ui.Type(Ui.Grid(screen), 1, 8, "10.1");
-                Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
-                Assert.Equal(30.3, Box<DevComponents.Editors.DoubleInput>(screen, "doubleInput_CreditLoc").Value);
+                Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
+                Assert.Equal(30.3, Ui.Box<DevComponents.Editors.DoubleInput>(screen, "doubleInput_CreditLoc").Value);
                 Assert.StartsWith("لا يمكن حفظ فاتورة آجلة بدون رقم حساب المورد", Ui.Save(screen));
 
-                Box<CheckBox>(screen, "checkBox_Chash").Checked = true;
-                Box<TextBox>(screen, "txtCustNo").Text = "2202";
-                Assert.Equal(30.3, Box<DevComponents.Editors.DoubleInput>(screen, "txtPaymentLoc").Value);
+                Ui.Box<CheckBox>(screen, "checkBox_Chash").Checked = true;
+                Ui.Box<TextBox>(screen, "txtCustNo").Text = "2202";
+                Assert.Equal(30.3, Ui.Box<DevComponents.Editors.DoubleInput>(screen, "txtPaymentLoc").Value);
                 Assert.StartsWith("لا يمكن إتمام العملية .. وذلك لأن حساب المورد غير مصرح له الشراء بالنقدي", Ui.Save(screen));
 
-                Box<TextBox>(screen, "txtCustNo").Text = "2201";
-                Box<DevComponents.Editors.DoubleInput>(screen, "txtPaymentLoc").Value = 20;
+                Ui.Box<TextBox>(screen, "txtCustNo").Text = "2201";
+                Ui.Box<DevComponents.Editors.DoubleInput>(screen, "txtPaymentLoc").Value = 20;
                 Assert.StartsWith("يجب ان يكون مجموع المدفوعات النقدية والآجلة مساوية لصافي الفاتورة", Ui.Save(screen));
-                Box<DevComponents.Editors.DoubleInput>(screen, "txtPaymentLoc").Value = 10.1;
-                Box<DevComponents.Editors.DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 20.2;
+                Ui.Box<DevComponents.Editors.DoubleInput>(screen, "txtPaymentLoc").Value = 10.1;
+                Ui.Box<DevComponents.Editors.DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 20.2;
                 Assert.Contains("Saved", Ui.Save(screen));
                 Assert.Equal(17, Ui.StockOf("PR1", 11));
                 using (var db = Cls_EntityConnect.dbBranchCS)
@@ -85,7 +66,7 @@ namespace RalteRex.Tests
         [Fact]
         public void SupplierQuotation_NeedsItsRepresentativeWhenTheSettingSaysSo_SplitsLotsWithItsScript_AndMovesNoStock()
         {
-            Item("SQ1", 12, 5);
+            Ui.Item("SQ1", 12, 5, 10, 6);
             string seting = SharedSV.Settings_Sys.Seting;
             string script = Path.Combine(Application.StartupPath, "Script", "SecriptStons.dll");
             SharedSV.Settings_Sys.Seting = new string('0', 7) + "1" + new string('0', 30);
@@ -95,7 +76,7 @@ namespace RalteRex.Tests
                 {
                     main.Show();
                     var screen = Ui.Screen<INFrm_SuppQutation>(main);
-                    Line(screen, "SQ1", 12, "1250");
+                    Ui.Line(screen, 1, "SQ1", 12, "1250");
                     Assert.StartsWith("يجب تحديد المندوب", Ui.Save(screen));
                     SharedSV.Settings_Sys.Seting = seting;
 
@@ -117,13 +98,13 @@ namespace RalteRex.Tests
         [Fact]
         public void CustomerQuotation_PassesTheLicenceGate_AndIsSaved()
         {
-            Item("CQ1", 13, 5);
+            Ui.Item("CQ1", 13, 5, 10, 6);
             using (var main = new Frm_Main())
             {
                 main.Show();
                 var screen = Ui.Screen<INVFrm_CustQutation>(main);
-                Box<TextBox>(screen, "txtCustNo").Text = "1101";
-                Line(screen, "CQ1", 13, "2");
+                Ui.Box<TextBox>(screen, "txtCustNo").Text = "1101";
+                Ui.Line(screen, 1, "CQ1", 13, "2");
                 Assert.Contains("Saved", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal("1101", db.StockInvHead(7, screen.Controls.Find("textBox_ID", true)[0].Text).CusVenNo);

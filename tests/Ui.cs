@@ -104,6 +104,32 @@ namespace RalteRex.Tests
             return Seen[0];
         }
 
+        /// <summary>Adds an item with its names, units and prices, and its stock in a store, to the branch database.</summary>
+        public static void Item(string item, int store, double qty, double price = 10, double lastCost = 0, double firstCost = 0)
+        {
+            using (var db = DbClasses.Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_Items.InsertOnSubmit(new DbClasses.linqC.T_Item { Itm_No = item, Arb_Des = "صنف " + item, Eng_Des = "Item " + item, ItmUnt = "حبة", ItmUntE = "Piece", Price1 = price, LastCost = lastCost, AvrageCost = 0, StartCost = 0, FirstCost = firstCost, DefultUnit = 1, Price2 = 0, Price3 = 0, Price4 = 0, Price5 = 0 });
+                db.T_STKSQTies.InsertOnSubmit(new DbClasses.linqC.T_STKSQTY { itmNo = item, storeNo = store, stkQty = qty });
+                db.SubmitChanges();
+            }
+        }
+
+        /// <summary>Types a line into a screen's grid: the item, its store when given, and the quantity.</summary>
+        public static void Line(Form screen, int row, string item, int? store, string qty)
+        {
+            Type(Grid(screen), row, 1, item);
+            if (store != null)
+                Type(Grid(screen), row, 6, store.ToString());
+            Type(Grid(screen), row, 7, qty);
+        }
+
+        /// <summary>The control name of a screen.</summary>
+        public static T Box<T>(Form screen, string name) where T : Control
+        {
+            return (T)screen.Controls.Find(name, true)[0];
+        }
+
         /// <summary>The stock of an item in a store of the branch database.</summary>
         public static double? StockOf(string item, int store)
         {
