@@ -106,7 +106,7 @@ namespace RalteRex.Forms
         private readonly C1FlexGrid grid;
         private readonly Func<bool> checks;
         private readonly Action<List<T_INVDET>> setLines;
-        public readonly int InvTyp;
+        private readonly int InvTyp;
 
         public Cls_InvDocument(Form form, int invTyp, Func<bool> checks, Action<List<T_INVDET>> setLines = null)
         {
