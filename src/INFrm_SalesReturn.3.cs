@@ -1,8 +1,6 @@
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using DevComponents.DotNetBar.SuperGrid;
-using DevComponents.DotNetBar.SuperGrid.Style;
-using DevComponents.DotNetBar.Validator;
 using DevComponents.Editors;
 using System;
 using System.Timers;

@@ -1,14 +1,7 @@
-using DBManager;
 using DevComponents.DotNetBar;
-using Microsoft.SqlServer.Management.Smo;
-using RalteRex.BsicSetingsDB;
 using RalteRex.DbClasses.linqC;
-using RalteRex.Forms.Acount;
 using RalteRex.Properties;
-using RalteRex.Reports.View;
 using RalteRex.SharedV;
-using RalteRex.SharedV.AuditLog;
-using RalteRex.SharedV.Soft_ZATCA;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,13 +11,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Windows.Forms;
-using RalteRex.SharedV.Soft_ZATCA.Deserialize_Class;
-using ZATCA_Integration;
 using DevComponents.DotNetBar.Controls;
-using System.Text.Json;
-using Newtonsoft.Json.Linq;
-using RalteRex.SharedV.Soft_ZATCA.Zatca_Return_Content;
-using QRCoder;
 using System.Drawing.Imaging;
 
 namespace RalteRex.Forms
@@ -326,7 +313,7 @@ namespace RalteRex.Forms
                     // decimal count when setting 49 is on, otherwise 3 places. Example: 12.34567
                     // at rate 1 shows as 12.346.
                     txtLPrice.Text = Math.Round((double)(Gethed.T_INVDETs.Where(g => g.ItmNo == vItm.Itm_No).Last().Price.Value / RateValue), SharedSV.TString.ChkStatShow(SharedSV.Settings_Sys.Seting, 49) ? SharedSV.DecimalNo : 3).ToString();
-                    txtUnit.Text = LangArEn == 0 ? Gethed.T_INVDETs.Last().ItmUnt : Gethed.T_INVDETs.Last().ItmUntE;
+                    txtUnit.Text = LangArEn == 0 ? Gethed.T_INVDETs.Where(g => g.ItmNo == vItm.Itm_No).Last().ItmUnt : Gethed.T_INVDETs.Where(g => g.ItmNo == vItm.Itm_No).Last().ItmUntE;
                 }
                 else
                 {
@@ -440,7 +427,7 @@ namespace RalteRex.Forms
                 {
                     // An admin-locked invoice gains edit rights when the switch is on, and only if
                     // the user did not have them already.
-                    if (data_this.AdminLock.Value && switchButton_Lock.Value && !CanEdit)
+                    if ((data_this.AdminLock ?? false) && switchButton_Lock.Value && !CanEdit)
                     {
                         CanEdit = true;
                     }
@@ -524,7 +511,7 @@ namespace RalteRex.Forms
                     var gg = (from t in db.T_INVHEDs where t.InvNo == vNewNo && t.InvTyp == SharedSV.InvTyp && t.IfDel == 0 select t).ToList();
                     if (gg.Count > 0)
                     {
-                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing"
+                        MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it"
                 , SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         textBox_ID.Focus();
                         return;

@@ -1,5 +1,4 @@
 using Microsoft.VisualBasic;
-using Newtonsoft.Json;
 using RalteRex;
 using System;
 using System.ComponentModel;
@@ -155,7 +154,7 @@ namespace RalteRex.Forms
                 var Talvh = ((from t in db.T_INVHEDs where t.InvNo == vNewNo && t.InvTyp == SharedV.SharedSV.InvTyp && t.IfDel == 0 select t)).ToList();
                 if (Talvh.Count <= 0)
                 {
-                    MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة غير موجود في النظام" : "Invoice No It's a existing", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة غير موجود في النظام" : "The invoice number does not exist in the system", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     this.textBox_ID.Focus();
                     return;
                 }

@@ -9,14 +9,10 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using DevComponents.DotNetBar.Metro;
 using DevComponents.DotNetBar.SuperGrid;
-using DevComponents.DotNetBar.SuperGrid.Style;
 using DevComponents.Editors;
-using DevComponents.Instrumentation;
 using SSSDateTime.Date.HijriGreg;
 using RalteRex.DbClasses.linqC;
-using RalteRex.SFrm;
 using RalteRex.SharedV;
 
 namespace RalteRex.Forms
@@ -391,7 +387,7 @@ namespace RalteRex.Forms
 				this.pictureBox_NetWord.Visible = false;
 				this.pictureBox_Credit.Visible = true;
 				this.doubleInput_CreditLoc.IsInputReadOnly = false;
-				this.label6.Text = ((INFrm_SalesReturn.LangArEn == 0) ? "مدفوع :" : "Cash :");
+				this.label6.Text = ((INFrm_SalesReturn.LangArEn == 0) ? "مدفوع :" : "Paid :");
 			}
 			else if (this.checkBox_NetWork.Checked)
 			{
@@ -407,7 +403,7 @@ namespace RalteRex.Forms
 				this.pictureBox_NetWord.Visible = false;
 				this.pictureBox_Credit.Visible = false;
 				this.doubleInput_CreditLoc.IsInputReadOnly = true;
-				this.label6.Text = ((INFrm_SalesReturn.LangArEn == 0) ? "نقــداٌ :" : "Paid :");
+				this.label6.Text = ((INFrm_SalesReturn.LangArEn == 0) ? "نقــداٌ :" : "Cash :");
 			}
 			this.txtDueAmountLoc_ValueChanged(null, null);
 			this.checkBox_CostGaidTax_CheckedChanged(null, null);

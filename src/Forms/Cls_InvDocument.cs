@@ -31,7 +31,7 @@ namespace RalteRex.Forms
     public class Cls_InvDocument
     {
         /// <summary>How each invoice type moves the stock of its lines' stores: +1 in, -1 out.</summary>
-        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 4, -1 }, { 5, 1 }, { 6, -1 }, { 10, 1 }, { 14, -1 }, { 17, -1 }, { 20, 1 } };
+        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 3, 1 }, { 4, -1 }, { 5, 1 }, { 6, -1 }, { 10, 1 }, { 14, -1 }, { 17, -1 }, { 20, 1 } };
 
         /// <summary>The header boxes and the T_INVHED columns that keep them.</summary>
         private static readonly (string control, Func<T_INVHED, string> get, Action<T_INVHED, string> set)[] Header =
@@ -44,6 +44,7 @@ namespace RalteRex.Forms
             ("txtCredit1", h => h.CreditAcc, (h, v) => h.CreditAcc = v),
             ("txtDebit1", h => h.DebitAcc, (h, v) => h.DebitAcc = v),
             ("txtCustNo", h => h.CusVenNo, (h, v) => h.CusVenNo = v),
+            ("txtCustName", h => h.CusVenNm, (h, v) => h.CusVenNm = v),
             ("CmbLegate", h => Convert.ToString(h.MndNo), (h, v) => h.MndNo = int.TryParse(v, out int no) ? no : (int?)null),
             ("CmbInvSide", h => Convert.ToString(h.InvSide), (h, v) => h.InvSide = int.TryParse(v, out int side) ? side : (int?)null),
             ("txtCustNo2", h => h.CusVenNo2, (h, v) => h.CusVenNo2 = v),
@@ -130,8 +131,10 @@ namespace RalteRex.Forms
                 if (e.KeyCode == Keys.Enter)
                     Show(Find("textBox_ID").Text);
             };
-            Find("button_New").Click += (s, e) => New();
-            Find("button_Save").Click += (s, e) => Save();
+            if (Find("button_New") is Control newButton)
+                newButton.Click += (s, e) => New();
+            if (Find("button_Save") is Control saveButton)
+                saveButton.Click += (s, e) => Save();
             if (Find("checkBox_Chash") is CheckBox cashBox && Find("checkBox_Credit") is CheckBox creditBox)
             {
                 cashBox.CheckedChanged += (s, e) => { creditBox.Checked = !cashBox.Checked; Recalculate(); };
@@ -142,7 +145,7 @@ namespace RalteRex.Forms
 
         private Control Find(string name)
         {
-            return form.Controls.Find(name, true).FirstOrDefault();
+            return form.Controls.Find(name, true).FirstOrDefault(c => c.Name == name);
         }
 
         private void SetValue(string name, double value)
@@ -340,6 +343,12 @@ namespace RalteRex.Forms
         private void Recalculate()
         {
             Totals();
+            Split();
+        }
+
+        /// <summary>The payment split of the net amount (see Recalculate).</summary>
+        public void Split()
+        {
             if (!(Find("doubleInput_CreditLoc") is DoubleInput credit))
             {
                 SetValue("txtPaymentLoc", ((DoubleInput)Find("txtDueAmountLoc")).Value);
@@ -400,6 +409,7 @@ namespace RalteRex.Forms
                 {
                     T_INVHED = head,
                     InvSer = r,
+                    InvNo = head.InvNo,
                     ItmNo = Convert.ToString(grid.GetData(r, 1)).Trim(),
                     ItmDes = Convert.ToString(grid.GetData(r, 2)),
                     ItmUnt = Convert.ToString(grid.GetData(r, 3)),
@@ -442,6 +452,12 @@ namespace RalteRex.Forms
             }
             doc.data_this = head;
             doc.State = FormState.Edit;
+            SetData(head);
+        }
+
+        /// <summary>Shows a saved document's header and lines.</summary>
+        public void SetData(T_INVHED head)
+        {
             foreach (var field in Header)
                 if (Find(field.control) is Control box)
                     Write(box, field.get(head));

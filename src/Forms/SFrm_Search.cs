@@ -30,16 +30,21 @@ namespace RalteRex.Forms
             }
         }
 
-        /// <summary>The table and key column of each search kind.</summary>
-        private static readonly Dictionary<string, (string table, string key)> Kinds = new Dictionary<string, (string, string)>
+        /// <summary>The table, key column and rows of each search kind (T_Inv: the documents of SharedSV.InvTyp dated from Date_From to Date_To).</summary>
+        private static readonly Dictionary<string, (string table, string key, string where)> Kinds = new Dictionary<string, (string, string, string)>
         {
-            { "T_AccDef", ("T_AccDef", "AccDef_ID") },
-            { "AccDefID_Setting", ("T_AccDef", "AccDef_ID") },
+            { "T_AccDef", ("T_AccDef", "AccDef_ID", "") },
+            { "T_AccDef2", ("T_AccDef", "AccDef_ID", "") },
+            { "T_AccDef_Suppliers", ("T_AccDef", "AccDef_ID", "") },
+            { "AccDefID_Setting", ("T_AccDef", "AccDef_ID", "") },
+            { "T_Inv", ("T_INVHED", "InvHed_ID", " WHERE InvTyp = @InvTyp AND IfDel = 0 AND GDat BETWEEN @From AND @To") },
         };
 
         public Dictionary<string, SColumnDictinary> columns_Names_visible = new Dictionary<string, SColumnDictinary>();
         public string SerachNo = "";
         public string Serach_No = "";
+        public string Date_From = "";
+        public string Date_To = "";
 
         private TextBox textBox_Filter = new TextBox { Dock = DockStyle.Top };
         private DataGridView dataGridView_Rows = new DataGridView { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false };
@@ -62,10 +67,18 @@ namespace RalteRex.Forms
 
         private void SFrm_Search_Load(object sender, EventArgs e)
         {
-            var (table, key) = Kinds[SharedSV.SFrmTyp];
+            var (table, key, where) = Kinds[SharedSV.SFrmTyp];
             var columns = columns_Names_visible.Keys.Concat(new[] { key }).Distinct().Select(c => "[" + c + "]");
-            using (var adapter = new SqlDataAdapter("SELECT " + string.Join(", ", columns) + " FROM [" + table + "]", SharedSV.BranchCS))
+            using (var adapter = new SqlDataAdapter("SELECT " + string.Join(", ", columns) + " FROM [" + table + "]" + where, SharedSV.BranchCS))
+            {
+                if (where != "")
+                {
+                    adapter.SelectCommand.Parameters.AddWithValue("@InvTyp", SharedSV.InvTyp);
+                    adapter.SelectCommand.Parameters.AddWithValue("@From", Date_From);
+                    adapter.SelectCommand.Parameters.AddWithValue("@To", Date_To);
+                }
                 adapter.Fill(rows);
+            }
             dataGridView_Rows.DataSource = rows.DefaultView;
             bool arabic = !(Tag is int lang) || lang == 0;
             foreach (DataGridViewColumn column in dataGridView_Rows.Columns)

@@ -7,7 +7,12 @@ CREATE TABLE [dbo].[T_SYSSETTING] (
     [Seting] nvarchar(100) NULL,
     [LineOfInvoices] int NULL,
     [AccSupDes] nvarchar(10) NULL,
-    [AccCusDes] nvarchar(10) NULL
+    [AccCusDes] nvarchar(10) NULL,
+    [Calendr] int NULL,
+    [DefSalesTax] float NULL,
+    [DefPurchaesTax] float NULL,
+    [ImportIp] nvarchar(20) NULL,
+    [InvMod] int NULL
 )
 GO
 CREATE TABLE [dbo].[T_Users] (
@@ -90,7 +95,8 @@ CREATE TABLE [dbo].[T_INVHED] (
     [CostExternal] float NULL,
     [CusVenNo2] nvarchar(30) NULL,
     [CarComp] nvarchar(50) NULL,
-    [CarType] nvarchar(50) NULL
+    [CarType] nvarchar(50) NULL,
+    [AdminLock] bit NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVDET] (
@@ -98,6 +104,7 @@ CREATE TABLE [dbo].[T_INVDET] (
     [InvId] int NULL,
     [InvSer] int NULL,
     [ItmNo] nvarchar(30) NULL,
+    [InvNo] nvarchar(20) NULL,
     [ItmDes] nvarchar(100) NULL,
     [ItmDesE] nvarchar(100) NULL,
     [ItmUnt] nvarchar(30) NULL,
@@ -126,7 +133,25 @@ CREATE TABLE [dbo].[T_GDHEAD] (
     [gdGDate] nvarchar(10) NULL,
     [ChekNo] nvarchar(50) NULL,
     [BName] nvarchar(100) NULL,
-    [gdTot] float NULL
+    [gdTot] float NULL,
+    [gdHDate] nvarchar(10) NULL,
+    [ArbTaf] nvarchar(200) NULL,
+    [EngTaf] nvarchar(200) NULL,
+    [CurTyp] int NULL,
+    [gdCstNo] int NULL,
+    [gdID] int NULL,
+    [gdMem] nvarchar(200) NULL,
+    [gdMnd] int NULL,
+    [gdRcptID] int NULL,
+    [gdTp] int NULL,
+    [gdTyp] int NULL,
+    [AdminLock] bit NULL,
+    [RefNo] nvarchar(50) NULL,
+    [DATE_MODIFIED] datetime NULL,
+    [salMonth] nvarchar(20) NULL,
+    [gdUser] int NULL,
+    [gdUserNam] nvarchar(50) NULL,
+    [CompanyID] int NULL
 )
 GO
 CREATE TABLE [dbo].[T_GDDET] (
@@ -145,18 +170,40 @@ CREATE TABLE [dbo].[T_AccDef] (
     [Lev] int NULL,
     [Sts] int NULL,
     [MaxLemt] float NULL,
-    [StopInvTyp] int NULL
+    [StopInvTyp] int NULL,
+    [Adders] nvarchar(200) NULL,
+    [Telphone1] nvarchar(30) NULL,
+    [TaxNo] nvarchar(30) NULL,
+    [MaxDisCust] float NULL,
+    [vColNum1] float NULL,
+    [Mnd] int NULL,
+    [TotPoints] float NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVSETTING] (
     [InvID] int NOT NULL PRIMARY KEY,
-    [InvSetting] nvarchar(50) NULL
+    [InvSetting] nvarchar(50) NULL,
+    [Orientation] int NULL,
+    [TaxOptions] nvarchar(20) NULL,
+    [AccDebit1] nvarchar(30) NULL,
+    [AccCredit1] nvarchar(30) NULL,
+    [AccDebit2] nvarchar(30) NULL,
+    [AccCredit2] nvarchar(30) NULL,
+    [AccDebit3] nvarchar(30) NULL,
+    [AccCredit3] nvarchar(30) NULL,
+    [TaxDebit] nvarchar(30) NULL,
+    [TaxCredit] nvarchar(30) NULL,
+    [TaxDebitCredit] nvarchar(30) NULL,
+    [TaxCreditCredit] nvarchar(30) NULL,
+    [defPrn] nvarchar(100) NULL,
+    [nTyp] int NULL
 )
 GO
 CREATE TABLE [dbo].[T_Mndob] (
     [Mnd_ID] int NOT NULL PRIMARY KEY,
     [Arb_Des] nvarchar(100) NULL,
-    [Eng_Des] nvarchar(100) NULL
+    [Eng_Des] nvarchar(100) NULL,
+    [Mnd_Typ] int NULL
 )
 GO
 CREATE TABLE [dbo].[T_CATEGORY] (
@@ -178,9 +225,25 @@ CREATE TABLE [dbo].[T_EmpDocs] (
     [DocEnd] nvarchar(10) NULL
 )
 GO
-INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground], [Seting], [LineOfInvoices], [AccSupDes], [AccCusDes]) VALUES (1, 0, N'0000000000000000000000000000000000000000', 100, N'', N'')
+CREATE TABLE [dbo].[T_Curency] (
+    [Curency_ID] int NOT NULL PRIMARY KEY,
+    [Arb_Des] nvarchar(50) NULL,
+    [Eng_Des] nvarchar(50) NULL,
+    [Rate] float NULL
+)
+GO
+CREATE TABLE [dbo].[T_CstTbl] (
+    [Cst_ID] int NOT NULL PRIMARY KEY,
+    [Arb_Des] nvarchar(100) NULL,
+    [Eng_Des] nvarchar(100) NULL
+)
+GO
+INSERT INTO [dbo].[T_SYSSETTING] ([SYSSETTING_ID], [IsNotBackground], [Seting], [LineOfInvoices], [AccSupDes], [AccCusDes], [ImportIp]) VALUES (1, 0, N'0000000000000000000000000000000000000000', 100, N'', N'', N'1')
+INSERT INTO [dbo].[T_Curency] ([Curency_ID], [Arb_Des], [Eng_Des], [Rate]) VALUES (1, N'ريال', N'Riyal', 1)
+INSERT INTO [dbo].[T_CstTbl] ([Cst_ID], [Arb_Des], [Eng_Des]) VALUES (1, N'عام', N'General')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (5, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (6, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (3, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (4, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (7, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (8, N'0000000000')

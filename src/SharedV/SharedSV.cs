@@ -13,6 +13,9 @@ namespace RalteRex.SharedV
         public static string ProdectNam = "RalteRex";
         public static bool vDemo = true;
         public static int UserID;
+        public static int UserNumber;
+        public static string UserNameA = "";
+        public static string UserNameE = "";
         public static string gUserName = "";
         public static string gServerName = "";
         public static string UsrName = "";
@@ -25,7 +28,8 @@ namespace RalteRex.SharedV
         public static T_SYSSETTING Settings_Sys;
         public static string UserPassQty = "";
         public static int InvTyp;
-        public static int SSSTyp;
+        public static Packages SSSTyp;
+        public static int DecimalNo = 2;
         public static string SSSLev = "";
         public static string SFrmTyp = "";
         public static int AccTyp;

@@ -1,6 +1,6 @@
 // Stand-ins for DevComponents DotNetBar editors and containers (a vendor library that no registry
-// serves): a number box, a tab control, an on/off switch and a text box with a button, each a plain
-// WinForms control.
+// serves): number boxes, a tab control, an on/off switch, a text box with a button and a combo box,
+// each a plain WinForms control.
 using System;
 using System.Globalization;
 using System.Windows.Forms;
@@ -22,10 +22,50 @@ namespace DevComponents.Editors
 
         public event EventHandler ValueChanged;
 
+        public bool IsInputReadOnly
+        {
+            get => ReadOnly;
+            set => ReadOnly = value;
+        }
+
+        private System.ComponentModel.CancelEventHandler buttonClearClick;
+
+        /// <summary>Raised by the box's clear button ("x", shown once a handler is attached); unless cancelled the value goes back to 0.</summary>
+        public event System.ComponentModel.CancelEventHandler ButtonClearClick
+        {
+            add
+            {
+                if (buttonClearClick == null)
+                {
+                    var button = new Button { Text = "x", Dock = DockStyle.Right, Width = 20, Cursor = Cursors.Default };
+                    button.Click += (s, e) =>
+                    {
+                        var cancel = new System.ComponentModel.CancelEventArgs();
+                        buttonClearClick?.Invoke(this, cancel);
+                        if (!cancel.Cancel)
+                            Value = 0;
+                    };
+                    Controls.Add(button);
+                }
+                buttonClearClick += value;
+            }
+            remove => buttonClearClick -= value;
+        }
+
         protected override void OnTextChanged(EventArgs e)
         {
             base.OnTextChanged(e);
             ValueChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    /// <summary>Stand-in for DotNetBar's IntegerInput: a text box holding a whole number.</summary>
+    public class IntegerInput : TextBox
+    {
+        public int Value
+        {
+            get => int.TryParse(Text, out int value) ? value : 0;
+            set => Text = value.ToString(CultureInfo.InvariantCulture);
         }
     }
 }
@@ -50,6 +90,18 @@ namespace DevComponents.DotNetBar
             get => Checked;
             set => Checked = value;
         }
+
+        public bool IsReadOnly
+        {
+            get => !AutoCheck;
+            set => AutoCheck = !value;
+        }
+
+        public event EventHandler ValueChanged
+        {
+            add => CheckedChanged += value;
+            remove => CheckedChanged -= value;
+        }
     }
 }
 
@@ -60,11 +112,17 @@ namespace DevComponents.DotNetBar.Controls
     {
         public event System.EventHandler ButtonCustomClick;
 
+        public System.Windows.Forms.Button ButtonCustom { get; } = new System.Windows.Forms.Button { Text = "...", Dock = System.Windows.Forms.DockStyle.Right, Width = 24, Cursor = System.Windows.Forms.Cursors.Default };
+
         public TextBoxX()
         {
-            var button = new System.Windows.Forms.Button { Text = "...", Dock = System.Windows.Forms.DockStyle.Right, Width = 24, Cursor = System.Windows.Forms.Cursors.Default };
-            button.Click += (s, e) => ButtonCustomClick?.Invoke(this, e);
-            Controls.Add(button);
+            ButtonCustom.Click += (s, e) => ButtonCustomClick?.Invoke(this, e);
+            Controls.Add(ButtonCustom);
         }
+    }
+
+    /// <summary>Stand-in for DotNetBar's ComboBoxEx: a plain combo box.</summary>
+    public class ComboBoxEx : System.Windows.Forms.ComboBox
+    {
     }
 }

@@ -11,12 +11,12 @@ namespace SSSDateTime.Date.HijriGreg
         private static readonly UmAlQuraCalendar UmAlQura = new UmAlQuraCalendar();
         private static readonly HijriCalendar Hijri = new HijriCalendar();
 
-        public string GDateNow(string format)
+        public string GDateNow(string format = "yyyy/MM/dd")
         {
             return DateTime.Now.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        public string HDateNow(string format)
+        public string HDateNow(string format = "yyyy/MM/dd")
         {
             return ToHijriText(DateTime.Today, format);
         }

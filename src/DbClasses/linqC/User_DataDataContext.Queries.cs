@@ -30,10 +30,18 @@ namespace RalteRex.DbClasses.linqC
             return T_AccDefs.FirstOrDefault(a => a.AccDef_No == accDefNo) ?? new T_AccDef { AccDef_No = "" };
         }
 
-        /// <summary>The account whose id is accDefId.</summary>
+        /// <summary>The account whose id is accDefId, with its balance: the sum of its journal lines.</summary>
         public T_AccDef StockAccDefs(int accDefId)
         {
-            return T_AccDefs.First(a => a.AccDef_ID == accDefId);
+            T_AccDef account = T_AccDefs.First(a => a.AccDef_ID == accDefId);
+            account.Balance = ExecuteQuery<double?>("select sum(gdValue) from T_GDDET where AccNo = {0}", account.AccDef_No).FirstOrDefault() ?? 0;
+            return account;
+        }
+
+        /// <summary>The account numbered accNo (a blank one when there is none).</summary>
+        public T_AccDef StockAccDefsByAcNO(string accNo)
+        {
+            return StockAccDefWithOutBalance(accNo);
         }
 
         /// <summary>The account numbered accNo (a blank one when there is none, never null).</summary>

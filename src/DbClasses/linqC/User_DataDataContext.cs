@@ -28,6 +28,8 @@ namespace RalteRex.DbClasses.linqC
         public Table<T_Mndob> T_Mndobs => GetTable<T_Mndob>();
         public Table<T_CATEGORY> T_CATEGORies => GetTable<T_CATEGORY>();
         public Table<T_Unit> T_Units => GetTable<T_Unit>();
+        public Table<T_Curency> T_Curencies => GetTable<T_Curency>();
+        public Table<T_CstTbl> T_CstTbls => GetTable<T_CstTbl>();
     }
 
     [Table(Name = "dbo.T_Branch")]
@@ -87,6 +89,24 @@ namespace RalteRex.DbClasses.linqC
         /// <summary>The fiscal year's last day ("yyyy/MM/dd").</summary>
         [Column(DbType = "NVarChar(10)")]
         public string AccCusDes { get; set; }
+
+        /// <summary>The calendar of new documents: 0 Gregorian, otherwise Hijri.</summary>
+        [Column(DbType = "Int")]
+        public int? Calendr { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? DefSalesTax { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? DefPurchaesTax { get; set; }
+
+        /// <summary>The default currency's id.</summary>
+        [Column(DbType = "NVarChar(20)")]
+        public string ImportIp { get; set; }
+
+        /// <summary>How a new invoice is paid: 0 cash, otherwise credit.</summary>
+        [Column(DbType = "Int")]
+        public int? InvMod { get; set; }
     }
 
     [Table(Name = "dbo.T_Users")]
@@ -353,6 +373,10 @@ namespace RalteRex.DbClasses.linqC
             get { return _T_INVDETs; }
             set { _T_INVDETs.Assign(value); }
         }
+
+        /// <summary>Locked by an administrator: only an administrator may edit it.</summary>
+        [Column(DbType = "Bit")]
+        public bool? AdminLock { get; set; }
     }
 
     [Table(Name = "dbo.T_INVDET")]
@@ -369,6 +393,9 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(30)")]
         public string ItmNo { get; set; }
+
+        [Column(DbType = "NVarChar(20)")]
+        public string InvNo { get; set; }
 
         [Column(DbType = "NVarChar(100)")]
         public string ItmDes { get; set; }
@@ -487,6 +514,60 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Float")]
         public double? gdTot { get; set; }
+
+        [Column(DbType = "NVarChar(10)")]
+        public string gdHDate { get; set; }
+
+        [Column(DbType = "NVarChar(200)")]
+        public string ArbTaf { get; set; }
+
+        [Column(DbType = "NVarChar(200)")]
+        public string EngTaf { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? CurTyp { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? gdCstNo { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? gdID { get; set; }
+
+        [Column(DbType = "NVarChar(200)")]
+        public string gdMem { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? gdMnd { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? gdRcptID { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? gdTp { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? gdTyp { get; set; }
+
+        [Column(DbType = "Bit")]
+        public bool? AdminLock { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string RefNo { get; set; }
+
+        [Column(DbType = "DateTime")]
+        public System.DateTime? DATE_MODIFIED { get; set; }
+
+        [Column(DbType = "NVarChar(20)")]
+        public string salMonth { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? gdUser { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string gdUserNam { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? CompanyID { get; set; }
     }
 
     [Table(Name = "dbo.T_EmpDocs")]
@@ -536,6 +617,36 @@ namespace RalteRex.DbClasses.linqC
         [Column(DbType = "Int")]
         public int? StopInvTyp { get; set; }
 
+        [Column(DbType = "NVarChar(200)")]
+        public string Adders { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string Telphone1 { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string TaxNo { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? MaxDisCust { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? vColNum1 { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Mnd { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? TotPoints { get; set; }
+
+        private EntityRef<T_Mndob> _T_Mndob;
+
+        [Association(Storage = "_T_Mndob", ThisKey = "Mnd", OtherKey = "Mnd_ID", IsForeignKey = true)]
+        public T_Mndob T_Mndob
+        {
+            get { return _T_Mndob.Entity; }
+            set { _T_Mndob.Entity = value; }
+        }
+
         /// <summary>Not columns: the account's journal totals, filled by the screens that check its limit.</summary>
         public double? Debit { get; set; }
 
@@ -552,6 +663,51 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(50)")]
         public string InvSetting { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Orientation { get; set; }
+
+        [Column(DbType = "NVarChar(20)")]
+        public string TaxOptions { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string AccDebit1 { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string AccCredit1 { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string AccDebit2 { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string AccCredit2 { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string AccDebit3 { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string AccCredit3 { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string TaxDebit { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string TaxCredit { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string TaxDebitCredit { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string TaxCreditCredit { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string defPrn { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? nTyp { get; set; }
+
+        /// <summary>The printer of the type's documents: its name (defPrn) and print kind (nTyp), kept in this row.</summary>
+        public T_INVSETTING InvpRINTERInfo => this;
     }
 
     [Table(Name = "dbo.T_Mndob")]
@@ -565,6 +721,9 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(100)")]
         public string Eng_Des { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? Mnd_Typ { get; set; }
     }
 
     [Table(Name = "dbo.T_CATEGORY")]
@@ -590,6 +749,37 @@ namespace RalteRex.DbClasses.linqC
         public string Arb_Des { get; set; }
 
         [Column(DbType = "NVarChar(50)")]
+        public string Eng_Des { get; set; }
+    }
+
+    /// <summary>A currency and its rate to the local one.</summary>
+    [Table(Name = "dbo.T_Curency")]
+    public partial class T_Curency
+    {
+        [Column(DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        public int Curency_ID { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string Arb_Des { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string Eng_Des { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? Rate { get; set; }
+    }
+
+    /// <summary>A cost centre.</summary>
+    [Table(Name = "dbo.T_CstTbl")]
+    public partial class T_CstTbl
+    {
+        [Column(DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        public int Cst_ID { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string Arb_Des { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
         public string Eng_Des { get; set; }
     }
 }
