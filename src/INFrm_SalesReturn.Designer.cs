@@ -89,6 +89,9 @@ namespace RalteRex.Forms
                 Fill_DGV_Main();
             };
             document = new Cls_InvDocument(this, 3, () => true);
+            // After the document's own handlers: the box that they untick is handled first, the box ticked last, as with option buttons.
+            checkBox_Chash.CheckedChanged += new EventHandler(checkBox_Chash_CheckedChanged);
+            checkBox_Credit.CheckedChanged += new EventHandler(checkBox_Credit_CheckedChanged);
             FlxInv.AfterEdit += (s, e) =>
             {
                 if (e.Col == 1 && db.T_Items.FirstOrDefault(i => i.Itm_No == Convert.ToString(FlxInv.GetData(e.Row, 1))) is T_Item item)
@@ -105,13 +108,14 @@ namespace RalteRex.Forms
             Button_Save.Enabled = true;
         }
 
-        /// <summary>Opens the return shown for editing; one locked by an administrator stays read-only (Saved).</summary>
+        /// <summary>Opens the return shown for editing, with its renumber button; one locked by an administrator stays read-only (Saved).</summary>
         private void Button_Edit_Click(object sender, EventArgs e)
         {
-            if (State == FormState.New || State == FormState.Edit)
+            if (State == FormState.New)
                 return;
-            State = CanEdit ? FormState.Edit : FormState.Saved;
-            Button_Save.Enabled = CanEdit;
+            if (State != FormState.Edit)
+                State = CanEdit ? FormState.Edit : FormState.Saved;
+            Button_Save.Enabled = textBox_ID.ButtonCustom.Visible = State == FormState.Edit;
         }
 
         /// <summary>Saves the return, its lines and stock, then its journal head, and lists it.</summary>
@@ -186,12 +190,12 @@ namespace RalteRex.Forms
             _InvSetting = Cls_InvDocument.InvSettingOf(db, 3);
         }
 
-        /// <summary>Puts the accounts configured for the type into the entry slots 1 to 3 ("***", the customer, is filled when a customer is chosen).</summary>
+        /// <summary>Puts the accounts configured for the type into the entry slots 1 to 3 (AccDebit/AccCredit, then 1 and 2); "***" stands for the customer chosen.</summary>
         private void AutoGaidAcc()
         {
-            var slots = new[] { (txtDebit1, _InvSetting.AccDebit1), (txtCredit1, _InvSetting.AccCredit1), (txtDebit2, _InvSetting.AccDebit2), (txtCredit2, _InvSetting.AccCredit2), (txtDebit3, _InvSetting.AccDebit3), (txtCredit3, _InvSetting.AccCredit3) };
+            var slots = new[] { (txtDebit1, _InvSetting.AccDebit), (txtCredit1, _InvSetting.AccCredit), (txtDebit2, _InvSetting.AccDebit1), (txtCredit2, _InvSetting.AccCredit1), (txtDebit3, _InvSetting.AccDebit2), (txtCredit3, _InvSetting.AccCredit2) };
             foreach (var (box, account) in slots)
-                SetAccount(box, string.IsNullOrEmpty(account) || account.Trim() == "***" ? "" : account);
+                SetAccount(box, account.Trim() == "***" ? txtCustNo.Text : account);
         }
 
         private void SetAccount(TextBox box, string account)
@@ -383,8 +387,6 @@ namespace RalteRex.Forms
             button_CustC3.Click += new EventHandler(button_CustC3_Click);
             Button_Search.Click += new EventHandler(Button_Search_Click);
             button_SrchCustNo.Click += new EventHandler(button_SrchCustNo_Click);
-            checkBox_Chash.CheckedChanged += new EventHandler(checkBox_Chash_CheckedChanged);
-            checkBox_Credit.CheckedChanged += new EventHandler(checkBox_Credit_CheckedChanged);
             checkBox_NetWork.CheckedChanged += new EventHandler(checkBox_NetWork_CheckedChanged);
             checkBox_CostGaidTax.CheckedChanged += new EventHandler(checkBox_CostGaidTax_CheckedChanged);
             txtCustNo.TextChanged += new EventHandler(txtCustNo_TextChanged);

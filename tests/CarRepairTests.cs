@@ -73,12 +73,7 @@ namespace RalteRex.Tests
 
                 var debit6 = Ui.Box<DevComponents.DotNetBar.Controls.TextBoxX>(pos, "txtDebit6");
                 Ui.Box<TabControl>(pos, "superTabControl_Info").SelectedTab = (TabPage)debit6.Parent.Parent;
-                Ui.Run(() => Ui.All<Button>(debit6).Single().PerformClick(), search =>
-                {
-                    var grid = Ui.All<DataGridView>(search).Single();
-                    grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["AccDef_No"].Value == "1201").Cells["AccDef_No"];
-                    Ui.Click("Choose")(search);
-                });
+                Ui.Run(() => Ui.All<Button>(debit6).Single().PerformClick(), Ui.Pick("AccDef_No", "1201"));
                 Assert.Equal("1201", debit6.Tag);
                 Assert.Equal("عميل الصيانة", debit6.Text);
                 Ui.Run(() => Ui.All<Button>(debit6).Single().PerformClick());

@@ -70,6 +70,27 @@ namespace RalteRex.Tests
             return form => All<Button>(form).First(b => b.Text.Contains(text)).PerformClick();
         }
 
+        /// <summary>Chooses the row of an open search list whose column holds value.</summary>
+        public static Action<Form> Pick(string column, string value)
+        {
+            return search =>
+            {
+                var grid = All<DataGridView>(search).Single();
+                grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[column].Value) == value).Cells[column];
+                Click("Choose")(search);
+            };
+        }
+
+        /// <summary>Types text into a dialog's one text box and confirms it.</summary>
+        public static Action<Form> Input(string text)
+        {
+            return form =>
+            {
+                All<TextBox>(form).Single().Text = text;
+                Click("OK")(form);
+            };
+        }
+
         /// <summary>Types path into an open or save file dialog and confirms it.</summary>
         public static Action<Form> File(string path)
         {

@@ -671,10 +671,10 @@ namespace RalteRex.DbClasses.linqC
         public string TaxOptions { get; set; }
 
         [Column(DbType = "NVarChar(30)")]
-        public string AccDebit1 { get; set; }
+        public string AccDebit { get; set; }
 
         [Column(DbType = "NVarChar(30)")]
-        public string AccCredit1 { get; set; }
+        public string AccCredit { get; set; }
 
         [Column(DbType = "NVarChar(30)")]
         public string AccDebit2 { get; set; }
@@ -683,10 +683,10 @@ namespace RalteRex.DbClasses.linqC
         public string AccCredit2 { get; set; }
 
         [Column(DbType = "NVarChar(30)")]
-        public string AccDebit3 { get; set; }
+        public string AccDebit1 { get; set; }
 
         [Column(DbType = "NVarChar(30)")]
-        public string AccCredit3 { get; set; }
+        public string AccCredit1 { get; set; }
 
         [Column(DbType = "NVarChar(30)")]
         public string TaxDebit { get; set; }
