@@ -43,15 +43,13 @@ namespace RalteRex.Forms
         private Dictionary<string, string> columns_Nams_Sums = new Dictionary<string, string>();
         private List<Control> controls = new List<Control>();
         private Control codeControl;
-        private List<string> pkeys = new List<string>();
+        private List<string> pkeys = new List<string>(), PKeys = new List<string>();
         private List<int> ItemDetRemoved;
         private bool ifAutoOrderColumn = true, is_ret_sal, SetReadOnly, CanEdit = true, RepetitionSts, ReverseSts, _StopMove = true, ifMultiPrint, edit, newprice;
         private int mintininc, beforeeditprice, kk;
         private double RateValue = 1, without, pricel, ta, t1, tot, fs, enteredtotal;
         private string p_TaxVan_Customer = "";
 
-        /// <summary>The keys of the returns listed in DGV_Main, row by row.</summary>
-        private List<string> PKeys => pkeys;
 
         public FormState State { get; set; }
 
@@ -88,7 +86,7 @@ namespace RalteRex.Forms
                 Clear();
                 Fill_DGV_Main();
             };
-            document = new Cls_InvDocument(this, 3, () => true);
+            document = new Cls_InvDocument(this, 3, () => true) { Totalled = TaxAndPoints };
             // After the document's own handlers: the box that they untick is handled first, the box ticked last, as with option buttons.
             checkBox_Chash.CheckedChanged += new EventHandler(checkBox_Chash_CheckedChanged);
             checkBox_Credit.CheckedChanged += new EventHandler(checkBox_Credit_CheckedChanged);
@@ -96,7 +94,6 @@ namespace RalteRex.Forms
             {
                 if (e.Col == 1 && db.T_Items.FirstOrDefault(i => i.Itm_No == Convert.ToString(FlxInv.GetData(e.Row, 1))) is T_Item item)
                     LastPrice(item);
-                GetInvTot();
             };
         }
 
@@ -145,24 +142,30 @@ namespace RalteRex.Forms
             _GdHead = db.T_GDHEADs.FirstOrDefault(g => g.gdTyp == 3 && g.gdNo == head.InvNo) ?? new T_GDHEAD();
         }
 
-        /// <summary>Shows a saved document's header, lines and lock; a copy (RepetitionSts) keeps the new number.</summary>
+        /// <summary>Shows a saved document's header, lines, tax switch and lock; a copy (RepetitionSts) keeps the new number.</summary>
         private void SetData(T_INVHED head)
         {
             textBox_ID.TextChanged -= textBox_ID_TextChanged;
             string number = textBox_ID.Text;
+            switchButton_Tax.Value = (head.InvTax ?? 0) != 0;
             document.SetData(head);
             if (RepetitionSts)
                 textBox_ID.Text = number;
             textBox_ID.TextChanged += textBox_ID_TextChanged;
             switchButton_Lock.Value = head.AdminLock ?? false;
             label_LockeName.Text = switchButton_Lock.Value ? (LangArEn == 0 ? "مقفّــلة" : "Locked") : (LangArEn == 0 ? "غير مقفّــلة" : "Unlocked");
-            GetInvTot();
         }
 
-        /// <summary>The totals: the lines' amounts with their tax (Rcaltax), less the points discount; then the payment split.</summary>
+        /// <summary>The totals, then the payment split.</summary>
         private void GetInvTot()
         {
             document.Totals();
+            document.Split();
+        }
+
+        /// <summary>The screen's own totals: the lines' amounts with their tax when the tax switch is on (Rcaltax), less the points discount.</summary>
+        private void TaxAndPoints()
+        {
             double amounts = 0, net = 0;
             for (int r = 1; r < FlxInv.Rows.Count; r++)
             {
@@ -175,7 +178,6 @@ namespace RalteRex.Forms
             txtTotTax.Value = getround(net - amounts);
             txtTotalAmLoc.Value = getround(net - txtDiscoundPointsLoc.Value);
             txtDueAmountLoc.Value = txtTotalAmLoc.Value;
-            document.Split();
         }
 
         /// <summary>An amount rounded to the system's decimals when setting 49 is on, otherwise to 2 places.</summary>
@@ -257,13 +259,12 @@ namespace RalteRex.Forms
             PropHIOfferPanel(panel);
         }
 
-        /// <summary>Shows the return held in data_this in a print preview, on the printer that PrintSet chooses.</summary>
+        /// <summary>Prints the return held in data_this on the printer that PrintSet chooses, when there is one, and shows the printed page in a report window.</summary>
         private void buttonItem_Print_Click(object sender, EventArgs e)
         {
             PrintSet();
             T_INVHED head = data_this;
-            var page = new PrintDocument { PrinterSettings = prnt_doc.PrinterSettings, DocumentName = head.InvNo };
-            page.PrintPage += (s, p) =>
+            void Draw(Graphics graphics)
             {
                 var font = new Font("DejaVu Sans", 10);
                 var lines = new List<string> { "مرتجع مبيعات - Sales return " + head.InvNo, head.GDat + "  " + head.CusVenNo + " " + head.CusVenNm, "" };
@@ -271,9 +272,23 @@ namespace RalteRex.Forms
                 lines.Add("");
                 lines.Add("الصافي - Net: " + head.InvNet);
                 for (int i = 0; i < lines.Count; i++)
-                    p.Graphics.DrawString(lines[i], font, Brushes.Black, 40, 40 + i * 20);
-            };
-            new PrintPreviewDialog { Document = page, Text = "مرتجع مبيعات - Sales return " + head.InvNo }.Show();
+                    graphics.DrawString(lines[i], font, Brushes.Black, 40, 40 + i * 20);
+            }
+            if (prnt_doc.PrinterSettings.IsValid)
+            {
+                var document = new PrintDocument { PrinterSettings = prnt_doc.PrinterSettings, DocumentName = head.InvNo };
+                document.PrintPage += (s, p) => Draw(p.Graphics);
+                document.Print();
+            }
+            var page = new Bitmap(827, 1169);
+            using (Graphics graphics = Graphics.FromImage(page))
+            {
+                graphics.Clear(Color.White);
+                Draw(graphics);
+            }
+            var report = new FrmReport { Text = "مرتجع مبيعات - Sales return " + head.InvNo, AutoScroll = true };
+            report.Controls.Add(new PictureBox { Image = page, Size = page.Size });
+            report.Show();
         }
 
         private C1FlexGrid FlxInv = new C1FlexGrid { Name = "FlxInv" };
@@ -311,7 +326,7 @@ namespace RalteRex.Forms
         private Button Button_Edit = new Button { Name = "Button_Edit", Text = "تعديل - Edit" };
         private Button Button_Save = new Button { Name = "Button_Save", Text = "حفظ - Save" };
         private Button buttonItem_Print = new Button { Name = "buttonItem_Print", Text = "طباعة - Print" };
-        private Button Button_Search = new Button { Name = "Button_Search", Text = "بحث - Search" };
+        private Button Button_Search = new Button { Name = "Button_Search", Text = "بحث - Search", AutoSize = true };
         private Button button_SrchInvNoBarcod = new Button { Name = "button_SrchInvNoBarcod", Text = "قراءة - Scan", AutoSize = true };
         private Button button_Repetition = new Button { Name = "button_Repetition", Text = "تكرار - Copy" };
         private Button printersettings = new Button { Name = "printersettings", Text = "الطابعة - Printer", AutoSize = true };

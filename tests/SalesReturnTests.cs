@@ -231,7 +231,7 @@ namespace RalteRex.Tests
                 foreach (DataGridViewRow row in list.Rows)
                     row.Cells["Checked"].Value = numbers.Contains(row.Cells["InvNo"].Value);
                 Ui.Click("طباعة المحدد")(screen);
-                var previews = Application.OpenForms.OfType<PrintPreviewDialog>().ToList();
+                var previews = Application.OpenForms.OfType<FrmReport>().Where(r => r.Text.StartsWith("مرتجع")).ToList();
                 Assert.Equal(numbers.Select(n => "مرتجع مبيعات - Sales return " + n), previews.Select(p => p.Text));
                 previews.ForEach(p => p.Close());
                 Assert.Equal(numbers[0], screen.data_this.InvNo);

@@ -333,7 +333,11 @@ namespace RalteRex.Forms
             SetValue("txtTotDis", discount);
             SetValue("txtTotTax", tax);
             SetValue("txtDueAmountLoc", net);
+            Totalled?.Invoke();
         }
+
+        /// <summary>What a screen adds to the totals once they are summed (its own tax rules, discounts).</summary>
+        public Action Totalled;
 
         /// <summary>
         /// The totals after a line or the payment mode changed, and on a screen with payments the
