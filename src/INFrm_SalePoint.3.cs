@@ -1,9 +1,5 @@
 using C1.Win.C1FlexGrid;
-using C1.Win.C1Input;
-using C1.Win.C1TrueDBGrid;
 using DevComponents.DotNetBar;
-using QRCoder;
-using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -14,7 +10,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using FastReport;
-using FastReport.Export.Pdf;
 using RalteRex.SharedV;
 using RalteRex.DbClasses.linqC;
 

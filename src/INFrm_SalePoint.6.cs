@@ -1,4 +1,3 @@
-using C1.Framework;
 using C1.Win.C1FlexGrid;
 using System;
 using System.Data;

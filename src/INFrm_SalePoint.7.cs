@@ -7,25 +7,12 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using ThoughtWorks.QRCode.Codec;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
 using RalteRex.SharedV;
-using RalteRex.Forms.Shared;
 using C1.Win.C1FlexGrid;
-using RalteRex.Forms.Rpts;
-using System.Linq.Dynamic;
-using RalteRex.Forms.ReportModels;
-using RalteRex.Forms.WhatsApp;
-using RalteRex.Zatca;
-using Spire.Pdf;
 using System.Data.SqlClient;
-using RalteRex.Forms.Zatca;
-using RalteRex.Services;
-using RalteRex.Forms.Invoices;
 using DevComponents.DotNetBar;
-using DevComponents.TreeGX;
-using RalteRex.Forms.Shared.GFrm;
 
 namespace RalteRex.Forms
 {

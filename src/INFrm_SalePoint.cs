@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using SSSDateTime.Date.HijriGreg;
-using SSSLanguage;
 
 namespace RalteRex.Forms
 {

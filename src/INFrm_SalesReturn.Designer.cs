@@ -192,27 +192,18 @@ namespace RalteRex.Forms
             _InvSetting = Cls_InvDocument.InvSettingOf(db, 3);
         }
 
-        /// <summary>Puts the accounts configured for the type into the entry slots 1 to 3 (AccDebit/AccCredit, then 1 and 2); "***" stands for the customer chosen.</summary>
+        /// <summary>Puts the accounts configured for the type into the entry slots 1 to 3; "***" stands for the customer chosen.</summary>
         private void AutoGaidAcc()
         {
-            var slots = new[] { (txtDebit1, _InvSetting.AccDebit), (txtCredit1, _InvSetting.AccCredit), (txtDebit2, _InvSetting.AccDebit1), (txtCredit2, _InvSetting.AccCredit1), (txtDebit3, _InvSetting.AccDebit2), (txtCredit3, _InvSetting.AccCredit2) };
-            foreach (var (box, account) in slots)
-                SetAccount(box, account.Trim() == "***" ? txtCustNo.Text : account);
-        }
-
-        private void SetAccount(TextBox box, string account)
-        {
-            T_AccDef found = db.SelectAccRootByCode(account);
-            box.Tag = account;
-            box.Text = account == "" ? "" : LangArEn == 0 ? found.Arb_Des : found.Eng_Des;
+            document.AutoGaidAcc(_InvSetting, txtCustNo.Text, LangArEn);
         }
 
         /// <summary>The separate tax entry: its accounts (slot 5) from the settings of the payment mode when ticked, none when not.</summary>
         private void checkBox_CostGaidTax_CheckedChanged(object sender, EventArgs e)
         {
             bool cash = !checkBox_Credit.Checked;
-            SetAccount(txtDebit5, !checkBox_CostGaidTax.Checked ? "" : (cash ? _InvSetting.TaxDebit : _InvSetting.TaxDebitCredit) ?? "");
-            SetAccount(txtCredit5, !checkBox_CostGaidTax.Checked ? "" : (cash ? _InvSetting.TaxCredit : _InvSetting.TaxCreditCredit) ?? "");
+            document.SetAccount("txtDebit5", !checkBox_CostGaidTax.Checked ? "" : cash ? _InvSetting.TaxDebit : _InvSetting.TaxDebitCredit, LangArEn);
+            document.SetAccount("txtCredit5", !checkBox_CostGaidTax.Checked ? "" : cash ? _InvSetting.TaxCredit : _InvSetting.TaxCreditCredit, LangArEn);
         }
 
         /// <summary>The payment split follows the amount due.</summary>
@@ -239,11 +230,7 @@ namespace RalteRex.Forms
         /// <summary>Lists the saved returns in DGV_Main; pkeys holds their numbers in the same order.</summary>
         private void Fill_DGV_Main()
         {
-            var heads = db.T_INVHEDs.Where(h => h.InvTyp == 3 && h.IfDel == 0).OrderBy(h => h.InvHed_ID).ToList();
-            pkeys.Clear();
-            pkeys.AddRange(heads.Select(h => h.InvNo));
-            DGV_Main.PrimaryGrid.DataMember = "T_INVHED";
-            DGV_Main.PrimaryGrid.DataSource = heads.Select(h => new { h.InvNo, h.GDat, h.CusVenNm, h.InvNet }).ToList();
+            pkeys = document.FillList(DGV_Main);
         }
 
         /// <summary>Captions the list's columns from columns_Names_visible in the screen's language.</summary>
@@ -264,31 +251,11 @@ namespace RalteRex.Forms
         {
             PrintSet();
             T_INVHED head = data_this;
-            void Draw(Graphics graphics)
-            {
-                var font = new Font("DejaVu Sans", 10);
-                var lines = new List<string> { "مرتجع مبيعات - Sales return " + head.InvNo, head.GDat + "  " + head.CusVenNo + " " + head.CusVenNm, "" };
-                lines.AddRange(head.T_INVDETs.OrderBy(d => d.InvSer).Select(d => d.ItmNo + "  " + d.ItmDes + "  " + d.Qty + " x " + d.Price + " = " + d.Amount));
-                lines.Add("");
-                lines.Add("الصافي - Net: " + head.InvNet);
-                for (int i = 0; i < lines.Count; i++)
-                    graphics.DrawString(lines[i], font, Brushes.Black, 40, 40 + i * 20);
-            }
-            if (prnt_doc.PrinterSettings.IsValid)
-            {
-                var document = new PrintDocument { PrinterSettings = prnt_doc.PrinterSettings, DocumentName = head.InvNo };
-                document.PrintPage += (s, p) => Draw(p.Graphics);
-                document.Print();
-            }
-            var page = new Bitmap(827, 1169);
-            using (Graphics graphics = Graphics.FromImage(page))
-            {
-                graphics.Clear(Color.White);
-                Draw(graphics);
-            }
-            var report = new FrmReport { Text = "مرتجع مبيعات - Sales return " + head.InvNo, AutoScroll = true };
-            report.Controls.Add(new PictureBox { Image = page, Size = page.Size });
-            report.Show();
+            var lines = new List<string> { "مرتجع مبيعات - Sales return " + head.InvNo, head.GDat + "  " + head.CusVenNo + " " + head.CusVenNm, "" };
+            lines.AddRange(head.T_INVDETs.OrderBy(d => d.InvSer).Select(d => d.ItmNo + "  " + d.ItmDes + "  " + d.Qty + " x " + d.Price + " = " + d.Amount));
+            lines.Add("");
+            lines.Add("الصافي - Net: " + head.InvNet);
+            Cls_InvDocument.PrintPage("مرتجع مبيعات - Sales return " + head.InvNo, lines, prnt_doc.PrinterSettings);
         }
 
         private C1FlexGrid FlxInv = new C1FlexGrid { Name = "FlxInv" };

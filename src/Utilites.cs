@@ -10,5 +10,12 @@ namespace RalteRex
         {
             return "-1";
         }
+
+        /// <summary>Gives a dialog its window bars: a sizable border with the minimize, maximize and close boxes.</summary>
+        public static void addBars(System.Windows.Forms.Form form)
+        {
+            form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
+            form.ControlBox = form.MinimizeBox = form.MaximizeBox = true;
+        }
     }
 }

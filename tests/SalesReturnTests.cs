@@ -99,7 +99,7 @@ namespace RalteRex.Tests
                 Ui.Box<CheckBox>(screen, "checkBox_NetWork").Checked = true;
                 var network = Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc");
                 network.Value = 30;
-                typeof(Control).GetMethod("OnLeave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(network, new object[] { System.EventArgs.Empty });
+                Ui.Raise(network, "OnLeave", System.EventArgs.Empty);
                 Assert.Equal(60, Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value);
 
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
@@ -281,7 +281,7 @@ namespace RalteRex.Tests
                 Assert.Equal(12.96, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
 
                 var lockSwitch = Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "switchButton_Lock");
-                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(lockSwitch, new object[] { System.EventArgs.Empty });
+                Ui.Raise(lockSwitch, "OnClick", System.EventArgs.Empty);
                 Assert.True(lockSwitch.Value);
                 Ui.Save(screen);
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;

@@ -31,7 +31,7 @@ namespace RalteRex.Forms
     public class Cls_InvDocument
     {
         /// <summary>How each invoice type moves the stock of its lines' stores: +1 in, -1 out.</summary>
-        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 3, 1 }, { 4, -1 }, { 5, 1 }, { 6, -1 }, { 10, 1 }, { 14, -1 }, { 17, -1 }, { 20, 1 } };
+        private static readonly Dictionary<int, int> StockSign = new Dictionary<int, int> { { 1, -1 }, { 3, 1 }, { 4, -1 }, { 5, 1 }, { 6, -1 }, { 10, 1 }, { 14, -1 }, { 17, -1 }, { 20, 1 } };
 
         /// <summary>The header boxes and the T_INVHED columns that keep them.</summary>
         private static readonly (string control, Func<T_INVHED, string> get, Action<T_INVHED, string> set)[] Header =
@@ -107,7 +107,8 @@ namespace RalteRex.Forms
         private readonly C1FlexGrid grid;
         private readonly Func<bool> checks;
         private readonly Action<List<T_INVDET>> setLines;
-        private readonly int InvTyp;
+        /// <summary>The document type that the screen saves and shows (a screen with a return switch changes it).</summary>
+        public int InvTyp { get; set; }
 
         public Cls_InvDocument(Form form, int invTyp, Func<bool> checks, Action<List<T_INVDET>> setLines = null)
         {
@@ -125,7 +126,7 @@ namespace RalteRex.Forms
                 grid.Cols[c].Visible = c < captions.Length || c == 12 || c == 24 || c == 27 || c == 35;
                 grid.Cols[c].AllowEditing = c == 1 || c == 6 || c == 7 || c == 8 || c == 9 || c == 27 || c == 35;
             }
-            grid.AfterEdit += Grid_AfterEdit;
+            grid.AfterEdit += AfterEdit;
             Find("textBox_ID").KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter)
@@ -246,7 +247,8 @@ namespace RalteRex.Forms
             Totals();
         }
 
-        private void Grid_AfterEdit(object sender, RowColEventArgs e)
+        /// <summary>A cell of the lines grid edited: item entry (column 1), the store's stock (6), the line's amounts, a new empty line, the totals.</summary>
+        public void AfterEdit(object sender, RowColEventArgs e)
         {
             int row = e.Row;
             if (e.Col == 1)
@@ -442,6 +444,69 @@ namespace RalteRex.Forms
             doc.State = FormState.Edit;
             MessageBox.Show("تم الحفظ - Saved", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
             return true;
+        }
+
+        /// <summary>Deletes the document shown: marks it deleted and takes its stock back, then starts a new one.</summary>
+        public void Delete()
+        {
+            T_INVHED head = doc.data_this;
+            if (head.InvHed_ID == 0)
+                return;
+            head.IfDel = 1;
+            BookStock(head.T_INVDETs.Select(l => (l, -1)));
+            doc.db.SubmitChanges();
+            New();
+        }
+
+        /// <summary>Lists the saved documents of the screen's type in a list grid; the numbers come back in the same order.</summary>
+        public List<string> FillList(DevComponents.DotNetBar.SuperGrid.SuperGridControl list)
+        {
+            var heads = doc.db.T_INVHEDs.Where(h => h.InvTyp == InvTyp && h.IfDel == 0).OrderBy(h => h.InvHed_ID).ToList();
+            list.PrimaryGrid.DataMember = "T_INVHED";
+            list.PrimaryGrid.DataSource = heads.Select(h => new { h.InvNo, h.GDat, h.CusVenNm, h.InvNet }).ToList();
+            return heads.Select(h => h.InvNo).ToList();
+        }
+
+        /// <summary>Puts an account into an entry slot box: its number in Tag, its name in Text ("" empties the slot).</summary>
+        public void SetAccount(string box, string account, int langArEn)
+        {
+            T_AccDef found = doc.db.SelectAccRootByCode(account);
+            Find(box).Tag = account;
+            Find(box).Text = account == "" ? "" : langArEn == 0 ? found.Arb_Des : found.Eng_Des;
+        }
+
+        /// <summary>Puts the accounts configured for the type into the entry slots 1 to 3 (AccDebit/AccCredit, then 1 and 2); "***" stands for the customer.</summary>
+        public void AutoGaidAcc(T_INVSETTING setting, string customer, int langArEn)
+        {
+            var slots = new[] { ("txtDebit1", setting.AccDebit), ("txtCredit1", setting.AccCredit), ("txtDebit2", setting.AccDebit1), ("txtCredit2", setting.AccCredit1), ("txtDebit3", setting.AccDebit2), ("txtCredit3", setting.AccCredit2) };
+            foreach (var (box, account) in slots)
+                SetAccount(box, account.Trim() == "***" ? customer : account, langArEn);
+        }
+
+        /// <summary>Prints a page of text on printer when it is a valid one, and shows the page in a report window.</summary>
+        public static void PrintPage(string title, List<string> lines, System.Drawing.Printing.PrinterSettings printer)
+        {
+            void Draw(System.Drawing.Graphics graphics)
+            {
+                var font = new System.Drawing.Font("DejaVu Sans", 10);
+                for (int i = 0; i < lines.Count; i++)
+                    graphics.DrawString(lines[i], font, System.Drawing.Brushes.Black, 40, 40 + i * 20);
+            }
+            if (printer.IsValid)
+            {
+                var document = new System.Drawing.Printing.PrintDocument { PrinterSettings = printer, DocumentName = title };
+                document.PrintPage += (s, p) => Draw(p.Graphics);
+                document.Print();
+            }
+            var page = new System.Drawing.Bitmap(827, 1169);
+            using (var graphics = System.Drawing.Graphics.FromImage(page))
+            {
+                graphics.Clear(System.Drawing.Color.White);
+                Draw(graphics);
+            }
+            var report = new FrmReport { Text = title, AutoScroll = true };
+            report.Controls.Add(new PictureBox { Image = page, Size = page.Size });
+            report.Show();
         }
 
         /// <summary>Shows the saved document of the screen's type numbered invNo, or a new one under that number.</summary>

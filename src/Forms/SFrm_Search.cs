@@ -30,14 +30,16 @@ namespace RalteRex.Forms
             }
         }
 
-        /// <summary>The table, key column and rows of each search kind (T_Inv: the documents of SharedSV.InvTyp dated from Date_From to Date_To).</summary>
+        /// <summary>The rows, key column and filter of each search kind (T_Inv: the documents of SharedSV.InvTyp dated from Date_From to Date_To; T_InvSalReturnMain: those of SharedSV.InvTypRt).</summary>
         private static readonly Dictionary<string, (string table, string key, string where)> Kinds = new Dictionary<string, (string, string, string)>
         {
-            { "T_AccDef", ("T_AccDef", "AccDef_ID", "") },
-            { "T_AccDef2", ("T_AccDef", "AccDef_ID", "") },
-            { "T_AccDef_Suppliers", ("T_AccDef", "AccDef_ID", "") },
-            { "AccDefID_Setting", ("T_AccDef", "AccDef_ID", "") },
-            { "T_Inv", ("T_INVHED", "InvHed_ID", " WHERE InvTyp = @InvTyp AND IfDel = 0 AND GDat BETWEEN @From AND @To") },
+            { "T_AccDef", ("[T_AccDef]", "AccDef_ID", "") },
+            { "T_AccDef2", ("[T_AccDef]", "AccDef_ID", "") },
+            { "T_AccDef_Suppliers", ("[T_AccDef]", "AccDef_ID", "") },
+            { "AccDefID_Setting", ("[T_AccDef]", "AccDef_ID", "") },
+            { "T_Inv", ("[T_INVHED]", "InvHed_ID", " WHERE InvTyp = @InvTyp AND IfDel = 0 AND GDat BETWEEN @From AND @To") },
+            { "T_InvSalReturnMain", ("[T_INVHED]", "InvNo", " WHERE InvTyp = @InvTypRt AND IfDel = 0 AND GDat BETWEEN @From AND @To") },
+            { "T_Items", ("(SELECT i.*, c.Arb_Des AS Arb_Des_Cat, c.Eng_Des AS Eng_Des_Cat FROM T_Items i LEFT JOIN T_CATEGORY c ON c.CAT_ID = i.ItmCat) AS items", "Itm_No", "") },
         };
 
         public Dictionary<string, SColumnDictinary> columns_Names_visible = new Dictionary<string, SColumnDictinary>();
@@ -69,11 +71,12 @@ namespace RalteRex.Forms
         {
             var (table, key, where) = Kinds[SharedSV.SFrmTyp];
             var columns = columns_Names_visible.Keys.Concat(new[] { key }).Distinct().Select(c => "[" + c + "]");
-            using (var adapter = new SqlDataAdapter("SELECT " + string.Join(", ", columns) + " FROM [" + table + "]" + where, SharedSV.BranchCS))
+            using (var adapter = new SqlDataAdapter("SELECT " + string.Join(", ", columns) + " FROM " + table + where, SharedSV.BranchCS))
             {
                 if (where != "")
                 {
                     adapter.SelectCommand.Parameters.AddWithValue("@InvTyp", SharedSV.InvTyp);
+                    adapter.SelectCommand.Parameters.AddWithValue("@InvTypRt", SharedSV.InvTypRt);
                     adapter.SelectCommand.Parameters.AddWithValue("@From", Date_From);
                     adapter.SelectCommand.Parameters.AddWithValue("@To", Date_To);
                 }

@@ -24,7 +24,14 @@ GO
 CREATE TABLE [dbo].[T_Permissions] (
     [UsrNo] int NOT NULL PRIMARY KEY,
     [PassQty] nvarchar(100) NULL,
-    [StorePr] nvarchar(200) NULL
+    [StorePr] nvarchar(200) NULL,
+    [CreateGaid] int NULL DEFAULT 0,
+    [StkRep] nvarchar(100) NULL,
+    [SetStr] nvarchar(100) NULL,
+    [FilStr] nvarchar(100) NULL,
+    [RepInv2] nvarchar(10) NULL DEFAULT N'0',
+    [RepInv4] nvarchar(10) NULL DEFAULT N'0',
+    [MaxDiscountSals] float NULL DEFAULT 0
 )
 GO
 CREATE TABLE [dbo].[T_Branch] (
@@ -58,7 +65,16 @@ CREATE TABLE [dbo].[T_Items] (
     [Price2] float NULL,
     [Price3] float NULL,
     [Price4] float NULL,
-    [Price5] float NULL
+    [Price5] float NULL,
+    [BarCod1] nvarchar(50) NULL,
+    [UntPri1] float NULL,
+    [UntPri2] float NULL,
+    [UntPri3] float NULL,
+    [UntPri4] float NULL,
+    [UntPri5] float NULL,
+    [BarCod2] nvarchar(50) NULL,
+    [BarCod3] nvarchar(50) NULL,
+    [BarCod4] nvarchar(50) NULL
 )
 GO
 CREATE TABLE [dbo].[T_STKSQTY] (
@@ -96,7 +112,17 @@ CREATE TABLE [dbo].[T_INVHED] (
     [CusVenNo2] nvarchar(30) NULL,
     [CarComp] nvarchar(50) NULL,
     [CarType] nvarchar(50) NULL,
-    [AdminLock] bit NULL
+    [AdminLock] bit NULL,
+    [SalsManNo] nvarchar(20) NULL,
+    [PaymentOrderTyp] int NULL,
+    [PriceIncludTax] bit NULL,
+    [IsPoints] int NULL,
+    [CurTyp] int NULL,
+    [InvCstNo] int NULL,
+    [CompanyID] int NULL,
+    [InvTot] float NULL,
+    [InvDisPrs] float NULL,
+    [Remark] nvarchar(200) NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVDET] (
@@ -209,7 +235,10 @@ GO
 CREATE TABLE [dbo].[T_CATEGORY] (
     [CAT_ID] int NOT NULL PRIMARY KEY,
     [CAT_No] nvarchar(20) NULL,
-    [Arb_Des] nvarchar(100) NULL
+    [Arb_Des] nvarchar(100) NULL,
+    [Eng_Des] nvarchar(100) NULL,
+    [TotalPurchaes] float NULL,
+    [TotalPoint] float NULL
 )
 GO
 CREATE TABLE [dbo].[T_Unit] (
@@ -223,6 +252,13 @@ CREATE TABLE [dbo].[T_EmpDocs] (
     [EmpNo] nvarchar(20) NULL,
     [DocName] nvarchar(100) NULL,
     [DocEnd] nvarchar(10) NULL
+)
+GO
+CREATE TABLE [dbo].[T_Net_Printer] (
+    [Net_Print_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [Net_Print_Name] nvarchar(100) NULL,
+    [CAT_No] nvarchar(20) NULL,
+    [user_no] nvarchar(20) NULL
 )
 GO
 CREATE TABLE [dbo].[T_Curency] (
@@ -252,6 +288,7 @@ INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (11, N'000000000
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (14, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (17, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (20, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (1, N'0000000000')
 INSERT INTO [dbo].[T_Users] ([UsrNo], [UsrNamA], [UsrNamE]) VALUES (1, N'المدير', N'Admin')
 INSERT INTO [dbo].[T_Permissions] ([UsrNo], [PassQty]) VALUES (1, N'0000000000000000000000000000000000000000')
 INSERT INTO [dbo].[T_Branch] ([Branch_ID], [Branch_no], [Branch_Name], [Branch_NameE]) VALUES (1, N'1', N'الفرع الرئيسي', N'Main branch')

@@ -28,6 +28,12 @@ namespace RalteRex.SharedV
         public static T_SYSSETTING Settings_Sys;
         public static string UserPassQty = "";
         public static int InvTyp;
+        public static int InvType;
+        public static int InvTypRt;
+        public static bool RepSalesPOS;
+        public static System.Data.DataSet RepData = new System.Data.DataSet();
+        public static string UserNo = "";
+        public static string pscomp = "";
         public static Packages SSSTyp;
         public static int DecimalNo = 2;
         public static string SSSLev = "";

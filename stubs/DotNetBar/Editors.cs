@@ -82,6 +82,39 @@ namespace DevComponents.DotNetBar
         }
     }
 
+    /// <summary>Stand-in for DotNetBar's ExpandableSplitter: a splitter that is expanded or collapsed.</summary>
+    public class ExpandableSplitter : Splitter
+    {
+        private bool expanded = true;
+
+        public bool Expanded
+        {
+            get => expanded;
+            set
+            {
+                expanded = value;
+                ExpandedChanged?.Invoke(this, new ExpandedChangeEventArgs());
+            }
+        }
+
+        public event EventHandler<ExpandedChangeEventArgs> ExpandedChanged;
+
+        protected override void OnDoubleClick(EventArgs e)
+        {
+            base.OnDoubleClick(e);
+            Expanded = !Expanded;
+        }
+    }
+
+    public class ExpandedChangeEventArgs : EventArgs
+    {
+    }
+
+    /// <summary>Stand-in for DotNetBar's SwitchButtonItem, the switch of a bar: a switch button.</summary>
+    public class SwitchButtonItem : SwitchButton
+    {
+    }
+
     /// <summary>Stand-in for DotNetBar's SwitchButton: a check box.</summary>
     public class SwitchButton : CheckBox
     {

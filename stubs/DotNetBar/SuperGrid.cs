@@ -15,12 +15,19 @@ namespace DevComponents.DotNetBar.SuperGrid
 
         public event EventHandler<GridColumnEventArgs> ColumnResized;
 
+        public new event EventHandler<GridCellClickEventArgs> CellClick;
+
         public SuperGridControl()
         {
             PrimaryGrid = new GridPanel(this);
             AllowUserToAddRows = false;
             Columns.Add(new DataGridViewCheckBoxColumn { Name = "Checked", HeaderText = "", Width = 30 });
             base.DataBindingComplete += (s, e) => DataBindingComplete?.Invoke(this, new GridDataBindingCompleteEventArgs(PrimaryGrid));
+            base.CellClick += (s, e) =>
+            {
+                if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
+                    CellClick?.Invoke(this, new GridCellClickEventArgs(new GridCell(Rows[e.RowIndex].Cells[e.ColumnIndex])));
+            };
             ColumnWidthChanged += (s, e) => ColumnResized?.Invoke(this, new GridColumnEventArgs(PrimaryGrid, new GridColumn(e.Column)));
         }
     }
@@ -158,6 +165,22 @@ namespace DevComponents.DotNetBar.SuperGrid
             get => cell.Value;
             set => cell.Value = value;
         }
+
+        public object Tag
+        {
+            get => cell.Tag;
+            set => cell.Tag = value;
+        }
+    }
+
+    public class GridCellClickEventArgs : EventArgs
+    {
+        public GridCellClickEventArgs(GridCell gridCell)
+        {
+            GridCell = gridCell;
+        }
+
+        public GridCell GridCell { get; }
     }
 
     public class GridColumnEventArgs : EventArgs

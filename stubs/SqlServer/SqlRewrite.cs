@@ -226,9 +226,14 @@ namespace SqlServerStandIn
             return false;
         }
 
+        /// <summary>STUFF((SELECT 'sep' + expr FROM ... FOR XML PATH('')), 1, len(sep), ''): the values joined by sep, which SQLite's group_concat gives.</summary>
+        static readonly Regex StuffForXmlPath = new Regex(@"STUFF\s*\(\s*\(\s*SELECT\s+'([^']*)'\s*\+\s*(.+?)\s+FROM\s+(.+?)\s+FOR\s+XML\s+PATH\s*\(\s*''\s*\)\s*\)\s*,\s*1\s*,\s*(\d+)\s*,\s*''\s*\)", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
         /// <summary>Rewrites one statement (not CREATE TABLE) into SQLite's dialect.</summary>
         public static string Rewrite(string statement, RewriteContext ctx)
         {
+            statement = StuffForXmlPath.Replace(statement, m => m.Groups[4].Value == m.Groups[1].Value.Length.ToString()
+                ? "(SELECT group_concat(" + m.Groups[2].Value + ", '" + m.Groups[1].Value + "') FROM " + m.Groups[3].Value + ")" : m.Value);
             List<Token> tokens = Tokenize(statement);
             var r = new Rewriter(tokens, ctx);
             r.FindColumnTypes();

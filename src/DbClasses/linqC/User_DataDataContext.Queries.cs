@@ -84,5 +84,29 @@ namespace RalteRex.DbClasses.linqC
         {
             return Held(itmNo, storeNo, d => d.T_INVHED.CusVenNo == custNo) + num >= qty;
         }
+
+        /// <summary>The representative holds qty of the item, counting curQty (what the invoice being edited already took) as held.</summary>
+        public bool StockStoreMndInvSal(string itmNo, int mndNo, double qty, int storeNo, double curQty)
+        {
+            return StockStoreMndReturn(itmNo, mndNo, qty, storeNo, curQty);
+        }
+
+        /// <summary>The same for a customer or supplier account.</summary>
+        public bool StockStoreCustInvSal(string itmNo, string custNo, double qty, int storeNo, double curQty)
+        {
+            return StockStoreCustReturn(itmNo, custNo, qty, storeNo, curQty);
+        }
+
+        /// <summary>The quantity of an item (base units) on a document.</summary>
+        public double StockItmQtyInv(int invHedId, string itmNo)
+        {
+            return Math.Abs(T_INVDETs.Where(d => d.InvId == invHedId && d.ItmNo == itmNo).Sum(d => d.RealQty) ?? 0);
+        }
+
+        /// <summary>The items whose number or barcode is itmNo.</summary>
+        public IEnumerable<T_Item> FillItem_2(string itmNo)
+        {
+            return T_Items.Where(i => i.Itm_No == itmNo || i.BarCod1 == itmNo);
+        }
     }
 }

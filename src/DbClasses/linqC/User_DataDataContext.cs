@@ -60,6 +60,27 @@ namespace RalteRex.DbClasses.linqC
         /// <summary>The stores barred to the user: store numbers separated by commas.</summary>
         [Column(DbType = "NVarChar(200)")]
         public string StorePr { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? CreateGaid { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string StkRep { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string SetStr { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string FilStr { get; set; }
+
+        [Column(DbType = "NVarChar(10)")]
+        public string RepInv2 { get; set; }
+
+        [Column(DbType = "NVarChar(10)")]
+        public string RepInv4 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? MaxDiscountSals { get; set; }
     }
 
     [Table(Name = "dbo.T_SYSSETTING")]
@@ -255,6 +276,24 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Float")]
         public double? Price5 { get; set; }
+
+        [Column(DbType = "NVarChar(50)")]
+        public string BarCod1 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? UntPri1 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? UntPri2 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? UntPri3 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? UntPri4 { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? UntPri5 { get; set; }
     }
 
     [Table(Name = "dbo.T_STKSQTY")]
@@ -377,6 +416,15 @@ namespace RalteRex.DbClasses.linqC
         /// <summary>Locked by an administrator: only an administrator may edit it.</summary>
         [Column(DbType = "Bit")]
         public bool? AdminLock { get; set; }
+
+        [Column(DbType = "NVarChar(20)")]
+        public string SalsManNo { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? PaymentOrderTyp { get; set; }
+
+        [Column(DbType = "Bit")]
+        public bool? PriceIncludTax { get; set; }
     }
 
     [Table(Name = "dbo.T_INVDET")]
