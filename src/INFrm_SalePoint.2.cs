@@ -44,11 +44,10 @@ namespace RalteRex.Forms
                 txtCustNo.Focus();
                 return false;
             }
-            // An instalment sale needs an instalment method. The English text of this message is
-            // the one shared with the customer-number check.
+            // An instalment sale needs an instalment method.
             if ((RB_instilments.Checked && Txt_Instilments_name.Text == string.Empty))
             {
-                MessageBox.Show(LangArEn == 0 ? "لا يمكن حفظ فاتورة آجلة تقسيط بدون اختيار طريقة التقسيط" : "Can not save without the customer's account number.", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "لا يمكن حفظ فاتورة آجلة تقسيط بدون اختيار طريقة التقسيط" : "Can not save an instalment invoice without choosing the instalment method.", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 Txt_Instilments_name.Focus();
                 return false;
             }
@@ -323,7 +322,7 @@ namespace RalteRex.Forms
                 T_INVHED headObj = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
                 if ((!String.IsNullOrEmpty(headObj.InvNo) || headObj.InvHed_ID > 0) && headObj.InvHed_ID != this.data_this.InvHed_ID)
                 {
-                    MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     this.textBox_ID.Focus();
                     return false;
                 }

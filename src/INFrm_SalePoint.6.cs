@@ -262,7 +262,7 @@ namespace RalteRex.Forms
 
                     if (gg.Count <= 0)
                     {
-                        MessageBox.Show(INFrm_SalePoint.LangArEn == 0 ? " رقم الفاتورة غير موجود في النظام" : "Invoice No It's a existing", RalteRex.SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(INFrm_SalePoint.LangArEn == 0 ? " رقم الفاتورة غير موجود في النظام" : "The invoice number does not exist in the system", RalteRex.SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         textBox_ID.Focus();
                     }
                     else

@@ -246,7 +246,7 @@ namespace RalteRex.Forms
 
         private C1FlexGrid FlxInv = new C1FlexGrid { Name = "FlxInv" };
         private C1FlexGrid FlxStkQty = new C1FlexGrid { Name = "FlxStkQty" };
-        private C1FlexGrid GraidORDER1 = new C1FlexGrid { Name = "GraidORDER1" }, GraidORDER2 = new C1FlexGrid { Name = "GraidORDER2" }, GraidORDER3 = new C1FlexGrid { Name = "GraidORDER3" }, GraidORDER4 = new C1FlexGrid { Name = "GraidORDER4" }, GraidORDER5 = new C1FlexGrid { Name = "GraidORDER5" };
+        private C1FlexGrid GraidORDER1 = new C1FlexGrid { Name = "GraidORDER1", Width = 150, Height = 80 }, GraidORDER2 = new C1FlexGrid { Name = "GraidORDER2", Width = 150, Height = 80 }, GraidORDER3 = new C1FlexGrid { Name = "GraidORDER3", Width = 150, Height = 80 }, GraidORDER4 = new C1FlexGrid { Name = "GraidORDER4", Width = 150, Height = 80 }, GraidORDER5 = new C1FlexGrid { Name = "GraidORDER5", Width = 150, Height = 80 };
         private SuperGridControl CatSuperGrid = new SuperGridControl { Name = "CatSuperGrid", Width = 200, Height = 130, ColumnHeadersVisible = false };
         private SuperGridControl superGridControl1 = new SuperGridControl { Name = "superGridControl1", Width = 400, Height = 130 };
         private SuperGridControl DGV_Main = new SuperGridControl { Name = "DGV_Main", Width = 500, Height = 130 };
@@ -316,7 +316,7 @@ namespace RalteRex.Forms
                     ("القيود - Entries", new (string, Control)[] { ("مدين 1", txtDebit1), ("دائن 1", txtCredit1), ("مدين 2", txtDebit2), ("دائن 2", txtCredit2), ("مدين 3", txtDebit3), ("دائن 3", txtCredit3), ("مدين 5", txtDebit5), ("دائن 5", txtCredit5), ("مدين 6", txtDebit6), ("دائن 6", txtCredit6),
                         ("الهاتف - Phone", txtTele), ("العنوان - Address", txtAddress), ("الجوال - Mobile", text_Mobile), ("المرجع - Ref.", txtRef), (null, switch_InSide), (null, switch_Dilevry), (null, switch_OutSide), (null, panel_Table), (null, panel_Driver) }),
                     ("الأصناف - Items", new (string, Control)[] { (null, CatSuperGrid), (null, superGridControl1), (null, Btn_Item), (null, buttonItem_RepItemMovement), (null, bubbleButton_RelayInvPoint), (null, Btn_Syn), (null, buttonX1) }),
-                    ("الفواتير والطلبات - Invoices and orders", new (string, Control)[] { (null, DGV_Main), (null, orders), (null, switchButtonItem_OrderSts), (null, buttonItem_Order1_Del), (null, buttonItem_Order2_Del), (null, buttonItem_Order3_Del), (null, buttonItem_Order4_Del), (null, buttonItem_Order5_Del), (null, buttonItem_AlarmLocalOrder), (null, Button_SrchWaiter) })));
+                    ("الفواتير والطلبات - Invoices and orders", new (string, Control)[] { (null, DGV_Main), (null, orders), (null, switchButtonItem_OrderSts), (null, GraidORDER1), (null, buttonItem_Order1_Del), (null, GraidORDER2), (null, buttonItem_Order2_Del), (null, GraidORDER3), (null, buttonItem_Order3_Del), (null, GraidORDER4), (null, buttonItem_Order4_Del), (null, GraidORDER5), (null, buttonItem_Order5_Del), (null, buttonItem_AlarmLocalOrder), (null, Button_SrchWaiter) })));
             superTabControl_Info.Height = 170;
             Controls.Add(expandableSplitter1);
             FlxInv.StartEdit += new RowColEventHandler(FlxInv_StartEdit);

@@ -169,5 +169,180 @@ namespace RalteRex.Tests
                 main.Close();
             }
         }
+    
+        [Fact]
+        public void SalePoint_AReturnNeedsTheSaleItReturns_ChosenByDate_AndIsSavedAsASalesReturn()
+        {
+            Ui.Item("SP9", 9, 10, 10);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
+                Ui.Line(screen, 1, "SP9", 9, "2");
+                string sale = Ui.Box<TextBox>(screen, "textBox_ID").Text;
+                Ui.Save(screen);
+                Ui.Box<DevExpress.XtraEditors.ToggleSwitch>(screen, "switchButtonItem_IsReturn").IsOn = true;
+                Ui.Line(screen, 1, "SP9", 9, "1");
+                Assert.Equal("لم يتم حفظ الفاتورة يجب اختيار فاتورة البيع المراد ارجاع الاصناف فيها", Ui.Save(screen));
+                Ui.Run(() => Ui.Click("إرجاع فاتورة")(screen), Ui.Click("OK"), Ui.Pick("InvNo", sale));
+                Assert.Equal(sale, Ui.Box<TextBox>(screen, "txtRef").Text);
+                Ui.Line(screen, 1, "SP9", 9, "1");
+                string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(9, Ui.StockOf("SP9", 9));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                    Assert.Equal(sale, db.StockInvHead(3, number).InvNo == number ? sale : null);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SalePoint_ReportRelayAndNewCustomer_FollowThePermissions()
+        {
+            Ui.Item("SP10", 10, 10, 10);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Run(() => Ui.Click("حركة صنف")(screen));
+                Assert.Equal("لا يمكن اتمام هذه العملية .. الرجاء مراجعة صلاحيات المستخدمين !", Ui.Seen.Single());
+                main.Close();
+            }
+            WithPermissions(p => { p.StkRep = new string('0', 8) + "1"; p.SetStr = p.FilStr = new string('0', 33) + "1"; }, () =>
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SalePoint>(main);
+                    Ui.Line(screen, 1, "SP10", 10, "1");
+                    string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
+                    Ui.Save(screen);
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                    int moves = 0;
+                    Ui.Run(() => Ui.Click("حركة صنف")(screen), report =>
+                    {
+                        Ui.All<TextBox>(report).Single().Text = "SP10";
+                        Ui.Click("Show")(report);
+                        moves = Ui.All<DataGridView>(report).Single().Rows.Count;
+                    });
+                    Assert.Equal(1, moves);
+                    Assert.Equal(1, SharedSV.InvTyp);
+                    Ui.Run(() => Ui.Click("ترحيل")(screen), Ui.Click("Relay"));
+                    Ui.Run(() => Ui.Click("عميل جديد")(screen), customer =>
+                    {
+                        var boxes = Ui.All<TextBox>(customer).ToList();
+                        boxes[0].Text = "1399";
+                        boxes[1].Text = "عميل نقطة البيع";
+                        Ui.Click("Save")(customer);
+                    });
+                    int fast = 0;
+                    Ui.Run(() => Ui.Click("أصناف سريعة")(screen), items => fast = Ui.All<DataGridView>(items).Single().Rows.Count);
+                    using (var db = Cls_EntityConnect.dbBranchCS)
+                    {
+                        Assert.True(db.T_GDHEADs.Any(g => g.gdTyp == 1 && g.gdNo == number));
+                        Assert.Equal(4, db.T_AccDefs.Single(a => a.AccDef_No == "1399").Lev);
+                        Assert.Equal(db.T_Items.Count(), fast);
+                    }
+                    main.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void SalePoint_CategoryTilesListTheirItems_TheSearchAddsAnItem_AndTheCustomerShowsItsMobile()
+        {
+            Ui.Item("SP11", 11, 10, 10);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_CATEGORies.InsertOnSubmit(new T_CATEGORY { CAT_ID = 71, CAT_No = "71", Arb_Des = "معلبات" });
+                T_Item item = db.T_Items.Single(i => i.Itm_No == "SP11");
+                item.ItmCat = 71;
+                item.BarCod1 = "6281000000110";
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1398", Arb_Des = "عميل", Mobile = "0550000098", Lev = 4, Sts = 0 });
+                db.SubmitChanges();
+            }
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                var tiles = Ui.Box<DevComponents.DotNetBar.SuperGrid.SuperGridControl>(screen, "CatSuperGrid");
+                var tile = tiles.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "معلبات").Cells[1];
+                Ui.Raise(tiles, "OnCellClick", new DataGridViewCellEventArgs(1, tile.RowIndex));
+                var items = Ui.Box<DevComponents.DotNetBar.SuperGrid.SuperGridControl>(screen, "superGridControl1");
+                Assert.Equal(new[] { "SP11" }, items.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells["Itm_No"].Value));
+
+                Ui.Run(() => Ui.Raise(Ui.Box<PictureBox>(screen, "pictureBox1"), "OnClick", System.EventArgs.Empty), Ui.Pick("Itm_No", "SP11"));
+                Assert.Equal("SP11", Ui.Grid(screen).GetData(1, 1));
+                Ui.Raise(Ui.Grid(screen), "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
+                var tip = (ToolTip)typeof(INFrm_SalePoint).GetField("toolTip1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
+                Assert.Equal("التصنيف: معلبات", tip.GetToolTip(Ui.Grid(screen)));
+
+                Ui.Box<TextBox>(screen, "txtCustNo").Text = "1398";
+                Assert.Equal("0550000098", Ui.Box<TextBox>(screen, "text_Mobile").Text);
+                Assert.True(Ui.Box<TextBox>(screen, "txtCustName").ReadOnly);
+                main.Close();
+            }
+        }
+    
+        [Fact]
+        public void SalePoint_ClearsAHeldOrder_AndItsSwitchesPanelsAndViewsDoWhatTheySay()
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
+                var field = typeof(INFrm_SalePoint).GetField("ORDER_ACC", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                var held = ((System.Collections.Generic.Dictionary<string, INFrm_SalePoint.OrderAccounts>)field.GetValue(screen))["ORDER_3"];
+                held.ATxt1_D = held.ATag7_C = "1101";
+                var grid = Ui.Grid(screen, "GraidORDER3");
+                grid.Cols.Count = 2;
+                grid.Rows.Count = 3;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 5;
+                Ui.Click("3 x")(screen);
+                Assert.Equal(("", ""), (held.ATxt1_D, held.ATag7_C));
+                Assert.Equal(1, grid.Rows.Count);
+
+                Ui.Box<DevComponents.DotNetBar.SwitchButtonItem>(screen, "switchButtonItem_OrderSts").Value = true;
+                var menu = Ui.All<MenuStrip>(screen).Single().Items.OfType<ToolStripMenuItem>().Single().DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Enabled);
+                Assert.Equal(new[] { false, true, true, true }, menu);
+
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
+                Ui.Click("إخفاء")(screen);
+                Assert.False(Ui.Box<Panel>(screen, "panel_Table").Visible);
+                Ui.Box<Button>(screen, "buttonX2").PerformClick();
+                Assert.False(Ui.Box<Panel>(screen, "panel_Driver").Visible);
+                Assert.True(Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "switch_OutSide").Value);
+
+                Ui.Box<CheckBox>(screen, "checkBox_GaidBankComm").Checked = true;
+                Assert.True(Ui.Box<TextBox>(screen, "txtCredit7").Enabled);
+                Ui.Box<DevExpress.XtraEditors.ToggleSwitch>(screen, "switchButton_PointActiv").IsOn = true;
+                Assert.True(Ui.Box<DoubleInput>(screen, "txtDiscoundPoints").Enabled);
+                var splitter = Ui.Box<DevComponents.DotNetBar.ExpandableSplitter>(screen, "expandableSplitter1");
+                splitter.Expanded = false;
+                Assert.Equal(DockStyle.Bottom, splitter.Dock);
+                Ui.Raise(Ui.Box<PictureBox>(screen, "bunifuImageButton1"), "OnClick", System.EventArgs.Empty);
+                Assert.Equal(FormWindowState.Normal, screen.WindowState);
+
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Click("مزامنة")(screen);
+                Assert.Empty(Application.OpenForms.OfType<Clint_Frm_Syn>());
+                SharedSV.BranchNumber = "2";
+                try
+                {
+                    Ui.Click("مزامنة")(screen);
+                }
+                finally
+                {
+                    SharedSV.BranchNumber = "1";
+                }
+                var sync = Application.OpenForms.OfType<Clint_Frm_Syn>().Single();
+                Ui.Click("Sync")(sync);
+                Assert.Equal("0 صنف - items", Ui.All<Label>(sync).Single().Text);
+                sync.Close();
+                main.Close();
+            }
+        }
     }
 }

@@ -94,7 +94,7 @@ namespace RalteRex.Tests
         /// <summary>Raises an event of a control as the user's action does (OnLeave, OnClick, OnKeyDown).</summary>
         public static void Raise(Control control, string method, EventArgs e)
         {
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+            control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
         }
 
         /// <summary>Types path into an open or save file dialog and confirms it.</summary>
