@@ -285,7 +285,7 @@ namespace RalteRex.Forms
         private ToolStripMenuItem ToolStripMenuItem_ProveOrder = new ToolStripMenuItem("اعتماد - Approve"), ToolStripMenuItem_ProveOrderBack = new ToolStripMenuItem("إلغاء الاعتماد - Undo approval") { Enabled = false }, ToolStripMenuItem_PrintOrder = new ToolStripMenuItem("طباعة - Print") { Enabled = false }, ToolStripMenuItem_TransSales = new ToolStripMenuItem("تحويل لمبيعات - To sales") { Enabled = false };
         private Button ButOption = new Button { Name = "ButOption" };
         private Button Button_Save = new Button { Name = "Button_Save", Text = "حفظ - Save" };
-        private Button Button_Delete = new Button { Name = "Button_Delete", Text = "حذف - Delete" };
+        private Button Button_Delete = new Button { Name = "Button_Delete", Text = "حذف - Delete", AutoSize = true };
         private Button TxtDetails_2 = new Button { Name = "TxtDetails_2", Text = "تعديل - Edit" };
         private Button ButReturn = new Button { Name = "ButReturn", Text = "إرجاع فاتورة - Return an invoice", AutoSize = true };
         private Button button_SrchInvNoBarcod = new Button { Name = "button_SrchInvNoBarcod", Text = "قراءة - Scan", AutoSize = true };

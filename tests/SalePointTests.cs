@@ -166,6 +166,11 @@ namespace RalteRex.Tests
                 Assert.Equal(new[] { "Bar", "Kitchen" }, printed.Select(f => f.Text).OrderBy(t => t));
                 printed.ForEach(f => f.Close());
                 Assert.Equal(9, Ui.StockOf("SP6", 6));
+                Ui.Line(screen, 1, "SP6", 6, "1");
+                Ui.Run(() => Ui.Raise(network, "OnKeyDown", new KeyEventArgs(Keys.F2)));
+                Assert.Contains("Saved", Ui.Seen.Single());
+                Assert.Empty(Application.OpenForms.OfType<FrmReport>().Where(f => f.Text == "Kitchen"));
+                Assert.Equal(8, Ui.StockOf("SP6", 6));
                 main.Close();
             }
         }
@@ -275,6 +280,21 @@ namespace RalteRex.Tests
 
                 Ui.Run(() => Ui.Raise(Ui.Box<PictureBox>(screen, "pictureBox1"), "OnClick", System.EventArgs.Empty), Ui.Pick("Itm_No", "SP11"));
                 Assert.Equal("SP11", Ui.Grid(screen).GetData(1, 1));
+                string seting = SharedSV.Settings_Sys.Seting;
+                SharedSV.Settings_Sys.Seting = new string('0', 93) + "1";
+                try
+                {
+                    Ui.Run(() => Ui.Raise(Ui.Box<PictureBox>(screen, "pictureBox1"), "OnClick", System.EventArgs.Empty), search =>
+                    {
+                        Assert.IsType<SFrm_Search_Items_New>(search);
+                        Ui.Pick("Itm_No", "SP11")(search);
+                    }, Ui.Click("OK"));
+                }
+                finally
+                {
+                    SharedSV.Settings_Sys.Seting = seting;
+                }
+                Assert.Equal("SP11", Ui.Grid(screen).GetData(2, 1));
                 Ui.Raise(Ui.Grid(screen), "OnCellDoubleClick", new DataGridViewCellEventArgs(1, 0));
                 var tip = (ToolTip)typeof(INFrm_SalePoint).GetField("toolTip1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen);
                 Assert.Equal("التصنيف: معلبات", tip.GetToolTip(Ui.Grid(screen)));
