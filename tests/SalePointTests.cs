@@ -188,7 +188,16 @@ namespace RalteRex.Tests
                 Ui.Save(screen);
                 Ui.Box<DevExpress.XtraEditors.ToggleSwitch>(screen, "switchButtonItem_IsReturn").IsOn = true;
                 Ui.Line(screen, 1, "SP9", 9, "1");
-                Assert.Equal("لم يتم حفظ الفاتورة يجب اختيار فاتورة البيع المراد ارجاع الاصناف فيها", Ui.Save(screen));
+                (string from, string to) = (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes);
+                (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes) = ("2000/01/01", "2099/12/31");
+                try
+                {
+                    Assert.Equal("لم يتم حفظ الفاتورة يجب اختيار فاتورة البيع المراد ارجاع الاصناف فيها", Ui.Save(screen));
+                }
+                finally
+                {
+                    (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes) = (from, to);
+                }
                 Ui.Run(() => Ui.Click("إرجاع فاتورة")(screen), Ui.Click("OK"), Ui.Pick("InvNo", sale));
                 Assert.Equal(sale, Ui.Box<TextBox>(screen, "txtRef").Text);
                 Ui.Line(screen, 1, "SP9", 9, "1");
