@@ -12,6 +12,7 @@ using DevComponents.DotNetBar.SuperGrid;
 using DevExpress.XtraEditors;
 using System.Drawing.Drawing2D;
 using Framework.Data;
+using linqC = RalteRex.DbClasses.linqC;
 using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;

@@ -1,4 +1,3 @@
-using SSSDateTime.NET;
 using System;
 using System.Data.SqlClient;
 using System.Security.Policy;

@@ -11,11 +11,7 @@ using RalteRex.DbClasses.linqC;
 using System.Linq;
 using DevComponents.DotNetBar;
 using System.Net.Http;
-using Newtonsoft.Json.Linq;
-using RalteRex.linqC;
 using System.Transactions;
-using RalteRex.Zatca;
-using System.Text.Json;
 
 namespace RalteRex.Forms
 {

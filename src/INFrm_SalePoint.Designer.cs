@@ -17,13 +17,6 @@ namespace RalteRex.Forms
     /// <summary>Point-of-sale invoice (invoice type 1, 3 with the return switch): items by barcode, category tiles or search, paid by cash, network or credit, printed by category on the network printers.</summary>
     public partial class INFrm_SalePoint : IInvDocumentForm
     {
-        /// <summary>The entry accounts of a held order: text and account number of slots 1-3, 5, 6 (debit and credit) and 7 (credit).</summary>
-        public class OrderAccounts
-        {
-            public string ATxt1_D, ATag1_D, ATxt1_C, ATag1_C, ATxt2_D, ATag2_D, ATxt2_C, ATag2_C, ATxt3_D, ATag3_D, ATxt3_C, ATag3_C;
-            public string ATxt5_D, ATag5_D, ATxt5_C, ATag5_C, ATxt6_D, ATag6_D, ATxt6_C, ATag6_C, ATxt7_C, ATag7_C;
-        }
-
         public static int LangArEn;
         private User_DataDataContext dbInstance;
         private User_DataDataContext dbc = new User_DataDataContext(SharedSV.BranchCS);
@@ -34,7 +27,7 @@ namespace RalteRex.Forms
         private List<string> _StorePr;
         private Cls_InvDocument document;
         private T_INVHED DataThisRe, data_this_ORDER1, data_this_ORDER2, data_this_ORDER3, data_this_ORDER4, data_this_ORDER5;
-        private Dictionary<string, OrderAccounts> ORDER_ACC = Enumerable.Range(1, 5).ToDictionary(i => "ORDER_" + i, i => new OrderAccounts());
+        private Dictionary<string, OrderAccounts> ORDER_ACC = OrderAccounts.Slots();
         private T_INVDET _InvDet;
         private Dictionary<string, ColumnDictinary> columns_Names_visible = new Dictionary<string, ColumnDictinary>();
         private Dictionary<string, ColumnDictinary> columns_Names_visible2 = new Dictionary<string, ColumnDictinary>();

@@ -323,7 +323,7 @@ namespace RalteRex.Tests
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
                 var field = typeof(INFrm_SalePoint).GetField("ORDER_ACC", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                var held = ((System.Collections.Generic.Dictionary<string, INFrm_SalePoint.OrderAccounts>)field.GetValue(screen))["ORDER_3"];
+                var held = ((System.Collections.Generic.Dictionary<string, OrderAccounts>)field.GetValue(screen))["ORDER_3"];
                 held.ATxt1_D = held.ATag7_C = "1101";
                 var grid = Ui.Grid(screen, "GraidORDER3");
                 grid.Cols.Count = 2;

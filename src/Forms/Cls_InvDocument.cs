@@ -11,6 +11,19 @@ using System.Windows.Forms;
 
 namespace RalteRex.Forms
 {
+    /// <summary>The entry accounts of a held order: text and account number of slots 1-3, 5, 6 (debit and credit) and 7 (credit).</summary>
+    public class OrderAccounts
+    {
+        public string ATxt1_D, ATag1_D, ATxt1_C, ATag1_C, ATxt2_D, ATag2_D, ATxt2_C, ATag2_C, ATxt3_D, ATag3_D, ATxt3_C, ATag3_C;
+        public string ATxt5_D, ATag5_D, ATxt5_C, ATag5_C, ATxt6_D, ATag6_D, ATxt6_C, ATag6_C, ATxt7_C, ATag7_C;
+
+        /// <summary>The five held-order slots of a sale screen, ORDER_1 to ORDER_5.</summary>
+        public static Dictionary<string, OrderAccounts> Slots()
+        {
+            return Enumerable.Range(1, 5).ToDictionary(i => "ORDER_" + i, i => new OrderAccounts());
+        }
+    }
+
     /// <summary>What a document screen holds that the shared document code reads and sets.</summary>
     public interface IInvDocumentForm
     {
@@ -536,7 +549,7 @@ namespace RalteRex.Forms
         }
 
         /// <summary>Shows a document's lines in the grid, with the stock of each line's store.</summary>
-        private void ShowLines(List<T_INVDET> lines)
+        public void ShowLines(List<T_INVDET> lines)
         {
             grid.Rows.Count = lines.Count + 1;
             for (int r = 1; r <= lines.Count; r++)

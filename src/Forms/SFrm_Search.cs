@@ -30,15 +30,15 @@ namespace RalteRex.Forms
             }
         }
 
-        /// <summary>The rows, key column and filter of each search kind (T_Inv: the documents of SharedSV.InvTyp dated from Date_From to Date_To; T_InvSalReturnMain: those of SharedSV.InvTypRt).</summary>
+        /// <summary>The rows, key column and filter of each search kind (T_Inv: the documents of SharedSV.InvTyp dated from Date_From to Date_To, all of them without dates; T_InvSalReturnMain: those of SharedSV.InvTypRt).</summary>
         private static readonly Dictionary<string, (string table, string key, string where)> Kinds = new Dictionary<string, (string, string, string)>
         {
             { "T_AccDef", ("[T_AccDef]", "AccDef_ID", "") },
             { "T_AccDef2", ("[T_AccDef]", "AccDef_ID", "") },
             { "T_AccDef_Suppliers", ("[T_AccDef]", "AccDef_ID", "") },
             { "AccDefID_Setting", ("[T_AccDef]", "AccDef_ID", "") },
-            { "T_Inv", ("[T_INVHED]", "InvHed_ID", " WHERE InvTyp = @InvTyp AND IfDel = 0 AND GDat BETWEEN @From AND @To") },
-            { "T_InvSalReturnMain", ("[T_INVHED]", "InvNo", " WHERE InvTyp = @InvTypRt AND IfDel = 0 AND GDat BETWEEN @From AND @To") },
+            { "T_Inv", ("[T_INVHED]", "InvHed_ID", " WHERE InvTyp = @InvTyp AND IfDel = 0 AND (@From = '' OR GDat BETWEEN @From AND @To)") },
+            { "T_InvSalReturnMain", ("[T_INVHED]", "InvNo", " WHERE InvTyp = @InvTypRt AND IfDel = 0 AND (@From = '' OR GDat BETWEEN @From AND @To)") },
             { "T_Items", ("(SELECT i.*, c.Arb_Des AS Arb_Des_Cat, c.Eng_Des AS Eng_Des_Cat FROM T_Items i LEFT JOIN T_CATEGORY c ON c.CAT_ID = i.ItmCat) AS items", "Itm_No", "") },
         };
 

@@ -12,7 +12,15 @@ CREATE TABLE [dbo].[T_SYSSETTING] (
     [DefSalesTax] float NULL,
     [DefPurchaesTax] float NULL,
     [ImportIp] nvarchar(20) NULL,
-    [InvMod] int NULL
+    [InvMod] int NULL,
+    [AccCus] nvarchar(10) NULL,
+    [smsUserName] nvarchar(100) NULL,
+    [smsPass] nvarchar(100) NULL,
+    [smsSenderName] nvarchar(100) NULL,
+    [smsMessage1] nvarchar(400) NULL,
+    [smsMessage2] nvarchar(400) NULL,
+    [smsMessage3] nvarchar(400) NULL,
+    [smsMessage4] nvarchar(400) NULL
 )
 GO
 CREATE TABLE [dbo].[T_Users] (
@@ -122,7 +130,16 @@ CREATE TABLE [dbo].[T_INVHED] (
     [CompanyID] int NULL,
     [InvTot] float NULL,
     [InvDisPrs] float NULL,
-    [Remark] nvarchar(200) NULL
+    [Remark] nvarchar(200) NULL,
+    [TaxGaidID] int NULL,
+    [DisGaidID1] int NULL,
+    [CommGaidID] int NULL,
+    [RefNo] nvarchar(20) NULL,
+    [InvTotLocCur] float NULL,
+    [InvNetLocCur] float NULL,
+    [InvDisValLocCur] float NULL,
+    [GadeNo] nvarchar(20) NULL,
+    [CusVenAdd] nvarchar(100) NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVDET] (
@@ -177,14 +194,23 @@ CREATE TABLE [dbo].[T_GDHEAD] (
     [salMonth] nvarchar(20) NULL,
     [gdUser] int NULL,
     [gdUserNam] nvarchar(50) NULL,
-    [CompanyID] int NULL
+    [CompanyID] int NULL,
+    [DATE_CREATED] datetime NULL
 )
 GO
 CREATE TABLE [dbo].[T_GDDET] (
-    [gdDET_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [GDDET_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [gdID] int NULL,
     [AccNo] nvarchar(30) NULL,
-    [gdValue] float NULL
+    [gdValue] float NULL,
+    [gdNo] nvarchar(20) NULL,
+    [gdDes] nvarchar(200) NULL,
+    [gdDesE] nvarchar(200) NULL,
+    [recptTyp] nvarchar(10) NULL,
+    [AccName] nvarchar(100) NULL,
+    [recptNo] nvarchar(20) NULL,
+    [Lin] int NULL,
+    [AccNoDestruction] nvarchar(30) NULL
 )
 GO
 CREATE TABLE [dbo].[T_AccDef] (
@@ -222,7 +248,9 @@ CREATE TABLE [dbo].[T_INVSETTING] (
     [TaxDebitCredit] nvarchar(30) NULL DEFAULT N'',
     [TaxCreditCredit] nvarchar(30) NULL DEFAULT N'',
     [defPrn] nvarchar(100) NULL,
-    [nTyp] int NULL
+    [nTyp] int NULL,
+    [InvNamA] nvarchar(100) NULL,
+    [InvNamE] nvarchar(100) NULL
 )
 GO
 CREATE TABLE [dbo].[T_Mndob] (
@@ -261,6 +289,22 @@ CREATE TABLE [dbo].[T_Net_Printer] (
     [user_no] nvarchar(20) NULL
 )
 GO
+CREATE TABLE [dbo].[T_StoreMnd] (
+    [StoreMnd_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    [itmNo] nvarchar(30) NULL,
+    [MndNo] int NULL,
+    [storeNo] int NULL,
+    [CusVenNo] nvarchar(30) NULL
+)
+GO
+CREATE PROCEDURE [dbo].[S_T_GDDET_INSERT] @GDDET_ID int, @gdID int, @gdNo nvarchar(20), @gdDes nvarchar(200), @gdDesE nvarchar(200), @recptTyp nvarchar(10), @AccNo nvarchar(30), @AccName nvarchar(100), @gdValue float, @recptNo nvarchar(20), @Lin int, @AccNoDestruction nvarchar(30)
+AS
+INSERT INTO [dbo].[T_GDDET] ([gdID], [gdNo], [gdDes], [gdDesE], [recptTyp], [AccNo], [AccName], [gdValue], [recptNo], [Lin], [AccNoDestruction]) VALUES (@gdID, @gdNo, @gdDes, @gdDesE, @recptTyp, @AccNo, @AccName, @gdValue, @recptNo, @Lin, @AccNoDestruction)
+GO
+CREATE PROCEDURE [dbo].[S_T_GDDET_DELETE] @GDDET_ID int
+AS
+DELETE FROM [dbo].[T_GDDET] WHERE [GDDET_ID] = @GDDET_ID
+GO
 CREATE TABLE [dbo].[T_Curency] (
     [Curency_ID] int NOT NULL PRIMARY KEY,
     [Arb_Des] nvarchar(50) NULL,
@@ -288,7 +332,7 @@ INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (11, N'000000000
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (14, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (17, N'0000000000')
 INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (20, N'0000000000')
-INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting]) VALUES (1, N'0000000000')
+INSERT INTO [dbo].[T_INVSETTING] ([InvID], [InvSetting], [InvNamA], [InvNamE]) VALUES (1, N'0000000000', N'فاتورة مبيعات', N'Sales Invoice')
 INSERT INTO [dbo].[T_Users] ([UsrNo], [UsrNamA], [UsrNamE]) VALUES (1, N'المدير', N'Admin')
 INSERT INTO [dbo].[T_Permissions] ([UsrNo], [PassQty]) VALUES (1, N'0000000000000000000000000000000000000000')
 INSERT INTO [dbo].[T_Branch] ([Branch_ID], [Branch_no], [Branch_Name], [Branch_NameE]) VALUES (1, N'1', N'الفرع الرئيسي', N'Main branch')

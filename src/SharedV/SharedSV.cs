@@ -43,6 +43,7 @@ namespace RalteRex.SharedV
         public static string CurrentLang = "0";
         public static ClsTString TString = new ClsTString();
         public static ClsDebLog DebLog = new ClsDebLog();
+        public static System.IO.TextWriter DebugLog;
 
         /// <summary>Today, Gregorian and Hijri ("yyyy/MM/dd").</summary>
         public static string Gdate => new HijriGregDates().GDateNow("yyyy/MM/dd");

@@ -16,6 +16,12 @@ namespace SSSDateTime.Date.HijriGreg
             return DateTime.Now.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
         }
 
+        /// <summary>A Gregorian date ("yyyy/MM/dd") moved by a number of days.</summary>
+        public string GDateAdd2(string date, int days)
+        {
+            return DateTime.ParseExact(date, "yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture).AddDays(days).ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         public string HDateNow(string format = "yyyy/MM/dd")
         {
             return ToHijriText(DateTime.Today, format);

@@ -108,5 +108,18 @@ namespace RalteRex.DbClasses.linqC
         {
             return T_Items.Where(i => i.Itm_No == itmNo || i.BarCod1 == itmNo);
         }
+
+        /// <summary>The journal head whose id is gdheadId.</summary>
+        public IEnumerable<T_GDHEAD> StockGdHeadid(int gdheadId)
+        {
+            return T_GDHEADs.Where(g => g.gdhead_ID == gdheadId);
+        }
+
+        /// <summary>The receipt voucher paid against the invoice whose id is invHedId, or null.</summary>
+        public T_GDHEAD Ck_StockGaidInv(string invHedId)
+        {
+            int id = int.Parse(invHedId);
+            return T_GDHEADs.FirstOrDefault(g => g.gdRcptID == id && id > 0);
+        }
     }
 }

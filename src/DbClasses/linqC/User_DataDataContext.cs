@@ -22,6 +22,8 @@ namespace RalteRex.DbClasses.linqC
         public Table<T_INVHED> T_INVHEDs => GetTable<T_INVHED>();
         public Table<T_INVDET> T_INVDETs => GetTable<T_INVDET>();
         public Table<T_GDHEAD> T_GDHEADs => GetTable<T_GDHEAD>();
+        public Table<T_GDDET> T_GDDETs => GetTable<T_GDDET>();
+        public Table<T_StoreMnd> T_StoreMnds => GetTable<T_StoreMnd>();
         public Table<T_EmpDoc> T_EmpDocs => GetTable<T_EmpDoc>();
         public Table<T_AccDef> T_AccDefs => GetTable<T_AccDef>();
         public Table<T_INVSETTING> T_INVSETTINGs => GetTable<T_INVSETTING>();
@@ -128,6 +130,30 @@ namespace RalteRex.DbClasses.linqC
         /// <summary>How a new invoice is paid: 0 cash, otherwise credit.</summary>
         [Column(DbType = "Int")]
         public int? InvMod { get; set; }
+
+        [Column(DbType = "NVarChar(10)")]
+        public string AccCus { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string smsUserName { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string smsPass { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string smsSenderName { get; set; }
+
+        [Column(DbType = "NVarChar(400)")]
+        public string smsMessage1 { get; set; }
+
+        [Column(DbType = "NVarChar(400)")]
+        public string smsMessage2 { get; set; }
+
+        [Column(DbType = "NVarChar(400)")]
+        public string smsMessage3 { get; set; }
+
+        [Column(DbType = "NVarChar(400)")]
+        public string smsMessage4 { get; set; }
     }
 
     [Table(Name = "dbo.T_Users")]
@@ -425,6 +451,15 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Bit")]
         public bool? PriceIncludTax { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? TaxGaidID { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? DisGaidID1 { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? CommGaidID { get; set; }
     }
 
     [Table(Name = "dbo.T_INVDET")]
@@ -616,6 +651,18 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Int")]
         public int? CompanyID { get; set; }
+
+        [Column(DbType = "DateTime")]
+        public System.DateTime? DATE_CREATED { get; set; }
+
+        private EntitySet<T_GDDET> _T_GDDETs = new EntitySet<T_GDDET>();
+
+        [Association(Storage = "_T_GDDETs", ThisKey = "gdhead_ID", OtherKey = "gdID")]
+        public EntitySet<T_GDDET> T_GDDETs
+        {
+            get { return _T_GDDETs; }
+            set { _T_GDDETs.Assign(value); }
+        }
     }
 
     [Table(Name = "dbo.T_EmpDocs")]
@@ -756,6 +803,12 @@ namespace RalteRex.DbClasses.linqC
 
         /// <summary>The printer of the type's documents: its name (defPrn) and print kind (nTyp), kept in this row.</summary>
         public T_INVSETTING InvpRINTERInfo => this;
+
+        [Column(DbType = "NVarChar(100)")]
+        public string InvNamA { get; set; }
+
+        [Column(DbType = "NVarChar(100)")]
+        public string InvNamE { get; set; }
     }
 
     [Table(Name = "dbo.T_Mndob")]
@@ -829,5 +882,42 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(100)")]
         public string Eng_Des { get; set; }
+    }
+
+    /// <summary>A line of a journal entry: its account and signed amount (debit positive).</summary>
+    [Table(Name = "dbo.T_GDDET")]
+    public partial class T_GDDET
+    {
+        [Column(DbType = "Int NOT NULL IDENTITY", IsPrimaryKey = true, IsDbGenerated = true)]
+        public int GDDET_ID { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? gdID { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string AccNo { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? gdValue { get; set; }
+    }
+
+    /// <summary>An item issued from a store to a representative or a customer.</summary>
+    [Table(Name = "dbo.T_StoreMnd")]
+    public partial class T_StoreMnd
+    {
+        [Column(DbType = "Int NOT NULL IDENTITY", IsPrimaryKey = true, IsDbGenerated = true)]
+        public int StoreMnd_ID { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string itmNo { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? MndNo { get; set; }
+
+        [Column(DbType = "Int")]
+        public int? storeNo { get; set; }
+
+        [Column(DbType = "NVarChar(30)")]
+        public string CusVenNo { get; set; }
     }
 }

@@ -1,0 +1,87 @@
+using DevComponents.Editors;
+using RalteRex.DbClasses;
+using RalteRex.DbClasses.linqC;
+using RalteRex.Forms;
+using RalteRex.SharedV;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RalteRex.Tests
+{
+    /// <summary>The car sales invoice, opened from the main window.</summary>
+    [Collection("program")]
+    public class SaleCarTests
+    {
+        [Fact]
+        public void SaleCar_NeedsTheCarsMakeAndType_AddsEachLinesTax_AndSavesTheSale()
+        {
+            Ui.Item("SC1", 31, 10, 100);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_Items.Single(i => i.Itm_No == "SC1").ItmTax = 15;
+                db.SubmitChanges();
+            }
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SaleCar>(main);
+                Ui.Line(screen, 1, "SC1", 31, "2");
+                Assert.Equal(230, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                Assert.Equal(30, Ui.Box<DoubleInput>(screen, "txtTotTax").Value);
+                Assert.Equal(230, Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value);
+                Assert.Equal("الرجاء ادخال بعض ماركات السيارات", Ui.Save(screen));
+                Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "نيسان";
+                Ui.Box<ComboBox>(screen, "CmbCarType").Text = "باترول";
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(8, Ui.StockOf("SC1", 31));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                    Assert.Equal("باترول", db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text).CarType);
+                main.Close();
+            }
+        }
+    
+        [Fact]
+        public void SaleCar_PostsItsTaxEntry_ShowsAnAccountsBalanceOnHover_AndCopiesAPurchasesLines()
+        {
+            Ui.Item("SC2", 32, 10, 100);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_Items.Single(i => i.Itm_No == "SC2").ItmTax = 15;
+                T_INVSETTING setting = db.T_INVSETTINGs.Single(i => i.InvID == 1);
+                setting.TaxCredit = "2301";
+                setting.TaxDebit = "1301";
+                var purchase = new T_INVHED { InvNo = "P32", InvTyp = 2, IfDel = 0, GDat = SharedSV.Gdate };
+                purchase.T_INVDETs.Add(new T_INVDET { InvSer = 1, ItmNo = "SC2", ItmDes = "صنف SC2", ItmDesE = "Item SC2", ItmUnt = "حبة", ItmUntE = "Piece", StoreNo = 32, Qty = 4, Price = 100, ItmUntPak = 1, RealQty = 4, ItmTax = 15, RunCod = "", DatExper = "" });
+                db.T_INVHEDs.InsertOnSubmit(purchase);
+                db.SubmitChanges();
+            }
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SaleCar>(main);
+                Ui.Run(() => Ui.Click("من مشتريات")(screen), Ui.Pick("InvNo", "P32"));
+                Assert.Equal("SC2", Ui.Grid(screen).GetData(1, 1));
+                Assert.Equal(460, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                Assert.Equal(1, SharedSV.InvTyp);
+                Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "تويوتا";
+                Ui.Box<ComboBox>(screen, "CmbCarType").Text = "كورولا";
+                Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked = true;
+                Assert.Contains("Saved", Ui.Save(screen));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    T_INVHED head = db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text);
+                    var lines = db.T_GDHEADs.Single(g => g.gdhead_ID == head.TaxGaidID).T_GDDETs.OrderBy(d => d.GDDET_ID).Select(d => (d.AccNo, d.gdValue)).ToList();
+                    Assert.Equal(new[] { ("2301", (double?)-60), ("1301", (double?)60) }, lines);
+                }
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
+                var debit = Ui.Box<TextBox>(screen, "txtDebit1");
+                debit.Tag = "1301";
+                Ui.Raise(debit, "OnMouseHover", System.EventArgs.Empty);
+                Assert.Equal("60", Ui.Box<TextBox>(screen, "textBox_AccBalanceBottom").Text);
+                Assert.True(Ui.Box<Panel>(screen, "panelBalanceBottom").Visible);
+                main.Close();
+            }
+        }
+    }
+}
