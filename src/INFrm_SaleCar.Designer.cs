@@ -76,15 +76,7 @@ namespace RalteRex.Forms
         /// <summary>The totals with each line's tax added by Rcaltax (its rate, or the rate box when tax by net is on); with a separate tax entry the payments cover the amount before tax.</summary>
         private void TaxTotals()
         {
-            double amounts = 0, net = 0;
-            for (int r = 1; r < FlxInv.Rows.Count; r++)
-            {
-                if (Convert.ToString(FlxInv.GetData(r, 1)) == "")
-                    continue;
-                double amount = Convert.ToDouble(FlxInv.GetData(r, 7) ?? 0) * Convert.ToDouble(FlxInv.GetData(r, 8) ?? 0) - Convert.ToDouble(FlxInv.GetData(r, 9) ?? 0);
-                amounts += amount;
-                net += Rcaltax(amount, Convert.ToDouble(FlxInv.GetData(r, 31) ?? 0));
-            }
+            var (amounts, net) = document.LineAmounts(Rcaltax);
             txtTotTax.Value = getround(net - amounts);
             txtDueAmountLoc.Value = getround(net);
             txtTotalAmLoc.Value = getround(checkBox_CostGaidTax.Checked ? amounts : net);

@@ -166,15 +166,7 @@ namespace RalteRex.Forms
         /// <summary>The screen's own totals: the lines' amounts with their tax when the tax switch is on (Rcaltax), less the points discount.</summary>
         private void TaxAndPoints()
         {
-            double amounts = 0, net = 0;
-            for (int r = 1; r < FlxInv.Rows.Count; r++)
-            {
-                if (Convert.ToString(FlxInv.GetData(r, 1)) == "")
-                    continue;
-                double amount = Convert.ToDouble(FlxInv.GetData(r, 7) ?? 0) * Convert.ToDouble(FlxInv.GetData(r, 8) ?? 0) - Convert.ToDouble(FlxInv.GetData(r, 9) ?? 0);
-                amounts += amount;
-                net += switchButton_Tax.Value ? Rcaltax(amount, Convert.ToDouble(FlxInv.GetData(r, 31) ?? 0)) : getround(amount);
-            }
+            var (amounts, net) = document.LineAmounts((amount, rate) => switchButton_Tax.Value ? Rcaltax(amount, rate) : getround(amount));
             txtTotTax.Value = getround(net - amounts);
             txtTotalAmLoc.Value = getround(net - txtDiscoundPointsLoc.Value);
             txtDueAmountLoc.Value = txtTotalAmLoc.Value;

@@ -351,6 +351,19 @@ namespace RalteRex.Forms
             Totalled?.Invoke();
         }
 
+        /// <summary>The lines' amounts (quantity x price - discount) and their sum with tax, each line's tax worked out by withTax(amount, its tax rate).</summary>
+        public (double amounts, double net) LineAmounts(Func<double, double, double> withTax)
+        {
+            double amounts = 0, net = 0;
+            for (int r = 1; r <= LastDataRow(); r++)
+            {
+                double amount = Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 8)) - Number(grid.GetData(r, 9));
+                amounts += amount;
+                net += withTax(amount, Number(grid.GetData(r, 31)));
+            }
+            return (amounts, net);
+        }
+
         /// <summary>What a screen adds to the totals once they are summed (its own tax rules, discounts).</summary>
         public Action Totalled;
 
