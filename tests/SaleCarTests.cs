@@ -83,5 +83,49 @@ namespace RalteRex.Tests
                 main.Close();
             }
         }
+    
+        [Fact]
+        public void SaleCar_KeepsTheWholesalePrice_AsksBeforeClosingOverAHeldOrder_AndDiscardsIt()
+        {
+            Ui.Item("SC3", 33, 10, 50);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.Get_PermissionID(1).RepInv2 = "2";
+                db.SubmitChanges();
+            }
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SaleCar>(main);
+                    Ui.Line(screen, 1, "SC3", 33, "1");
+                    Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "40"));
+                    Assert.Equal("يجب البيع بسعر الجملة .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
+                    Assert.Equal(50.0, Ui.Grid(screen).GetData(1, 8));
+
+                    var held = typeof(INFrm_SaleCar).GetField("data_this_ORDER2", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    held.SetValue(screen, new T_INVHED { InvNo = "7" });
+                    Ui.Run(() => screen.Close(), Ui.Click("No"));
+                    Assert.StartsWith(" تنبيه .. توجد هناك فواتير معلقّة", Ui.Seen.Single());
+                    Assert.False(screen.IsDisposed);
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                    Ui.Click("2 x")(screen);
+                    Assert.Equal("", ((T_INVHED)held.GetValue(screen)).InvNo ?? "");
+                    Ui.Run(() => screen.Close());
+                    Assert.Empty(Ui.Seen);
+                    Assert.True(screen.IsDisposed);
+                    main.Close();
+                }
+            }
+            finally
+            {
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    db.Get_PermissionID(1).RepInv2 = "0";
+                    db.SubmitChanges();
+                }
+            }
+        }
     }
 }

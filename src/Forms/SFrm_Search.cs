@@ -38,6 +38,7 @@ namespace RalteRex.Forms
             { "T_AccDef_Suppliers", ("[T_AccDef]", "AccDef_ID", "") },
             { "AccDefID_Setting", ("[T_AccDef]", "AccDef_ID", "") },
             { "T_Inv", ("[T_INVHED]", "InvHed_ID", " WHERE InvTyp = @InvTyp AND IfDel = 0 AND (@From = '' OR GDat BETWEEN @From AND @To)") },
+            { "T_InvSalReturn", ("[T_INVHED]", "InvNo", " WHERE InvTyp = @InvTypRt AND IfDel = 0 AND (@From = '' OR GDat BETWEEN @From AND @To)") },
             { "T_InvSalReturnMain", ("[T_INVHED]", "InvNo", " WHERE InvTyp = @InvTypRt AND IfDel = 0 AND (@From = '' OR GDat BETWEEN @From AND @To)") },
             { "T_Items", ("(SELECT i.*, c.Arb_Des AS Arb_Des_Cat, c.Eng_Des AS Eng_Des_Cat FROM T_Items i LEFT JOIN T_CATEGORY c ON c.CAT_ID = i.ItmCat) AS items", "Itm_No", "") },
         };
