@@ -412,7 +412,7 @@ namespace RalteRex.Forms
         /// </summary>
         public string SendMessage(string username, string password, string msg, string sender, string numbers)
         {
-            HttpWebRequest my_req = (HttpWebRequest)HttpWebRequest.Create("https://www.mobily.ws/api/msgSend.php");
+            HttpWebRequest my_req = (HttpWebRequest)HttpWebRequest.Create(Properties.Settings.Default.SmsGateway);
             // The HttpWebRequest class is used to make HTTP method calls (GET, POST, DELETE and so on) to communicate with a web service. In this case, it will be communicating with the 'msgSend' resource.
             my_req.Method = "POST";
             // This means you want to use the HTTP 'POST' method for communication with the 'msgSend' resource.

@@ -98,12 +98,16 @@ namespace RalteRex.Forms
             textBox_ID.TextChanged += textBox_ID_TextChanged;
         }
 
-        /// <summary>Saves the invoice after ValidData, then its separate tax entry when it is ticked (the type's tax accounts).</summary>
+        /// <summary>Saves the invoice after ValidData, then its separate tax entry when it is ticked (the type's tax accounts), then the SMS to the customer's mobile when SMS is set up.</summary>
         private void Button_Save_Click(object sender, EventArgs e)
         {
             data_this.PaymentOrderTyp = CmbInvSide.SelectedIndex > 0 ? 1 : 0;
-            if (document.Save() && checkBox_CostGaidTax.Checked)
+            if (!document.Save())
+                return;
+            if (checkBox_CostGaidTax.Checked)
                 CreateCostGaidTax(_InvSetting.TaxCredit, _InvSetting.TaxDebit);
+            if (!string.IsNullOrEmpty(_SysSetting.smsUserName) && txtCustNo.Text != "")
+                SendMobileMessage(db.StockAccDefWithOutBalance(txtCustNo.Text).Mobile ?? "");
         }
 
         /// <summary>A new invoice.</summary>

@@ -127,5 +127,50 @@ namespace RalteRex.Tests
                 }
             }
         }
+    
+        [Fact]
+        public void SaleCar_SendsTheSmsToTheCustomersMobile_ThroughTheGatewaySetting()
+        {
+            Ui.Item("SC4", 34, 10, 10);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1334", Arb_Des = "عميل السيارات", Mobile = "0551234567", Lev = 4, Sts = 0 });
+                db.SubmitChanges();
+            }
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string log = System.IO.Path.GetTempFileName();
+            string exe = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SmsGateway/bin/Debug/net48/SmsGateway.exe"));
+            var gateway = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + log + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            gateway.StandardOutput.ReadLine();
+            string address = Properties.Settings.Default.SmsGateway;
+            var sys = SharedSV.Settings_Sys;
+            Properties.Settings.Default.SmsGateway = "http://127.0.0.1:" + port + "/";
+            (sys.smsUserName, sys.smsPass, sys.smsSenderName, sys.smsMessage1) = ("shop", "secret", "Shop", "شكرا");
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SaleCar>(main);
+                    Ui.Line(screen, 1, "SC4", 34, "1");
+                    Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "هوندا";
+                    Ui.Box<ComboBox>(screen, "CmbCarType").Text = "أكورد";
+                    Ui.Box<TextBox>(screen, "txtCustNo").Text = "1334";
+                    Assert.Contains("Saved", Ui.Save(screen));
+                    main.Close();
+                }
+                Assert.Equal("966551234567 Shop 0634064306310627", System.IO.File.ReadAllText(log).Trim());
+            }
+            finally
+            {
+                Properties.Settings.Default.SmsGateway = address;
+                (sys.smsUserName, sys.smsPass, sys.smsSenderName, sys.smsMessage1) = (null, null, null, null);
+                gateway.Kill();
+                System.IO.File.Delete(log);
+            }
+        }
     }
 }

@@ -49,5 +49,14 @@ namespace RalteRex.Properties
             get { return (int)this["UserID"]; }
             set { this["UserID"] = value; }
         }
+
+        /// <summary>The address that the SMS messages are posted to.</summary>
+        [global::System.Configuration.UserScopedSetting()]
+        [global::System.Configuration.DefaultSettingValue("https://www.mobily.ws/api/msgSend.php")]
+        public string SmsGateway
+        {
+            get { return (string)this["SmsGateway"]; }
+            set { this["SmsGateway"] = value; }
+        }
     }
 }
