@@ -42,7 +42,7 @@ namespace RalteRex.Tests
         }
     
         [Fact]
-        public void SaleCar_PostsItsTaxEntry_ShowsAnAccountsBalanceOnHover_AndCopiesAPurchasesLines()
+        public void SaleCar_PostsItsTaxEntry_ShowsAnAccountsBalanceOnHover_CopiesAPurchasesLines_AndTakesAReturnedDocument()
         {
             Ui.Item("SC2", 32, 10, 100);
             using (var db = Cls_EntityConnect.dbBranchCS)
@@ -54,6 +54,7 @@ namespace RalteRex.Tests
                 var purchase = new T_INVHED { InvNo = "P32", InvTyp = 2, IfDel = 0, GDat = SharedSV.Gdate };
                 purchase.T_INVDETs.Add(new T_INVDET { InvSer = 1, ItmNo = "SC2", ItmDes = "صنف SC2", ItmDesE = "Item SC2", ItmUnt = "حبة", ItmUntE = "Piece", StoreNo = 32, Qty = 4, Price = 100, ItmUntPak = 1, RealQty = 4, ItmTax = 15, RunCod = "", DatExper = "" });
                 db.T_INVHEDs.InsertOnSubmit(purchase);
+                db.T_INVHEDs.InsertOnSubmit(new T_INVHED { InvNo = "Q32", InvTyp = 7, IfDel = 0, GDat = SharedSV.Gdate });
                 db.SubmitChanges();
             }
             using (var main = new Frm_Main())
@@ -80,6 +81,12 @@ namespace RalteRex.Tests
                 Ui.Raise(debit, "OnMouseHover", System.EventArgs.Empty);
                 Assert.Equal("60", Ui.Box<TextBox>(screen, "textBox_AccBalanceBottom").Text);
                 Assert.True(Ui.Box<Panel>(screen, "panelBalanceBottom").Visible);
+
+                Ui.Click("جديد")(screen);
+                Ui.Run(() => Ui.Click("مرتجع")(screen), Ui.Click("OK"), Ui.Pick("InvNo", "Q32"));
+                Assert.Equal(7, SharedSV.InvTypRt);
+                Assert.Equal("Q32", ((T_INVHED)typeof(INFrm_SaleCar).GetField("DataThisRe", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen)).InvNo);
+                Assert.Equal(FormState.New, screen.State);
                 main.Close();
             }
         }
