@@ -134,8 +134,7 @@ namespace RalteRex.Forms
         {
             document.ShowLines(lines);
             FlxInv.Rows.Count++;
-            document.Totals();
-            document.Split();
+            document.Recalculate();
         }
 
         /// <summary>The representative is chosen only for goods issued to one (side 1).</summary>
@@ -147,7 +146,7 @@ namespace RalteRex.Forms
         /// <summary>The balance of an account: the sum of its journal lines.</summary>
         private double GetBalance(string accountNo)
         {
-            return db.ExecuteQuery<double?>("select sum(gdValue) from T_GDDET where AccNo = {0}", accountNo).FirstOrDefault() ?? 0;
+            return db.AccountBalance(accountNo);
         }
 
         private void txtCustNo_MouseLeave(object sender, EventArgs e)
@@ -233,7 +232,7 @@ namespace RalteRex.Forms
                     ("الطلبات المعلقة - Held orders", new (string, Control)[] { (null, buttonItem_SaveOrder), (null, GraidORDER1), (null, buttonItem_Order1_Del), (null, GraidORDER2), (null, buttonItem_Order2_Del), (null, GraidORDER3), (null, buttonItem_Order3_Del), (null, GraidORDER4), (null, buttonItem_Order4_Del), (null, GraidORDER5), (null, buttonItem_Order5_Del) })));
             superTabControl_Info.Height = 170;
             textBox_ID.TextChanged += new EventHandler(textBox_ID_TextChanged);
-            checkBox_CostGaidTax.CheckedChanged += (s, e) => { document.Totals(); document.Split(); };
+            checkBox_CostGaidTax.CheckedChanged += (s, e) => document.Recalculate();
             txtDebit1.MouseHover += new EventHandler(txtDebit1_MouseHover);
             txtDebit2.MouseHover += new EventHandler(txtDebit2_MouseHover);
             txtDebit3.MouseHover += new EventHandler(txtDebit3_MouseHover);

@@ -104,8 +104,7 @@ namespace RalteRex.Forms
         /// <summary>The totals and the payment split (also when the network box is ticked).</summary>
         private void GetInvTot()
         {
-            document.Totals();
-            document.Split();
+            document.Recalculate();
         }
 
         /// <summary>The accounts configured for the type go into the entry slots.</summary>
@@ -122,9 +121,7 @@ namespace RalteRex.Forms
 
         private void checkBox_CostGaidTax_CheckedChanged(object sender, EventArgs e)
         {
-            bool cash = !checkBox_Credit.Checked;
-            document.SetAccount("txtDebit5", !checkBox_CostGaidTax.Checked ? "" : cash ? _InvSetting.TaxDebit : _InvSetting.TaxDebitCredit, LangArEn);
-            document.SetAccount("txtCredit5", !checkBox_CostGaidTax.Checked ? "" : cash ? _InvSetting.TaxCredit : _InvSetting.TaxCreditCredit, LangArEn);
+            document.TaxEntryAccounts(_InvSetting, checkBox_CostGaidTax.Checked, LangArEn);
         }
 
         /// <summary>Without a separate discount entry its accounts are emptied.</summary>

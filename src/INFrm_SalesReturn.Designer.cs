@@ -159,8 +159,7 @@ namespace RalteRex.Forms
         /// <summary>The totals, then the payment split.</summary>
         private void GetInvTot()
         {
-            document.Totals();
-            document.Split();
+            document.Recalculate();
         }
 
         /// <summary>The screen's own totals: the lines' amounts with their tax when the tax switch is on (Rcaltax), less the points discount.</summary>
@@ -193,9 +192,7 @@ namespace RalteRex.Forms
         /// <summary>The separate tax entry: its accounts (slot 5) from the settings of the payment mode when ticked, none when not.</summary>
         private void checkBox_CostGaidTax_CheckedChanged(object sender, EventArgs e)
         {
-            bool cash = !checkBox_Credit.Checked;
-            document.SetAccount("txtDebit5", !checkBox_CostGaidTax.Checked ? "" : cash ? _InvSetting.TaxDebit : _InvSetting.TaxDebitCredit, LangArEn);
-            document.SetAccount("txtCredit5", !checkBox_CostGaidTax.Checked ? "" : cash ? _InvSetting.TaxCredit : _InvSetting.TaxCreditCredit, LangArEn);
+            document.TaxEntryAccounts(_InvSetting, checkBox_CostGaidTax.Checked, LangArEn);
         }
 
         /// <summary>The payment split follows the amount due.</summary>

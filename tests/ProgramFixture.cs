@@ -20,10 +20,7 @@ namespace RalteRex.Tests
         public ProgramFixture()
         {
             Directory.CreateDirectory(DataFolder);
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = FreePort();
             string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SqlServer/bin/Debug/net48/SqlServerStandIn.exe"));
             server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + DataFolder + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             while (server.StandardOutput.ReadLine() != "listening")
@@ -31,6 +28,16 @@ namespace RalteRex.Tests
             }
             Settings.Default.ServerName = "127.0.0.1," + port;
             Program.Start();
+        }
+
+        /// <summary>A TCP port on this machine that nothing listens on.</summary>
+        internal static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public void Dispose()

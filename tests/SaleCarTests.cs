@@ -144,10 +144,7 @@ namespace RalteRex.Tests
                 db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1334", Arb_Des = "عميل السيارات", Mobile = "0551234567", Lev = 4, Sts = 0 });
                 db.SubmitChanges();
             }
-            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            int port = ProgramFixture.FreePort();
             string log = System.IO.Path.GetTempFileName();
             string exe = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SmsGateway/bin/Debug/net48/SmsGateway.exe"));
             var gateway = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + log + "\"") { UseShellExecute = false, RedirectStandardOutput = true });

@@ -372,7 +372,7 @@ namespace RalteRex.Forms
         /// split: what the network box does not pay goes to the cash box of a cash document or the
         /// credit box of a credit one; a screen with no credit box is paid in full.
         /// </summary>
-        private void Recalculate()
+        public void Recalculate()
         {
             Totals();
             Split();
@@ -499,6 +499,14 @@ namespace RalteRex.Forms
             T_AccDef found = doc.db.SelectAccRootByCode(account);
             Find(box).Tag = account;
             Find(box).Text = account == "" ? "" : langArEn == 0 ? found.Arb_Des : found.Eng_Des;
+        }
+
+        /// <summary>The separate tax entry's accounts (slot 5) from the settings of the payment mode when it is on, none when off.</summary>
+        public void TaxEntryAccounts(T_INVSETTING setting, bool on, int langArEn)
+        {
+            bool cash = !((CheckBox)Find("checkBox_Credit")).Checked;
+            SetAccount("txtDebit5", !on ? "" : cash ? setting.TaxDebit : setting.TaxDebitCredit, langArEn);
+            SetAccount("txtCredit5", !on ? "" : cash ? setting.TaxCredit : setting.TaxCreditCredit, langArEn);
         }
 
         /// <summary>Puts the accounts configured for the type into the entry slots 1 to 3 (AccDebit/AccCredit, then 1 and 2); "***" stands for the customer.</summary>

@@ -34,8 +34,14 @@ namespace RalteRex.DbClasses.linqC
         public T_AccDef StockAccDefs(int accDefId)
         {
             T_AccDef account = T_AccDefs.First(a => a.AccDef_ID == accDefId);
-            account.Balance = ExecuteQuery<double?>("select sum(gdValue) from T_GDDET where AccNo = {0}", account.AccDef_No).FirstOrDefault() ?? 0;
+            account.Balance = AccountBalance(account.AccDef_No);
             return account;
+        }
+
+        /// <summary>The balance of an account: the sum of its journal lines.</summary>
+        public double AccountBalance(string accNo)
+        {
+            return ExecuteQuery<double?>("select sum(gdValue) from T_GDDET where AccNo = {0}", accNo).FirstOrDefault() ?? 0;
         }
 
         /// <summary>The account numbered accNo (a blank one when there is none).</summary>
