@@ -1,5 +1,6 @@
 using C1.Win.C1FlexGrid;
 using DevComponents.DotNetBar;
+using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
 using RalteRex.DbClasses.linqC;
 using RalteRex.SharedV;
@@ -60,6 +61,11 @@ namespace RalteRex.Forms
             {
                 if (e.Col == 1 || e.Col == 8)
                     PermissionPrice(e.Row, e.Col, e.Col == 8);
+                if ((e.Col == 1 || e.Col == 8) && ChkPriceInTax.Value && Convert.ToString(FlxInv.GetData(e.Row, 1)) != "")
+                {
+                    FlxInv.SetData(e.Row, 8, caltax(Convert.ToDouble(FlxInv.GetData(e.Row, 8)), Convert.ToDouble(FlxInv.GetData(e.Row, 31) ?? 0)));
+                    document.Recalculate();
+                }
             };
             Load += (s, e) =>
             {
@@ -73,7 +79,7 @@ namespace RalteRex.Forms
             };
         }
 
-        /// <summary>The totals with each line's tax added by Rcaltax (its rate, or the rate box when tax by net is on); with a separate tax entry the payments cover the amount before tax.</summary>
+        /// <summary>The totals with each line's tax added by Rcaltax (a price typed with its tax is first brought back by caltax) (its rate, or the rate box when tax by net is on); with a separate tax entry the payments cover the amount before tax.</summary>
         private void TaxTotals()
         {
             var (amounts, net) = document.LineAmounts(Rcaltax);
@@ -98,7 +104,7 @@ namespace RalteRex.Forms
             textBox_ID.TextChanged += textBox_ID_TextChanged;
         }
 
-        /// <summary>Saves the invoice after ValidData, then its separate tax entry when it is ticked (the type's tax accounts), then the SMS to the customer's mobile when SMS is set up.</summary>
+        /// <summary>Saves the invoice after ValidData, then its separate entries that are ticked (tax: the type's tax accounts; discount: slot 6; bank commission: credit slot 7 against the network's debit account), then the SMS to the customer's mobile when SMS is set up.</summary>
         private void Button_Save_Click(object sender, EventArgs e)
         {
             data_this.PaymentOrderTyp = CmbInvSide.SelectedIndex > 0 ? 1 : 0;
@@ -106,6 +112,10 @@ namespace RalteRex.Forms
                 return;
             if (checkBox_CostGaidTax.Checked)
                 CreateCostGaidTax(_InvSetting.TaxCredit, _InvSetting.TaxDebit);
+            if (checkBox_GaidDis.Checked)
+                CreateCostGaidDis(txtCredit6.Tag as string, txtDebit6.Tag as string);
+            if (checkBox_GaidBankComm.Checked)
+                CreateCostGaidComm(txtCredit7.Tag as string, txtDebit3.Tag as string);
             if (!string.IsNullOrEmpty(_SysSetting.smsUserName) && txtCustNo.Text != "")
                 SendMobileMessage(db.StockAccDefWithOutBalance(txtCustNo.Text).Mobile ?? "");
         }
@@ -205,12 +215,14 @@ namespace RalteRex.Forms
         private CheckBox checkBox_GaidBankComm = new CheckBox { Name = "checkBox_GaidBankComm", Text = "عمولة البنك - Bank commission", AutoSize = true };
         private SwitchButton switchButton_PointActiv = new SwitchButton { Name = "switchButton_PointActiv", Text = "النقاط - Points", AutoSize = true };
         private SwitchButton switchButton_TaxByNet = new SwitchButton { Name = "switchButton_TaxByNet", Text = "بنسبة - At rate", AutoSize = true }, switchButton_TaxByTotal = new SwitchButton { Name = "switchButton_TaxByTotal", Text = "على الإجمالي - On total", AutoSize = true }, switchButton_TaxLines = new SwitchButton { Name = "switchButton_TaxLines", Text = "ضريبة الأصناف - Line tax", AutoSize = true, Checked = true };
+        private SwitchButton ChkPriceInTax = new SwitchButton { Name = "ChkPriceInTax", Text = "السعر شامل الضريبة - Price with tax", AutoSize = true };
         private TextBox textBoxItem_TaxByNetValue = new TextBox { Name = "textBoxItem_TaxByNetValue", Width = 50 };
         private DoubleInput txtTotalQ = new DoubleInput { Name = "txtTotalQ", ReadOnly = true }, txtDueAmountLoc = new DoubleInput { Name = "txtDueAmountLoc", ReadOnly = true }, txtTotalAmLoc = new DoubleInput { Name = "txtTotalAmLoc", ReadOnly = true };
         private DoubleInput txtTotTax = new DoubleInput { Name = "txtTotTax", ReadOnly = true }, txtTotDis = new DoubleInput { Name = "txtTotDis", ReadOnly = true }, txtInvCost = new DoubleInput { Name = "txtInvCost", ReadOnly = true }, txtTotBankComm = new DoubleInput { Name = "txtTotBankComm" };
         private DoubleInput txtPaymentLoc = new DoubleInput { Name = "txtPaymentLoc" }, doubleInput_NetWorkLoc = new DoubleInput { Name = "doubleInput_NetWorkLoc" }, doubleInput_CreditLoc = new DoubleInput { Name = "doubleInput_CreditLoc" };
         private DoubleInput txtDiscountP = new DoubleInput { Name = "txtDiscountP" }, txtDiscoundPoints = new DoubleInput { Name = "txtDiscoundPoints" }, txtPointCount = new DoubleInput { Name = "txtPointCount" };
         private TextBox txtDebit1 = new TextBox { Name = "txtDebit1" }, txtCredit1 = new TextBox { Name = "txtCredit1" }, txtDebit2 = new TextBox { Name = "txtDebit2" }, txtCredit2 = new TextBox { Name = "txtCredit2" }, txtDebit3 = new TextBox { Name = "txtDebit3" }, txtCredit3 = new TextBox { Name = "txtCredit3" };
+        private TextBoxX txtDebit6 = new TextBoxX { Name = "txtDebit6" }, txtCredit6 = new TextBoxX { Name = "txtCredit6" }, txtCredit7 = new TextBoxX { Name = "txtCredit7", Enabled = false };
         private Panel panelBalanceBottom = new Panel { Name = "panelBalanceBottom", AutoSize = true, Visible = false };
         private TextBox textBox_AccBalanceBottom = new TextBox { Name = "textBox_AccBalanceBottom", ReadOnly = true };
         private Button Button_Save = new Button { Name = "Button_Save", Text = "حفظ - Save" };
@@ -227,12 +239,15 @@ namespace RalteRex.Forms
                 new[] { ("الرقم - No", (Control)textBox_ID), ("التاريخ - Date", txtGDate), ("هجري - Hijri", txtHDate), ("الاستحقاق - Due", txtDueDate), ("الشركة - Make", CmbCarComp), ("النوع - Type", CmbCarType), ("الجهة - Side", CmbInvSide), (null, CmbLegate), ("العميل - Customer", txtCustNo),
                     (null, checkBox_Chash), (null, checkBox_Credit), (null, button_New), (null, Button_Save), (null, ButReturnShow), (null, ButPurchaseShow), (null, ButEnterGoodShow) },
                 Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, null, null, checkBox_CostGaidTax, checkBox_GaidDis,
-                    ("الدفع - Payment", new (string, Control)[] { ("الصافي - Net", txtTotalAmLoc), ("نقدي - Cash", txtPaymentLoc), ("شبكة - Network", doubleInput_NetWorkLoc), ("آجل - Credit", doubleInput_CreditLoc), ("الخصم % - Disc. %", txtDiscountP), ("التكلفة - Cost", txtInvCost), (null, checkBox_GaidBankComm), ("العمولة - Commission", txtTotBankComm), (null, switchButton_PointActiv), ("النقاط - Points", txtPointCount), ("قيمتها - Value", txtDiscoundPoints) }),
-                    ("القيود - Entries", new (string, Control)[] { ("مدين 1", txtDebit1), ("دائن 1", txtCredit1), ("مدين 2", txtDebit2), ("دائن 2", txtCredit2), ("مدين 3", txtDebit3), ("دائن 3", txtCredit3), (null, panelBalanceBottom), (null, switchButton_TaxLines), (null, switchButton_TaxByTotal), (null, switchButton_TaxByNet), (null, textBoxItem_TaxByNetValue) }),
+                    ("الدفع - Payment", new (string, Control)[] { ("الصافي - Net", txtTotalAmLoc), ("نقدي - Cash", txtPaymentLoc), ("شبكة - Network", doubleInput_NetWorkLoc), ("آجل - Credit", doubleInput_CreditLoc), ("الخصم % - Disc. %", txtDiscountP), ("التكلفة - Cost", txtInvCost), (null, checkBox_GaidBankComm), ("العمولة - Commission", txtTotBankComm), ("دائن 7", txtCredit7), (null, switchButton_PointActiv), ("النقاط - Points", txtPointCount), ("قيمتها - Value", txtDiscoundPoints) }),
+                    ("القيود - Entries", new (string, Control)[] { ("مدين 1", txtDebit1), ("دائن 1", txtCredit1), ("مدين 2", txtDebit2), ("دائن 2", txtCredit2), ("مدين 3", txtDebit3), ("دائن 3", txtCredit3), ("مدين 6", txtDebit6), ("دائن 6", txtCredit6), (null, panelBalanceBottom), (null, switchButton_TaxLines), (null, switchButton_TaxByTotal), (null, switchButton_TaxByNet), (null, textBoxItem_TaxByNetValue), (null, ChkPriceInTax) }),
                     ("الطلبات المعلقة - Held orders", new (string, Control)[] { (null, buttonItem_SaveOrder), (null, GraidORDER1), (null, buttonItem_Order1_Del), (null, GraidORDER2), (null, buttonItem_Order2_Del), (null, GraidORDER3), (null, buttonItem_Order3_Del), (null, GraidORDER4), (null, buttonItem_Order4_Del), (null, GraidORDER5), (null, buttonItem_Order5_Del) })));
             superTabControl_Info.Height = 170;
             textBox_ID.TextChanged += new EventHandler(textBox_ID_TextChanged);
             checkBox_CostGaidTax.CheckedChanged += (s, e) => document.Recalculate();
+            checkBox_GaidBankComm.CheckedChanged += (s, e) => txtCredit7.Enabled = checkBox_GaidBankComm.Checked;
+            foreach (var box in new[] { txtDebit6, txtCredit6, txtCredit7 })
+                box.ButtonCustomClick += (s, e) => document.PickAccount(box.Name, LangArEn);
             txtDebit1.MouseHover += new EventHandler(txtDebit1_MouseHover);
             txtDebit2.MouseHover += new EventHandler(txtDebit2_MouseHover);
             txtDebit3.MouseHover += new EventHandler(txtDebit3_MouseHover);

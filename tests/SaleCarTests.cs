@@ -1,3 +1,4 @@
+using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
@@ -14,7 +15,7 @@ namespace RalteRex.Tests
     public class SaleCarTests
     {
         [Fact]
-        public void SaleCar_NeedsTheCarsMakeAndType_AddsEachLinesTax_AndSavesTheSale()
+        public void SaleCar_NeedsTheCarsMakeAndType_AddsEachLinesTax_TakesPricesWithTax_AndSavesTheSale()
         {
             Ui.Item("SC1", 31, 10, 100);
             using (var db = Cls_EntityConnect.dbBranchCS)
@@ -30,6 +31,11 @@ namespace RalteRex.Tests
                 Assert.Equal(230, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
                 Assert.Equal(30, Ui.Box<DoubleInput>(screen, "txtTotTax").Value);
                 Assert.Equal(230, Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value);
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
+                Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "ChkPriceInTax").Value = true;
+                Ui.Type(Ui.Grid(screen), 1, 8, "115");
+                Assert.Equal(100.0, Ui.Grid(screen).GetData(1, 8));
+                Assert.Equal(230, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
                 Assert.Equal("الرجاء ادخال بعض ماركات السيارات", Ui.Save(screen));
                 Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "نيسان";
                 Ui.Box<ComboBox>(screen, "CmbCarType").Text = "باترول";
@@ -91,6 +97,64 @@ namespace RalteRex.Tests
             }
         }
     
+        [Fact]
+        public void SaleCar_PostsItsDiscountAndBankCommissionEntries_ToTheAccountsChosenFromTheList()
+        {
+            Ui.Item("SC5", 35, 10, 100);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_AccDefs.InsertAllOnSubmit(new[]
+                {
+                    new T_AccDef { AccDef_No = "1105", Arb_Des = "البنك", Lev = 4, Sts = 0 },
+                    new T_AccDef { AccDef_No = "4105", Arb_Des = "خصم مسموح به", Lev = 4, Sts = 0 },
+                    new T_AccDef { AccDef_No = "4205", Arb_Des = "عمولة الشبكة", Lev = 4, Sts = 0 },
+                });
+                db.T_INVSETTINGs.Single(i => i.InvID == 1).AccDebit2 = "1105";
+                db.SubmitChanges();
+            }
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SaleCar>(main);
+                    Ui.Line(screen, 1, "SC5", 35, "1");
+                    Ui.Type(Ui.Grid(screen), 1, 9, "10");
+                    Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "كيا";
+                    Ui.Box<ComboBox>(screen, "CmbCarType").Text = "سيراتو";
+                    var tabs = Ui.Box<TabControl>(screen, "superTabControl_Info");
+                    tabs.SelectedIndex = 2;
+                    Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 90;
+                    Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value = 0;
+                    Ui.Box<CheckBox>(screen, "checkBox_GaidBankComm").Checked = true;
+                    Ui.Box<DoubleInput>(screen, "txtTotBankComm").Value = 2;
+                    Ui.Run(() => Ui.Box<TextBoxX>(screen, "txtCredit7").ButtonCustom.PerformClick(), Ui.Pick("AccDef_No", "4205"));
+                    tabs.SelectedIndex = 3;
+                    Ui.Run(() => Ui.Box<TextBoxX>(screen, "txtDebit6").ButtonCustom.PerformClick(), Ui.Pick("AccDef_No", "4105"));
+                    Ui.Run(() => Ui.Box<TextBoxX>(screen, "txtCredit6").ButtonCustom.PerformClick(), Ui.Pick("AccDef_No", "1105"));
+                    Assert.Equal("خصم مسموح به", Ui.Box<TextBox>(screen, "txtDebit6").Text);
+                    Ui.Box<CheckBox>(screen, "checkBox_GaidDis").Checked = true;
+                    Assert.Contains("Saved", Ui.Save(screen));
+                    using (var db = Cls_EntityConnect.dbBranchCS)
+                    {
+                        T_INVHED head = db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text);
+                        (string, double?)[] Entry(double? id) => db.T_GDHEADs.Single(g => g.gdhead_ID == id).T_GDDETs.OrderBy(d => d.GDDET_ID).Select(d => (d.AccNo, d.gdValue)).ToArray();
+                        Assert.Equal(new[] { ("1105", (double?)-10), ("4105", (double?)10) }, Entry(head.DisGaidID1));
+                        Assert.Equal(new[] { ("4205", (double?)-2), ("1105", (double?)2) }, Entry(head.CommGaidID));
+                    }
+                    main.Close();
+                }
+            }
+            finally
+            {
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    db.T_INVSETTINGs.Single(i => i.InvID == 1).AccDebit2 = "";
+                    db.SubmitChanges();
+                }
+            }
+        }
+
         [Fact]
         public void SaleCar_KeepsTheWholesalePrice_AsksBeforeClosingOverAHeldOrder_AndDiscardsIt()
         {

@@ -501,6 +501,18 @@ namespace RalteRex.Forms
             Find(box).Text = account == "" ? "" : langArEn == 0 ? found.Arb_Des : found.Eng_Des;
         }
 
+        /// <summary>Lets the user choose an account from the accounts list for an entry slot box; closing the list leaves the box as it is.</summary>
+        public void PickAccount(string box, int langArEn)
+        {
+            SharedSV.SFrmTyp = "T_AccDef";
+            var search = new SFrm_Search { Tag = langArEn };
+            search.columns_Names_visible.Add("AccDef_No", new SFrm_Search.SColumnDictinary("الرقم", "No", true));
+            search.columns_Names_visible.Add("Arb_Des", new SFrm_Search.SColumnDictinary("الاسم عربي", "Arabic Name", true));
+            search.columns_Names_visible.Add("Eng_Des", new SFrm_Search.SColumnDictinary("الاسم الانجليزي", "English Name", true));
+            if (search.ShowDialog() == DialogResult.OK)
+                SetAccount(box, search.SerachNo, langArEn);
+        }
+
         /// <summary>The separate tax entry's accounts (slot 5) from the settings of the payment mode when it is on, none when off.</summary>
         public void TaxEntryAccounts(T_INVSETTING setting, bool on, int langArEn)
         {
