@@ -314,7 +314,7 @@ namespace RalteRex.Forms
         {
             // Posts to the SMS gateway as a URL-encoded form; the response body is the gateway's
             // status code as text, which ShowResult and SendMobileMessage compare against "1".
-            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create("https://www.mobily.ws/api/" + "msgSend.php");
+            System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create(Properties.Settings.Default.SmsGateway);
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
             string Params = "";

@@ -1,15 +1,7 @@
 using C1.Win.C1FlexGrid;
-using C1.Win.C1TrueDBGrid;
 using RalteRex.DbClasses.linqC;
-using RalteRex.Forms.Clss;
-using RalteRex.Forms.Clss2;
-using FsAdd = RalteRex.Forms.Clss.FormSetting;
-using PSAdd = RalteRex.Forms.Clss.PrintSetting;
 
-using SSS;
-using RalteRex.DAL;
 using RalteRex.DbClasses;
-using RalteRex.FrmReports;
 using RalteRex.Properties;
 using RalteRex.SharedV;
 using System;
@@ -20,9 +12,7 @@ using System.Drawing;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using RalteRex.Forms.Reports;
 using Font = System.Drawing.Font;
-using Microsoft.SqlServer.Management.Common;
 
 namespace RalteRex.Forms
 {
@@ -329,9 +319,11 @@ namespace RalteRex.Forms
                         }
                         else if (_Price <= 0 && _Price2 > 0)
                         {
-                            if (_Sts) System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? " يجب عدم تجاوز السعر " + _Price2.ToString() + " .. راجع صلاحيات المستخدمين" : "You must sell at other selling ... Check the Users Authorizations", SharedSV.ProdectNam);
-                            FlxInv.SetData(_row, _col, _Price2);
-
+                            if (double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(_row, _col) + "")) > _Price2)
+                            {
+                                if (_Sts) System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? " يجب عدم تجاوز السعر " + _Price2.ToString() + " .. راجع صلاحيات المستخدمين" : "You must sell at other selling ... Check the Users Authorizations", SharedSV.ProdectNam);
+                                FlxInv.SetData(_row, _col, _Price2);
+                            }
                         }
                     }
                     // Totals are recalculated after any reset so the invoice footer reflects the

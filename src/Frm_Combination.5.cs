@@ -1,11 +1,6 @@
 using C1.Win.C1FlexGrid;
-using Microsoft.SqlServer.Management.Smo;
-using Microsoft.SqlServer.Management.Smo.Agent;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
-using RalteRex.Forms.Acnts;
-using RalteRex.Forms.BasicD;
-using RalteRex.Forms.Stok;
 using RalteRex.SharedV;
 using System;
 using System.Collections.Generic;
@@ -13,10 +8,7 @@ using System.Linq;
 using System.Management;
 using System.Net.Http;
 using System.Security.Cryptography;
-using System.ServiceProcess;
-using System.Text.Json;
 using System.Windows.Forms;
-using static ThoughtWorks.QRCode.Codec.Data.QRCodeDataBlock;
 
 namespace RalteRex.Forms
 {

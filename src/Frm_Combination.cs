@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using FuncLib;
 using C1.Win.C1FlexGrid;
 using System.Windows.Forms;
 using Microsoft.SqlServer.Server;
-using RalteRex.Classes;
-using RalteRex.CmCls;
 using RalteRex.DbClasses.linqC;
 using RalteRex.SharedV;
 
@@ -110,10 +107,10 @@ namespace RalteRex.Forms
                 // The cash, network and credit amounts must add up exactly to the net amount. When
                 // tax is posted as its own entry (checkBox_CostGaidTax), the tax is left out.
                 // Example: due 115 with tax 15 gives 100, so cash 60 plus network 40 plus credit 0
-                // passes. The comparison is an exact double equality, so the three amounts must
-                // reproduce the target to the last bit.
-                if (txtPaymentLoc.Value + doubleInput_NetWorkLoc.Value + doubleInput_CreditLoc.Value !=
-                         (checkBox_CostGaidTax.Checked ? txtDueAmountLoc.Value - txtTotTax.Value : txtDueAmountLoc.Value))
+                // passes. Both sides are compared rounded to 2 places, so cash 60.1 plus network
+                // 40.2 pays a net of 100.3.
+                if (Math.Round(txtPaymentLoc.Value + doubleInput_NetWorkLoc.Value + doubleInput_CreditLoc.Value, 2) !=
+                         Math.Round(checkBox_CostGaidTax.Checked ? txtDueAmountLoc.Value - txtTotTax.Value : txtDueAmountLoc.Value, 2))
                 {
                     MessageBox.Show(LangArEn == 0
                         ? "يجب ان يكون مجموع المدفوعات النقدية والآجلة مساوية لصافي الفاتورة .. يرجى التاكد من المدفوعات!"

@@ -56,15 +56,14 @@ namespace RalteRex.Forms
         public INFrm_SaleCar()
         {
             InitializeComponent();
-            document = new Cls_InvDocument(this, 1, ValidData) { Totalled = TaxTotals };
+            document = new Cls_InvDocument(this, 1, ValidData);
+            document.Totalled = () => document.SeparateTaxTotals(Rcaltax);
             FlxInv.AfterEdit += (s, e) =>
             {
                 if (e.Col == 1 || e.Col == 8)
-                    PermissionPrice(e.Row, e.Col, e.Col == 8);
-                if ((e.Col == 1 || e.Col == 8) && ChkPriceInTax.Value && Convert.ToString(FlxInv.GetData(e.Row, 1)) != "")
                 {
-                    FlxInv.SetData(e.Row, 8, caltax(Convert.ToDouble(FlxInv.GetData(e.Row, 8)), Convert.ToDouble(FlxInv.GetData(e.Row, 31) ?? 0)));
-                    document.Recalculate();
+                    PermissionPrice(e.Row, e.Col, e.Col == 8);
+                    document.PriceWithoutTax(e.Row, caltax);
                 }
             };
             Load += (s, e) =>
@@ -79,15 +78,6 @@ namespace RalteRex.Forms
             };
         }
 
-        /// <summary>The totals with each line's tax added by Rcaltax (a price typed with its tax is first brought back by caltax) (its rate, or the rate box when tax by net is on); with a separate tax entry the payments cover the amount before tax.</summary>
-        private void TaxTotals()
-        {
-            var (amounts, net) = document.LineAmounts(Rcaltax);
-            txtTotTax.Value = getround(net - amounts);
-            txtDueAmountLoc.Value = getround(net);
-            txtTotalAmLoc.Value = getround(checkBox_CostGaidTax.Checked ? amounts : net);
-        }
-
         /// <summary>An amount rounded to 2 places.</summary>
         private double getround(double amount)
         {
@@ -97,27 +87,12 @@ namespace RalteRex.Forms
         /// <summary>Shows the saved invoice whose number is typed; other numbers leave the screen as it is.</summary>
         private void textBox_ID_TextChanged(object sender, EventArgs e)
         {
-            if (db.StockInvHead(1, textBox_ID.Text).InvHed_ID == 0)
-                return;
-            textBox_ID.TextChanged -= textBox_ID_TextChanged;
-            document.Show(textBox_ID.Text);
-            textBox_ID.TextChanged += textBox_ID_TextChanged;
+            document.ShowSaved();
         }
 
-        /// <summary>Saves the invoice after ValidData, then its separate entries that are ticked (tax: the type's tax accounts; discount: slot 6; bank commission: credit slot 7 against the network's debit account), then the SMS to the customer's mobile when SMS is set up.</summary>
         private void Button_Save_Click(object sender, EventArgs e)
         {
-            data_this.PaymentOrderTyp = CmbInvSide.SelectedIndex > 0 ? 1 : 0;
-            if (!document.Save())
-                return;
-            if (checkBox_CostGaidTax.Checked)
-                CreateCostGaidTax(_InvSetting.TaxCredit, _InvSetting.TaxDebit);
-            if (checkBox_GaidDis.Checked)
-                CreateCostGaidDis(txtCredit6.Tag as string, txtDebit6.Tag as string);
-            if (checkBox_GaidBankComm.Checked)
-                CreateCostGaidComm(txtCredit7.Tag as string, txtDebit3.Tag as string);
-            if (!string.IsNullOrEmpty(_SysSetting.smsUserName) && txtCustNo.Text != "")
-                SendMobileMessage(db.StockAccDefWithOutBalance(txtCustNo.Text).Mobile ?? "");
+            document.SaveSale(_InvSetting, CreateCostGaidTax, CreateCostGaidDis, CreateCostGaidComm, SendMobileMessage);
         }
 
         /// <summary>A new invoice.</summary>
@@ -142,9 +117,7 @@ namespace RalteRex.Forms
         /// <summary>Copied lines of another document become this invoice's lines.</summary>
         private void SetLinesShow(List<T_INVDET> lines)
         {
-            document.ShowLines(lines);
-            FlxInv.Rows.Count++;
-            document.Recalculate();
+            document.CopyLines(lines);
         }
 
         /// <summary>The representative is chosen only for goods issued to one (side 1).</summary>
@@ -170,33 +143,19 @@ namespace RalteRex.Forms
             buttonItem_SaveOrder.Enabled = new[] { data_this_ORDER1, data_this_ORDER2, data_this_ORDER3, data_this_ORDER4, data_this_ORDER5 }.Any(o => string.IsNullOrEmpty(o.InvNo));
         }
 
-        /// <summary>The head of the separate tax, discount or commission entry of the invoice.</summary>
-        private void GetDataGdCost(T_GDHEAD head, double amount)
-        {
-            head.gdNo = textBox_ID.Text;
-            head.gdGDate = txtGDate.Text;
-            head.gdHDate = txtHDate.Text;
-            head.gdTot = amount;
-            head.gdTyp = SharedSV.InvTyp;
-            head.gdLok = false;
-            head.gdUser = SharedSV.UserNumber;
-            head.gdUserNam = SharedSV.UserNameA;
-            head.DATE_MODIFIED = DateTime.Now;
-        }
-
         private void GetDataGdCostTax()
         {
-            GetDataGdCost(_GdHeadCostTax, txtTotTax.Value);
+            document.CostEntryHead(_GdHeadCostTax, txtTotTax.Value);
         }
 
         private void GetDataGdCostDis()
         {
-            GetDataGdCost(_GdHeadCostDis, txtTotDis.Value);
+            document.CostEntryHead(_GdHeadCostDis, txtTotDis.Value);
         }
 
         private void GetDataGdCostComm()
         {
-            GetDataGdCost(_GdHeadCostComm, txtTotBankComm.Value);
+            document.CostEntryHead(_GdHeadCostComm, txtTotBankComm.Value);
         }
 
         private C1FlexGrid FlxInv = new C1FlexGrid { Name = "FlxInv" };
@@ -235,14 +194,10 @@ namespace RalteRex.Forms
         {
             Text = "فاتورة مبيعات سيارات - Car sales invoice";
             panelBalanceBottom.Controls.Add(new FlowLayoutPanel { AutoSize = true, Controls = { new Label { Text = "الرصيد - Balance", AutoSize = true }, textBox_AccBalanceBottom } });
-            Cls_InvDocument.Layout(this, FlxInv, superTabControl_Info,
-                new[] { ("الرقم - No", (Control)textBox_ID), ("التاريخ - Date", txtGDate), ("هجري - Hijri", txtHDate), ("الاستحقاق - Due", txtDueDate), ("الشركة - Make", CmbCarComp), ("النوع - Type", CmbCarType), ("الجهة - Side", CmbInvSide), (null, CmbLegate), ("العميل - Customer", txtCustNo),
-                    (null, checkBox_Chash), (null, checkBox_Credit), (null, button_New), (null, Button_Save), (null, ButReturnShow), (null, ButPurchaseShow), (null, ButEnterGoodShow) },
-                Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, null, null, checkBox_CostGaidTax, checkBox_GaidDis,
-                    ("الدفع - Payment", new (string, Control)[] { ("الصافي - Net", txtTotalAmLoc), ("نقدي - Cash", txtPaymentLoc), ("شبكة - Network", doubleInput_NetWorkLoc), ("آجل - Credit", doubleInput_CreditLoc), ("الخصم % - Disc. %", txtDiscountP), ("التكلفة - Cost", txtInvCost), (null, checkBox_GaidBankComm), ("العمولة - Commission", txtTotBankComm), ("دائن 7", txtCredit7), (null, switchButton_PointActiv), ("النقاط - Points", txtPointCount), ("قيمتها - Value", txtDiscoundPoints) }),
-                    ("القيود - Entries", new (string, Control)[] { ("مدين 1", txtDebit1), ("دائن 1", txtCredit1), ("مدين 2", txtDebit2), ("دائن 2", txtCredit2), ("مدين 3", txtDebit3), ("دائن 3", txtCredit3), ("مدين 6", txtDebit6), ("دائن 6", txtCredit6), (null, panelBalanceBottom), (null, switchButton_TaxLines), (null, switchButton_TaxByTotal), (null, switchButton_TaxByNet), (null, textBoxItem_TaxByNetValue), (null, ChkPriceInTax) }),
-                    ("الطلبات المعلقة - Held orders", new (string, Control)[] { (null, buttonItem_SaveOrder), (null, GraidORDER1), (null, buttonItem_Order1_Del), (null, GraidORDER2), (null, buttonItem_Order2_Del), (null, GraidORDER3), (null, buttonItem_Order3_Del), (null, GraidORDER4), (null, buttonItem_Order4_Del), (null, GraidORDER5), (null, buttonItem_Order5_Del) })));
-            superTabControl_Info.Height = 170;
+            Cls_InvDocument.SaleLayout(this, FlxInv, superTabControl_Info, textBox_ID, txtGDate, txtHDate, txtDueDate, CmbCarComp, CmbCarType, CmbInvSide, CmbLegate, txtCustNo, checkBox_Chash, checkBox_Credit, button_New, Button_Save, ButReturnShow, ButPurchaseShow, ButEnterGoodShow,
+                txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtTotalAmLoc, txtPaymentLoc, doubleInput_NetWorkLoc, doubleInput_CreditLoc, txtDiscountP, txtInvCost, checkBox_GaidBankComm, txtTotBankComm, txtCredit7, switchButton_PointActiv, txtPointCount, txtDiscoundPoints,
+                txtDebit1, txtCredit1, txtDebit2, txtCredit2, txtDebit3, txtCredit3, txtDebit6, txtCredit6, panelBalanceBottom, switchButton_TaxLines, switchButton_TaxByTotal, switchButton_TaxByNet, textBoxItem_TaxByNetValue, ChkPriceInTax,
+                buttonItem_SaveOrder, GraidORDER1, buttonItem_Order1_Del, GraidORDER2, buttonItem_Order2_Del, GraidORDER3, buttonItem_Order3_Del, GraidORDER4, buttonItem_Order4_Del, GraidORDER5, buttonItem_Order5_Del, checkBox_CostGaidTax, checkBox_GaidDis);
             textBox_ID.TextChanged += new EventHandler(textBox_ID_TextChanged);
             checkBox_CostGaidTax.CheckedChanged += (s, e) => document.Recalculate();
             checkBox_GaidBankComm.CheckedChanged += (s, e) => txtCredit7.Enabled = checkBox_GaidBankComm.Checked;

@@ -84,7 +84,7 @@ namespace RalteRex.Forms
                 txtCustNo.Focus();
                 return false;
             }
-            else if (txtPaymentLoc.Value + doubleInput_NetWorkLoc.Value + doubleInput_CreditLoc.Value != (checkBox_CostGaidTax.Checked ? txtDueAmountLoc.Value-txtTotTax.Value : txtDueAmountLoc.Value))
+            else if (Math.Round(txtPaymentLoc.Value + doubleInput_NetWorkLoc.Value + doubleInput_CreditLoc.Value, 2) != Math.Round(checkBox_CostGaidTax.Checked ? txtDueAmountLoc.Value-txtTotTax.Value : txtDueAmountLoc.Value, 2))
             {
                 System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "يجب ان يكون مجموع المدفوعات النقدية والآجلة مساوية لصافي الفاتورة .. يرجى التاكد من المدفوعات!" : "You must be the total cash payments and futures is equal to the net invoice .. Please confirm the payments!", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 superTabControl_Info.SelectedTabIndex = 1;

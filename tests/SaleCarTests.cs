@@ -1,4 +1,3 @@
-using DevComponents.DotNetBar.Controls;
 using DevComponents.Editors;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
@@ -76,11 +75,7 @@ namespace RalteRex.Tests
                 Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked = true;
                 Assert.Contains("Saved", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
-                {
-                    T_INVHED head = db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text);
-                    var lines = db.T_GDHEADs.Single(g => g.gdhead_ID == head.TaxGaidID).T_GDDETs.OrderBy(d => d.GDDET_ID).Select(d => (d.AccNo, d.gdValue)).ToList();
-                    Assert.Equal(new[] { ("2301", (double?)-60), ("1301", (double?)60) }, lines);
-                }
+                    Assert.Equal(new[] { ("2301", (double?)-60), ("1301", (double?)60) }, Ui.EntryLines(db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text).TaxGaidID));
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
                 var debit = Ui.Box<TextBox>(screen, "txtDebit1");
                 debit.Tag = "1301";
@@ -122,26 +117,10 @@ namespace RalteRex.Tests
                     Ui.Type(Ui.Grid(screen), 1, 9, "10");
                     Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "كيا";
                     Ui.Box<ComboBox>(screen, "CmbCarType").Text = "سيراتو";
-                    var tabs = Ui.Box<TabControl>(screen, "superTabControl_Info");
-                    tabs.SelectedIndex = 2;
-                    Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 90;
-                    Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value = 0;
-                    Ui.Box<CheckBox>(screen, "checkBox_GaidBankComm").Checked = true;
-                    Ui.Box<DoubleInput>(screen, "txtTotBankComm").Value = 2;
-                    Ui.Run(() => Ui.Box<TextBoxX>(screen, "txtCredit7").ButtonCustom.PerformClick(), Ui.Pick("AccDef_No", "4205"));
-                    tabs.SelectedIndex = 3;
-                    Ui.Run(() => Ui.Box<TextBoxX>(screen, "txtDebit6").ButtonCustom.PerformClick(), Ui.Pick("AccDef_No", "4105"));
-                    Ui.Run(() => Ui.Box<TextBoxX>(screen, "txtCredit6").ButtonCustom.PerformClick(), Ui.Pick("AccDef_No", "1105"));
+                    T_INVHED head = Ui.SaveWithEntries(screen, 90, 2, "4205", "4105", "1105");
                     Assert.Equal("خصم مسموح به", Ui.Box<TextBox>(screen, "txtDebit6").Text);
-                    Ui.Box<CheckBox>(screen, "checkBox_GaidDis").Checked = true;
-                    Assert.Contains("Saved", Ui.Save(screen));
-                    using (var db = Cls_EntityConnect.dbBranchCS)
-                    {
-                        T_INVHED head = db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text);
-                        (string, double?)[] Entry(double? id) => db.T_GDHEADs.Single(g => g.gdhead_ID == id).T_GDDETs.OrderBy(d => d.GDDET_ID).Select(d => (d.AccNo, d.gdValue)).ToArray();
-                        Assert.Equal(new[] { ("1105", (double?)-10), ("4105", (double?)10) }, Entry(head.DisGaidID1));
-                        Assert.Equal(new[] { ("4205", (double?)-2), ("1105", (double?)2) }, Entry(head.CommGaidID));
-                    }
+                    Assert.Equal(new[] { ("1105", (double?)-10), ("4105", (double?)10) }, Ui.EntryLines(head.DisGaidID1));
+                    Assert.Equal(new[] { ("4205", (double?)-2), ("1105", (double?)2) }, Ui.EntryLines(head.CommGaidID));
                     main.Close();
                 }
             }
@@ -208,16 +187,7 @@ namespace RalteRex.Tests
                 db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1334", Arb_Des = "عميل السيارات", Mobile = "0551234567", Lev = 4, Sts = 0 });
                 db.SubmitChanges();
             }
-            int port = ProgramFixture.FreePort();
-            string log = System.IO.Path.GetTempFileName();
-            string exe = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SmsGateway/bin/Debug/net48/SmsGateway.exe"));
-            var gateway = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + log + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            gateway.StandardOutput.ReadLine();
-            string address = Properties.Settings.Default.SmsGateway;
-            var sys = SharedSV.Settings_Sys;
-            Properties.Settings.Default.SmsGateway = "http://127.0.0.1:" + port + "/";
-            (sys.smsUserName, sys.smsPass, sys.smsSenderName, sys.smsMessage1) = ("shop", "secret", "Shop", "شكرا");
-            try
+            string sent = Ui.WithSmsGateway(() =>
             {
                 using (var main = new Frm_Main())
                 {
@@ -230,15 +200,8 @@ namespace RalteRex.Tests
                     Assert.Contains("Saved", Ui.Save(screen));
                     main.Close();
                 }
-                Assert.Equal("966551234567 Shop 0634064306310627", System.IO.File.ReadAllText(log).Trim());
-            }
-            finally
-            {
-                Properties.Settings.Default.SmsGateway = address;
-                (sys.smsUserName, sys.smsPass, sys.smsSenderName, sys.smsMessage1) = (null, null, null, null);
-                gateway.Kill();
-                System.IO.File.Delete(log);
-            }
+            });
+            Assert.Equal("966551234567 Shop 0634064306310627", sent);
         }
     }
 }

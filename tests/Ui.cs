@@ -151,6 +151,59 @@ namespace RalteRex.Tests
             Type(Grid(screen), row, 7, qty);
         }
 
+        /// <summary>Runs step with SMS set up and the gateway setting pointed at the gateway stand-in on a free port; returns what the gateway logged ("numbers sender message").</summary>
+        public static string WithSmsGateway(Action step)
+        {
+            int port = ProgramFixture.FreePort();
+            string log = Path.GetTempFileName();
+            string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SmsGateway/bin/Debug/net48/SmsGateway.exe"));
+            var gateway = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + log + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            gateway.StandardOutput.ReadLine();
+            string address = Properties.Settings.Default.SmsGateway;
+            var sys = SharedV.SharedSV.Settings_Sys;
+            Properties.Settings.Default.SmsGateway = "http://127.0.0.1:" + port + "/";
+            (sys.smsUserName, sys.smsPass, sys.smsSenderName, sys.smsMessage1) = ("shop", "secret", "Shop", "شكرا");
+            try
+            {
+                step();
+                return System.IO.File.ReadAllText(log).Trim();
+            }
+            finally
+            {
+                Properties.Settings.Default.SmsGateway = address;
+                (sys.smsUserName, sys.smsPass, sys.smsSenderName, sys.smsMessage1) = (null, null, null, null);
+                gateway.Kill();
+                System.IO.File.Delete(log);
+            }
+        }
+
+        /// <summary>Pays a sale screen's net by network with a bank commission and a discount entry, their accounts chosen from the accounts list, saves it, and returns its saved header.</summary>
+        public static DbClasses.linqC.T_INVHED SaveWithEntries(Form screen, double network, double commission, string commissionAccount, string discountDebit, string discountCredit)
+        {
+            var tabs = Box<TabControl>(screen, "superTabControl_Info");
+            tabs.SelectedIndex = 2;
+            Box<DevComponents.Editors.DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = network;
+            Box<DevComponents.Editors.DoubleInput>(screen, "txtPaymentLoc").Value = 0;
+            Box<CheckBox>(screen, "checkBox_GaidBankComm").Checked = true;
+            Box<DevComponents.Editors.DoubleInput>(screen, "txtTotBankComm").Value = commission;
+            foreach (var (tab, box, account) in new[] { (2, "txtCredit7", commissionAccount), (3, "txtDebit6", discountDebit), (3, "txtCredit6", discountCredit) })
+            {
+                tabs.SelectedIndex = tab;
+                Run(() => Box<DevComponents.DotNetBar.Controls.TextBoxX>(screen, box).ButtonCustom.PerformClick(), Pick("AccDef_No", account));
+            }
+            Box<CheckBox>(screen, "checkBox_GaidDis").Checked = true;
+            Xunit.Assert.Contains("Saved", Save(screen));
+            using (var db = DbClasses.Cls_EntityConnect.dbBranchCS)
+                return db.StockInvHead(1, Box<TextBox>(screen, "textBox_ID").Text);
+        }
+
+        /// <summary>The lines (account, amount) of a journal entry of the branch database.</summary>
+        public static (string, double?)[] EntryLines(double? gdheadId)
+        {
+            using (var db = DbClasses.Cls_EntityConnect.dbBranchCS)
+                return db.T_GDHEADs.Single(g => g.gdhead_ID == gdheadId).T_GDDETs.OrderBy(d => d.GDDET_ID).Select(d => (d.AccNo, d.gdValue)).ToArray();
+        }
+
         /// <summary>The control name of a screen.</summary>
         public static T Box<T>(Form screen, string name) where T : Control
         {

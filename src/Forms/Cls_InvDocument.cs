@@ -214,6 +214,29 @@ namespace RalteRex.Forms
             form.Controls.Add(top);
         }
 
+        /// <summary>Where a sale screen's controls go: the header (-1) or an info tab (0 totals, 1 entry, 2 payment, 3 entry accounts, 4 held orders, 5 separate entries), in this order, with their captions.</summary>
+        private static readonly (string name, int page, string caption)[] SalePlaces =
+        {
+            ("textBox_ID", -1, "الرقم - No"), ("txtGDate", -1, "التاريخ - Date"), ("txtHDate", -1, "هجري - Hijri"), ("txtDueDate", -1, "الاستحقاق - Due"), ("CmbCarComp", -1, "الشركة - Make"), ("CmbCarType", -1, "النوع - Type"), ("CmbInvSide", -1, "الجهة - Side"), ("CmbLegate", -1, null), ("txtCustNo", -1, "العميل - Customer"),
+            ("checkBox_Chash", -1, null), ("checkBox_Credit", -1, null), ("button_New", -1, null), ("Button_Save", -1, null), ("ButReturnShow", -1, null), ("ButPurchaseShow", -1, null), ("ButEnterGoodShow", -1, null), ("ButOutGoodShow", -1, null),
+            ("txtTotalQ", 0, "الكمية - Qty"), ("txtDueAmountLoc", 0, "الصافي - Net"), ("txtTotTax", 0, "الضريبة - Tax"), ("txtTotDis", 0, "الخصم - Discount"),
+            ("txtTotalAmLoc", 2, "الصافي - Net"), ("txtPaymentLoc", 2, "نقدي - Cash"), ("doubleInput_NetWorkLoc", 2, "شبكة - Network"), ("doubleInput_CreditLoc", 2, "آجل - Credit"), ("txtDiscountP", 2, "الخصم % - Disc. %"), ("txtInvCost", 2, "التكلفة - Cost"), ("checkBox_GaidBankComm", 2, null), ("txtTotBankComm", 2, "العمولة - Commission"), ("txtCredit7", 2, "دائن 7"), ("switchButton_PointActiv", 2, null), ("txtPointCount", 2, "النقاط - Points"), ("txtDiscoundPoints", 2, "قيمتها - Value"),
+            ("txtDebit1", 3, "مدين 1"), ("txtCredit1", 3, "دائن 1"), ("txtDebit2", 3, "مدين 2"), ("txtCredit2", 3, "دائن 2"), ("txtDebit3", 3, "مدين 3"), ("txtCredit3", 3, "دائن 3"), ("txtDebit6", 3, "مدين 6"), ("txtCredit6", 3, "دائن 6"), ("panelBalanceBottom", 3, null), ("switchButton_TaxLines", 3, null), ("switchButton_TaxByTotal", 3, null), ("switchButton_TaxByNet", 3, null), ("textBoxItem_TaxByNetValue", 3, null), ("ChkPriceInTax", 3, null),
+            ("buttonItem_SaveOrder", 4, null), ("GraidORDER1", 4, null), ("buttonItem_Order1_Del", 4, null), ("GraidORDER2", 4, null), ("buttonItem_Order2_Del", 4, null), ("GraidORDER3", 4, null), ("buttonItem_Order3_Del", 4, null), ("GraidORDER4", 4, null), ("buttonItem_Order4_Del", 4, null), ("GraidORDER5", 4, null), ("buttonItem_Order5_Del", 4, null),
+            ("checkBox_CostGaidTax", 5, null), ("checkBox_GaidDis", 5, null),
+        };
+
+        /// <summary>Lays a sale screen out (the car sales and combination invoices): each of its controls in its place of SalePlaces, the lines grid FlxInv between the header and the info tabs.</summary>
+        public static void SaleLayout(Form form, params Control[] controls)
+        {
+            var byName = controls.ToDictionary(c => c.Name);
+            (string, Control)[] On(int page) => SalePlaces.Where(p => p.page == page && byName.ContainsKey(p.name)).Select(p => (p.caption, byName[p.name])).ToArray();
+            string[] titles = { "الإجماليات - Totals", "القيد - Entry", "الدفع - Payment", "القيود - Entries", "الطلبات المعلقة - Held orders", "قيود منفصلة - Separate entries" };
+            var tabs = (SuperTabControl)byName["superTabControl_Info"];
+            Layout(form, (C1FlexGrid)byName["FlxInv"], tabs, On(-1), titles.Select((title, page) => (title, On(page))).ToArray());
+            tabs.Height = 170;
+        }
+
         /// <summary>The info tabs of a document screen: 0 totals, 1 journal accounts, 5 separate entries (tax, discount), and extra ones in between. A control the screen lacks is null.</summary>
         public static (string, (string, Control)[])[] InfoTabs(DoubleInput totalQ, DoubleInput dueAmount, DoubleInput totTax, DoubleInput totDis, TextBox debit, TextBox credit, CheckBox gaidTax, CheckBox gaidDis, params (string, (string, Control)[])[] extra)
         {
@@ -362,6 +385,79 @@ namespace RalteRex.Forms
                 net += withTax(amount, Number(grid.GetData(r, 31)));
             }
             return (amounts, net);
+        }
+
+        /// <summary>Totals of a sale screen with separate entries: each line's tax worked out by withTax; with a separate tax entry the payments cover the amount before tax.</summary>
+        public void SeparateTaxTotals(Func<double, double, double> withTax)
+        {
+            var (amounts, net) = LineAmounts(withTax);
+            SetValue("txtTotTax", Math.Round(net - amounts, 2));
+            SetValue("txtDueAmountLoc", Math.Round(net, 2));
+            SetValue("txtTotalAmLoc", Math.Round(((CheckBox)Find("checkBox_CostGaidTax")).Checked ? amounts : net, 2));
+        }
+
+        /// <summary>With prices that include tax (ChkPriceInTax), the price of a line is brought back to the price before its tax by caltax.</summary>
+        public void PriceWithoutTax(int row, Func<double, double, double> caltax)
+        {
+            if (!((SwitchButton)Find("ChkPriceInTax")).Value || Convert.ToString(grid.GetData(row, 1)) == "")
+                return;
+            grid.SetData(row, 8, caltax(Number(grid.GetData(row, 8)), Number(grid.GetData(row, 31))));
+            Recalculate();
+        }
+
+        /// <summary>Shows the saved document whose number is in the number box; a number not saved yet leaves the screen as it is.</summary>
+        public bool ShowSaved()
+        {
+            string invNo = Find("textBox_ID").Text;
+            if (doc.db.StockInvHead(InvTyp, invNo).InvHed_ID == 0)
+                return false;
+            Show(invNo);
+            return true;
+        }
+
+        /// <summary>
+        /// Saves a sale after its checks, then each separate entry that is ticked (tax: the type's
+        /// tax accounts; discount: slot 6; bank commission: credit slot 7 against the network's
+        /// debit slot 3), then the SMS to the customer's mobile when SMS is set up.
+        /// </summary>
+        public void SaveSale(T_INVSETTING setting, Action<string, string> taxEntry, Action<string, string> discountEntry, Action<string, string> commissionEntry, Func<string, bool> sendSms)
+        {
+            doc.data_this.PaymentOrderTyp = ((ComboBox)Find("CmbInvSide")).SelectedIndex > 0 ? 1 : 0;
+            if (!Save())
+                return;
+            if (((CheckBox)Find("checkBox_CostGaidTax")).Checked)
+                taxEntry(setting.TaxCredit, setting.TaxDebit);
+            if (((CheckBox)Find("checkBox_GaidDis")).Checked)
+                discountEntry(Find("txtCredit6").Tag as string, Find("txtDebit6").Tag as string);
+            if (((CheckBox)Find("checkBox_GaidBankComm")).Checked)
+                commissionEntry(Find("txtCredit7").Tag as string, Find("txtDebit3").Tag as string);
+            string customer = Find("txtCustNo").Text;
+            if (!string.IsNullOrEmpty(SharedSV.Settings_Sys.smsUserName) && customer != "")
+                sendSms(doc.db.StockAccDefWithOutBalance(customer).Mobile ?? "");
+        }
+
+        /// <summary>Copied lines of another document become this document's lines, with the stock of each line's store and an empty line after them.</summary>
+        public void CopyLines(List<T_INVDET> lines)
+        {
+            ShowLines(lines);
+            for (int r = 1; r <= lines.Count; r++)
+                grid.SetData(r, 24, StockIn(lines[r - 1].ItmNo, lines[r - 1].StoreNo ?? 0));
+            grid.Rows.Count++;
+            Recalculate();
+        }
+
+        /// <summary>The head of a separate tax, discount or commission entry of the document: its number, dates, amount, type and user.</summary>
+        public void CostEntryHead(T_GDHEAD head, double amount)
+        {
+            head.gdNo = Find("textBox_ID").Text;
+            head.gdGDate = Find("txtGDate").Text;
+            head.gdHDate = Find("txtHDate").Text;
+            head.gdTot = amount;
+            head.gdTyp = SharedSV.InvTyp;
+            head.gdLok = false;
+            head.gdUser = SharedSV.UserNumber;
+            head.gdUserNam = SharedSV.UserNameA;
+            head.DATE_MODIFIED = DateTime.Now;
         }
 
         /// <summary>What a screen adds to the totals once they are summed (its own tax rules, discounts).</summary>

@@ -5,7 +5,7 @@ namespace RalteRex.Forms
     /// <summary>Asks which kind of document to open: vSize_ is the option chosen, vSts_Op true once OK is pressed.</summary>
     public partial class FrmShowPriceOption : Form
     {
-        public bool? vSts_Op;
+        public bool vSts_Op;
         public int vSize_;
         private RadioButton radioButton_Customers = new RadioButton { Text = "مرتجع من العملاء - Return from customers", AutoSize = true, Checked = true };
         private RadioButton radioButton_Suppliers = new RadioButton { Text = "مرتجع إلى الموردين - Return to suppliers", AutoSize = true };

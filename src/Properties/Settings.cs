@@ -58,5 +58,8 @@ namespace RalteRex.Properties
             get { return (string)this["SmsGateway"]; }
             set { this["SmsGateway"] = value; }
         }
+
+        /// <summary>The connection to the branch database that the program works in.</summary>
+        public string RalsalinConnectionString3 => SharedV.SharedSV.BranchCS;
     }
 }

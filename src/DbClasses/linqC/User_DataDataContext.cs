@@ -920,4 +920,12 @@ namespace RalteRex.DbClasses.linqC
         [Column(DbType = "NVarChar(30)")]
         public string CusVenNo { get; set; }
     }
+
+    /// <summary>The program's context under the name that the price rules give it.</summary>
+    public class DBMSDataContext : User_DataDataContext
+    {
+        public DBMSDataContext(string connection) : base(connection)
+        {
+        }
+    }
 }

@@ -1,0 +1,175 @@
+using DevComponents.Editors;
+using RalteRex.DbClasses;
+using RalteRex.DbClasses.linqC;
+using RalteRex.Forms;
+using RalteRex.SharedV;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RalteRex.Tests
+{
+    /// <summary>The combination sales invoice, opened from the main window.</summary>
+    [Collection("program")]
+    public class CombinationTests
+    {
+        [Fact]
+        public void Combination_RefusesACreditSaleWithoutACustomer_SavesACashSalePaidPartlyByNetwork_AndSendsItsSms()
+        {
+            Ui.Item("CB1", 41, 10, 100.3);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1341", Arb_Des = "عميل مركب", Mobile = "0557654321", Lev = 4, Sts = 0 });
+                db.SubmitChanges();
+            }
+            string sent = Ui.WithSmsGateway(() =>
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<Frm_Combination>(main);
+                    Ui.Line(screen, 1, "CB1", 41, "1");
+                    Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
+                    Assert.Equal("لا يمكن حفظ فاتورة آجلة بدون رقم حساب العميل", Ui.Save(screen));
+                    Ui.Box<CheckBox>(screen, "checkBox_Chash").Checked = true;
+                    Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 40.2;
+                    Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value = 60.1;
+                    Ui.Box<TextBox>(screen, "txtCustNo").Text = "1341";
+                    Assert.Contains("Saved", Ui.Save(screen));
+                    Assert.Equal(9, Ui.StockOf("CB1", 41));
+                    main.Close();
+                }
+            });
+            Assert.Equal("966557654321 Shop 0634064306310627", sent);
+        }
+
+        [Fact]
+        public void Combination_PostsItsTaxDiscountAndBankCommissionEntries()
+        {
+            Ui.Item("CB2", 42, 10, 100);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_Items.Single(i => i.Itm_No == "CB2").ItmTax = 15;
+                db.T_AccDefs.InsertAllOnSubmit(new[]
+                {
+                    new T_AccDef { AccDef_No = "1106", Arb_Des = "بنك الشبكة", Lev = 4, Sts = 0 },
+                    new T_AccDef { AccDef_No = "4106", Arb_Des = "خصم المبيعات", Lev = 4, Sts = 0 },
+                    new T_AccDef { AccDef_No = "4206", Arb_Des = "عمولة البطاقات", Lev = 4, Sts = 0 },
+                });
+                T_INVSETTING setting = db.T_INVSETTINGs.Single(i => i.InvID == 1);
+                (setting.TaxCredit, setting.TaxDebit, setting.AccDebit2) = ("2301", "1301", "1106");
+                db.SubmitChanges();
+            }
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<Frm_Combination>(main);
+                    Ui.Line(screen, 1, "CB2", 42, "1");
+                    Ui.Type(Ui.Grid(screen), 1, 9, "10");
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 5;
+                    Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked = true;
+                    Assert.Equal(90, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
+                    T_INVHED head = Ui.SaveWithEntries(screen, 90, 2, "4206", "4106", "1106");
+                    Assert.Equal(new[] { ("2301", (double?)-13.5), ("1301", (double?)13.5) }, Ui.EntryLines(head.TaxGaidID));
+                    Assert.Equal(new[] { ("1106", (double?)-10), ("4106", (double?)10) }, Ui.EntryLines(head.DisGaidID1));
+                    Assert.Equal(new[] { ("4206", (double?)-2), ("1106", (double?)2) }, Ui.EntryLines(head.CommGaidID));
+                    main.Close();
+                }
+            }
+            finally
+            {
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    db.T_INVSETTINGs.Single(i => i.InvID == 1).AccDebit2 = "";
+                    db.SubmitChanges();
+                }
+            }
+        }
+
+        [Fact]
+        public void Combination_KeepsPricesUnderTheCeiling_TakesPricesWithTax_AndGuardsAndDiscardsAHeldOrder()
+        {
+            Ui.Item("CB3", 43, 10, 0);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_Items.Single(i => i.Itm_No == "CB3").Price2 = 80;
+                db.T_Items.Single(i => i.Itm_No == "CB3").ItmTax = 15;
+                T_Permissions permission = db.Get_PermissionID(1);
+                (permission.RepInv2, permission.RepInv4) = ("2", "3");
+                db.SubmitChanges();
+            }
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<Frm_Combination>(main);
+                    Ui.Line(screen, 1, "CB3", 43, "1");
+                    Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "50"));
+                    Assert.Empty(Ui.Seen);
+                    Assert.Equal(50.0, Ui.Grid(screen).GetData(1, 8));
+                    Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "90"));
+                    Assert.Equal(" يجب عدم تجاوز السعر 80 .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
+                    Assert.Equal(80.0, Ui.Grid(screen).GetData(1, 8));
+
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
+                    Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "ChkPriceInTax").Value = true;
+                    Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "69"));
+                    Assert.Equal(60.0, (double)Ui.Grid(screen).GetData(1, 8), 2);
+                    Assert.Equal(69, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+
+                    var held = typeof(Frm_Combination).GetField("data_this_ORDER4", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    held.SetValue(screen, new T_INVHED { InvNo = "9" });
+                    Ui.Run(() => screen.Close(), Ui.Click("No"));
+                    Assert.False(screen.IsDisposed);
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                    Ui.Click("4 x")(screen);
+                    Ui.Run(() => screen.Close());
+                    Assert.Empty(Ui.Seen);
+                    Assert.True(screen.IsDisposed);
+                    main.Close();
+                }
+            }
+            finally
+            {
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    T_Permissions permission = db.Get_PermissionID(1);
+                    (permission.RepInv2, permission.RepInv4) = ("0", "0");
+                    db.SubmitChanges();
+                }
+            }
+        }
+
+        [Fact]
+        public void Combination_CopiesAnIssuesLines_AndTakesAReturnToSuppliers()
+        {
+            Ui.Item("CB4", 44, 10, 20);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                var issue = new T_INVHED { InvNo = "I44", InvTyp = 6, IfDel = 0, GDat = SharedSV.Gdate };
+                issue.T_INVDETs.Add(new T_INVDET { InvSer = 1, ItmNo = "CB4", ItmDes = "صنف CB4", ItmDesE = "Item CB4", ItmUnt = "حبة", ItmUntE = "Piece", StoreNo = 44, Qty = 3, Price = 20, ItmUntPak = 1, RealQty = 3, ItmTax = 0, RunCod = "", DatExper = "" });
+                db.T_INVHEDs.InsertOnSubmit(issue);
+                db.T_INVHEDs.InsertOnSubmit(new T_INVHED { InvNo = "R44", InvTyp = 8, IfDel = 0, GDat = SharedSV.Gdate });
+                db.SubmitChanges();
+            }
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<Frm_Combination>(main);
+                Ui.Run(() => Ui.Click("من صرف")(screen), Ui.Pick("InvNo", "I44"));
+                Assert.Equal("CB4", Ui.Grid(screen).GetData(1, 1));
+                Assert.Equal(60, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                Assert.Equal(1, SharedSV.InvTyp);
+
+                Ui.Click("جديد")(screen);
+                Ui.Run(() => Ui.Click("مرتجع")(screen), form => { Ui.All<RadioButton>(form).Last().Checked = true; Ui.Click("OK")(form); }, Ui.Pick("InvNo", "R44"));
+                Assert.Equal(8, SharedSV.InvTypRt);
+                Assert.Equal("R44", ((T_INVHED)typeof(Frm_Combination).GetField("DataThisRe", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen)).InvNo);
+                main.Close();
+            }
+        }
+    }
+}
