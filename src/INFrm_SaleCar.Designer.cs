@@ -39,7 +39,7 @@ namespace RalteRex.Forms
         private HijriGregDates n = new HijriGregDates();
         private Cls_InvDocument document;
         private T_GDHEAD _GdHeadCostTax, _GdHeadCostDis, _GdHeadCostComm;
-        private T_INVHED DataThisRe, data_this_ORDER1 = new T_INVHED(), data_this_ORDER2 = new T_INVHED(), data_this_ORDER3 = new T_INVHED(), data_this_ORDER4 = new T_INVHED(), data_this_ORDER5 = new T_INVHED();
+        private T_INVHED data_this_ORDER1 = new T_INVHED(), data_this_ORDER2 = new T_INVHED(), data_this_ORDER3 = new T_INVHED(), data_this_ORDER4 = new T_INVHED(), data_this_ORDER5 = new T_INVHED();
         private Dictionary<string, OrderAccounts> ORDER_ACC = OrderAccounts.Slots();
         private Dictionary<string, ColumnDictinary> columns_Names_visible2 = new Dictionary<string, ColumnDictinary>();
         private double _without, PriceLoc;
@@ -48,6 +48,12 @@ namespace RalteRex.Forms
         public FormState State { get; set; }
 
         public T_INVHED data_this { get; set; } = new T_INVHED();
+
+        /// <summary>The document chosen by the Return button, taken into the new invoice.</summary>
+        private T_INVHED DataThisRe
+        {
+            set { document.TakeInto(value); }
+        }
 
         public User_DataDataContext db => dbInstance ?? (dbInstance = new User_DataDataContext(SharedSV.BranchCS));
 

@@ -152,7 +152,9 @@ namespace RalteRex.Tests
                 var issue = new T_INVHED { InvNo = "I44", InvTyp = 6, IfDel = 0, GDat = SharedSV.Gdate };
                 issue.T_INVDETs.Add(new T_INVDET { InvSer = 1, ItmNo = "CB4", ItmDes = "صنف CB4", ItmDesE = "Item CB4", ItmUnt = "حبة", ItmUntE = "Piece", StoreNo = 44, Qty = 3, Price = 20, ItmUntPak = 1, RealQty = 3, ItmTax = 0, RunCod = "", DatExper = "" });
                 db.T_INVHEDs.InsertOnSubmit(issue);
-                db.T_INVHEDs.InsertOnSubmit(new T_INVHED { InvNo = "R44", InvTyp = 8, IfDel = 0, GDat = SharedSV.Gdate });
+                var returned = new T_INVHED { InvNo = "R44", InvTyp = 8, IfDel = 0, GDat = SharedSV.Gdate, CusVenNo = "1344" };
+                returned.T_INVDETs.Add(new T_INVDET { InvSer = 1, ItmNo = "CB4", ItmDes = "صنف CB4", StoreNo = 44, Qty = 2, Price = 20, ItmUntPak = 1, RealQty = 2, ItmTax = 0 });
+                db.T_INVHEDs.InsertOnSubmit(returned);
                 db.SubmitChanges();
             }
             using (var main = new Frm_Main())
@@ -167,7 +169,8 @@ namespace RalteRex.Tests
                 Ui.Click("جديد")(screen);
                 Ui.Run(() => Ui.Click("مرتجع")(screen), form => { Ui.All<RadioButton>(form).Last().Checked = true; Ui.Click("OK")(form); }, Ui.Pick("InvNo", "R44"));
                 Assert.Equal(8, SharedSV.InvTypRt);
-                Assert.Equal("R44", ((T_INVHED)typeof(Frm_Combination).GetField("DataThisRe", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen)).InvNo);
+                Assert.Equal("1344", Ui.Box<TextBox>(screen, "txtCustNo").Text);
+                Assert.Equal(40, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
                 main.Close();
             }
         }

@@ -59,7 +59,9 @@ namespace RalteRex.Tests
                 var purchase = new T_INVHED { InvNo = "P32", InvTyp = 2, IfDel = 0, GDat = SharedSV.Gdate };
                 purchase.T_INVDETs.Add(new T_INVDET { InvSer = 1, ItmNo = "SC2", ItmDes = "صنف SC2", ItmDesE = "Item SC2", ItmUnt = "حبة", ItmUntE = "Piece", StoreNo = 32, Qty = 4, Price = 100, ItmUntPak = 1, RealQty = 4, ItmTax = 15, RunCod = "", DatExper = "" });
                 db.T_INVHEDs.InsertOnSubmit(purchase);
-                db.T_INVHEDs.InsertOnSubmit(new T_INVHED { InvNo = "Q32", InvTyp = 7, IfDel = 0, GDat = SharedSV.Gdate });
+                var quoted = new T_INVHED { InvNo = "Q32", InvTyp = 7, IfDel = 0, GDat = SharedSV.Gdate, CusVenNo = "1332" };
+                quoted.T_INVDETs.Add(new T_INVDET { InvSer = 1, ItmNo = "SC2", ItmDes = "صنف SC2", StoreNo = 32, Qty = 1, Price = 100, ItmUntPak = 1, RealQty = 1, ItmTax = 15 });
+                db.T_INVHEDs.InsertOnSubmit(quoted);
                 db.SubmitChanges();
             }
             using (var main = new Frm_Main())
@@ -86,7 +88,8 @@ namespace RalteRex.Tests
                 Ui.Click("جديد")(screen);
                 Ui.Run(() => Ui.Click("مرتجع")(screen), Ui.Click("OK"), Ui.Pick("InvNo", "Q32"));
                 Assert.Equal(7, SharedSV.InvTypRt);
-                Assert.Equal("Q32", ((T_INVHED)typeof(INFrm_SaleCar).GetField("DataThisRe", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen)).InvNo);
+                Assert.Equal("1332", Ui.Box<TextBox>(screen, "txtCustNo").Text);
+                Assert.Equal(115, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
                 Assert.Equal(FormState.New, screen.State);
                 main.Close();
             }

@@ -436,6 +436,13 @@ namespace RalteRex.Forms
                 sendSms(doc.db.StockAccDefWithOutBalance(customer).Mobile ?? "");
         }
 
+        /// <summary>A saved document taken into a new one: its customer and its lines, under the new document's own number.</summary>
+        public void TakeInto(T_INVHED head)
+        {
+            Find("txtCustNo").Text = head.CusVenNo;
+            CopyLines(head.T_INVDETs.OrderBy(d => d.InvSer).ToList());
+        }
+
         /// <summary>Copied lines of another document become this document's lines, with the stock of each line's store and an empty line after them.</summary>
         public void CopyLines(List<T_INVDET> lines)
         {
