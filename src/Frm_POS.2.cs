@@ -1,13 +1,3 @@
-using DalrimexTransportationSystem;
-using App_ElmerixPos;
-using App_ElmerixPos.A_ClassCode;
-using AppDalberex;
-using AppDalberex.A_ClassCode;
-using AppDalberex.Forms;
-using AppDalberex.Zatca_POS;
-using App_ST;
-using App_ST.A_ClassCode;
-using App_ST.Forms;
 using System;
 using System.Data;
 using System.Data.SqlClient;

@@ -223,15 +223,7 @@ namespace RalteRex.Forms
         /// <summary>Prints the lines of the invoice whose items are in the categories listed ("3, 7") on the network printer when it is installed, and shows them.</summary>
         private void _PrintInv_rest(string invId, string userNo, string categories, string printer)
         {
-            var cats = categories.Split(',').Select(c => c.Trim()).ToList();
-            int id = int.Parse(invId);
-            var lines = db.T_INVDETs.Where(d => d.InvId == id).ToList().Where(d => cats.Contains(Convert.ToString(d.T_Item?.ItmCat))).ToList();
-            var page = new List<string> { printer + " - " + db.T_INVHEDs.First(h => h.InvHed_ID == id).InvNo, "" };
-            page.AddRange(lines.Select(d => d.ItmNo + "  " + d.ItmDes + "  " + d.Qty));
-            var settings = new System.Drawing.Printing.PrinterSettings();
-            if (System.Drawing.Printing.PrinterSettings.InstalledPrinters.Cast<string>().Contains(printer))
-                settings.PrinterName = printer;
-            Cls_InvDocument.PrintPage(printer, page, settings);
+            Cls_InvDocument.PrintCategories(db, invId, categories, printer);
         }
 
         private C1FlexGrid FlxInv = new C1FlexGrid { Name = "FlxInv" };

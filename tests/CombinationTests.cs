@@ -54,38 +54,25 @@ namespace RalteRex.Tests
                 {
                     new T_AccDef { AccDef_No = "1106", Arb_Des = "بنك الشبكة", Lev = 4, Sts = 0 },
                     new T_AccDef { AccDef_No = "4106", Arb_Des = "خصم المبيعات", Lev = 4, Sts = 0 },
-                    new T_AccDef { AccDef_No = "4206", Arb_Des = "عمولة البطاقات", Lev = 4, Sts = 0 },
+                    new T_AccDef { AccDef_No = "4207", Arb_Des = "عمولة البطاقات", Lev = 4, Sts = 0 },
                 });
                 T_INVSETTING setting = db.T_INVSETTINGs.Single(i => i.InvID == 1);
-                (setting.TaxCredit, setting.TaxDebit, setting.AccDebit2) = ("2301", "1301", "1106");
+                (setting.TaxCredit, setting.TaxDebit) = ("2301", "1301");
                 db.SubmitChanges();
             }
-            try
+            Ui.WithNetworkAccount("1106", main =>
             {
-                using (var main = new Frm_Main())
-                {
-                    main.Show();
-                    var screen = Ui.Screen<Frm_Combination>(main);
-                    Ui.Line(screen, 1, "CB2", 42, "1");
-                    Ui.Type(Ui.Grid(screen), 1, 9, "10");
-                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 5;
-                    Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked = true;
-                    Assert.Equal(90, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
-                    T_INVHED head = Ui.SaveWithEntries(screen, 90, 2, "4206", "4106", "1106");
-                    Assert.Equal(new[] { ("2301", (double?)-13.5), ("1301", (double?)13.5) }, Ui.EntryLines(head.TaxGaidID));
-                    Assert.Equal(new[] { ("1106", (double?)-10), ("4106", (double?)10) }, Ui.EntryLines(head.DisGaidID1));
-                    Assert.Equal(new[] { ("4206", (double?)-2), ("1106", (double?)2) }, Ui.EntryLines(head.CommGaidID));
-                    main.Close();
-                }
-            }
-            finally
-            {
-                using (var db = Cls_EntityConnect.dbBranchCS)
-                {
-                    db.T_INVSETTINGs.Single(i => i.InvID == 1).AccDebit2 = "";
-                    db.SubmitChanges();
-                }
-            }
+                var screen = Ui.Screen<Frm_Combination>(main);
+                Ui.Line(screen, 1, "CB2", 42, "1");
+                Ui.Type(Ui.Grid(screen), 1, 9, "10");
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 5;
+                Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked = true;
+                Assert.Equal(90, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
+                T_INVHED head = Ui.SaveWithEntries(screen, 90, 2, "4207", "4106", "1106");
+                Assert.Equal(new[] { ("2301", (double?)-13.5), ("1301", (double?)13.5) }, Ui.EntryLines(head.TaxGaidID));
+                Assert.Equal(new[] { ("1106", (double?)-10), ("4106", (double?)10) }, Ui.EntryLines(head.DisGaidID1));
+                Assert.Equal(new[] { ("4207", (double?)-2), ("1106", (double?)2) }, Ui.EntryLines(head.CommGaidID));
+            });
         }
 
         [Fact]

@@ -107,34 +107,20 @@ namespace RalteRex.Tests
                     new T_AccDef { AccDef_No = "4105", Arb_Des = "خصم مسموح به", Lev = 4, Sts = 0 },
                     new T_AccDef { AccDef_No = "4205", Arb_Des = "عمولة الشبكة", Lev = 4, Sts = 0 },
                 });
-                db.T_INVSETTINGs.Single(i => i.InvID == 1).AccDebit2 = "1105";
                 db.SubmitChanges();
             }
-            try
+            Ui.WithNetworkAccount("1105", main =>
             {
-                using (var main = new Frm_Main())
-                {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SaleCar>(main);
-                    Ui.Line(screen, 1, "SC5", 35, "1");
-                    Ui.Type(Ui.Grid(screen), 1, 9, "10");
-                    Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "كيا";
-                    Ui.Box<ComboBox>(screen, "CmbCarType").Text = "سيراتو";
-                    T_INVHED head = Ui.SaveWithEntries(screen, 90, 2, "4205", "4105", "1105");
-                    Assert.Equal("خصم مسموح به", Ui.Box<TextBox>(screen, "txtDebit6").Text);
-                    Assert.Equal(new[] { ("1105", (double?)-10), ("4105", (double?)10) }, Ui.EntryLines(head.DisGaidID1));
-                    Assert.Equal(new[] { ("4205", (double?)-2), ("1105", (double?)2) }, Ui.EntryLines(head.CommGaidID));
-                    main.Close();
-                }
-            }
-            finally
-            {
-                using (var db = Cls_EntityConnect.dbBranchCS)
-                {
-                    db.T_INVSETTINGs.Single(i => i.InvID == 1).AccDebit2 = "";
-                    db.SubmitChanges();
-                }
-            }
+                var screen = Ui.Screen<INFrm_SaleCar>(main);
+                Ui.Line(screen, 1, "SC5", 35, "1");
+                Ui.Type(Ui.Grid(screen), 1, 9, "10");
+                Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "كيا";
+                Ui.Box<ComboBox>(screen, "CmbCarType").Text = "سيراتو";
+                T_INVHED head = Ui.SaveWithEntries(screen, 90, 2, "4205", "4105", "1105");
+                Assert.Equal("خصم مسموح به", Ui.Box<TextBox>(screen, "txtDebit6").Text);
+                Assert.Equal(new[] { ("1105", (double?)-10), ("4105", (double?)10) }, Ui.EntryLines(head.DisGaidID1));
+                Assert.Equal(new[] { ("4205", (double?)-2), ("1105", (double?)2) }, Ui.EntryLines(head.CommGaidID));
+            });
         }
 
         [Fact]

@@ -177,6 +177,33 @@ namespace RalteRex.Tests
             }
         }
 
+        /// <summary>Runs step on a shown main window while the sales type's network account (AccDebit2) is account, and empties that account after.</summary>
+        public static void WithNetworkAccount(string account, Action<Frm_Main> step)
+        {
+            void SetNetworkAccount(string number)
+            {
+                using (var db = DbClasses.Cls_EntityConnect.dbBranchCS)
+                {
+                    db.T_INVSETTINGs.Single(i => i.InvID == 1).AccDebit2 = number;
+                    db.SubmitChanges();
+                }
+            }
+            SetNetworkAccount(account);
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    step(main);
+                    main.Close();
+                }
+            }
+            finally
+            {
+                SetNetworkAccount("");
+            }
+        }
+
         /// <summary>Pays a sale screen's net by network with a bank commission and a discount entry, their accounts chosen from the accounts list, saves it, and returns its saved header.</summary>
         public static DbClasses.linqC.T_INVHED SaveWithEntries(Form screen, double network, double commission, string commissionAccount, string discountDebit, string discountCredit)
         {

@@ -130,16 +130,9 @@ namespace RalteRex.Forms
             InvTyp = invTyp;
             this.checks = checks;
             this.setLines = setLines ?? ShowLines;
-            grid = (C1FlexGrid)Find("FlxInv");
-            grid.Cols.Count = 40;
-            string[] captions = { "م", "رقم الصنف - Item", "الصنف", "الوحدة - Unit", "Item", "Unit", "المستودع - Store", "الكمية - Qty", "السعر - Price", "الخصم - Disc." };
-            for (int c = 0; c < grid.Cols.Count; c++)
-            {
-                grid.Cols[c].Caption = c < captions.Length ? captions[c] : c == 12 ? "الكمية بالوحدة الصغرى - Base qty" : c == 24 ? "المخزون - Stock" : c == 27 ? "الصلاحية - Expiry" : c == 35 ? "التشغيلة - Batch" : c.ToString();
-                grid.Cols[c].Visible = c < captions.Length || c == 12 || c == 24 || c == 27 || c == 35;
-                grid.Cols[c].AllowEditing = c == 1 || c == 6 || c == 7 || c == 8 || c == 9 || c == 27 || c == 35;
-            }
-            grid.AfterEdit += AfterEdit;
+            grid = Find("FlxInv") as C1FlexGrid;
+            if (grid != null)
+                SetUpGrid();
             Find("textBox_ID").KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter)
@@ -155,6 +148,23 @@ namespace RalteRex.Forms
                 creditBox.CheckedChanged += (s, e) => cashBox.Checked = !creditBox.Checked;
             }
             form.Load += (s, e) => New();
+        }
+
+        /// <summary>The lines of a screen whose lines are not in a FlxInv grid (the point of sale's list).</summary>
+        public Func<List<T_INVDET>> Lines;
+
+        /// <summary>The columns of the lines grid FlxInv, its editable cells and its after-edit step.</summary>
+        private void SetUpGrid()
+        {
+            grid.Cols.Count = 40;
+            string[] captions = { "م", "رقم الصنف - Item", "الصنف", "الوحدة - Unit", "Item", "Unit", "المستودع - Store", "الكمية - Qty", "السعر - Price", "الخصم - Disc." };
+            for (int c = 0; c < grid.Cols.Count; c++)
+            {
+                grid.Cols[c].Caption = c < captions.Length ? captions[c] : c == 12 ? "الكمية بالوحدة الصغرى - Base qty" : c == 24 ? "المخزون - Stock" : c == 27 ? "الصلاحية - Expiry" : c == 35 ? "التشغيلة - Batch" : c.ToString();
+                grid.Cols[c].Visible = c < captions.Length || c == 12 || c == 24 || c == 27 || c == 35;
+                grid.Cols[c].AllowEditing = c == 1 || c == 6 || c == 7 || c == 8 || c == 9 || c == 27 || c == 35;
+            }
+            grid.AfterEdit += AfterEdit;
         }
 
         private Control Find(string name)
@@ -176,14 +186,14 @@ namespace RalteRex.Forms
 
         private int LastDataRow()
         {
-            int row = grid.Rows.Count - 1;
+            int row = grid == null ? 0 : grid.Rows.Count - 1;
             while (row > 0 && string.IsNullOrEmpty(Convert.ToString(grid.GetData(row, 1))))
                 row--;
             return row;
         }
 
         /// <summary>Lays a document screen out: header fields on top, the lines grid, the info tabs below.</summary>
-        public static void Layout(Form form, C1FlexGrid grid, SuperTabControl tabs, (string caption, Control control)[] header, params (string title, (string caption, Control control)[] fields)[] pages)
+        public static void Layout(Form form, Control grid, SuperTabControl tabs, (string caption, Control control)[] header, params (string title, (string caption, Control control)[] fields)[] pages)
         {
             FlowLayoutPanel Row((string caption, Control control)[] fields)
             {
@@ -278,8 +288,11 @@ namespace RalteRex.Forms
             Find("textBox_ID").Text = (numbers.Select(n => int.TryParse(n, out int no) ? no : 0).DefaultIfEmpty(0).Max() + 1).ToString();
             Find("txtGDate").Text = SharedSV.Gdate;
             Find("txtHDate").Text = SharedSV.Hdate;
-            grid.Rows.Count = 1;
-            grid.Rows.Count = 2;
+            if (grid != null)
+            {
+                grid.Rows.Count = 1;
+                grid.Rows.Count = 2;
+            }
             Totals();
         }
 
@@ -351,6 +364,11 @@ namespace RalteRex.Forms
         /// <summary>The totals of the lines: quantity, discount, tax and the net amount.</summary>
         public void Totals()
         {
+            if (grid == null)
+            {
+                Totalled?.Invoke();
+                return;
+            }
             double qty = 0, discount = 0, tax = 0, net = 0;
             bool taxed = Find("txtTotTax") != null;
             for (int r = 1; r <= LastDataRow(); r++)
@@ -473,7 +491,8 @@ namespace RalteRex.Forms
         /// <summary>
         /// The totals after a line or the payment mode changed, and on a screen with payments the
         /// split: what the network box does not pay goes to the cash box of a cash document or the
-        /// credit box of a credit one; a screen with no credit box is paid in full.
+        /// credit box of a credit one; a screen with no credit box is paid in full; a screen with
+        /// no payable total (txtTotalAmLoc: the point of sale) keeps the payments typed.
         /// </summary>
         public void Recalculate()
         {
@@ -489,8 +508,10 @@ namespace RalteRex.Forms
                 SetValue("txtPaymentLoc", ((DoubleInput)Find("txtDueAmountLoc")).Value);
                 return;
             }
+            if (!(Find("txtTotalAmLoc") is DoubleInput total))
+                return;
             var cash = (CheckBox)Find("checkBox_Chash");
-            double rest = Math.Round(((DoubleInput)Find("txtTotalAmLoc")).Value - ((DoubleInput)Find("doubleInput_NetWorkLoc")).Value, 2);
+            double rest = Math.Round(total.Value - ((DoubleInput)Find("doubleInput_NetWorkLoc")).Value, 2);
             SetValue("txtPaymentLoc", cash.Checked ? rest : 0);
             credit.Value = cash.Checked ? 0 : rest;
         }
@@ -509,42 +530,14 @@ namespace RalteRex.Forms
             }
         }
 
-        /// <summary>Runs the screen's checks, then saves the header and the lines and books their stock.</summary>
-        public bool Save()
+        /// <summary>The lines of the FlxInv grid as the document's detail rows.</summary>
+        private List<T_INVDET> GridLines()
         {
-            SharedSV.InvTyp = InvTyp;
-            grid.EndEdit();
-            for (int r = 1; r <= LastDataRow(); r++)
-            {
-                grid.SetData(r, 12, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 11)));
-                grid.SetData(r, 38, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 8)));
-            }
-            Totals();
-            if (!checks())
-                return false;
-            T_INVHED head = doc.data_this;
-            var saved = head.T_INVDETs.ToList();
-            if (doc.State == FormState.New)
-                doc.db.T_INVHEDs.InsertOnSubmit(head);
-            head.T_INVDETs.Clear();
-            doc.db.T_INVDETs.DeleteAllOnSubmit(saved);
-            foreach (var field in Header)
-                if (Find(field.control) is Control box)
-                    field.set(head, Read(box));
-            head.InvTyp = InvTyp;
-            head.IfDel = 0;
-            head.InvNet = ((DoubleInput)Find("txtDueAmountLoc")).Value;
-            head.InvQty = ((DoubleInput)Find("txtTotalQ")).Value;
-            head.InvTax = (Find("txtTotTax") as DoubleInput)?.Value;
-            head.InvDisVal = (Find("txtTotDis") as DoubleInput)?.Value;
             var lines = new List<T_INVDET>();
             for (int r = 1; r <= LastDataRow(); r++)
             {
                 lines.Add(new T_INVDET
                 {
-                    T_INVHED = head,
-                    InvSer = r,
-                    InvNo = head.InvNo,
                     ItmNo = Convert.ToString(grid.GetData(r, 1)).Trim(),
                     ItmDes = Convert.ToString(grid.GetData(r, 2)),
                     ItmUnt = Convert.ToString(grid.GetData(r, 3)),
@@ -567,6 +560,40 @@ namespace RalteRex.Forms
                     Amount = Number(grid.GetData(r, 38)),
                 });
             }
+            return lines;
+        }
+
+        /// <summary>Runs the screen's checks, then saves the header and the lines and books their stock.</summary>
+        public bool Save()
+        {
+            SharedSV.InvTyp = InvTyp;
+            grid?.EndEdit();
+            for (int r = 1; r <= LastDataRow(); r++)
+            {
+                grid.SetData(r, 12, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 11)));
+                grid.SetData(r, 38, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 8)));
+            }
+            Totals();
+            if (!checks())
+                return false;
+            T_INVHED head = doc.data_this;
+            var saved = head.T_INVDETs.ToList();
+            if (doc.State == FormState.New)
+                doc.db.T_INVHEDs.InsertOnSubmit(head);
+            head.T_INVDETs.Clear();
+            doc.db.T_INVDETs.DeleteAllOnSubmit(saved);
+            foreach (var field in Header)
+                if (Find(field.control) is Control box)
+                    field.set(head, Read(box));
+            head.InvTyp = InvTyp;
+            head.IfDel = 0;
+            var lines = grid != null ? GridLines() : Lines();
+            for (int i = 0; i < lines.Count; i++)
+                (lines[i].T_INVHED, lines[i].InvSer, lines[i].InvNo) = (head, i + 1, head.InvNo);
+            head.InvNet = ((DoubleInput)(Find("txtDueAmountLoc") ?? Find("TxtInvTotLocCur"))).Value;
+            head.InvQty = (Find("txtTotalQ") as DoubleInput)?.Value ?? lines.Sum(l => l.Qty);
+            head.InvTax = (Find("txtTotTax") as DoubleInput)?.Value;
+            head.InvDisVal = (Find("txtTotDis") as DoubleInput)?.Value;
             doc.db.T_INVDETs.InsertAllOnSubmit(lines);
             BookStock(saved.Select(l => (l, -1)).Concat(lines.Select(l => (l, 1))));
             doc.db.SubmitChanges();
@@ -599,6 +626,8 @@ namespace RalteRex.Forms
         /// <summary>Puts an account into an entry slot box: its number in Tag, its name in Text ("" empties the slot).</summary>
         public void SetAccount(string box, string account, int langArEn)
         {
+            if (Find(box) == null)
+                return;
             T_AccDef found = doc.db.SelectAccRootByCode(account);
             Find(box).Tag = account;
             Find(box).Text = account == "" ? "" : langArEn == 0 ? found.Arb_Des : found.Eng_Des;
@@ -630,6 +659,20 @@ namespace RalteRex.Forms
             var slots = new[] { ("txtDebit1", setting.AccDebit), ("txtCredit1", setting.AccCredit), ("txtDebit2", setting.AccDebit1), ("txtCredit2", setting.AccCredit1), ("txtDebit3", setting.AccDebit2), ("txtCredit3", setting.AccCredit2) };
             foreach (var (box, account) in slots)
                 SetAccount(box, account.Trim() == "***" ? customer : account, langArEn);
+        }
+
+        /// <summary>Prints the lines of the saved document invId whose items are in the categories listed ("3, 7") on the network printer when it is installed, and shows them.</summary>
+        public static void PrintCategories(User_DataDataContext db, string invId, string categories, string printer)
+        {
+            var cats = categories.Split(',').Select(c => c.Trim()).ToList();
+            int id = int.Parse(invId);
+            var lines = db.T_INVDETs.Where(d => d.InvId == id).ToList().Where(d => cats.Contains(Convert.ToString(d.T_Item?.ItmCat))).ToList();
+            var page = new List<string> { printer + " - " + db.T_INVHEDs.First(h => h.InvHed_ID == id).InvNo, "" };
+            page.AddRange(lines.Select(d => d.ItmNo + "  " + d.ItmDes + "  " + d.Qty));
+            var settings = new System.Drawing.Printing.PrinterSettings();
+            if (System.Drawing.Printing.PrinterSettings.InstalledPrinters.Cast<string>().Contains(printer))
+                settings.PrinterName = printer;
+            PrintPage(printer, page, settings);
         }
 
         /// <summary>Prints a page of text on printer when it is a valid one, and shows the page in a report window.</summary>

@@ -32,6 +32,7 @@ namespace RalteRex
             new parameterws("INFrm_MPaymentOReturn") { vtitle = "مرتجع أمر صرف - Issue order return", invtype = 20, StockOnly = true },
             new parameterws("INFrm_Fact") { vtitle = "فاتورة بالتكلفة - Cost invoice", invtype = 11 },
             new parameterws("INFrm_SalePoint") { vtitle = "نقطة البيع - Point of sale", invtype = 1, pos = true },
+            new parameterws("Frm_Pos") { vtitle = "نقطة البيع السريعة - Quick point of sale", invtype = 1, pos = true },
             new parameterws("INFrm_SaleCar") { vtitle = "مبيعات سيارات - Car sales", invtype = 1 },
             new parameterws("Frm_Combination") { vtitle = "مبيعات مركبة - Combination sales", invtype = 1 },
             new parameterws("INFrm_SalesReturn") { vtitle = "مرتجع مبيعات - Sales return", invtype = 3 },

@@ -229,7 +229,10 @@ CREATE TABLE [dbo].[T_AccDef] (
     [MaxDisCust] float NULL,
     [vColNum1] float NULL,
     [Mnd] int NULL,
-    [TotPoints] float NULL
+    [TotPoints] float NULL,
+    [BankComm] float NULL,
+    [BankComm_Rate] float NULL,
+    [BankComm_Tax] float NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVSETTING] (

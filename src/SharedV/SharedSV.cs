@@ -40,6 +40,7 @@ namespace RalteRex.SharedV
         public static string SFrmTyp = "";
         public static int AccTyp;
         public static bool _IsPOS;
+        public static bool EmptyTablePrint;
         public static string CurrentLang = "0";
         public static ClsTString TString = new ClsTString();
         public static ClsDebLog DebLog = new ClsDebLog();

@@ -725,6 +725,9 @@ namespace RalteRex.DbClasses.linqC
         public double? MaxDisCust { get; set; }
 
         [Column(DbType = "Float")]
+        public double? BankComm { get; set; }
+
+        [Column(DbType = "Float")]
         public double? vColNum1 { get; set; }
 
         [Column(DbType = "Int")]
