@@ -45,7 +45,7 @@ namespace RalteRex.Forms
             {
                 LangArEn = Tag is int lang ? lang : 0;
                 _InvSetting = Cls_InvDocument.InvSettingOf(db, document.InvTyp);
-                State_New();
+                document.AutoGaidAcc(_InvSetting, "", LangArEn);
             };
         }
 

@@ -75,12 +75,8 @@ namespace RalteRex.Forms
         /// <summary>Shows the saved invoice whose number is typed or read, for viewing (Saved) until Edit; other numbers leave the screen as it is.</summary>
         private void textBox_ID_TextChanged(object sender, EventArgs e)
         {
-            if (db.StockInvHead(document.InvTyp, textBox_ID.Text).InvHed_ID == 0)
-                return;
-            textBox_ID.TextChanged -= textBox_ID_TextChanged;
-            document.Show(textBox_ID.Text);
-            textBox_ID.TextChanged += textBox_ID_TextChanged;
-            State = FormState.Saved;
+            if (document.ShowSaved())
+                State = FormState.Saved;
         }
 
         /// <summary>A cell of the lines grid edited, as the user does it (item entry, amounts, totals).</summary>

@@ -132,7 +132,10 @@ namespace RalteRex.Forms
             this.setLines = setLines ?? ShowLines;
             grid = Find("FlxInv") as C1FlexGrid;
             if (grid != null)
+            {
                 SetUpGrid();
+                Lines = GridLines;
+            }
             Find("textBox_ID").KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter)
@@ -150,7 +153,7 @@ namespace RalteRex.Forms
             form.Load += (s, e) => New();
         }
 
-        /// <summary>The lines of a screen whose lines are not in a FlxInv grid (the point of sale's list).</summary>
+        /// <summary>The document's lines: those of the FlxInv grid, or those that a screen without the grid gives (the point of sale's list).</summary>
         public Func<List<T_INVDET>> Lines;
 
         /// <summary>The columns of the lines grid FlxInv, its editable cells and its after-edit step.</summary>
@@ -587,7 +590,7 @@ namespace RalteRex.Forms
                     field.set(head, Read(box));
             head.InvTyp = InvTyp;
             head.IfDel = 0;
-            var lines = grid != null ? GridLines() : Lines();
+            var lines = Lines();
             for (int i = 0; i < lines.Count; i++)
                 (lines[i].T_INVHED, lines[i].InvSer, lines[i].InvNo) = (head, i + 1, head.InvNo);
             head.InvNet = ((DoubleInput)(Find("txtDueAmountLoc") ?? Find("TxtInvTotLocCur"))).Value;
