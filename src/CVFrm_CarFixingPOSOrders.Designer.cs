@@ -15,8 +15,6 @@ namespace RalteRex.Forms
     {
         private int LangArEn;
         private User_DataDataContext dbInstance;
-        private List<string> _StorePr;
-        private T_INVSETTING _InvSetting;
         private HijriGregDates n = new HijriGregDates();
         private Cls_InvDocument document;
         private Dictionary<string, ColumnDictinary> columns_Names_visible2 = new Dictionary<string, ColumnDictinary>();
@@ -36,8 +34,6 @@ namespace RalteRex.Forms
             Load += (s, e) =>
             {
                 LangArEn = Tag is int lang ? lang : 0;
-                _InvSetting = Cls_InvDocument.InvSettingOf(db, 14);
-                _StorePr = Cls_InvDocument.StoresBarred();
             };
         }
 
@@ -60,10 +56,6 @@ namespace RalteRex.Forms
         private Button button_Save = new Button { Name = "button_Save", Text = "حفظ - Save" };
         private DoubleInput txtTotalQ = new DoubleInput { Name = "txtTotalQ", ReadOnly = true };
         private DoubleInput txtDueAmountLoc = new DoubleInput { Name = "txtDueAmountLoc", ReadOnly = true };
-        private DoubleInput txtTotTax = new DoubleInput { Name = "txtTotTax", ReadOnly = true };
-        private DoubleInput txtTotDis = new DoubleInput { Name = "txtTotDis", ReadOnly = true };
-        private CheckBox checkBox_CostGaidTax = new CheckBox { Name = "checkBox_CostGaidTax", Text = "قيد الضريبة - Tax entry", AutoSize = true };
-        private CheckBox checkBox_GaidDis = new CheckBox { Name = "checkBox_GaidDis", Text = "قيد الخصم - Discount entry", AutoSize = true };
 
         /// <summary>Opens the shown saved order for editing.</summary>
         private void Button_Edit_Click(object sender, System.EventArgs e)
@@ -89,7 +81,7 @@ namespace RalteRex.Forms
             Text = "نقطة بيع الصيانة - Car repair POS order";
             Cls_InvDocument.Layout(this, FlxInv, superTabControl_Info,
                 new[] { ("الرقم - No", (Control)textBox_ID), ("التاريخ - Date", txtGDate), ("هجري - Hijri", txtHDate), ("العميل - Customer", txtCustNo), (null, button_Edit), (null, button_Print), (null, button_New), (null, button_Save) },
-                Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, null, null, checkBox_CostGaidTax, checkBox_GaidDis,
+                Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, null, null, null, null, null, null,
                     ("الدفع - Payment", new (string, Control)[] { ("المدفوع - Paid", txtPaymentLoc) }),
                     ("القيود المنفصلة - Entry accounts", new (string, Control)[] { ("مدين 5 - Debit 5", txtDebit5), (null, button_CustD5), ("دائن 5 - Credit 5", txtCredit5), (null, button_CustC5), ("مدين 6 - Debit 6", txtDebit6), ("دائن 6 - Credit 6", txtCredit6) })));
             txtDebit5.ButtonCustomClick += new System.EventHandler(txtDebit5_ButtonCustomClick);

@@ -15,7 +15,6 @@ namespace RalteRex.Forms
     {
         private int LangArEn;
         private User_DataDataContext dbInstance;
-        private List<string> _StorePr;
         private T_INVSETTING _InvSetting;
         private HijriGregDates n = new HijriGregDates();
         private Cls_InvDocument document;
@@ -41,7 +40,6 @@ namespace RalteRex.Forms
             {
                 LangArEn = Tag is int lang ? lang : 0;
                 _InvSetting = Cls_InvDocument.InvSettingOf(db, 11);
-                _StorePr = Cls_InvDocument.StoresBarred();
                 Cls_InvDocument.FillLegates(CmbLegate, db, LangArEn);
                 CmbInvPrice.SelectedIndex = 0;
                 var stores = db.T_STKSQTies.Select(s => s.storeNo).Distinct().OrderBy(s => s).ToList();

@@ -4,7 +4,6 @@ using DevComponents.Editors;
 using RalteRex.DbClasses.linqC;
 using RalteRex.SharedV;
 using SSSDateTime.Date.HijriGreg;
-using System.Collections.Generic;
 using System.Windows.Forms;
 
 namespace RalteRex.Forms
@@ -14,8 +13,6 @@ namespace RalteRex.Forms
     {
         private int LangArEn;
         private User_DataDataContext dbInstance;
-        private List<string> _StorePr;
-        private T_INVSETTING _InvSetting;
         private HijriGregDates n = new HijriGregDates();
         private Cls_InvDocument document;
 
@@ -32,8 +29,6 @@ namespace RalteRex.Forms
             Load += (s, e) =>
             {
                 LangArEn = Tag is int lang ? lang : 0;
-                _InvSetting = Cls_InvDocument.InvSettingOf(db, 7);
-                _StorePr = Cls_InvDocument.StoresBarred();
             };
         }
 

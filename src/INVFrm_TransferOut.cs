@@ -110,7 +110,7 @@ namespace RalteRex.Forms
                                 List<T_STKSQTY> DokTem = (from t in db.T_STKSQTies
                                                                 where t.itmNo == FlxInv.GetData(iiCnt, 1) + ""
                                                                    && t.stkQty >= double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(iiCnt, 12) + ""))
-                                                                   && t.storeNo == int.Parse(SharedSV.TString.TEmpty(txtStoreOutNo.Text))
+                                                                   && t.storeNo == int.Parse(txtStoreOutNo.Text)
                                                                 select t).ToList();
                                 if (!(DokTem.Count > 0))
                                 {

@@ -20,7 +20,7 @@ namespace RalteRex.Tests
                 if (db.T_Items.Any(i => i.Itm_No == "OIL"))
                     return;
                 db.T_CATEGORies.InsertOnSubmit(new T_CATEGORY { CAT_ID = 1, CAT_No = "1", Arb_Des = "زيوت" });
-                db.T_Units.InsertAllOnSubmit(new[] { new T_Unit { Unit_ID = 1, Arb_Des = "لتر" }, new T_Unit { Unit_ID = 2, Arb_Des = "علبة" } });
+                db.GetTable<T_Unit>().InsertAllOnSubmit(new[] { new T_Unit { Unit_ID = 1, Arb_Des = "لتر" }, new T_Unit { Unit_ID = 2, Arb_Des = "علبة" } });
                 db.T_Items.InsertAllOnSubmit(new[]
                 {
                     new T_Item { Itm_No = "OIL", Arb_Des = "زيت", Eng_Des = "Oil", ItmUnt = "لتر", ItmUntE = "Litre", Price1 = 30, ItmCat = 1, Unit1 = 1, Unit2 = 2, DefultUnit = 1, Price2 = 0, Price3 = 0, Price4 = 0, Price5 = 0 },

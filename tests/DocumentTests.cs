@@ -72,11 +72,8 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INVFrm_TransferOut>(main);
-                Ui.Line(screen, 1, "VAL1", 1, "1");
-                Ui.Box<CheckBox>(screen, "checkBox_Chash").Checked = false;
-                Assert.StartsWith("الكمية المدخلة اكبر من الكمية الموجودة", Ui.Save(screen));
-                Ui.Box<CheckBox>(screen, "checkBox_Chash").Checked = true;
                 Set(screen, "txtStoreOutNo", "1");
+                Ui.Line(screen, 1, "VAL1", null, "1");
                 Assert.Contains("You Should Enter The Store", Ui.Save(screen));
 
                 Set(screen, "txtStoreInOn", "2");

@@ -192,5 +192,33 @@ namespace RalteRex.Tests
             });
             Assert.Equal("966551234567 Shop 0634064306310627", sent);
         }
+
+        [Fact]
+        public void SaleCar_ShowsTheGatewaysAnswer_WhenTheSmsHasNoSender()
+        {
+            Ui.Item("SC6", 36, 10, 10);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1335", Arb_Des = "عميل", Mobile = "0551234567", Lev = 4, Sts = 0 });
+                db.SubmitChanges();
+            }
+            string sent = Ui.WithSmsGateway(() =>
+            {
+                SharedSV.Settings_Sys.smsSenderName = " ";
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SaleCar>(main);
+                    Ui.Line(screen, 1, "SC6", 36, "1");
+                    Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "هوندا";
+                    Ui.Box<ComboBox>(screen, "CmbCarType").Text = "أكورد";
+                    Ui.Box<TextBox>(screen, "txtCustNo").Text = "1335";
+                    Ui.Run(() => Ui.Click("Save")(screen));
+                    Assert.Contains(Ui.Seen, m => m.StartsWith("الرسالة التي قمت بإرسالها لا تحتوي على إسم مرسل"));
+                    main.Close();
+                }
+            });
+            Assert.Equal("", sent);
+        }
     }
 }

@@ -281,7 +281,6 @@ GO
 CREATE TABLE [dbo].[T_EmpDocs] (
     [EmpDoc_ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [EmpNo] nvarchar(20) NULL,
-    [DocName] nvarchar(100) NULL,
     [DocEnd] nvarchar(10) NULL
 )
 GO

@@ -45,12 +45,6 @@ namespace SSSDateTime.Date.HijriGreg
             return ParseGreg(date, out value) ? ToHijriText(value, format) : "";
         }
 
-        public string HijriToGreg(string date, string format)
-        {
-            DateTime value;
-            return ParseHijri(date, out value) ? value.ToString(format, CultureInfo.InvariantCulture) : "";
-        }
-
         // Splits "yyyy/MM/dd" (or with '-', one-digit month and day allowed) into its numbers.
         private static bool Split(string date, out int year, out int month, out int day)
         {

@@ -502,7 +502,6 @@ namespace SqlServerStandIn
                         {
                             case "@@IDENTITY": sb.Append("last_insert_rowid()"); break;
                             case "@@ROWCOUNT": sb.Append("changes()"); break;
-                            case "@@VERSION": sb.Append("'").Append(Functions.Version).Append("'"); break;
                             default: sb.Append(t.Text.ToLowerInvariant()); break;
                         }
                         break;
@@ -746,12 +745,11 @@ namespace SqlServerStandIn
     /// <summary>The SQLite functions that rewritten statements call.</summary>
     static class Functions
     {
-        public const string Version = "Microsoft SQL Server 2008 R2 (RTM) - 10.50.1600.1 (stand-in on SQLite)";
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
         public static void Register()
         {
-            foreach (Type t in new[] { typeof(TsqlConvert), typeof(GetDate), typeof(DateAdd), typeof(DateDiff), typeof(DatePart), typeof(ServerProperty) })
+            foreach (Type t in new[] { typeof(TsqlConvert), typeof(GetDate), typeof(DateAdd), typeof(DateDiff), typeof(DatePart) })
                 SqliteFunction.RegisterFunction(t);
         }
 
@@ -848,24 +846,6 @@ namespace SqlServerStandIn
                     case "millisecond": return (long)d.Millisecond;
                     default: return (long)d.Day;
                 }
-            }
-        }
-
-        [SqliteFunction(Name = "serverproperty", Arguments = 1, FuncType = FunctionType.Scalar)]
-        class ServerProperty : SqliteFunction
-        {
-            public override object Invoke(object[] a)
-            {
-                switch (Convert.ToString(a[0], Inv).ToLowerInvariant())
-                {
-                    case "productversion": return "10.50.1600.1";
-                    case "productlevel": return "RTM";
-                    case "edition": return "Express Edition";
-                    case "engineedition": return 4L;
-                    case "machinename": case "servername": return Environment.MachineName;
-                    case "collation": return "SQL_Latin1_General_CP1_CI_AS";
-                }
-                return null;
             }
         }
 

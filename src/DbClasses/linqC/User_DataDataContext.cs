@@ -29,7 +29,6 @@ namespace RalteRex.DbClasses.linqC
         public Table<T_INVSETTING> T_INVSETTINGs => GetTable<T_INVSETTING>();
         public Table<T_Mndob> T_Mndobs => GetTable<T_Mndob>();
         public Table<T_CATEGORY> T_CATEGORies => GetTable<T_CATEGORY>();
-        public Table<T_Unit> T_Units => GetTable<T_Unit>();
         public Table<T_Curency> T_Curencies => GetTable<T_Curency>();
         public Table<T_CstTbl> T_CstTbls => GetTable<T_CstTbl>();
     }
@@ -673,9 +672,6 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "NVarChar(20)")]
         public string EmpNo { get; set; }
-
-        [Column(DbType = "NVarChar(100)")]
-        public string DocName { get; set; }
 
         [Column(DbType = "NVarChar(10)")]
         public string DocEnd { get; set; }
