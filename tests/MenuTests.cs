@@ -145,7 +145,7 @@ namespace RalteRex.Tests
                     Assert.Contains(archive, DataBases());
                     Ui.Menu(main, "radialMenuItem_CloseTheYear");
                     Ui.Run(() => Ui.Click("Close the year")(main.MdiChildren.OfType<SFrm_EndYear>().Single()));
-                    Assert.Contains("closed already", Ui.Seen.Single());
+                    Assert.Equal("هذه السنة مقفلة من قبل", Ui.Seen.Single());
 
                     SharedSV.BranchNumber = "1";
                     Ui.Run(() => Ui.Menu(main, "radialMenuItem_OpenCloseTheYear"), form =>

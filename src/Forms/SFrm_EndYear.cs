@@ -13,6 +13,7 @@ namespace RalteRex.Forms
     /// </summary>
     public partial class SFrm_EndYear : Form
     {
+        private int LangArEn => Tag is int lang ? lang : 0;
         private NumericUpDown numericUpDown_Year = new NumericUpDown { Left = 20, Top = 40, Width = 120, Minimum = 2000, Maximum = 2100 };
         private Button button_Close = new Button { Left = 20, Top = 75, Width = 180, Text = "إقفال السنة - Close the year" };
 
@@ -35,7 +36,7 @@ namespace RalteRex.Forms
             {
                 if (db.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name = {0}", archive).Any())
                 {
-                    MessageBox.Show("هذه السنة مقفلة من قبل - This year is closed already", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(LangArEn == 0 ? "هذه السنة مقفلة من قبل" : "This year is closed already", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
                 string dataPath = db.ExecuteQuery<string>("SELECT physical_name FROM sys.master_files WHERE type = 0 and database_id = (SELECT database_id FROM sys.databases WHERE name = {0})", SharedSV.brNm).First();
@@ -47,7 +48,7 @@ namespace RalteRex.Forms
                     bak, files[0], Path.Combine(folder, archive + ".mdf"), files[1], Path.Combine(folder, archive + "_log.ldf"));
                 File.Delete(bak);
             }
-            MessageBox.Show("تم إقفال السنة وحفظها في - The year was closed and kept as " + archive, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(LangArEn == 0 ? "تم إقفال السنة وحفظها في " + archive : "The year was closed and kept as " + archive, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
             Close();
         }
     }

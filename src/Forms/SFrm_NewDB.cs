@@ -8,6 +8,7 @@ namespace RalteRex.Forms
     /// <summary>Creates a new company database (DBPROERP_name) with its first branch from the schema.</summary>
     public partial class SFrm_NewDB : Form
     {
+        private int LangArEn => Tag is int lang ? lang : 0;
         private TextBox textBox_Name = new TextBox { Left = 20, Top = 40, Width = 300 };
         private Button button_Create = new Button { Left = 20, Top = 75, Width = 150, Text = "إنشاء - Create" };
 
@@ -27,11 +28,11 @@ namespace RalteRex.Forms
             string name = "DBPROERP_" + textBox_Name.Text.Trim();
             if (textBox_Name.Text.Trim() == "" || Cls_CreateDB.Exists(name))
             {
-                MessageBox.Show("الاسم فارغ أو مستخدم - The name is empty or in use", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "الاسم فارغ أو مستخدم" : "The name is empty or in use", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
             Cls_CreateDB.CreateCompany(name);
-            MessageBox.Show("تم إنشاء قاعدة البيانات - The database was created: " + name, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(LangArEn == 0 ? "تم إنشاء قاعدة البيانات: " + name : "The database was created: " + name, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
             Close();
         }
     }

@@ -7,6 +7,7 @@ namespace RalteRex.Forms
     /// <summary>Registration: takes an activation number. This build activates no copy, so every number is refused.</summary>
     public partial class SFrm_Registration : Form
     {
+        private int LangArEn => Tag is int lang ? lang : 0;
         private TextBox textBox_ActivationNo = new TextBox { Left = 20, Top = 40, Width = 300 };
         private Button button_Activate = new Button { Left = 20, Top = 75, Width = 140, Text = "تفعيل - Activate" };
 
@@ -30,7 +31,7 @@ namespace RalteRex.Forms
 
         private void button_Activate_Click(object sender, EventArgs e)
         {
-            MessageBox.Show("رقم التفعيل غير صحيح - The activation number is not valid", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show(LangArEn == 0 ? "رقم التفعيل غير صحيح" : "The activation number is not valid", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
     }
 }
