@@ -57,20 +57,37 @@ namespace RalteRex.Tests
             }
         }
 
-        [Fact]
-        public void CarRepairPosOrder_PicksEntryAccounts_CopiesTheCustomersAccount_KeepsPaymentEqualToNet_AndPrintsTheInvoice()
+        /// <summary>A repair POS order opened from the main window with two litres of oil typed in.</summary>
+        private static CVFrm_CarFixingPOSOrders Order(Frm_Main main)
         {
             Parts();
+            main.Show();
+            var pos = Ui.Screen<CVFrm_CarFixingPOSOrders>(main);
+            Ui.Type(Ui.Grid(pos), 1, 1, "OIL");
+            Ui.Type(Ui.Grid(pos), 1, 6, "14");
+            Ui.Type(Ui.Grid(pos), 1, 7, "2");
+            return pos;
+        }
+
+        [Fact]
+        public void CarRepairPosOrder_IsPaidInFull_AndSaved()
+        {
             using (var main = new Frm_Main())
             {
-                main.Show();
-                var pos = Ui.Screen<CVFrm_CarFixingPOSOrders>(main);
+                var pos = Order(main);
                 Assert.True(SharedSV._IsPOS);
-                Ui.Type(Ui.Grid(pos), 1, 1, "OIL");
-                Ui.Type(Ui.Grid(pos), 1, 6, "14");
-                Ui.Type(Ui.Grid(pos), 1, 7, "2");
                 Assert.Equal(60, Ui.Box<DevComponents.Editors.DoubleInput>(pos, "txtPaymentLoc").Value);
+                Assert.Contains("Saved", Ui.Save(pos));
+                main.Close();
+            }
+        }
 
+        [Fact]
+        public void CarRepairPosOrder_PicksAnEntryAccount_AndCopiesTheCustomersAccount()
+        {
+            using (var main = new Frm_Main())
+            {
+                var pos = Order(main);
                 var debit6 = Ui.Box<DevComponents.DotNetBar.Controls.TextBoxX>(pos, "txtDebit6");
                 Ui.Box<TabControl>(pos, "superTabControl_Info").SelectedTab = (TabPage)debit6.Parent.Parent;
                 Ui.Run(() => Ui.All<Button>(debit6).Single().PerformClick(), Ui.Pick("AccDef_No", "1201"));
@@ -83,7 +100,16 @@ namespace RalteRex.Tests
                 Ui.Click("Customer")(pos);
                 Assert.Equal("1201", Ui.Box<TextBox>(pos, "txtDebit5").Tag);
                 Assert.Equal("عميل الصيانة", Ui.Box<TextBox>(pos, "txtDebit5").Text);
+                main.Close();
+            }
+        }
 
+        [Fact]
+        public void CarRepairPosOrder_PrintsTheInvoiceWithItsPartsChecklist()
+        {
+            using (var main = new Frm_Main())
+            {
+                var pos = Order(main);
                 // The print reads its report file beside the program, as the program ships it.
                 string report = System.IO.Path.Combine(Application.StartupPath, "Rpt", "ReportsCar", "CarRepInvSal.frx");
                 System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(report));
@@ -105,8 +131,6 @@ namespace RalteRex.Tests
                 Assert.True(System.Convert.ToBoolean(checklist.Single(r => (string)r["ItemName"] == "زيت" && (string)r["Type"] == "لتر")["Flage"]));
                 Assert.False(System.Convert.ToBoolean(checklist.Single(r => (string)r["ItemName"] == "فلتر")["Flage"]));
                 shown.Close();
-
-                Assert.Contains("Saved", Ui.Save(pos));
                 main.Close();
             }
         }

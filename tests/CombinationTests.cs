@@ -76,13 +76,12 @@ namespace RalteRex.Tests
         }
 
         [Fact]
-        public void Combination_KeepsPricesUnderTheCeiling_TakesPricesWithTax_AndGuardsAndDiscardsAHeldOrder()
+        public void Combination_KeepsPricesUnderTheCeiling()
         {
             Ui.Item("CB3", 43, 10, 0);
             using (var db = Cls_EntityConnect.dbBranchCS)
             {
                 db.T_Items.Single(i => i.Itm_No == "CB3").Price2 = 80;
-                db.T_Items.Single(i => i.Itm_No == "CB3").ItmTax = 15;
                 T_Permissions permission = db.Get_PermissionID(1);
                 (permission.RepInv2, permission.RepInv4) = ("2", "3");
                 db.SubmitChanges();
@@ -100,22 +99,6 @@ namespace RalteRex.Tests
                     Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "90"));
                     Assert.Equal(" يجب عدم تجاوز السعر 80 .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
                     Assert.Equal(80.0, Ui.Grid(screen).GetData(1, 8));
-
-                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
-                    Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "ChkPriceInTax").Value = true;
-                    Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "69"));
-                    Assert.Equal(60.0, (double)Ui.Grid(screen).GetData(1, 8), 2);
-                    Assert.Equal(69, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
-
-                    var held = typeof(Frm_Combination).GetField("data_this_ORDER4", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                    held.SetValue(screen, new T_INVHED { InvNo = "9" });
-                    Ui.Run(() => screen.Close(), Ui.Click("No"));
-                    Assert.False(screen.IsDisposed);
-                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
-                    Ui.Click("4 x")(screen);
-                    Ui.Run(() => screen.Close());
-                    Assert.Empty(Ui.Seen);
-                    Assert.True(screen.IsDisposed);
                     main.Close();
                 }
             }
@@ -127,6 +110,49 @@ namespace RalteRex.Tests
                     (permission.RepInv2, permission.RepInv4) = ("0", "0");
                     db.SubmitChanges();
                 }
+            }
+        }
+
+        [Fact]
+        public void Combination_TakesPricesWithTax()
+        {
+            Ui.Item("CB5", 45, 10, 0);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_Items.Single(i => i.Itm_No == "CB5").ItmTax = 15;
+                db.SubmitChanges();
+            }
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<Frm_Combination>(main);
+                Ui.Line(screen, 1, "CB5", 45, "1");
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
+                Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "ChkPriceInTax").Value = true;
+                Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "69"));
+                Assert.Equal(60.0, (double)Ui.Grid(screen).GetData(1, 8), 2);
+                Assert.Equal(69, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void Combination_GuardsClosingOverAHeldOrder_AndDiscardsIt()
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<Frm_Combination>(main);
+                var held = typeof(Frm_Combination).GetField("data_this_ORDER4", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                held.SetValue(screen, new T_INVHED { InvNo = "9" });
+                Ui.Run(() => screen.Close(), Ui.Click("No"));
+                Assert.False(screen.IsDisposed);
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Click("4 x")(screen);
+                Ui.Run(() => screen.Close());
+                Assert.Empty(Ui.Seen);
+                Assert.True(screen.IsDisposed);
+                main.Close();
             }
         }
 

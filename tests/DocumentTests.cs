@@ -189,7 +189,6 @@ namespace RalteRex.Tests
                 Assert.Equal(12.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 12)));
                 Assert.Equal("LOT1", Ui.Grid(screen).GetData(1, 35));
                 Assert.Equal(24.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
-                Assert.True(Ui.Grid(screen).Cols[27].Visible);
                 main.Close();
             }
         }

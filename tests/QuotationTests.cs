@@ -96,7 +96,7 @@ namespace RalteRex.Tests
         }
 
         [Fact]
-        public void CustomerQuotation_PassesTheLicenceGate_AndIsSaved()
+        public void CustomerQuotation_IsSaved()
         {
             Ui.Item("CQ1", 13, 5, 10, 6);
             using (var main = new Frm_Main())
@@ -110,6 +110,35 @@ namespace RalteRex.Tests
                     Assert.Equal("1101", db.StockInvHead(7, screen.Controls.Find("textBox_ID", true)[0].Text).CusVenNo);
                 Assert.Equal(5, Ui.StockOf("CQ1", 13));
                 main.Close();
+            }
+        }
+
+        [Fact]
+        public void CustomerQuotation_IsRefused_WhenTheCopyIsFlaggedAsRemote()
+        {
+            Ui.Item("CQ2", 14, 5, 10, 6);
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\PROFHRDW\ItIntel").Dispose();
+            using (var flag = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\PRF ANd Setting\WinSystemOperation"))
+                flag.SetValue("vRemotly", "1");
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INVFrm_CustQutation>(main);
+                    Ui.Line(screen, 1, "CQ2", 14, "2");
+                    string number = screen.Controls.Find("textBox_ID", true)[0].Text;
+                    Ui.Run(() => Ui.Click("Save")(screen));
+                    Assert.Empty(Ui.Seen);
+                    using (var db = Cls_EntityConnect.dbBranchCS)
+                        Assert.Equal(0, db.StockInvHead(7, number).InvHed_ID);
+                    main.Close();
+                }
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\PRF ANd Setting\WinSystemOperation", false);
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\PROFHRDW", false);
             }
         }
     }

@@ -14,7 +14,7 @@ namespace RalteRex.Tests
     public class SalePointTests
     {
         [Fact]
-        public void SalePoint_ScansAnItem_RefusesAnUnpaidSale_SavesAndStartsTheNext()
+        public void SalePoint_ScansAnItemByItsBarcode()
         {
             Ui.Item("SP1", 1, 10, 20);
             using (var db = Cls_EntityConnect.dbBranchCS)
@@ -32,9 +32,22 @@ namespace RalteRex.Tests
                 Assert.Equal("SP1", Ui.Grid(screen).GetData(1, 1));
                 Ui.Type(Ui.Grid(screen), 1, 7, "2");
                 Assert.Equal(40, Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SalePoint_SavesTheSaleByItsSalesman_AndStartsTheNext()
+        {
+            Ui.Item("SP12", 12, 10, 20);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
+                Ui.Line(screen, 1, "SP12", 12, "2");
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                 Assert.Contains("Saved", Ui.Save(screen));
-                Assert.Equal(8, Ui.StockOf("SP1", 1));
+                Assert.Equal(8, Ui.StockOf("SP12", 12));
                 Assert.NotEqual(number, Ui.Box<TextBox>(screen, "textBox_ID").Text);
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(SharedSV.UserNo, db.StockInvHead(1, number).SalsManNo);
@@ -211,7 +224,7 @@ namespace RalteRex.Tests
         }
 
         [Fact]
-        public void SalePoint_ReportRelayAndNewCustomer_FollowThePermissions()
+        public void SalePoint_ItemMovementReport_NeedsItsPermission_AndListsTheItemsMoves()
         {
             Ui.Item("SP10", 10, 10, 10);
             using (var main = new Frm_Main())
@@ -223,14 +236,13 @@ namespace RalteRex.Tests
                 Assert.Equal("لا يمكن اتمام هذه العملية .. الرجاء مراجعة صلاحيات المستخدمين !", Ui.Seen.Single());
                 main.Close();
             }
-            WithPermissions(p => { p.StkRep = new string('0', 8) + "1"; p.SetStr = p.FilStr = new string('0', 33) + "1"; }, () =>
+            WithPermissions(p => p.StkRep = new string('0', 8) + "1", () =>
             {
                 using (var main = new Frm_Main())
                 {
                     main.Show();
                     var screen = Ui.Screen<INFrm_SalePoint>(main);
                     Ui.Line(screen, 1, "SP10", 10, "1");
-                    string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                     Ui.Save(screen);
                     Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
                     int moves = 0;
@@ -242,7 +254,43 @@ namespace RalteRex.Tests
                     });
                     Assert.Equal(1, moves);
                     Assert.Equal(1, SharedSV.InvTyp);
+                    main.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void SalePoint_RelaysASavedInvoiceToTheJournal_WithItsPermission()
+        {
+            Ui.Item("SP13", 13, 10, 10);
+            WithPermissions(p => p.SetStr = new string('0', 33) + "1", () =>
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SalePoint>(main);
+                    Ui.Line(screen, 1, "SP13", 13, "1");
+                    string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
+                    Ui.Save(screen);
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
                     Ui.Run(() => Ui.Click("ترحيل")(screen), Ui.Click("Relay"));
+                    using (var db = Cls_EntityConnect.dbBranchCS)
+                        Assert.True(db.T_GDHEADs.Any(g => g.gdTyp == 1 && g.gdNo == number));
+                    main.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void SalePoint_AddsANewCustomer_WithItsPermission()
+        {
+            WithPermissions(p => p.FilStr = new string('0', 33) + "1", () =>
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SalePoint>(main);
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
                     Ui.Run(() => Ui.Click("عميل جديد")(screen), customer =>
                     {
                         var boxes = Ui.All<TextBox>(customer).ToList();
@@ -250,17 +298,27 @@ namespace RalteRex.Tests
                         boxes[1].Text = "عميل نقطة البيع";
                         Ui.Click("Save")(customer);
                     });
-                    int fast = 0;
-                    Ui.Run(() => Ui.Click("أصناف سريعة")(screen), items => fast = Ui.All<DataGridView>(items).Single().Rows.Count);
                     using (var db = Cls_EntityConnect.dbBranchCS)
-                    {
-                        Assert.True(db.T_GDHEADs.Any(g => g.gdTyp == 1 && g.gdNo == number));
                         Assert.Equal(4, db.T_AccDefs.Single(a => a.AccDef_No == "1399").Lev);
-                        Assert.Equal(db.T_Items.Count(), fast);
-                    }
                     main.Close();
                 }
             });
+        }
+
+        [Fact]
+        public void SalePoint_FastItemsListEveryItem()
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                int fast = 0;
+                Ui.Run(() => Ui.Click("أصناف سريعة")(screen), items => fast = Ui.All<DataGridView>(items).Single().Rows.Count);
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                    Assert.Equal(db.T_Items.Count(), fast);
+                main.Close();
+            }
         }
 
         [Fact]
@@ -316,7 +374,7 @@ namespace RalteRex.Tests
         }
     
         [Fact]
-        public void SalePoint_ClearsAHeldOrder_AndItsSwitchesPanelsAndViewsDoWhatTheySay()
+        public void SalePoint_DiscardsAHeldOrder()
         {
             using (var main = new Frm_Main())
             {
@@ -332,28 +390,79 @@ namespace RalteRex.Tests
                 Ui.Click("3 x")(screen);
                 Assert.Equal(("", ""), (held.ATxt1_D, held.ATag7_C));
                 Assert.Equal(1, grid.Rows.Count);
+                main.Close();
+            }
+        }
 
+        [Fact]
+        public void SalePoint_TheOrderSwitch_EnablesTheOrderKinds()
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<DevComponents.DotNetBar.SwitchButtonItem>(screen, "switchButtonItem_OrderSts").Value = true;
                 var menu = Ui.All<MenuStrip>(screen).Single().Items.OfType<ToolStripMenuItem>().Single().DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Enabled);
                 Assert.Equal(new[] { false, true, true, true }, menu);
+                main.Close();
+            }
+        }
 
+        [Fact]
+        public void SalePoint_HidesTheTableAndDriverPanels_AndMarksAnOutsideOrder()
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
                 Ui.Click("إخفاء")(screen);
                 Assert.False(Ui.Box<Panel>(screen, "panel_Table").Visible);
                 Ui.Box<Button>(screen, "buttonX2").PerformClick();
                 Assert.False(Ui.Box<Panel>(screen, "panel_Driver").Visible);
                 Assert.True(Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "switch_OutSide").Value);
+                main.Close();
+            }
+        }
 
+        [Fact]
+        public void SalePoint_TheCommissionAndPointsSwitches_OpenTheirBoxes()
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<CheckBox>(screen, "checkBox_GaidBankComm").Checked = true;
                 Assert.True(Ui.Box<TextBox>(screen, "txtCredit7").Enabled);
                 Ui.Box<DevExpress.XtraEditors.ToggleSwitch>(screen, "switchButton_PointActiv").IsOn = true;
                 Assert.True(Ui.Box<DoubleInput>(screen, "txtDiscoundPoints").Enabled);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SalePoint_TheSplitterAndTheWindowButton_ChangeTheView()
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 var splitter = Ui.Box<DevComponents.DotNetBar.ExpandableSplitter>(screen, "expandableSplitter1");
                 splitter.Expanded = false;
                 Assert.Equal(DockStyle.Bottom, splitter.Dock);
                 Ui.Raise(Ui.Box<PictureBox>(screen, "bunifuImageButton1"), "OnClick", System.EventArgs.Empty);
                 Assert.Equal(FormWindowState.Normal, screen.WindowState);
+                main.Close();
+            }
+        }
 
+        [Fact]
+        public void SalePoint_SyncsTheMissingItems_OnlyInABranchOtherThanTheFirst()
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
                 Ui.Click("مزامنة")(screen);
                 Assert.Empty(Application.OpenForms.OfType<Clint_Frm_Syn>());

@@ -69,11 +69,22 @@ namespace RalteRex.Tests
             }
         }
     
-        [Fact]
-        public void SalesReturn_PicksTheCustomer_FillsItsAccounts_AndSplitsThePaymentByMode()
+        /// <summary>A sales return opened from the main window with a line of item (price 100) and the customer 1301 chosen in the search list.</summary>
+        private static INFrm_SalesReturn WithCustomer(Frm_Main main, string item, int store)
         {
             Accounts();
-            Ui.Item("SR2", 22, 0, 100);
+            Ui.Item(item, store, 0, 100);
+            main.Show();
+            var screen = Ui.Screen<INFrm_SalesReturn>(main);
+            Ui.Line(screen, 1, item, store, "1");
+            Ui.Run(() => Ui.Box<Button>(screen, "button_SrchCustNo").PerformClick(), Ui.Pick("AccDef_No", "1301"));
+            return screen;
+        }
+
+        [Fact]
+        public void SalesReturn_StartsWithTheTypesAccounts()
+        {
+            Accounts();
             using (var main = new Frm_Main())
             {
                 main.Show();
@@ -81,21 +92,46 @@ namespace RalteRex.Tests
                 Assert.Equal("1101", Ui.Box<TextBox>(screen, "txtCredit1").Tag);
                 Assert.Equal("الصندوق", Ui.Box<TextBox>(screen, "txtCredit1").Text);
                 Assert.Equal("4101", Ui.Box<TextBox>(screen, "txtDebit1").Tag);
-                Ui.Line(screen, 1, "SR2", 22, "1");
-                Ui.Run(() => Ui.Box<Button>(screen, "button_SrchCustNo").PerformClick(), Ui.Pick("AccDef_No", "1301"));
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SalesReturn_PicksTheCustomer_WithItsMobileDiscountAndAccounts()
+        {
+            using (var main = new Frm_Main())
+            {
+                var screen = WithCustomer(main, "SR2", 22);
                 Assert.Equal("عميل المرتجع", Ui.Box<TextBox>(screen, "txtCustName").Text);
                 Assert.Equal("0500000001", Ui.Box<TextBox>(screen, "text_Mobile").Text);
                 Assert.Equal("1301", Ui.Box<TextBox>(screen, "txtCredit2").Tag);
                 Assert.Equal("1301", Ui.Box<TextBox>(screen, "txtCredit3").Tag);
                 Assert.Equal(90, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
+                main.Close();
+            }
+        }
 
+        [Fact]
+        public void SalesReturn_OnCredit_OwesTheNetToTheCustomer()
+        {
+            using (var main = new Frm_Main())
+            {
+                var screen = WithCustomer(main, "SR8", 28);
                 Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
                 Assert.Equal(90, Ui.Box<DoubleInput>(screen, "doubleInput_CreditLoc").Value);
                 Assert.Equal(0, Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value);
                 Assert.Equal("1301", Ui.Box<TextBox>(screen, "TxtCreditTibg").Tag);
                 Assert.Equal("مدفوع :", Ui.Box<Label>(screen, "label6").Text);
+                main.Close();
+            }
+        }
 
-                Ui.Box<CheckBox>(screen, "checkBox_Chash").Checked = true;
+        [Fact]
+        public void SalesReturn_PaidInCashAndByNetwork_IsSavedToTheCustomer()
+        {
+            using (var main = new Frm_Main())
+            {
+                var screen = WithCustomer(main, "SR9", 29);
                 Ui.Box<CheckBox>(screen, "checkBox_NetWork").Checked = true;
                 var network = Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc");
                 network.Value = 30;

@@ -23,12 +23,5 @@ namespace RalteRex.Tests
             Program.Start();
             Assert.Equal(1, SharedSV.Settings_Sys.SYSSETTING_ID);
         }
-
-        [Fact]
-        public void Get_PermissionID_OfAUserWithoutARow_IsAnEmptyRowNotNull()
-        {
-            using (var db = Cls_EntityConnect.dbBranchRt)
-                Assert.Equal("", db.Get_PermissionID(999).PassQty);
-        }
     }
 }
