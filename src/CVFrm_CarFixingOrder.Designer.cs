@@ -65,8 +65,8 @@ namespace RalteRex.Forms
             Text = "أمر إصلاح سيارة - Car repair order";
             Cls_InvDocument.Layout(this, FlxInv, superTabControl_Info,
                 new[] { ("الرقم - No", (Control)textBox_ID), ("التاريخ - Date", txtGDate), ("هجري - Hijri", txtHDate), ("الشركة - Make", CmbCarComp), ("النوع - Type", CmbCarType), ("العميل - Customer", txtCustNo), (null, checkBox_Chash), (null, checkBox_Credit), (null, button_New), (null, button_Save) },
-                Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtDebit1, txtCredit1, checkBox_CostGaidTax, checkBox_GaidDis,
-                    ("الدفع - Payment", new (string, Control)[] { ("المدفوع - Paid", txtPaymentLoc), ("التكلفة - Cost", txtInvCost) })));
+                Cls_InvDocument.OnEntryTab(Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtDebit1, txtCredit1, checkBox_CostGaidTax, checkBox_GaidDis),
+                    ("المدفوع - Paid", txtPaymentLoc), ("التكلفة - Cost", txtInvCost)));
         }
     }
 }

@@ -71,10 +71,11 @@ namespace RalteRex.Forms
             Text = "مرتجع مشتريات - Purchase return";
             Cls_InvDocument.Layout(this, FlxInv, superTabControl_Info,
                 new[] { ("الرقم - No", (Control)textBox_ID), ("التاريخ - Date", txtGDate), ("هجري - Hijri", txtHDate), ("المورد - Supplier", txtCustNo), (null, checkBox_Chash), (null, checkBox_Credit), (null, button_New), (null, button_Save) },
-                Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtDebit1, txtCredit1, checkBox_CostGaidTax, checkBox_GaidDis,
-                    ("الدفع - Payment", new (string, Control)[] { ("الصافي - Net", txtTotalAmLoc), ("نقدي - Cash", txtPaymentLoc), ("شبكة - Network", doubleInput_NetWorkLoc), ("آجل - Credit", doubleInput_CreditLoc) }),
-                    ("القيود - Entries", new (string, Control)[] { ("مدين آجل - Credit debit", txtDebit2), ("دائن آجل - Credit credit", txtCredit2), ("مدين شبكة - Network debit", txtDebit3), ("دائن شبكة - Network credit", txtCredit3) }),
-                    ("التكلفة الخارجية - External cost", new (string, Control)[] { ("التكلفة - Cost", txtTotCostLocExtrnal), (null, checkBox_CostGaid) })));
+                Cls_InvDocument.OnEntryTab(Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtDebit1, txtCredit1, checkBox_CostGaidTax, checkBox_GaidDis,
+                    ("-", new (string, Control)[0]), ("-", new (string, Control)[0]),
+                    ("التكلفة الخارجية - External cost", new (string, Control)[] { ("التكلفة - Cost", txtTotCostLocExtrnal), (null, checkBox_CostGaid) })),
+                    ("الصافي - Net", txtTotalAmLoc), ("نقدي - Cash", txtPaymentLoc), ("شبكة - Network", doubleInput_NetWorkLoc), ("آجل - Credit", doubleInput_CreditLoc),
+                    ("مدين آجل - Credit debit", txtDebit2), ("دائن آجل - Credit credit", txtCredit2), ("مدين شبكة - Network debit", txtDebit3), ("دائن شبكة - Network credit", txtCredit3)));
         }
     }
 }

@@ -221,7 +221,8 @@ namespace RalteRex.Forms
             DroBoxSync.Frm_PrinterShow frmdkj = new DroBoxSync.Frm_PrinterShow(SharedV.SharedSV.InvTyp);
             frmdkj.TopMost = true;
             frmdkj.ShowDialog();
-            // Copies the printer choice made in the dialog into this form's invoice settings.
+            // Reads the invoice settings that the dialog saved, then copies its printer choice into them.
+            db.Refresh(RefreshMode.OverwriteCurrentValues, this._InvSetting);
             this._InvSetting.InvpRINTERInfo.nTyp = DroBoxSync.Frm_PrinterShow.PLSetting;
         }
 

@@ -119,6 +119,7 @@ namespace RalteRex.Forms
         private void Button_Save_Click(object sender, EventArgs e)
         {
             data_this.AdminLock = switchButton_Lock.Value;
+            (data_this.PointsCount, data_this.PointsValue, data_this.CostGaidTax) = (txtPointCount.Value, txtDiscoundPoints.Value, checkBox_CostGaidTax.Checked);
             if (!document.Save())
                 return;
             GetDataGd();
@@ -142,12 +143,15 @@ namespace RalteRex.Forms
             _GdHead = db.T_GDHEADs.FirstOrDefault(g => g.gdTyp == 3 && g.gdNo == head.InvNo) ?? new T_GDHEAD();
         }
 
-        /// <summary>Shows a saved document's header, lines, tax switch and lock; a copy (RepetitionSts) keeps the new number.</summary>
+        /// <summary>Shows a saved document's header, lines, tax switch, tax-entry tick, redeemed points and lock; a copy (RepetitionSts) keeps the new number.</summary>
         private void SetData(T_INVHED head)
         {
             textBox_ID.TextChanged -= textBox_ID_TextChanged;
             string number = textBox_ID.Text;
             switchButton_Tax.Value = (head.InvTax ?? 0) != 0;
+            checkBox_CostGaidTax.Checked = head.CostGaidTax ?? false;
+            (txtPointCount.Value, txtDiscoundPoints.Value) = (head.PointsCount ?? 0, head.PointsValue ?? 0);
+            txtDiscoundPointsLoc.Value = txtDiscoundPoints.Value * RateValue;
             document.SetData(head);
             if (RepetitionSts)
                 textBox_ID.Text = number;

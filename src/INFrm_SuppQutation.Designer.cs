@@ -48,8 +48,6 @@ namespace RalteRex.Forms
         private TextBox txtCustNo = new TextBox { Name = "txtCustNo", Width = 90 };
         private CheckBox checkBox_Credit = new CheckBox { Name = "checkBox_Credit", Text = "آجل - Credit", AutoSize = true };
         private DoubleInput txtPaymentLoc = new DoubleInput { Name = "txtPaymentLoc" };
-        private DoubleInput doubleInput_NetWorkLoc = new DoubleInput { Name = "doubleInput_NetWorkLoc" };
-        private DoubleInput doubleInput_CreditLoc = new DoubleInput { Name = "doubleInput_CreditLoc" };
         private DoubleInput txtTotalAmLoc = new DoubleInput { Name = "txtTotalAmLoc", ReadOnly = true };
         private TextBox txtCustNo2 = new TextBox { Name = "txtCustNo2", Width = 90 };
         private ComboBox CmbLegate = new ComboBox { Name = "CmbLegate", DropDownStyle = ComboBoxStyle.DropDownList, Width = 150 };
@@ -70,9 +68,9 @@ namespace RalteRex.Forms
             Text = "عرض سعر مورد - Supplier quotation";
             Cls_InvDocument.Layout(this, FlxInv, superTabControl_Info,
                 new[] { ("الرقم - No", (Control)textBox_ID), ("التاريخ - Date", txtGDate), ("هجري - Hijri", txtHDate), ("المورد - Supplier", txtCustNo), ("الحساب 2 - Account 2", txtCustNo2), ("المندوب - Representative", CmbLegate), (null, checkBox_Chash), (null, checkBox_Credit), (null, button_New), (null, button_Save) },
-                Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtDebit1, txtCredit1, checkBox_CostGaidTax, checkBox_GaidDis,
-                    ("الدفع - Payment", new (string, Control)[] { ("الصافي - Net", txtTotalAmLoc), ("نقدي - Cash", txtPaymentLoc), ("شبكة - Network", doubleInput_NetWorkLoc), ("آجل - Credit", doubleInput_CreditLoc) }),
-                    ("التكلفة - Cost", new (string, Control)[] { ("التكلفة - Cost", txtInvCost) })));
+                Cls_InvDocument.OnEntryTab(Cls_InvDocument.InfoTabs(txtTotalQ, txtDueAmountLoc, txtTotTax, txtTotDis, txtDebit1, txtCredit1, checkBox_CostGaidTax, checkBox_GaidDis,
+                    ("التكلفة - Cost", new (string, Control)[] { ("التكلفة - Cost", txtInvCost) })),
+                    ("الصافي - Net", txtTotalAmLoc), ("المدفوع - Paid", txtPaymentLoc)));
         }
     }
 }

@@ -121,7 +121,8 @@ namespace RalteRex.Forms
     public partial class INVFrm_TransferIn : IInvDocumentForm
     {
         private int LangArEn;
-        private User_DataDataContext dbInstance;
+        private User_DataDataContext dbInstance, ownDb;
+        private readonly string ownBranch = SharedSV.BranchNumber;
         private List<string> _StorePr;
         private T_INVSETTING _InvSetting;
         private HijriGregDates n = new HijriGregDates();
@@ -131,8 +132,13 @@ namespace RalteRex.Forms
 
         public T_INVHED data_this { get; set; }
 
-        /// <summary>The database of the branch SharedSV.BranchNumber (ValidData switches it to read another branch).</summary>
-        public User_DataDataContext db => dbInstance ?? (dbInstance = new User_DataDataContext(SharedSV.ConnectionString(SharedSV.DBNo.Replace("DBPROERP", "PROERP") + "_" + SharedSV.BranchNumber)));
+        /// <summary>The database of the branch SharedSV.BranchNumber (ValidData switches it to read another branch); the screen's own branch keeps one context, so the voucher shown stays attached to it.</summary>
+        public User_DataDataContext db => dbInstance ?? (dbInstance = SharedSV.BranchNumber == ownBranch ? ownDb ?? (ownDb = BranchDb()) : BranchDb());
+
+        private static User_DataDataContext BranchDb()
+        {
+            return new User_DataDataContext(SharedSV.ConnectionString(SharedSV.DBNo.Replace("DBPROERP", "PROERP") + "_" + SharedSV.BranchNumber));
+        }
 
         public INVFrm_TransferIn()
         {

@@ -27,7 +27,7 @@ namespace RalteRex.Tests
                     new T_Item { Itm_No = "FLT", Arb_Des = "فلتر", Eng_Des = "Filter", ItmUnt = "علبة", ItmUntE = "Box", Price1 = 20, ItmCat = 1, Unit1 = 2, DefultUnit = 1, Price2 = 0, Price3 = 0, Price4 = 0, Price5 = 0 },
                 });
                 db.T_STKSQTies.InsertOnSubmit(new T_STKSQTY { itmNo = "OIL", storeNo = 14, stkQty = 40 });
-                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1201", Arb_Des = "عميل الصيانة", Eng_Des = "Repair customer", Lev = 4, Sts = 0, MaxLemt = 0 });
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1201", Arb_Des = "عميل الصيانة", Eng_Des = "Repair customer", AccCat = 5, Lev = 4, Sts = 0, MaxLemt = 0 });
                 db.SubmitChanges();
             }
         }

@@ -168,6 +168,37 @@ namespace RalteRex.Tests
         }
 
         [Fact]
+        public void TransferIn_AShownVoucherFromAnotherBranch_IsEditedAndSaved()
+        {
+            Ui.Item("IN2", 8, 10);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var sent = Ui.Screen<INVFrm_TransferOut>(main);
+                Set(sent, "txtStoreOutNo", "8");
+                Set(sent, "txtStoreInOn", "9");
+                Ui.Line(sent, 1, "IN2", null, "6");
+                Assert.Contains("Saved", Ui.Save(sent));
+
+                var received = Ui.Screen<INVFrm_TransferIn>(main);
+                var id = Ui.Box<TextBox>(received, "textBox_ID");
+                string number = id.Text;
+                Set(received, "txtStoreOutNo", "9");
+                Set(received, "txtStoreInOn", "8");
+                Ui.Line(received, 1, "IN2", null, "6");
+                Assert.Contains("Saved", Ui.Save(received));
+                Ui.Click("New")(received);
+                id.Text = number;
+                Ui.Raise(id, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Ui.Box<DevComponents.DotNetBar.SwitchButton>(received, "switchButton_TransTyp").Value = true;
+                Ui.Type(Ui.Grid(received), 1, 7, "5");
+                Assert.Contains("Saved", Ui.Save(received));
+                Assert.Equal(5, Ui.StockOf("IN2", 9));
+                main.Close();
+            }
+        }
+
+        [Fact]
         public void OpeningQuantities_SavesTheStock_AndSetLinesShowsTheSavedVoucher()
         {
             Ui.Item("OPN1", 7, 0);

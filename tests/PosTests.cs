@@ -32,7 +32,7 @@ namespace RalteRex.Tests
                 db.T_CATEGORies.InsertOnSubmit(new T_CATEGORY { CAT_ID = 81, CAT_No = "81", Arb_Des = "مشروبات" });
                 db.T_Items.Single(i => i.Itm_No == "PS1").ItmCat = 81;
                 db.T_Items.Single(i => i.Itm_No == "PS1").BarCod1 = "6281000000071";
-                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1371", Arb_Des = "زبون المقهى", Mobile = "0551000071", TaxNo = "300071", Lev = 4, Sts = 0 });
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1371", Arb_Des = "زبون المقهى", Mobile = "0551000071", TaxNo = "300071", AccCat = 4, Lev = 4, Sts = 0 });
                 db.SubmitChanges();
                 db.ExecuteCommand("INSERT INTO T_Net_Printer (Net_Print_Name, CAT_No, user_no) VALUES ({0}, {1}, {2})", "Coffee bar", "81", SharedSV.UserNo);
             }

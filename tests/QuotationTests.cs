@@ -96,6 +96,43 @@ namespace RalteRex.Tests
         }
 
         [Fact]
+        public void SupplierQuotation_OnCredit_IsSaved_EachLotWithItsOwnQuantityAndAmount()
+        {
+            Ui.Item("SQ2", 15, 0, 2);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "2203", Arb_Des = "مورد آجل", Lev = 4, Sts = 0, MaxLemt = 0 });
+                db.SubmitChanges();
+            }
+            string script = Path.Combine(Application.StartupPath, "Script", "SecriptStons.dll");
+            Directory.CreateDirectory(Path.GetDirectoryName(script));
+            File.WriteAllText(script, "");
+            try
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SuppQutation>(main);
+                    Ui.Box<TextBox>(screen, "txtCustNo").Text = "2203";
+                    Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
+                    Ui.Line(screen, 1, "SQ2", 15, "700");
+                    Assert.Contains("Saved", Ui.Save(screen));
+                    using (var db = Cls_EntityConnect.dbBranchCS)
+                    {
+                        T_INVHED head = db.StockInvHead(8, screen.Controls.Find("textBox_ID", true)[0].Text);
+                        Assert.Equal(0, head.IsCash);
+                        Assert.Equal(new[] { (500.0, 1000.0), (200.0, 400.0) }, head.T_INVDETs.OrderBy(d => d.InvSer).Select(d => (d.RealQty ?? 0, d.Amount ?? 0)));
+                    }
+                    main.Close();
+                }
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(script), true);
+            }
+        }
+
+        [Fact]
         public void CustomerQuotation_PassesTheLicenceGate_AndIsSaved()
         {
             Ui.Item("CQ1", 13, 5, 10, 6);

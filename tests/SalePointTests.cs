@@ -218,7 +218,7 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 Ui.Run(() => Ui.Click("حركة صنف")(screen));
                 Assert.Equal("لا يمكن اتمام هذه العملية .. الرجاء مراجعة صلاحيات المستخدمين !", Ui.Seen.Single());
                 main.Close();
@@ -232,7 +232,7 @@ namespace RalteRex.Tests
                     Ui.Line(screen, 1, "SP10", 10, "1");
                     string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                     Ui.Save(screen);
-                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                     int moves = 0;
                     Ui.Run(() => Ui.Click("حركة صنف")(screen), report =>
                     {
@@ -280,7 +280,7 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 var tiles = Ui.Box<DevComponents.DotNetBar.SuperGrid.SuperGridControl>(screen, "CatSuperGrid");
                 var tile = tiles.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "معلبات").Cells[1];
                 Ui.Raise(tiles, "OnCellClick", new DataGridViewCellEventArgs(1, tile.RowIndex));
@@ -328,7 +328,7 @@ namespace RalteRex.Tests
                 var grid = Ui.Grid(screen, "GraidORDER3");
                 grid.Cols.Count = 2;
                 grid.Rows.Count = 3;
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 5;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
                 Ui.Click("3 x")(screen);
                 Assert.Equal(("", ""), (held.ATxt1_D, held.ATag7_C));
                 Assert.Equal(1, grid.Rows.Count);
@@ -337,7 +337,7 @@ namespace RalteRex.Tests
                 var menu = Ui.All<MenuStrip>(screen).Single().Items.OfType<ToolStripMenuItem>().Single().DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Enabled);
                 Assert.Equal(new[] { false, true, true, true }, menu);
 
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
                 Ui.Click("إخفاء")(screen);
                 Assert.False(Ui.Box<Panel>(screen, "panel_Table").Visible);
                 Ui.Box<Button>(screen, "buttonX2").PerformClick();
@@ -354,7 +354,7 @@ namespace RalteRex.Tests
                 Ui.Raise(Ui.Box<PictureBox>(screen, "bunifuImageButton1"), "OnClick", System.EventArgs.Empty);
                 Assert.Equal(FormWindowState.Normal, screen.WindowState);
 
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 Ui.Click("مزامنة")(screen);
                 Assert.Empty(Application.OpenForms.OfType<Clint_Frm_Syn>());
                 SharedSV.BranchNumber = "2";

@@ -23,7 +23,7 @@ namespace RalteRex.Tests
                     return;
                 db.T_AccDefs.InsertAllOnSubmit(new[]
                 {
-                    new T_AccDef { AccDef_No = "1301", Arb_Des = "عميل المرتجع", Eng_Des = "Return customer", Mobile = "0500000001", TaxNo = "300", MaxDisCust = 10, vColNum1 = 1, TotPoints = 50 },
+                    new T_AccDef { AccDef_No = "1301", Arb_Des = "عميل المرتجع", Eng_Des = "Return customer", Mobile = "0500000001", TaxNo = "300", MaxDisCust = 10, vColNum1 = 1, TotPoints = 50, AccCat = 4 },
                     new T_AccDef { AccDef_No = "1101", Arb_Des = "الصندوق", Eng_Des = "Cash box" },
                     new T_AccDef { AccDef_No = "4101", Arb_Des = "مردودات المبيعات", Eng_Des = "Sales returns" },
                 });
@@ -243,6 +243,84 @@ namespace RalteRex.Tests
                 });
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(1, db.T_INVSETTINGs.Single(i => i.InvID == 3).nTyp);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SalesReturn_IsSavedAfterThePrinterIsChosen()
+        {
+            Ui.Item("SR8", 28, 0, 10);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalesReturn>(main);
+                int kind = 0;
+                Ui.Run(() => Ui.Click("الطابعة")(screen), printer =>
+                {
+                    var kinds = Ui.All<ComboBox>(printer).Last();
+                    kind = kinds.SelectedIndex = 1 - kinds.SelectedIndex;
+                    Ui.Click("Save")(printer);
+                });
+                Ui.Line(screen, 1, "SR8", 28, "1");
+                Assert.Contains("Saved", Ui.Save(screen));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                    Assert.Equal(kind, db.T_INVSETTINGs.Single(i => i.InvID == 3).nTyp);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SalesReturn_AShownReturn_ShowsAndSavesAgainItsPaymentsPointsAndTaxEntry()
+        {
+            Ui.Item("SR9", 29, 0, 100);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalesReturn>(main);
+                var number = Ui.Box<TextBox>(screen, "textBox_ID");
+                Ui.Line(screen, 1, "SR9", 29, "1");
+                Ui.Box<DoubleInput>(screen, "txtDiscoundPoints").Value = 10;
+                Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
+                var cash = Ui.Box<DoubleInput>(screen, "txtPaymentLoc");
+                cash.Value = 30;
+                Ui.Raise(cash, "OnLeave", System.EventArgs.Empty);
+                Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked = true;
+                Assert.Contains("Saved", Ui.Save(screen));
+                string first = number.Text;
+
+                Ui.Run(() => Ui.Click("جديد")(screen));
+                number.Text = first;
+                Assert.Equal((30, 60, 90), (cash.Value, Ui.Box<DoubleInput>(screen, "doubleInput_CreditLoc").Value, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value));
+                Assert.True(Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked);
+                Ui.Click("تعديل")(screen);
+                Ui.Run(() => ((TextBoxX)number).ButtonCustom.PerformClick(), Ui.Input("79"), form => { });
+                Assert.Contains("Saved", Ui.Seen.Last());
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    T_INVHED head = db.StockInvHead(3, "79");
+                    Assert.Equal((90, 30, 60, 10, true), (head.InvNet, head.CashPay, head.CreditPay, head.PointsValue, head.CostGaidTax));
+                }
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SalesReturn_SavesTheAccountNumbersOfItsEntryAccounts()
+        {
+            Accounts();
+            Ui.Item("SR10", 30, 0, 10);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalesReturn>(main);
+                Ui.Line(screen, 1, "SR10", 30, "1");
+                Assert.Contains("Saved", Ui.Save(screen));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    T_INVHED head = db.StockInvHead(3, Ui.Box<TextBox>(screen, "textBox_ID").Text);
+                    Assert.Equal(("4101", "1101"), (head.DebitAcc, head.CreditAcc));
+                }
                 main.Close();
             }
         }

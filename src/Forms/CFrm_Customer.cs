@@ -35,7 +35,7 @@ namespace RalteRex.Forms
                     MessageBox.Show(arabic ? "رقم الحساب فارغ أو مستخدم" : "The account number is empty or used", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
                 }
-                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = txtAccDef_No.Text.Trim(), Arb_Des = txtArb_Des.Text, Eng_Des = txtEng_Des.Text, Mobile = txtMobile.Text, TaxNo = txtTaxNo.Text, Lev = 4, Sts = 0 });
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = txtAccDef_No.Text.Trim(), Arb_Des = txtArb_Des.Text, Eng_Des = txtEng_Des.Text, Mobile = txtMobile.Text, TaxNo = txtTaxNo.Text, Lev = 4, Sts = 0, AccCat = 4 });
                 db.SubmitChanges();
             }
             Close();

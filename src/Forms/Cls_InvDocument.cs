@@ -75,14 +75,14 @@ namespace RalteRex.Forms
             return Convert.ToString(value ?? 0, CultureInfo.InvariantCulture);
         }
 
-        /// <summary>A header box's value: a list's chosen value (its index when it has no data source), the account number that txtDebit1 keeps in Tag, or the text.</summary>
+        /// <summary>A header box's value: a list's chosen value (its index when it has no data source), the account number that an account box keeps in Tag, or the text.</summary>
         private static string Read(Control box)
         {
             if (box is ComboBox list && list.DropDownStyle == ComboBoxStyle.DropDownList)
                 return list.DataSource != null ? Convert.ToString(list.SelectedValue) : list.SelectedIndex.ToString();
             if (box is CheckBox check)
                 return check.Checked ? "1" : "0";
-            return box.Name == "txtDebit1" ? Convert.ToString(box.Tag) : box.Text;
+            return IsAccount(box) ? Convert.ToString(box.Tag) : box.Text;
         }
 
         private static void Write(Control box, string value)
@@ -103,8 +103,14 @@ namespace RalteRex.Forms
                 return;
             }
             box.Text = value;
-            if (box.Name == "txtDebit1")
+            if (IsAccount(box))
                 box.Tag = value;
+        }
+
+        /// <summary>An entry account box of the header (txtDebit1, txtCredit1): its text shows the account, its Tag keeps the number.</summary>
+        private static bool IsAccount(Control box)
+        {
+            return box.Name == "txtDebit1" || box.Name == "txtCredit1";
         }
 
         /// <summary>Fills a representatives list: a blank first entry (none chosen), then T_Mndob.</summary>
@@ -266,6 +272,13 @@ namespace RalteRex.Forms
             return tabs.ToArray();
         }
 
+        /// <summary>Info tabs whose entry tab (1) also holds fields: the screens whose checks show their payments and entry accounts on tab 1.</summary>
+        public static (string, (string, Control)[])[] OnEntryTab((string, (string, Control)[])[] tabs, params (string, Control)[] fields)
+        {
+            tabs[1] = ("القيد والدفع - Entry and payment", tabs[1].Item2.Concat(fields).ToArray());
+            return tabs;
+        }
+
         /// <summary>The settings row of an invoice type.</summary>
         public static T_INVSETTING InvSettingOf(User_DataDataContext db, int invTyp)
         {
@@ -307,11 +320,17 @@ namespace RalteRex.Forms
                 EnterItem(row);
             if (e.Col == 6)
                 grid.SetData(row, 24, StockIn(Convert.ToString(grid.GetData(row, 1)), (int)Number(grid.GetData(row, 6))));
-            grid.SetData(row, 12, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 11)));
-            grid.SetData(row, 38, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 8)));
+            LineQuantity(row);
             if (row == grid.Rows.Count - 1 && !string.IsNullOrEmpty(Convert.ToString(grid.GetData(row, 1))))
                 grid.Rows.Count++;
             Recalculate();
+        }
+
+        /// <summary>A line's quantity in the base unit (column 12) and its amount (38).</summary>
+        private void LineQuantity(int row)
+        {
+            grid.SetData(row, 12, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 11)));
+            grid.SetData(row, 38, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 8)));
         }
 
         /// <summary>The stock of an item in a store.</summary>
@@ -358,11 +377,15 @@ namespace RalteRex.Forms
             grid.SetData(row, 23, item.Price5 ?? 0);
             grid.SetData(row, 24, StockIn(itemNo, storeNo));
             grid.SetData(row, 27, "");
-            grid.SetData(row, 31, item.ItmTax ?? 0);
+            if (Taxed)
+                grid.SetData(row, 31, item.ItmTax ?? 0);
             grid.SetData(row, 32, item.ItmTyp ?? 0);
             grid.SetData(row, 33, false);
             grid.SetData(row, 35, "");
         }
+
+        /// <summary>Whether the screen has a tax total: only there is the lines grid's column 31 the line's tax rate.</summary>
+        private bool Taxed => Find("txtTotTax") != null;
 
         /// <summary>The totals of the lines: quantity, discount, tax and the net amount.</summary>
         public void Totals()
@@ -373,11 +396,10 @@ namespace RalteRex.Forms
                 return;
             }
             double qty = 0, discount = 0, tax = 0, net = 0;
-            bool taxed = Find("txtTotTax") != null;
             for (int r = 1; r <= LastDataRow(); r++)
             {
                 double amount = Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 8)) - Number(grid.GetData(r, 9));
-                double lineTax = taxed ? amount * Number(grid.GetData(r, 31)) / 100 : 0;
+                double lineTax = Taxed ? amount * Number(grid.GetData(r, 31)) / 100 : 0;
                 qty += Number(grid.GetData(r, 7));
                 discount += Number(grid.GetData(r, 9));
                 tax += lineTax;
@@ -503,9 +525,11 @@ namespace RalteRex.Forms
             Split();
         }
 
-        /// <summary>The payment split of the net amount (see Recalculate).</summary>
+        /// <summary>The payment split of the net amount (see Recalculate); the payments stay as they are while a saved document is shown and while the totals are worked out again before a save.</summary>
         public void Split()
         {
+            if (keepPayments)
+                return;
             if (!(Find("doubleInput_CreditLoc") is DoubleInput credit))
             {
                 SetValue("txtPaymentLoc", ((DoubleInput)Find("txtDueAmountLoc")).Value);
@@ -555,7 +579,7 @@ namespace RalteRex.Forms
                     RealQty = Number(grid.GetData(r, 12)),
                     itmInvDsc = Number(grid.GetData(r, 13)),
                     DatExper = Convert.ToString(grid.GetData(r, 27)),
-                    ItmTax = Number(grid.GetData(r, 31)),
+                    ItmTax = Taxed ? Number(grid.GetData(r, 31)) : 0,
                     ItmTyp = (int)Number(grid.GetData(r, 32)),
                     ItmWight = Equals(grid.GetData(r, 33), true) ? 1 : 0,
                     RunCod = Convert.ToString(grid.GetData(r, 35)),
@@ -566,19 +590,23 @@ namespace RalteRex.Forms
             return lines;
         }
 
-        /// <summary>Runs the screen's checks, then saves the header and the lines and books their stock.</summary>
+        /// <summary>Runs the screen's checks, then saves the header and the lines and books their stock; each line's base quantity and amount are worked out for the checks and again for the lines that they leave (a lot split).</summary>
         public bool Save()
         {
             SharedSV.InvTyp = InvTyp;
             grid?.EndEdit();
-            for (int r = 1; r <= LastDataRow(); r++)
+            void LineQuantities()
             {
-                grid.SetData(r, 12, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 11)));
-                grid.SetData(r, 38, Number(grid.GetData(r, 7)) * Number(grid.GetData(r, 8)));
+                for (int r = 1; r <= LastDataRow(); r++)
+                    LineQuantity(r);
             }
+            LineQuantities();
+            keepPayments = true;
             Totals();
+            keepPayments = false;
             if (!checks())
                 return false;
+            LineQuantities();
             T_INVHED head = doc.data_this;
             var saved = head.T_INVDETs.ToList();
             if (doc.State == FormState.New)
@@ -639,7 +667,7 @@ namespace RalteRex.Forms
         /// <summary>Lets the user choose an account from the accounts list for an entry slot box; closing the list leaves the box as it is.</summary>
         public void PickAccount(string box, int langArEn)
         {
-            SharedSV.SFrmTyp = "T_AccDef";
+            SharedSV.SFrmTyp = "AccDefID_Setting";
             var search = new SFrm_Search { Tag = langArEn };
             search.columns_Names_visible.Add("AccDef_No", new SFrm_Search.SColumnDictinary("الرقم", "No", true));
             search.columns_Names_visible.Add("Arb_Des", new SFrm_Search.SColumnDictinary("الاسم عربي", "Arabic Name", true));
@@ -719,18 +747,28 @@ namespace RalteRex.Forms
             SetData(head);
         }
 
-        /// <summary>Shows a saved document's header and lines.</summary>
+        private bool keepPayments;
+
+        /// <summary>Shows a saved document's header and lines; its payments stay as saved while the payment mode and totals are shown.</summary>
         public void SetData(T_INVHED head)
         {
-            foreach (var field in Header)
-                if (Find(field.control) is Control box)
-                    Write(box, field.get(head));
-            setLines(head.T_INVDETs.OrderBy(d => d.InvSer).ToList());
-            grid.Rows.Count = LastDataRow() + 2;
-            Totals();
+            keepPayments = true;
+            try
+            {
+                foreach (var field in Header)
+                    if (Find(field.control) is Control box)
+                        Write(box, field.get(head));
+                setLines(head.T_INVDETs.OrderBy(d => d.InvSer).ToList());
+                grid.Rows.Count = LastDataRow() + 2;
+                Totals();
+            }
+            finally
+            {
+                keepPayments = false;
+            }
         }
 
-        /// <summary>Shows a document's lines in the grid, with the stock of each line's store.</summary>
+        /// <summary>Shows a document's lines in the grid, with the stock of each line's store before the document moved it.</summary>
         public void ShowLines(List<T_INVDET> lines)
         {
             grid.Rows.Count = lines.Count + 1;
@@ -740,10 +778,12 @@ namespace RalteRex.Forms
                 object[] values = { line.InvSer, line.ItmNo, line.ItmDes, line.ItmUnt, line.ItmDesE, line.ItmUntE, line.StoreNo, Math.Abs(line.Qty ?? 0), line.Price, line.ItmDis, line.Cost, line.ItmUntPak, Math.Abs(line.RealQty ?? 0), line.itmInvDsc };
                 for (int c = 0; c < values.Length; c++)
                     grid.SetData(r, c, values[c]);
-                grid.SetData(r, 24, (line.RealQty ?? 0) + StockIn(line.ItmNo, line.StoreNo ?? 0));
+                StockSign.TryGetValue(InvTyp, out int direction);
+                grid.SetData(r, 24, StockIn(line.ItmNo, line.StoreNo ?? 0) - direction * (line.RealQty ?? 0));
                 grid.SetData(r, 25, line.InvDet_ID);
                 grid.SetData(r, 27, line.DatExper);
-                grid.SetData(r, 31, line.ItmTax);
+                if (Taxed)
+                    grid.SetData(r, 31, line.ItmTax);
                 grid.SetData(r, 32, line.ItmTyp);
                 grid.SetData(r, 33, line.ItmWight != 0);
                 grid.SetData(r, 35, line.RunCod);

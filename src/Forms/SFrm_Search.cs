@@ -30,12 +30,12 @@ namespace RalteRex.Forms
             }
         }
 
-        /// <summary>The rows, key column and filter of each search kind (T_Inv: the documents of SharedSV.InvTyp dated from Date_From to Date_To, all of them without dates; T_InvSalReturnMain: those of SharedSV.InvTypRt).</summary>
+        /// <summary>The rows, key column and filter of each search kind (T_AccDef, T_AccDef2, T_AccDef_Suppliers: the accounts of the type SharedSV.AccTyp; AccDefID_Setting: every account; T_Inv: the documents of SharedSV.InvTyp dated from Date_From to Date_To, all of them without dates; T_InvSalReturnMain: those of SharedSV.InvTypRt).</summary>
         private static readonly Dictionary<string, (string table, string key, string where)> Kinds = new Dictionary<string, (string, string, string)>
         {
-            { "T_AccDef", ("[T_AccDef]", "AccDef_ID", "") },
-            { "T_AccDef2", ("[T_AccDef]", "AccDef_ID", "") },
-            { "T_AccDef_Suppliers", ("[T_AccDef]", "AccDef_ID", "") },
+            { "T_AccDef", ("[T_AccDef]", "AccDef_ID", " WHERE AccCat = @AccTyp") },
+            { "T_AccDef2", ("[T_AccDef]", "AccDef_ID", " WHERE AccCat = @AccTyp") },
+            { "T_AccDef_Suppliers", ("[T_AccDef]", "AccDef_ID", " WHERE AccCat = @AccTyp") },
             { "AccDefID_Setting", ("[T_AccDef]", "AccDef_ID", "") },
             { "T_Inv", ("[T_INVHED]", "InvHed_ID", " WHERE InvTyp = @InvTyp AND IfDel = 0 AND (@From = '' OR GDat BETWEEN @From AND @To)") },
             { "T_InvSalReturn", ("[T_INVHED]", "InvNo", " WHERE InvTyp = @InvTypRt AND IfDel = 0 AND (@From = '' OR GDat BETWEEN @From AND @To)") },
@@ -76,6 +76,7 @@ namespace RalteRex.Forms
             {
                 if (where != "")
                 {
+                    adapter.SelectCommand.Parameters.AddWithValue("@AccTyp", SharedSV.AccTyp);
                     adapter.SelectCommand.Parameters.AddWithValue("@InvTyp", SharedSV.InvTyp);
                     adapter.SelectCommand.Parameters.AddWithValue("@InvTypRt", SharedSV.InvTypRt);
                     adapter.SelectCommand.Parameters.AddWithValue("@From", Date_From);

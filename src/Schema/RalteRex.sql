@@ -139,7 +139,10 @@ CREATE TABLE [dbo].[T_INVHED] (
     [InvNetLocCur] float NULL,
     [InvDisValLocCur] float NULL,
     [GadeNo] nvarchar(20) NULL,
-    [CusVenAdd] nvarchar(100) NULL
+    [CusVenAdd] nvarchar(100) NULL,
+    [PointsCount] float NULL,
+    [PointsValue] float NULL,
+    [CostGaidTax] bit NULL
 )
 GO
 CREATE TABLE [dbo].[T_INVDET] (
@@ -223,6 +226,7 @@ CREATE TABLE [dbo].[T_AccDef] (
     [Sts] int NULL,
     [MaxLemt] float NULL,
     [StopInvTyp] int NULL,
+    [AccCat] int NULL,
     [Adders] nvarchar(200) NULL,
     [Telphone1] nvarchar(30) NULL,
     [TaxNo] nvarchar(30) NULL,

@@ -21,7 +21,7 @@ namespace RalteRex.DbClasses.New_Classes
             {
                 long last = db.T_AccDefs.Select(a => a.AccDef_No).ToList().Select(no => long.TryParse(no, out long number) ? number : 0).DefaultIfEmpty(0).Max();
                 AccDef_No = (last + 1).ToString();
-                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = AccDef_No, Arb_Des = name, Eng_Des = name, Adders = address, Telphone1 = telephone, Mobile = mobile, Lev = 4, Sts = 0 });
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = AccDef_No, Arb_Des = name, Eng_Des = name, Adders = address, Telphone1 = telephone, Mobile = mobile, Lev = 4, Sts = 0, AccCat = 4 });
                 db.SubmitChanges();
             }
             Mobile_Flag = string.IsNullOrEmpty(mobile) ? 0 : 1;

@@ -460,6 +460,17 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Int")]
         public int? CommGaidID { get; set; }
+
+        /// <summary>The customer's loyalty points redeemed on the document, and the amount that they take off.</summary>
+        [Column(DbType = "Float")]
+        public double? PointsCount { get; set; }
+
+        [Column(DbType = "Float")]
+        public double? PointsValue { get; set; }
+
+        /// <summary>The tax is posted as a separate entry (the tax-entry tick).</summary>
+        [Column(DbType = "Bit")]
+        public bool? CostGaidTax { get; set; }
     }
 
     [Table(Name = "dbo.T_INVDET")]
@@ -707,6 +718,10 @@ namespace RalteRex.DbClasses.linqC
 
         [Column(DbType = "Float")]
         public double? MaxLemt { get; set; }
+
+        /// <summary>The account's type: 4 customer, 5 supplier (the account pickers list the type asked for).</summary>
+        [Column(DbType = "Int")]
+        public int? AccCat { get; set; }
 
         /// <summary>What the account may not do: 1 pay cash, 2 buy or sell on credit.</summary>
         [Column(DbType = "Int")]
