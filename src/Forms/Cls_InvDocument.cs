@@ -753,19 +753,13 @@ namespace RalteRex.Forms
         public void SetData(T_INVHED head)
         {
             keepPayments = true;
-            try
-            {
-                foreach (var field in Header)
-                    if (Find(field.control) is Control box)
-                        Write(box, field.get(head));
-                setLines(head.T_INVDETs.OrderBy(d => d.InvSer).ToList());
-                grid.Rows.Count = LastDataRow() + 2;
-                Totals();
-            }
-            finally
-            {
-                keepPayments = false;
-            }
+            foreach (var field in Header)
+                if (Find(field.control) is Control box)
+                    Write(box, field.get(head));
+            setLines(head.T_INVDETs.OrderBy(d => d.InvSer).ToList());
+            grid.Rows.Count = LastDataRow() + 2;
+            Totals();
+            keepPayments = false;
         }
 
         /// <summary>Shows a document's lines in the grid, with the stock of each line's store before the document moved it.</summary>
