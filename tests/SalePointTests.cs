@@ -231,7 +231,7 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 Ui.Run(() => Ui.Click("حركة صنف")(screen));
                 Assert.Equal("لا يمكن اتمام هذه العملية .. الرجاء مراجعة صلاحيات المستخدمين !", Ui.Seen.Single());
                 main.Close();
@@ -244,7 +244,7 @@ namespace RalteRex.Tests
                     var screen = Ui.Screen<INFrm_SalePoint>(main);
                     Ui.Line(screen, 1, "SP10", 10, "1");
                     Ui.Save(screen);
-                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                     int moves = 0;
                     Ui.Run(() => Ui.Click("حركة صنف")(screen), report =>
                     {
@@ -272,7 +272,7 @@ namespace RalteRex.Tests
                     Ui.Line(screen, 1, "SP13", 13, "1");
                     string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                     Ui.Save(screen);
-                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                     Ui.Run(() => Ui.Click("ترحيل")(screen), Ui.Click("Relay"));
                     using (var db = Cls_EntityConnect.dbBranchCS)
                         Assert.True(db.T_GDHEADs.Any(g => g.gdTyp == 1 && g.gdNo == number));
@@ -290,7 +290,7 @@ namespace RalteRex.Tests
                 {
                     main.Show();
                     var screen = Ui.Screen<INFrm_SalePoint>(main);
-                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                    Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                     Ui.Run(() => Ui.Click("عميل جديد")(screen), customer =>
                     {
                         var boxes = Ui.All<TextBox>(customer).ToList();
@@ -312,7 +312,7 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 int fast = 0;
                 Ui.Run(() => Ui.Click("أصناف سريعة")(screen), items => fast = Ui.All<DataGridView>(items).Single().Rows.Count);
                 using (var db = Cls_EntityConnect.dbBranchCS)
@@ -338,7 +338,7 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 var tiles = Ui.Box<DevComponents.DotNetBar.SuperGrid.SuperGridControl>(screen, "CatSuperGrid");
                 var tile = tiles.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "معلبات").Cells[1];
                 Ui.Raise(tiles, "OnCellClick", new DataGridViewCellEventArgs(1, tile.RowIndex));
@@ -386,7 +386,7 @@ namespace RalteRex.Tests
                 var grid = Ui.Grid(screen, "GraidORDER3");
                 grid.Cols.Count = 2;
                 grid.Rows.Count = 3;
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 5;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
                 Ui.Click("3 x")(screen);
                 Assert.Equal(("", ""), (held.ATxt1_D, held.ATag7_C));
                 Assert.Equal(1, grid.Rows.Count);
@@ -415,7 +415,7 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
                 Ui.Click("إخفاء")(screen);
                 Assert.False(Ui.Box<Panel>(screen, "panel_Table").Visible);
                 Ui.Box<Button>(screen, "buttonX2").PerformClick();
@@ -463,7 +463,7 @@ namespace RalteRex.Tests
             {
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
-                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 Ui.Click("مزامنة")(screen);
                 Assert.Empty(Application.OpenForms.OfType<Clint_Frm_Syn>());
                 SharedSV.BranchNumber = "2";
