@@ -2,6 +2,7 @@ using Microsoft.Win32;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
 using RalteRex.Forms;
+using RalteRex.Properties;
 using RalteRex.SharedV;
 using System.IO;
 using System.Linq;
@@ -63,13 +64,22 @@ namespace RalteRex.Tests
         }
 
         [Fact]
-        public void PathSettings_OpensTheServerSettingsInTheMainWindow()
+        public void PathSettings_SaveReachesTheNextStart_AndSavesTwice()
         {
+            string address = Settings.Default.SmsGateway;
             using (var main = new Frm_Main())
             {
                 main.Show();
-                Ui.Menu(main, "radialMenuItem_PathSetting");
-                Assert.Contains(main.MdiChildren, f => f is Check_Data.Forms.DBPServerSetting);
+                foreach (string password in new[] { "secret", "" })
+                {
+                    Ui.Menu(main, "radialMenuItem_PathSetting");
+                    var form = main.MdiChildren.OfType<Check_Data.Forms.DBPServerSetting>().Last();
+                    Ui.All<TextBox>(form).Last().Text = password;
+                    Ui.Run(() => Ui.Click("Save")(form));
+                    Settings.Default.Reload();
+                    Assert.Equal(password, Settings.Default.UserPass);
+                    Assert.Equal(address, Settings.Default.SmsGateway);
+                }
                 main.Close();
             }
         }

@@ -39,6 +39,7 @@ namespace RalteRex.Tests
         {
             using (var main = new Frm_Main())
             {
+                Assert.NotNull(main.BackgroundImage);
                 Ui.Run(() => Ui.Menu(main, "radialMenuItem_Setting"), form =>
                 {
                     Ui.All<CheckBox>(form).Single().Checked = true;
@@ -173,10 +174,13 @@ namespace RalteRex.Tests
             using (var main = new Frm_Main())
             {
                 main.Show();
-                Ui.Menu(main, "radialMenuItem_NewDataBase");
-                var create = main.MdiChildren.OfType<SFrm_NewDB>().Single();
-                Ui.All<TextBox>(create).Single().Text = "shop2";
-                Ui.Run(() => Ui.Click("Create")(create));
+                foreach (string company in new[] { "shop2", "shop23" })
+                {
+                    Ui.Menu(main, "radialMenuItem_NewDataBase");
+                    var create = main.MdiChildren.OfType<SFrm_NewDB>().Single();
+                    Ui.All<TextBox>(create).Single().Text = company;
+                    Ui.Run(() => Ui.Click("Create")(create));
+                }
                 Assert.Contains("DBPROERP_shop2", DataBases());
                 Assert.Contains("PROERP_shop2_1", DataBases());
 
@@ -189,6 +193,7 @@ namespace RalteRex.Tests
                 Ui.Run(() => Ui.Click("Delete")(delete), Ui.Click("Yes"));
                 Assert.DoesNotContain("DBPROERP_shop2", DataBases());
                 Assert.DoesNotContain("PROERP_shop2_1", DataBases());
+                Assert.Contains("PROERP_shop23_1", DataBases());
 
                 int open = main.MdiChildren.Length;
                 SharedSV.UserID = 2;
@@ -255,6 +260,23 @@ namespace RalteRex.Tests
             Assert.Contains(string.Join(" ", Environment.GetCommandLineArgs().Skip(1)), restarted);
             Assert.Null(Cls_EntityConnect.dbBranchRt.T_Users.SingleOrDefault(u => u.UsrNo == 5));
             Assert.Null(Cls_EntityConnect.dbBranchCS.T_Items.SingleOrDefault(i => i.Itm_No == "AFTER"));
+        }
+
+        [Fact]
+        public void Restore_FromADamagedBackup_SaysNotRestored_AndDoesNotRestart()
+        {
+            string bak = Path.Combine(program.DataFolder, "damaged.bak");
+            using (var main = new Frm_Main())
+                Ui.Run(() => Ui.Menu(main, "radialMenuItem_Backup"), Ui.File(bak));
+            using (var file = File.OpenWrite(bak))
+                file.SetLength(file.Length / 3);
+
+            string restarted = Ui.Restarted(main =>
+            {
+                Ui.Run(() => Ui.Menu(main, "radialMenuItem_Restore"), Ui.File(bak), Ui.Click("Yes"));
+                Assert.StartsWith("لم يتم استرجاع قاعدة البيانات بنجاح", Ui.Seen.Last());
+            });
+            Assert.Null(restarted);
         }
 
         [Fact]

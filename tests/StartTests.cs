@@ -1,4 +1,5 @@
 using RalteRex.DbClasses;
+using RalteRex.Properties;
 using RalteRex.SharedV;
 using System.Linq;
 using Xunit;
@@ -22,6 +23,22 @@ namespace RalteRex.Tests
             }
             Program.Start();
             Assert.Equal(1, SharedSV.Settings_Sys.SYSSETTING_ID);
+        }
+
+        [Fact]
+        public void Start_TakesTheProgramUsersName_NotTheSqlLogin()
+        {
+            Settings.Default.UserName = "runsetting";
+            try
+            {
+                Program.Start();
+                Assert.Equal("Admin", SharedSV.gUserName);
+            }
+            finally
+            {
+                Settings.Default.UserName = "sa";
+                Program.Start();
+            }
         }
 
         [Fact]

@@ -31,7 +31,10 @@ namespace RalteRex.Forms
                 return;
             using (var db = new User_DataDataContext(SharedSV.ConnectionString("master")))
             {
-                var names = db.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name = {0} OR name LIKE {1}", name, name.Replace("DBPROERP", "PROERP") + "_%").ToList();
+                // A branch database is PROERP_<company>_<branch number>; LIKE's _ matches any
+                // character, so only names with a number after the company's own prefix are its own.
+                string branch = name.Replace("DBPROERP", "PROERP") + "_";
+                var names = db.ExecuteQuery<string>("SELECT name FROM sys.databases WHERE name = {0} OR name LIKE {1}", name, branch + "%").Where(n => n == name || n.Substring(branch.Length).All(char.IsDigit)).ToList();
                 foreach (string dataBase in names)
                     db.ExecuteCommand("DROP DATABASE [" + dataBase + "]");
             }

@@ -1,8 +1,19 @@
 namespace RalteRex.Properties
 {
-    /// <summary>The connection settings, read from App.config (user scope, so they can be saved).</summary>
+    /// <summary>The connection settings: the defaults below, and the user's saved values from user.config.</summary>
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
     {
+        /// <summary>
+        /// Saves every setting with its value. Mono writes a setting that still holds its default
+        /// as an empty value, which the next start reads back as empty.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (global::System.Configuration.SettingsPropertyValue value in PropertyValues)
+                value.PropertyValue = value.PropertyValue;
+            base.Save();
+        }
+
         private static Settings defaultInstance = (Settings)Synchronized(new Settings());
 
         public static Settings Default

@@ -20,6 +20,7 @@ namespace RalteRex
             InitializeComponent();
             permission = Cls_EntityConnect.dbBranchRt.Get_PermissionID(SharedSV.UserID);
             Text = SharedSV.ProdectNam + " - " + SharedSV.DBNo;
+            ShowBackground();
         }
 
         /// <summary>The screens that the main window opens, one button each.</summary>

@@ -21,6 +21,40 @@ namespace RalteRex
 {
     public partial class Frm_Main : Form
     {
+        /// <summary>Shows the stored background of the settings row on the main window, as permission 19 allows.</summary>
+        private void ShowBackground()
+        {
+            try
+            {
+                // A background picture is shown only when backgrounds are enabled and
+                // permission 19 is absent. A stored picture is used first, and the
+                // built-in image is the fallback. Any error falls back to the built-in
+                // image.
+                if (!RalteRex.SharedV.SharedSV.Settings_Sys.IsNotBackground.Value
+                               && !RalteRex.SharedV.SharedSV.TString.ChkStatShow(permission.PassQty, 19))
+                {
+                    if (RalteRex.SharedV.SharedSV.Settings_Sys.BackgroundPic != null)
+                    {
+                        // convert byte[] to Image
+                        byte[] data = RalteRex.SharedV.SharedSV.Settings_Sys.BackgroundPic.ToArray();
+                        // The stream is left open because Image.FromStream needs it for
+                        // the whole life of the image.
+                        MemoryStream mem = new MemoryStream(data);
+                        BackgroundImage = System.Drawing.Image.FromStream(mem);
+                    }
+                    else
+                    {
+                        BackgroundImage = (System.Drawing.Image)Resources.sssBackground;
+                    }
+                }
+                else { BackgroundImage = null; }
+            }
+            catch { BackgroundImage = Resources.sssBackground; }
+
+            BackgroundImageLayout = ImageLayout.Stretch;
+            Refresh();
+        }
+
         private void radialMenu_Setting_ItemClick(object sender, EventArgs e)
         {
             try
@@ -36,35 +70,7 @@ namespace RalteRex
                     frmSic.Tag = LangArEn;
                     frmSic.ShowDialog();
 
-                    try
-                    {
-                        // A background picture is shown only when backgrounds are enabled and
-                        // permission 19 is absent. A stored picture is used first, and the
-                        // built-in image is the fallback. Any error falls back to the built-in
-                        // image.
-                        if (!RalteRex.SharedV.SharedSV.Settings_Sys.IsNotBackground.Value
-                                       && !RalteRex.SharedV.SharedSV.TString.ChkStatShow(permission.PassQty, 19))
-                        {
-                            if (RalteRex.SharedV.SharedSV.Settings_Sys.BackgroundPic != null)
-                            {
-                                // convert byte[] to Image
-                                byte[] data = RalteRex.SharedV.SharedSV.Settings_Sys.BackgroundPic.ToArray();
-                                // The stream is left open because Image.FromStream needs it for
-                                // the whole life of the image.
-                                MemoryStream mem = new MemoryStream(data);
-                                BackgroundImage = System.Drawing.Image.FromStream(mem);
-                            }
-                            else
-                            {
-                                BackgroundImage = (System.Drawing.Image)Resources.sssBackground;
-                            }
-                        }
-                        else { BackgroundImage = null; }
-                    }
-                    catch { BackgroundImage = Resources.sssBackground; }
-
-                    BackgroundImageLayout = ImageLayout.Stretch;
-                    Refresh();
+                    ShowBackground();
                 }
 
                 #endregion radialMenuItem_Setting
@@ -263,10 +269,8 @@ namespace RalteRex
                                     {
                                         // A failure in any step retries all three steps. TryCount
                                         // runs 0 to 5, so there are six attempts at most. After
-                                        // that the loop exits silently and the code carries on as
-                                        // if the restore succeeded.
-                                        if (TryCount > 5)
-                                            break;
+                                        // that the last error ends the restore with the failure
+                                        // message of the catch below, and nothing restarts.
                                         // SINGLE_USER WITH ROLLBACK IMMEDIATE drops the other
                                         // connections and rolls back their open work so RESTORE
                                         // can take the database. The pauses give the server time
@@ -282,6 +286,8 @@ namespace RalteRex
                                     catch
                                     {
                                         TryCount = TryCount + 1;
+                                        if (TryCount > 5)
+                                            throw;
                                         continue;
                                     }
                                     break;
@@ -471,11 +477,12 @@ namespace RalteRex
 
                                                 }
                                                 // A successful branch leaves the retry loop here. A
-                                                // branch database that is not found on the server
-                                                // falls through to the error message and return,
-                                                // which stops the remaining branches and skips the
-                                                // restart.
-                                                break;
+                                                // branch whose six tries all failed, or a branch
+                                                // database that is not found on the server, falls
+                                                // through to the error message and return, which
+                                                // stops the remaining branches and skips the restart.
+                                                if (TryCount <= 5)
+                                                    break;
                                             }
 
                                             // Handel Old version 
