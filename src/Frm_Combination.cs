@@ -262,9 +262,7 @@ namespace RalteRex.Forms
                                                 {
                                                     if (db.StockItmQtyInv(data_this.InvHed_ID,
                                                             (FlxInv.GetData(iiCnt, 1) + "")) +
-                                                        double.Parse((FlxInv.GetData(iiCnt, 24) + "")) +
-                                                        db.StockItmQtyInv(data_this.InvHed_ID,
-                                                            (FlxInv.GetData(iiCnt, 1) + "")) < qtySysWithEdit)
+                                                        double.Parse((FlxInv.GetData(iiCnt, 24) + "")) < qtySysWithEdit)
                                                     {
                                                         MessageBox.Show(LangArEn == 0
                                                             ? "لا يمكن البيع بأكثر من الكمية  " +

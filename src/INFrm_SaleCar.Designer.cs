@@ -62,14 +62,17 @@ namespace RalteRex.Forms
         public INFrm_SaleCar()
         {
             InitializeComponent();
-            document = new Cls_InvDocument(this, 1, ValidData);
+            document = new Cls_InvDocument(this, 1, ValidData, SetLinesShow);
             document.Totalled = () => document.SeparateTaxTotals(Rcaltax);
+            document.NewDocument = Clear;
+            document.HeldOrders(() => new[] { data_this_ORDER1, data_this_ORDER2, data_this_ORDER3, data_this_ORDER4, data_this_ORDER5 }, ORDER_ACC, buttonItem_Order1_Del_Click, buttonItem_Order2_Del_Click, buttonItem_Order3_Del_Click, buttonItem_Order4_Del_Click, buttonItem_Order5_Del_Click);
             FlxInv.AfterEdit += (s, e) =>
             {
                 if (e.Col == 1 || e.Col == 8)
                 {
                     PermissionPrice(e.Row, e.Col, e.Col == 8);
                     document.PriceWithoutTax(e.Row, caltax);
+                    document.Recalculate();
                 }
             };
             Load += (s, e) =>
@@ -120,7 +123,7 @@ namespace RalteRex.Forms
             AutoGaidAcc();
         }
 
-        /// <summary>Copied lines of another document become this invoice's lines.</summary>
+        /// <summary>Copied lines of another document, or a shown invoice's lines, become this invoice's lines with their store's stock.</summary>
         private void SetLinesShow(List<T_INVDET> lines)
         {
             document.CopyLines(lines);

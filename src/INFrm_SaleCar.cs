@@ -198,7 +198,7 @@ namespace RalteRex.Forms
                                             return false;
                                         }
 
-                                        if (State == FormState.Edit && db.StockItmQtyInv(data_this.InvHed_ID, FlxInv.GetData(iiCnt, 1).ToString()) + double.Parse(FlxInv.GetData(iiCnt, 24).ToString()) + db.StockItmQtyInv(data_this.InvHed_ID, FlxInv.GetData(iiCnt, 1).ToString()) < dblQty)
+                                        if (State == FormState.Edit && db.StockItmQtyInv(data_this.InvHed_ID, FlxInv.GetData(iiCnt, 1).ToString()) + double.Parse(FlxInv.GetData(iiCnt, 24).ToString()) < dblQty)
                                         {
                                             System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "لا يمكن البيع بأكثر من الكمية  " + double.Parse(SharedSV.TString.TEmpty("" + FlxInv.GetData(iiCnt, 24))).ToString() + "راجع صلاحيات المستخدمين" : "Can't Sale More Than available Quantity " + double.Parse(SharedSV.TString.TEmpty("" + FlxInv.GetData(iiCnt, 24))).ToString() + " Check the Users Authorizations", SharedSV.ProdectNam);
                                             FlxInv.SetData(iiCnt, 7, 0);

@@ -89,9 +89,9 @@ namespace RalteRex.Forms
                 CmbLegate.Focus();
                 return false;
             }
-            // Cash, network and credit together must equal the invoice total exactly. For example,
-            // 60 cash + 40 network + 0 credit passes on a total of 100, while 60 + 39.99 fails.
-            if (!(((txtPaymentLoc.Value + doubleInput_NetWorkLoc.Value + doubleInput_CreditLoc.Value) == (checkBox_CostGaidTax.Checked ? txtTotalAmLoc.Value : txtTotalAmLoc.Value))))
+            // Cash, network and credit together must equal the invoice total, both rounded to 2
+            // places. For example, 30.13 cash + 20 network passes on 50.13, while 60 + 39.99 fails.
+            if (!((Math.Round(txtPaymentLoc.Value + doubleInput_NetWorkLoc.Value + doubleInput_CreditLoc.Value, 2) == Math.Round(checkBox_CostGaidTax.Checked ? txtTotalAmLoc.Value : txtTotalAmLoc.Value, 2))))
             {
                 MessageBox.Show(LangArEn == 0 ? "يجب ان يكون مجموع المدفوعات النقدية والآجلة مساوية لصافي الفاتورة .. يرجى التاكد من المدفوعات!" : "You must be the total cash payments and futures is equal to the net invoice .. Please confirm the payments!", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 superTabControl_Info.SelectedTabIndex = 1;
@@ -208,7 +208,7 @@ namespace RalteRex.Forms
                                 FlxInv.SetData(r, 7, 0);
                                 return false;
                             }
-                            else if ((this.State == FormState.Edit && ((db.StockItmQtyInv(this.data_this.InvHed_ID, FlxInv.GetData(r, 1).ToString()) + double.Parse(FlxInv.GetData(r, 24).ToString())) + db.StockItmQtyInv(this.data_this.InvHed_ID, FlxInv.GetData(r, 1).ToString())) < itmQty))
+                            else if ((this.State == FormState.Edit && (db.StockItmQtyInv(this.data_this.InvHed_ID, FlxInv.GetData(r, 1).ToString()) + double.Parse(FlxInv.GetData(r, 24).ToString())) < itmQty))
                             {
                                 MessageBox.Show(LangArEn == 0 ? "لا يمكن البيع بأكثر من الكمية  " + double.Parse(SharedSV.TString.TEmpty((FlxInv.GetData(r, 24)).ToString())).ToString() + "راجع صلاحيات المستخدمين" : "Can't Sale More Than available Quantity " + double.Parse(SharedSV.TString.TEmpty((FlxInv.GetData(r, 24)).ToString())).ToString() + " Check the Users Authorizations", SharedSV.ProdectNam);
                                 FlxInv.SetData(r, 7, 0);

@@ -26,7 +26,7 @@ namespace RalteRex.Forms
         private T_INVSETTING _InvSetting;
         private List<string> _StorePr;
         private Cls_InvDocument document;
-        private T_INVHED DataThisRe, data_this_ORDER1, data_this_ORDER2, data_this_ORDER3, data_this_ORDER4, data_this_ORDER5;
+        private T_INVHED DataThisRe, data_this_ORDER1 = new T_INVHED(), data_this_ORDER2 = new T_INVHED(), data_this_ORDER3 = new T_INVHED(), data_this_ORDER4 = new T_INVHED(), data_this_ORDER5 = new T_INVHED();
         private Dictionary<string, OrderAccounts> ORDER_ACC = OrderAccounts.Slots();
         private T_INVDET _InvDet;
         private Dictionary<string, ColumnDictinary> columns_Names_visible = new Dictionary<string, ColumnDictinary>();
@@ -50,12 +50,14 @@ namespace RalteRex.Forms
             con1 = new SqlConnection(SharedSV.BranchCS);
             InitializeComponent();
             document = new Cls_InvDocument(this, 1, ValidData, SetLinesShow);
+            document.NewDocument = Clear;
+            document.HeldOrders(() => new[] { data_this_ORDER1, data_this_ORDER2, data_this_ORDER3, data_this_ORDER4, data_this_ORDER5 }, ORDER_ACC, buttonItem_Order1_Del_Click, buttonItem_Order2_Del_Click, buttonItem_Order3_Del_Click, buttonItem_Order4_Del_Click, buttonItem_Order5_Del_Click);
             FlxInv.AfterEdit += (s, e) =>
             {
                 if (e.Col == 1)
                     chekRept();
                 if (e.Col == 1 || e.Col == 8)
-                    PermissionPrice(e.Row, e.Col, e.Col == 8);
+                    PriceRule(e.Row, e.Col);
             };
             Load += (s, e) =>
             {
@@ -77,6 +79,14 @@ namespace RalteRex.Forms
         {
             if (document.ShowSaved())
                 State = FormState.Saved;
+        }
+
+        /// <summary>The price level rule on a line whose item or price was entered; PriceLoc is the price that the item entry put on the line, and the totals follow the price that the rule leaves.</summary>
+        private void PriceRule(int row, int col)
+        {
+            PriceLoc = Convert.ToDouble(FlxInv.GetData(row, 19) ?? 0.0);
+            PermissionPrice(row, col, col == 8);
+            GetInvTot();
         }
 
         /// <summary>A cell of the lines grid edited, as the user does it (item entry, amounts, totals).</summary>
@@ -160,6 +170,7 @@ namespace RalteRex.Forms
             data_this.SalsManNo = SharedSV.UserNo;
             data_this.PaymentOrderTyp = CmbInvSide.SelectedIndex > 0 ? 1 : 0;
             data_this.PriceIncludTax = ChkPriceInTax.Value;
+            data_this.RefNo = txtRef.Text;
             if (!document.Save())
                 return;
             if (P_isPrintSts)
@@ -192,6 +203,7 @@ namespace RalteRex.Forms
             FlxInv.Col = 1;
             FlxInv_AfterEdit(null, new RowColEventArgs(row, 1));
             chekRept();
+            PriceRule(row, 1);
         }
 
         /// <summary>With prices that include tax, the price of a line is brought back to the price before its tax.</summary>
@@ -263,6 +275,7 @@ namespace RalteRex.Forms
         private ToolStripMenuItem ToolStripMenuItem_ProveOrder = new ToolStripMenuItem("اعتماد - Approve"), ToolStripMenuItem_ProveOrderBack = new ToolStripMenuItem("إلغاء الاعتماد - Undo approval") { Enabled = false }, ToolStripMenuItem_PrintOrder = new ToolStripMenuItem("طباعة - Print") { Enabled = false }, ToolStripMenuItem_TransSales = new ToolStripMenuItem("تحويل لمبيعات - To sales") { Enabled = false };
         private Button ButOption = new Button { Name = "ButOption" };
         private Button Button_Save = new Button { Name = "Button_Save", Text = "حفظ - Save" };
+        private Button buttonItem_SaveOrder = new Button { Name = "buttonItem_SaveOrder", Text = "تعليق - Hold", AutoSize = true };
         private Button Button_Delete = new Button { Name = "Button_Delete", Text = "حذف - Delete", AutoSize = true };
         private Button TxtDetails_2 = new Button { Name = "TxtDetails_2", Text = "تعديل - Edit" };
         private Button ButReturn = new Button { Name = "ButReturn", Text = "إرجاع فاتورة - Return an invoice", AutoSize = true };
@@ -294,8 +307,8 @@ namespace RalteRex.Forms
                     ("القيود - Entries", new (string, Control)[] { ("مدين 1", txtDebit1), ("دائن 1", txtCredit1), ("مدين 2", txtDebit2), ("دائن 2", txtCredit2), ("مدين 3", txtDebit3), ("دائن 3", txtCredit3), ("مدين 5", txtDebit5), ("دائن 5", txtCredit5), ("مدين 6", txtDebit6), ("دائن 6", txtCredit6),
                         ("الهاتف - Phone", txtTele), ("العنوان - Address", txtAddress), ("الجوال - Mobile", text_Mobile), ("المرجع - Ref.", txtRef), (null, switch_InSide), (null, switch_Dilevry), (null, switch_OutSide), (null, panel_Table), (null, panel_Driver) }),
                     ("الأصناف - Items", new (string, Control)[] { (null, CatSuperGrid), (null, superGridControl1), (null, Btn_Item), (null, buttonItem_RepItemMovement), (null, bubbleButton_RelayInvPoint), (null, Btn_Syn), (null, buttonX1) }),
-                    ("الفواتير والطلبات - Invoices and orders", new (string, Control)[] { (null, DGV_Main), (null, orders), (null, switchButtonItem_OrderSts), (null, GraidORDER1), (null, buttonItem_Order1_Del), (null, GraidORDER2), (null, buttonItem_Order2_Del), (null, GraidORDER3), (null, buttonItem_Order3_Del), (null, GraidORDER4), (null, buttonItem_Order4_Del), (null, GraidORDER5), (null, buttonItem_Order5_Del), (null, buttonItem_AlarmLocalOrder), (null, Button_SrchWaiter) })));
-            superTabControl_Info.Height = 170;
+                    ("الفواتير والطلبات - Invoices and orders", new (string, Control)[] { (null, DGV_Main), (null, orders), (null, switchButtonItem_OrderSts), (null, buttonItem_SaveOrder), (null, GraidORDER1), (null, buttonItem_Order1_Del), (null, GraidORDER2), (null, buttonItem_Order2_Del), (null, GraidORDER3), (null, buttonItem_Order3_Del), (null, GraidORDER4), (null, buttonItem_Order4_Del), (null, GraidORDER5), (null, buttonItem_Order5_Del), (null, buttonItem_AlarmLocalOrder), (null, Button_SrchWaiter) })));
+            superTabControl_Info.Height = 250;
             Controls.Add(expandableSplitter1);
             FlxInv.StartEdit += new RowColEventHandler(FlxInv_StartEdit);
             FlxInv.CellButtonClick += new RowColEventHandler(FlxInv_CellButtonClick);

@@ -161,5 +161,25 @@ namespace RalteRex.Tests
                 main.Close();
             }
         }
+
+        [Fact]
+        public void Combination_APriceRuleOnItemEntry_KeepsANumericItemNumber()
+        {
+            Ui.Item("4301", 43, 10, 300);
+            SalePointTests.WithPermissions(p => p.RepInv2 = "2", () =>
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<Frm_Combination>(main);
+                    Ui.Line(screen, 1, "4301", 43, "2");
+                    Assert.Equal("4301", Ui.Grid(screen).GetData(1, 1));
+                    Assert.Contains("Saved", Ui.Save(screen));
+                    Assert.Equal(8, Ui.StockOf("4301", 43));
+                    Assert.Null(Ui.StockOf("300", 43));
+                    main.Close();
+                }
+            });
+        }
     }
 }

@@ -192,5 +192,79 @@ namespace RalteRex.Tests
             });
             Assert.Equal("966551234567 Shop 0634064306310627", sent);
         }
+
+        /// <summary>Opens the car sales invoice from a shown main window, with the car's make and type given.</summary>
+        private static void OnScreen(System.Action<INFrm_SaleCar> step)
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SaleCar>(main);
+                Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "مازدا";
+                Ui.Box<ComboBox>(screen, "CmbCarType").Text = "3";
+                step(screen);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SaleCar_TheTotalsFollowThePriceThatThePriceRuleLeaves()
+        {
+            Ui.Item("SC6", 36, 10, 50);
+            Ui.Item("SC7", 36, 10, 20);
+            SalePointTests.WithPermissions(p => p.RepInv2 = "2", () => OnScreen(screen =>
+            {
+                Ui.Line(screen, 1, "SC6", 36, "1");
+                Ui.Line(screen, 2, "SC7", 36, "2");
+                Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "40"));
+                Assert.Equal(90, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                Assert.Contains("Saved", Ui.Save(screen));
+            }));
+        }
+
+        [Fact]
+        public void SaleCar_HoldsAnInvoice_StartsANewOne_AndBringsTheHeldOneBack()
+        {
+            Ui.Item("SC8", 38, 10, 30);
+            Ui.Item("SC9", 38, 10, 5);
+            OnScreen(screen =>
+            {
+                Ui.Line(screen, 1, "SC8", 38, "1");
+                Ui.Line(screen, 2, "SC9", 38, "2");
+                string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Click("تعليق")(screen);
+                Assert.Equal("", Ui.Grid(screen).GetData(1, 1) ?? "");
+                Ui.Raise(Ui.Grid(screen, "GraidORDER1"), "OnClick", System.EventArgs.Empty);
+                Assert.Equal("SC9", Ui.Grid(screen).GetData(2, 1));
+                Assert.Equal(40, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                Assert.Equal(1, Ui.Grid(screen, "GraidORDER1").Rows.Count);
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(8, Ui.StockOf("SC9", 38));
+                Assert.Equal(number, Ui.Box<TextBox>(screen, "textBox_ID").Text);
+            });
+        }
+
+        [Fact]
+        public void SaleCar_AnEditedInvoiceCountsItsOwnQuantityOnce()
+        {
+            Ui.Item("SC10", 39, 30, 10);
+            OnScreen(screen =>
+            {
+                Ui.Line(screen, 1, "SC10", 39, "25");
+                string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
+                Assert.Contains("Saved", Ui.Save(screen));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    db.T_STKSQTies.Single(s => s.itmNo == "SC10").stkQty = -6;
+                    db.SubmitChanges();
+                }
+                Ui.Click("جديد")(screen);
+                Ui.Box<TextBox>(screen, "textBox_ID").Text = number;
+                Ui.Type(Ui.Grid(screen), 1, 7, "40");
+                Assert.StartsWith("لا يمكن البيع بأكثر من الكمية", Ui.Save(screen));
+                Assert.Equal(-6, Ui.StockOf("SC10", 39));
+            });
+        }
     }
 }

@@ -43,7 +43,7 @@ namespace RalteRex.Tests
         }
     
         /// <summary>Sets the user's permissions for one test (the screens read them when they open) and puts them back.</summary>
-        private static void WithPermissions(System.Action<T_Permissions> change, System.Action test)
+        internal static void WithPermissions(System.Action<T_Permissions> change, System.Action test)
         {
             using (var db = Cls_EntityConnect.dbBranchCS)
             {
@@ -205,7 +205,7 @@ namespace RalteRex.Tests
                 Assert.Contains("Saved", Ui.Save(screen));
                 Assert.Equal(9, Ui.StockOf("SP9", 9));
                 using (var db = Cls_EntityConnect.dbBranchCS)
-                    Assert.Equal(sale, db.StockInvHead(3, number).InvNo == number ? sale : null);
+                    Assert.Equal(sale, db.StockInvHead(3, number).RefNo);
                 main.Close();
             }
         }
@@ -370,6 +370,54 @@ namespace RalteRex.Tests
                 Ui.Click("Sync")(sync);
                 Assert.Equal("0 صنف - items", Ui.All<Label>(sync).Single().Text);
                 sync.Close();
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SalePoint_TheLevelOnePriceRule_PutsBackTheScannedItemsPrice()
+        {
+            Ui.Item("SP12", 12, 10, 25);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_Units.InsertOnSubmit(new T_Unit { Unit_ID = 12, Arb_Des = "حبة" });
+                T_Item item = db.T_Items.Single(i => i.Itm_No == "SP12");
+                (item.Unit1, item.UntPri1, item.BarCod1) = (12, 25, "6281000000128");
+                db.SubmitChanges();
+            }
+            WithPermissions(p => p.RepInv2 = "1", () =>
+            {
+                using (var main = new Frm_Main())
+                {
+                    main.Show();
+                    var screen = Ui.Screen<INFrm_SalePoint>(main);
+                    var barcode = Ui.Box<TextBox>(screen, "textBox_Barcode");
+                    barcode.Text = "6281000000128";
+                    Ui.Raise(barcode, "OnLeave", System.EventArgs.Empty);
+                    Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "5"));
+                    Assert.Equal("يجب البيع بسعر البيع الإفتراضي .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
+                    Assert.Equal(25.0, Ui.Grid(screen).GetData(1, 8));
+                    Assert.Equal(25, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
+                    main.Close();
+                }
+            });
+        }
+
+        [Fact]
+        public void SalePoint_PaymentsThatAddUpToTheNetToTheCent_AreTaken()
+        {
+            Ui.Item("SP13", 13, 10, 50.13);
+            Ui.Item("SP14", 13, 10, 10);
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SalePoint>(main);
+                Ui.Line(screen, 1, "SP13", 13, "1");
+                Ui.Line(screen, 2, "SP14", 13, "1");
+                Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 30;
+                Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value = 30.13;
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(9, Ui.StockOf("SP14", 13));
                 main.Close();
             }
         }

@@ -22,6 +22,16 @@ namespace RalteRex.Forms
         {
             return Enumerable.Range(1, 5).ToDictionary(i => "ORDER_" + i, i => new OrderAccounts());
         }
+
+        /// <summary>Each Text/Tag pair with its entry box: slot K's debit (_D) is txtDebitK, its credit (_C) txtCreditK.</summary>
+        public static IEnumerable<(string box, System.Reflection.FieldInfo text, System.Reflection.FieldInfo tag)> Pairs()
+        {
+            foreach (var text in typeof(OrderAccounts).GetFields().Where(f => f.Name.StartsWith("ATxt")))
+            {
+                string slot = text.Name.Substring(4);
+                yield return ((slot.EndsWith("_D") ? "txtDebit" : "txtCredit") + slot[0], text, typeof(OrderAccounts).GetField("ATag" + slot));
+            }
+        }
     }
 
     /// <summary>What a document screen holds that the shared document code reads and sets.</summary>
@@ -142,7 +152,7 @@ namespace RalteRex.Forms
                     Show(Find("textBox_ID").Text);
             };
             if (Find("button_New") is Control newButton)
-                newButton.Click += (s, e) => New();
+                newButton.Click += (s, e) => (NewDocument ?? New)();
             if (Find("button_Save") is Control saveButton)
                 saveButton.Click += (s, e) => Save();
             if (Find("checkBox_Chash") is CheckBox cashBox && Find("checkBox_Credit") is CheckBox creditBox)
@@ -152,6 +162,9 @@ namespace RalteRex.Forms
             }
             form.Load += (s, e) => New();
         }
+
+        /// <summary>A new document as the screen starts one (its own Clear); the shared New when it has none.</summary>
+        public Action NewDocument;
 
         /// <summary>The document's lines: those of the FlxInv grid, or those that a screen without the grid gives (the point of sale's list).</summary>
         public Func<List<T_INVDET>> Lines;
@@ -446,8 +459,9 @@ namespace RalteRex.Forms
             doc.data_this.PaymentOrderTyp = ((ComboBox)Find("CmbInvSide")).SelectedIndex > 0 ? 1 : 0;
             if (!Save())
                 return;
+            bool credit = ((CheckBox)Find("checkBox_Credit")).Checked;
             if (((CheckBox)Find("checkBox_CostGaidTax")).Checked)
-                taxEntry(setting.TaxCredit, setting.TaxDebit);
+                taxEntry(credit ? setting.TaxCreditCredit : setting.TaxCredit, credit ? setting.TaxDebitCredit : setting.TaxDebit);
             if (((CheckBox)Find("checkBox_GaidDis")).Checked)
                 discountEntry(Find("txtCredit6").Tag as string, Find("txtDebit6").Tag as string);
             if (((CheckBox)Find("checkBox_GaidBankComm")).Checked)
@@ -750,6 +764,68 @@ namespace RalteRex.Forms
                 grid.SetData(r, 36, line.LineDetails);
                 grid.SetData(r, 38, line.Amount);
             }
+        }
+
+        /// <summary>
+        /// The held orders of a sale screen. Hold (buttonItem_SaveOrder) puts the shown invoice into the
+        /// first free slot (a slot header without a number): its header into the slot's header, its lines
+        /// into the slot's grid GraidORDERn, the entry accounts' Text/Tag pairs into ORDER_ACC["ORDER_n"];
+        /// then a new invoice. A click on a held slot's grid brings it back into the screen under the new
+        /// invoice's number, with its stores' stock as it is now, and the slot's discard empties the slot.
+        /// </summary>
+        public void HeldOrders(Func<T_INVHED[]> slots, Dictionary<string, OrderAccounts> accounts, params EventHandler[] discards)
+        {
+            C1FlexGrid Held(int n) => (C1FlexGrid)Find("GraidORDER" + (n + 1));
+            Find("buttonItem_SaveOrder").Click += (s, e) =>
+            {
+                int free = Array.FindIndex(slots(), h => string.IsNullOrEmpty(h.InvNo));
+                if (free < 0 || LastDataRow() == 0)
+                    return;
+                foreach (var field in Header)
+                    if (Find(field.control) is Control box)
+                        field.set(slots()[free], Read(box));
+                foreach (var (box, text, tag) in OrderAccounts.Pairs())
+                {
+                    text.SetValue(accounts["ORDER_" + (free + 1)], Find(box)?.Text ?? "");
+                    tag.SetValue(accounts["ORDER_" + (free + 1)], Convert.ToString(Find(box)?.Tag));
+                }
+                CopyRows(grid, Held(free), LastDataRow());
+                for (int c = 0; c < grid.Cols.Count; c++)
+                    Held(free).Cols[c].Visible = c == 2 || c == 7;
+                (NewDocument ?? New)();
+            };
+            for (int i = 0; i < discards.Length; i++)
+            {
+                int n = i;
+                Held(n).Click += (s, e) =>
+                {
+                    T_INVHED head = slots()[n];
+                    if (string.IsNullOrEmpty(head.InvNo))
+                        return;
+                    New();
+                    foreach (var field in Header)
+                        if (field.control != "textBox_ID" && Find(field.control) is Control box)
+                            Write(box, field.get(head));
+                    foreach (var (box, text, tag) in OrderAccounts.Pairs())
+                        if (Find(box) is Control account)
+                            (account.Text, account.Tag) = ((string)text.GetValue(accounts["ORDER_" + (n + 1)]), tag.GetValue(accounts["ORDER_" + (n + 1)]));
+                    int rows = Held(n).Rows.Count - 1;
+                    CopyRows(Held(n), grid, rows);
+                    for (int r = 1; r <= rows; r++)
+                        AfterEdit(grid, new RowColEventArgs(r, 6));
+                    discards[n](s, e);
+                };
+            }
+        }
+
+        /// <summary>Copies the first rows data rows of one grid into another, which gets their columns.</summary>
+        private static void CopyRows(C1FlexGrid from, C1FlexGrid to, int rows)
+        {
+            to.Cols.Count = from.Cols.Count;
+            to.Rows.Count = rows + 1;
+            for (int r = 1; r <= rows; r++)
+                for (int c = 0; c < from.Cols.Count; c++)
+                    to.SetData(r, c, from.GetData(r, c));
         }
     }
 }

@@ -421,6 +421,10 @@ namespace RalteRex.DbClasses.linqC
         [Column(DbType = "NVarChar(50)")]
         public string CarType { get; set; }
 
+        /// <summary>The document that a return refers to (its number).</summary>
+        [Column(DbType = "NVarChar(20)")]
+        public string RefNo { get; set; }
+
         /// <summary>Whom the document is for: 0 a representative, 1 a customer or supplier.</summary>
         [Column(DbType = "Int")]
         public int? InvSide { get; set; }
