@@ -196,29 +196,98 @@ namespace RalteRex.Tests
         [Fact]
         public void SaleCar_ShowsTheGatewaysAnswer_WhenTheSmsHasNoSender()
         {
-            Ui.Item("SC6", 36, 10, 10);
+            Ui.Item("SC11", 41, 10, 10);
             using (var db = Cls_EntityConnect.dbBranchCS)
             {
-                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1335", Arb_Des = "عميل", Mobile = "0551234567", Lev = 4, Sts = 0 });
+                db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1339", Arb_Des = "عميل", Mobile = "0551234567", Lev = 4, Sts = 0 });
                 db.SubmitChanges();
             }
             string sent = Ui.WithSmsGateway(() =>
             {
                 SharedSV.Settings_Sys.smsSenderName = " ";
-                using (var main = new Frm_Main())
+                OnScreen(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SaleCar>(main);
-                    Ui.Line(screen, 1, "SC6", 36, "1");
-                    Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "هوندا";
-                    Ui.Box<ComboBox>(screen, "CmbCarType").Text = "أكورد";
-                    Ui.Box<TextBox>(screen, "txtCustNo").Text = "1335";
+                    Ui.Line(screen, 1, "SC11", 41, "1");
+                    Ui.Box<TextBox>(screen, "txtCustNo").Text = "1339";
                     Ui.Run(() => Ui.Click("Save")(screen));
                     Assert.Contains(Ui.Seen, m => m.StartsWith("الرسالة التي قمت بإرسالها لا تحتوي على إسم مرسل"));
-                    main.Close();
-                }
+                });
             });
             Assert.Equal("", sent);
+        }
+
+        /// <summary>Opens the car sales invoice from a shown main window, with the car's make and type given.</summary>
+        private static void OnScreen(System.Action<INFrm_SaleCar> step)
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                var screen = Ui.Screen<INFrm_SaleCar>(main);
+                Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "مازدا";
+                Ui.Box<ComboBox>(screen, "CmbCarType").Text = "3";
+                step(screen);
+                main.Close();
+            }
+        }
+
+        [Fact]
+        public void SaleCar_TheTotalsFollowThePriceThatThePriceRuleLeaves()
+        {
+            Ui.Item("SC6", 36, 10, 50);
+            Ui.Item("SC7", 36, 10, 20);
+            SalePointTests.WithPermissions(p => p.RepInv2 = "2", () => OnScreen(screen =>
+            {
+                Ui.Line(screen, 1, "SC6", 36, "1");
+                Ui.Line(screen, 2, "SC7", 36, "2");
+                Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "40"));
+                Assert.Equal(90, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                Assert.Contains("Saved", Ui.Save(screen));
+            }));
+        }
+
+        [Fact]
+        public void SaleCar_HoldsAnInvoice_StartsANewOne_AndBringsTheHeldOneBack()
+        {
+            Ui.Item("SC8", 38, 10, 30);
+            Ui.Item("SC9", 38, 10, 5);
+            OnScreen(screen =>
+            {
+                Ui.Line(screen, 1, "SC8", 38, "1");
+                Ui.Line(screen, 2, "SC9", 38, "2");
+                string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
+                Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
+                Ui.Click("تعليق")(screen);
+                Assert.Equal("", Ui.Grid(screen).GetData(1, 1) ?? "");
+                Ui.Raise(Ui.Grid(screen, "GraidORDER1"), "OnClick", System.EventArgs.Empty);
+                Assert.Equal("SC9", Ui.Grid(screen).GetData(2, 1));
+                Assert.Equal(40, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                Assert.Equal(1, Ui.Grid(screen, "GraidORDER1").Rows.Count);
+                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Equal(8, Ui.StockOf("SC9", 38));
+                Assert.Equal(number, Ui.Box<TextBox>(screen, "textBox_ID").Text);
+            });
+        }
+
+        [Fact]
+        public void SaleCar_AnEditedInvoiceCountsItsOwnQuantityOnce()
+        {
+            Ui.Item("SC10", 39, 30, 10);
+            OnScreen(screen =>
+            {
+                Ui.Line(screen, 1, "SC10", 39, "25");
+                string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
+                Assert.Contains("Saved", Ui.Save(screen));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    db.T_STKSQTies.Single(s => s.itmNo == "SC10").stkQty = -6;
+                    db.SubmitChanges();
+                }
+                Ui.Click("جديد")(screen);
+                Ui.Box<TextBox>(screen, "textBox_ID").Text = number;
+                Ui.Type(Ui.Grid(screen), 1, 7, "40");
+                Assert.StartsWith("لا يمكن البيع بأكثر من الكمية", Ui.Save(screen));
+                Assert.Equal(-6, Ui.StockOf("SC10", 39));
+            });
         }
     }
 }
