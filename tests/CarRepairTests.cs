@@ -49,7 +49,7 @@ namespace RalteRex.Tests
                 Assert.StartsWith("الرجاء ادخال بعض ماركات السيارات", Ui.Save(order));
                 Ui.Box<ComboBox>(order, "CmbCarComp").Text = "تويوتا";
                 Ui.Box<ComboBox>(order, "CmbCarType").Text = "كامري";
-                Assert.Contains("Saved", Ui.Save(order));
+                Assert.Contains("تم الحفظ", Ui.Save(order));
                 Assert.Equal(before - 4, Ui.StockOf("OIL", 14));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal("كامري", db.StockInvHead(14, Ui.Box<TextBox>(order, "textBox_ID").Text).CarType);
@@ -77,7 +77,7 @@ namespace RalteRex.Tests
                 var pos = Order(main);
                 Assert.True(SharedSV._IsPOS);
                 Assert.Equal(60, Ui.Box<DevComponents.Editors.DoubleInput>(pos, "txtPaymentLoc").Value);
-                Assert.Contains("Saved", Ui.Save(pos));
+                Assert.Contains("تم الحفظ", Ui.Save(pos));
                 main.Close();
             }
         }

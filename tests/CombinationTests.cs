@@ -35,7 +35,7 @@ namespace RalteRex.Tests
                     Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 40.2;
                     Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value = 60.1;
                     Ui.Box<TextBox>(screen, "txtCustNo").Text = "1341";
-                    Assert.Contains("Saved", Ui.Save(screen));
+                    Assert.Contains("تم الحفظ", Ui.Save(screen));
                     Assert.Equal(9, Ui.StockOf("CB1", 41));
                     main.Close();
                 }
@@ -200,7 +200,7 @@ namespace RalteRex.Tests
                     var screen = Ui.Screen<Frm_Combination>(main);
                     Ui.Line(screen, 1, "4301", 43, "2");
                     Assert.Equal("4301", Ui.Grid(screen).GetData(1, 1));
-                    Assert.Contains("Saved", Ui.Save(screen));
+                    Assert.Contains("تم الحفظ", Ui.Save(screen));
                     Assert.Equal(8, Ui.StockOf("4301", 43));
                     Assert.Null(Ui.StockOf("300", 43));
                     main.Close();

@@ -38,7 +38,7 @@ namespace RalteRex.Tests
                 Ui.Line(screen, 1, "OUT1", null, "4");
                 Assert.Equal("صنف OUT1", Ui.Grid(screen).GetData(1, 2));
                 Assert.Equal(10.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(6, Ui.StockOf("OUT1", 1));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
@@ -57,7 +57,7 @@ namespace RalteRex.Tests
                 Assert.Equal("1", screen.Controls.Find("txtStoreOutNo", true)[0].Text);
 
                 Ui.Type(Ui.Grid(screen), 1, 7, "3");
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(7, Ui.StockOf("OUT1", 1));
                 main.Close();
             }
@@ -100,7 +100,7 @@ namespace RalteRex.Tests
                     SharedSV.Settings_Sys.AccCusDes = end;
                 }
                 Assert.Equal(2, Ui.StockOf("VAL1", 1));
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(1, Ui.StockOf("VAL1", 1));
                 main.Close();
             }
@@ -149,7 +149,7 @@ namespace RalteRex.Tests
                 Set(sent, "txtStoreOutNo", "4");
                 Set(sent, "txtStoreInOn", "5");
                 Ui.Line(sent, 1, "IN1", null, "6");
-                Assert.Contains("Saved", Ui.Save(sent));
+                Assert.Contains("تم الحفظ", Ui.Save(sent));
 
                 var received = Ui.Screen<INVFrm_TransferIn>(main);
                 Set(received, "txtStoreOutNo", "5");
@@ -157,7 +157,7 @@ namespace RalteRex.Tests
                 Ui.Line(received, 1, "IN1", null, "7");
                 Assert.Contains("أكبر من إجمالي الكمية الفعلية التي تم إخراجها", Ui.Save(received));
                 Ui.Type(Ui.Grid(received), 1, 7, "6");
-                Assert.Contains("Saved", Ui.Save(received));
+                Assert.Contains("تم الحفظ", Ui.Save(received));
                 Assert.Equal(4, Ui.StockOf("IN1", 4));
                 Assert.Equal(6, Ui.StockOf("IN1", 5));
                 main.Close();
@@ -175,7 +175,7 @@ namespace RalteRex.Tests
                 Set(sent, "txtStoreOutNo", "8");
                 Set(sent, "txtStoreInOn", "9");
                 Ui.Line(sent, 1, "IN2", null, "6");
-                Assert.Contains("Saved", Ui.Save(sent));
+                Assert.Contains("تم الحفظ", Ui.Save(sent));
 
                 var received = Ui.Screen<INVFrm_TransferIn>(main);
                 var id = Ui.Box<TextBox>(received, "textBox_ID");
@@ -183,13 +183,13 @@ namespace RalteRex.Tests
                 Set(received, "txtStoreOutNo", "9");
                 Set(received, "txtStoreInOn", "8");
                 Ui.Line(received, 1, "IN2", null, "6");
-                Assert.Contains("Saved", Ui.Save(received));
+                Assert.Contains("تم الحفظ", Ui.Save(received));
                 Ui.Click("New")(received);
                 id.Text = number;
                 Ui.Raise(id, "OnKeyDown", new KeyEventArgs(Keys.Enter));
                 Ui.Box<DevComponents.DotNetBar.SwitchButton>(received, "switchButton_TransTyp").Value = true;
                 Ui.Type(Ui.Grid(received), 1, 7, "5");
-                Assert.Contains("Saved", Ui.Save(received));
+                Assert.Contains("تم الحفظ", Ui.Save(received));
                 Assert.Equal(5, Ui.StockOf("IN2", 9));
                 main.Close();
             }
@@ -209,7 +209,7 @@ namespace RalteRex.Tests
                 Ui.Type(Ui.Grid(screen), 1, 7, "12");
                 Ui.Type(Ui.Grid(screen), 1, 35, "LOT1");
                 Ui.Type(Ui.Grid(screen), 1, 27, "2031/05/01");
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(12, Ui.StockOf("OPN1", 7));
 
                 Ui.Click("New")(screen);

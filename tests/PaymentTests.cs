@@ -48,14 +48,14 @@ namespace RalteRex.Tests
                 ToRepresentative(order, "PAY1", 8, "11");
                 Assert.StartsWith("كمية الصنف المدخلة في السطر [ 1 ] أكبر من الكمية الفعلية الموجودة في المستودع", Ui.Save(order));
                 Ui.Type(Ui.Grid(order), 1, 7, "4");
-                Assert.Contains("Saved", Ui.Save(order));
+                Assert.Contains("تم الحفظ", Ui.Save(order));
                 Assert.Equal(6, Ui.StockOf("PAY1", 8));
 
                 var back = Ui.Screen<INFrm_MPaymentOReturn>(main);
                 ToRepresentative(back, "PAY1", 8, "5");
                 Assert.StartsWith("كمية الصنف المدخلة في السطر [ 1 ] أكبر من الكمية الفعلية الذي يمتلكه هذا المندوب", Ui.Save(back));
                 Ui.Type(Ui.Grid(back), 1, 7, "3");
-                Assert.Contains("Saved", Ui.Save(back));
+                Assert.Contains("تم الحفظ", Ui.Save(back));
                 Assert.Equal(9, Ui.StockOf("PAY1", 8));
                 main.Close();
             }
@@ -116,7 +116,7 @@ namespace RalteRex.Tests
                     Assert.Equal(3.0, Convert.ToDouble(Ui.Grid(fact).GetData(1, 12)));
                     Assert.Equal("", Ui.Grid(fact).GetData(2, 1) ?? "");
 
-                    Assert.Contains("Saved", Ui.Save(fact));
+                    Assert.Contains("تم الحفظ", Ui.Save(fact));
                     main.Close();
                 }
             }

@@ -48,7 +48,7 @@ namespace RalteRex.Tests
                 Assert.Equal("زبون المقهى", Ui.Box<TextBox>(screen, "txtCustName").Text);
                 Assert.Equal("1371", Ui.Box<TextBox>(screen, "txtDebit2").Tag);
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 var until = DateTime.Now.AddSeconds(10);
                 while (!Application.OpenForms.OfType<FrmReport>().Any(f => f.Text == "Coffee bar") && DateTime.Now < until)
                     Application.DoEvents();
@@ -111,7 +111,7 @@ namespace RalteRex.Tests
                 Ui.Box<TextBox>(screen, "txtCustName").Text = "زبون جديد PS4";
                 Ui.Box<TextBox>(screen, "text_Mobile").Text = "0551000074";
                 Ui.Run(() => Ui.Click("Save")(screen), Ui.Click("Yes"));
-                Assert.Contains("Saved", Ui.Seen.Last());
+                Assert.Contains("تم الحفظ", Ui.Seen.Last());
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
                     T_AccDef added = db.T_AccDefs.Single(a => a.Arb_Des == "زبون جديد PS4");

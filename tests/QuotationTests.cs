@@ -50,7 +50,7 @@ namespace RalteRex.Tests
                 Assert.StartsWith("يجب ان يكون مجموع المدفوعات النقدية والآجلة مساوية لصافي الفاتورة", Ui.Save(screen));
                 Ui.Box<DevComponents.Editors.DoubleInput>(screen, "txtPaymentLoc").Value = 10.1;
                 Ui.Box<DevComponents.Editors.DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 20.2;
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(17, Ui.StockOf("PR1", 11));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
@@ -82,7 +82,7 @@ namespace RalteRex.Tests
 
                     Directory.CreateDirectory(Path.GetDirectoryName(script));
                     File.WriteAllText(script, "");
-                    Assert.Contains("Saved", Ui.Save(screen));
+                    Assert.Contains("تم الحفظ", Ui.Save(screen));
                     Assert.Equal(new[] { 500.0, 500.0, 250.0 }, Enumerable.Range(1, 3).Select(r => Convert.ToDouble(Ui.Grid(screen).GetData(r, 7))));
                     Assert.Equal(5, Ui.StockOf("SQ1", 12));
                     main.Close();
@@ -116,7 +116,7 @@ namespace RalteRex.Tests
                     Ui.Box<TextBox>(screen, "txtCustNo").Text = "2203";
                     Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
                     Ui.Line(screen, 1, "SQ2", 15, "700");
-                    Assert.Contains("Saved", Ui.Save(screen));
+                    Assert.Contains("تم الحفظ", Ui.Save(screen));
                     using (var db = Cls_EntityConnect.dbBranchCS)
                     {
                         T_INVHED head = db.StockInvHead(8, screen.Controls.Find("textBox_ID", true)[0].Text);
@@ -142,7 +142,7 @@ namespace RalteRex.Tests
                 var screen = Ui.Screen<INVFrm_CustQutation>(main);
                 Ui.Box<TextBox>(screen, "txtCustNo").Text = "1101";
                 Ui.Line(screen, 1, "CQ1", 13, "2");
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal("1101", db.StockInvHead(7, screen.Controls.Find("textBox_ID", true)[0].Text).CusVenNo);
                 Assert.Equal(5, Ui.StockOf("CQ1", 13));

@@ -38,7 +38,7 @@ namespace RalteRex.Tests
                 Assert.Equal("الرجاء ادخال بعض ماركات السيارات", Ui.Save(screen));
                 Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "نيسان";
                 Ui.Box<ComboBox>(screen, "CmbCarType").Text = "باترول";
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(8, Ui.StockOf("SC1", 31));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal("باترول", db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text).CarType);
@@ -75,7 +75,7 @@ namespace RalteRex.Tests
                 Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "تويوتا";
                 Ui.Box<ComboBox>(screen, "CmbCarType").Text = "كورولا";
                 Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked = true;
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(new[] { ("2301", (double?)-60), ("1301", (double?)60) }, Ui.EntryLines(db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text).TaxGaidID));
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
@@ -186,7 +186,7 @@ namespace RalteRex.Tests
                     Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "هوندا";
                     Ui.Box<ComboBox>(screen, "CmbCarType").Text = "أكورد";
                     Ui.Box<TextBox>(screen, "txtCustNo").Text = "1334";
-                    Assert.Contains("Saved", Ui.Save(screen));
+                    Assert.Contains("تم الحفظ", Ui.Save(screen));
                     main.Close();
                 }
             });
@@ -241,7 +241,7 @@ namespace RalteRex.Tests
                 Ui.Line(screen, 2, "SC7", 36, "2");
                 Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "40"));
                 Assert.Equal(90, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
             }));
         }
 
@@ -262,7 +262,7 @@ namespace RalteRex.Tests
                 Assert.Equal("SC9", Ui.Grid(screen).GetData(2, 1));
                 Assert.Equal(40, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
                 Assert.Equal(1, Ui.Grid(screen, "GraidORDER1").Rows.Count);
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(8, Ui.StockOf("SC9", 38));
                 Assert.Equal(number, Ui.Box<TextBox>(screen, "textBox_ID").Text);
             });
@@ -276,7 +276,7 @@ namespace RalteRex.Tests
             {
                 Ui.Line(screen, 1, "SC10", 39, "25");
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
                     db.T_STKSQTies.Single(s => s.itmNo == "SC10").stkQty = -6;

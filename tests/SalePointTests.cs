@@ -46,7 +46,7 @@ namespace RalteRex.Tests
                 var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Line(screen, 1, "SP21", 21, "2");
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(8, Ui.StockOf("SP21", 21));
                 Assert.NotEqual(number, Ui.Box<TextBox>(screen, "textBox_ID").Text);
                 using (var db = Cls_EntityConnect.dbBranchCS)
@@ -174,14 +174,14 @@ namespace RalteRex.Tests
                 var network = Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc");
                 network.Value = 30;
                 Ui.Run(() => Ui.Raise(network, "OnKeyDown", new KeyEventArgs(Keys.Return)));
-                Assert.Contains("Saved", Ui.Seen.Single());
+                Assert.Contains("تم الحفظ", Ui.Seen.Single());
                 var printed = Application.OpenForms.OfType<FrmReport>().Where(f => f.Text == "Kitchen" || f.Text == "Bar").ToList();
                 Assert.Equal(new[] { "Bar", "Kitchen" }, printed.Select(f => f.Text).OrderBy(t => t));
                 printed.ForEach(f => f.Close());
                 Assert.Equal(9, Ui.StockOf("SP6", 6));
                 Ui.Line(screen, 1, "SP6", 6, "1");
                 Ui.Run(() => Ui.Raise(network, "OnKeyDown", new KeyEventArgs(Keys.F2)));
-                Assert.Contains("Saved", Ui.Seen.Single());
+                Assert.Contains("تم الحفظ", Ui.Seen.Single());
                 Assert.Empty(Application.OpenForms.OfType<FrmReport>().Where(f => f.Text == "Kitchen"));
                 Assert.Equal(8, Ui.StockOf("SP6", 6));
                 main.Close();
@@ -215,7 +215,7 @@ namespace RalteRex.Tests
                 Assert.Equal(sale, Ui.Box<TextBox>(screen, "txtRef").Text);
                 Ui.Line(screen, 1, "SP9", 9, "1");
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(9, Ui.StockOf("SP9", 9));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(sale, db.StockInvHead(3, number).RefNo);
@@ -525,7 +525,7 @@ namespace RalteRex.Tests
                 Ui.Line(screen, 2, "SP14", 13, "1");
                 Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 30;
                 Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value = 30.13;
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(9, Ui.StockOf("SP14", 13));
                 main.Close();
             }

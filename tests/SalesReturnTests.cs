@@ -47,7 +47,7 @@ namespace RalteRex.Tests
                 Ui.Line(screen, 1, "SR1", 21, "2");
                 Assert.Equal(200, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
                 Assert.Equal(200, Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value);
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(7, Ui.StockOf("SR1", 21));
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                 using (var db = Cls_EntityConnect.dbBranchCS)
@@ -141,7 +141,7 @@ namespace RalteRex.Tests
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
                 Ui.Click("ع")(screen);
                 Assert.Equal("1301", Ui.Box<TextBox>(screen, "txtDebit1").Tag);
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
                     T_INVHED head = db.StockInvHead(3, Ui.Box<TextBox>(screen, "textBox_ID").Text);
@@ -190,7 +190,7 @@ namespace RalteRex.Tests
                 Ui.Run(() => ((TextBoxX)number).ButtonCustom.PerformClick(), Ui.Input(first), form => { });
                 Assert.Equal(" رقم الفاتورة مكرر يرجى تغييره", Ui.Seen.Last());
                 Ui.Run(() => ((TextBoxX)number).ButtonCustom.PerformClick(), Ui.Input("77"), form => { });
-                Assert.Contains("Saved", Ui.Seen.Last());
+                Assert.Contains("تم الحفظ", Ui.Seen.Last());
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
                     Assert.Equal("77", db.T_INVHEDs.Single(h => h.InvHed_ID == screen.data_this.InvHed_ID).InvNo);
@@ -299,7 +299,7 @@ namespace RalteRex.Tests
                     Ui.Click("Save")(printer);
                 });
                 Ui.Line(screen, 1, "SR8", 28, "1");
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(kind, db.T_INVSETTINGs.Single(i => i.InvID == 3).nTyp);
                 main.Close();
@@ -322,7 +322,7 @@ namespace RalteRex.Tests
                 cash.Value = 30;
                 Ui.Raise(cash, "OnLeave", System.EventArgs.Empty);
                 Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked = true;
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 string first = number.Text;
 
                 Ui.Run(() => Ui.Click("جديد")(screen));
@@ -331,7 +331,7 @@ namespace RalteRex.Tests
                 Assert.True(Ui.Box<CheckBox>(screen, "checkBox_CostGaidTax").Checked);
                 Ui.Click("تعديل")(screen);
                 Ui.Run(() => ((TextBoxX)number).ButtonCustom.PerformClick(), Ui.Input("79"), form => { });
-                Assert.Contains("Saved", Ui.Seen.Last());
+                Assert.Contains("تم الحفظ", Ui.Seen.Last());
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
                     T_INVHED head = db.StockInvHead(3, "79");
@@ -351,7 +351,7 @@ namespace RalteRex.Tests
                 main.Show();
                 var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 Ui.Line(screen, 1, "SR10", 30, "1");
-                Assert.Contains("Saved", Ui.Save(screen));
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                 {
                     T_INVHED head = db.StockInvHead(3, Ui.Box<TextBox>(screen, "textBox_ID").Text);

@@ -219,7 +219,7 @@ namespace RalteRex.Tests
                 Run(() => Box<DevComponents.DotNetBar.Controls.TextBoxX>(screen, box).ButtonCustom.PerformClick(), Pick("AccDef_No", account));
             }
             Box<CheckBox>(screen, "checkBox_GaidDis").Checked = true;
-            Xunit.Assert.Contains("Saved", Save(screen));
+            Xunit.Assert.Contains("تم الحفظ", Save(screen));
             using (var db = DbClasses.Cls_EntityConnect.dbBranchCS)
                 return db.StockInvHead(1, Box<TextBox>(screen, "textBox_ID").Text);
         }

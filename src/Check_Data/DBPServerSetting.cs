@@ -8,6 +8,7 @@ namespace Check_Data.Forms
     /// <summary>Edits the server connection settings that the program reads at its start.</summary>
     public partial class DBPServerSetting : Form
     {
+        private int LangArEn => Tag is int lang ? lang : 0;
         private TextBox textBox_Server = new TextBox { Left = 150, Top = 15, Width = 220 };
         private TextBox textBox_DataBase = new TextBox { Left = 150, Top = 45, Width = 220 };
         private TextBox textBox_User = new TextBox { Left = 150, Top = 75, Width = 220 };
@@ -37,7 +38,7 @@ namespace Check_Data.Forms
             Settings.Default.UserName = textBox_User.Text.Trim();
             Settings.Default.UserPass = textBox_Pass.Text;
             Settings.Default.Save();
-            MessageBox.Show("تم الحفظ، تسري الإعدادات عند تشغيل النظام - Saved; the settings apply at the next start", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(LangArEn == 0 ? "تم الحفظ، تسري الإعدادات عند تشغيل النظام" : "Saved; the settings apply at the next start", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
             Close();
         }
     }

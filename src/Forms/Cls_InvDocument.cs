@@ -132,6 +132,7 @@ namespace RalteRex.Forms
         }
 
         private readonly Form form;
+        private int LangArEn => form.Tag is int lang ? lang : 0;
         private readonly IInvDocumentForm doc;
         private readonly C1FlexGrid grid;
         private readonly Func<bool> checks;
@@ -360,7 +361,7 @@ namespace RalteRex.Forms
             if (item == null)
             {
                 if (itemNo != "")
-                    MessageBox.Show("الصنف غير موجود - The item does not exist: " + itemNo, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(LangArEn == 0 ? "الصنف غير موجود: " + itemNo : "The item does not exist: " + itemNo, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 for (int c = 1; c < grid.Cols.Count; c++)
                     grid.SetData(row, c, null);
                 return;
@@ -643,7 +644,7 @@ namespace RalteRex.Forms
             BookStock(saved.Select(l => (l, -1)).Concat(lines.Select(l => (l, 1))));
             doc.db.SubmitChanges();
             doc.State = FormState.Edit;
-            MessageBox.Show("تم الحفظ - Saved", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(LangArEn == 0 ? "تم الحفظ" : "Saved", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
             return true;
         }
 

@@ -10,6 +10,7 @@ namespace RalteRex.Forms
     /// <summary>Deletes the chosen company database, with the databases of its branches.</summary>
     public partial class SFrm_DeleteDataBase : Form
     {
+        private int LangArEn => Tag is int lang ? lang : 0;
         private ListBox listBox_DataBases = new ListBox { Dock = DockStyle.Fill };
         private Button button_Delete = new Button { Dock = DockStyle.Bottom, Text = "حذف - Delete" };
 
@@ -27,7 +28,7 @@ namespace RalteRex.Forms
         private void button_Delete_Click(object sender, EventArgs e)
         {
             string name = listBox_DataBases.SelectedItem as string;
-            if (name == null || MessageBox.Show("حذف قاعدة البيانات؟ - Delete the database? " + name, SharedSV.ProdectNam, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            if (name == null || MessageBox.Show(LangArEn == 0 ? "حذف قاعدة البيانات؟ " + name : "Delete the database? " + name, SharedSV.ProdectNam, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
                 return;
             using (var db = new User_DataDataContext(SharedSV.ConnectionString("master")))
             {
@@ -39,7 +40,7 @@ namespace RalteRex.Forms
                     db.ExecuteCommand("DROP DATABASE [" + dataBase + "]");
             }
             listBox_DataBases.Items.Remove(name);
-            MessageBox.Show("تم الحذف - Deleted: " + name, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(LangArEn == 0 ? "تم الحذف: " + name : "Deleted: " + name, SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
     }
 }
