@@ -38,10 +38,8 @@ namespace RalteRex.Tests
         {
             Parts();
             double? before = Ui.StockOf("OIL", 14);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<CVFrm_CarFixingOrder>(order =>
             {
-                main.Show();
-                var order = Ui.Screen<CVFrm_CarFixingOrder>(main);
                 Ui.Type(Ui.Grid(order), 1, 1, "OIL");
                 Ui.Type(Ui.Grid(order), 1, 6, "14");
                 Ui.Type(Ui.Grid(order), 1, 7, "4");
@@ -53,8 +51,7 @@ namespace RalteRex.Tests
                 Assert.Equal(before - 4, Ui.StockOf("OIL", 14));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal("كامري", db.StockInvHead(14, Ui.Box<TextBox>(order, "textBox_ID").Text).CarType);
-                main.Close();
-            }
+            });
         }
 
         /// <summary>A repair POS order opened from the main window with two litres of oil typed in.</summary>

@@ -24,10 +24,8 @@ namespace RalteRex.Tests
             }
             string sent = Ui.WithSmsGateway(() =>
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<Frm_Combination>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<Frm_Combination>(main);
                     Ui.Line(screen, 1, "CB1", 41, "1");
                     Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
                     Assert.Equal("لا يمكن حفظ فاتورة آجلة بدون رقم حساب العميل", Ui.Save(screen));
@@ -37,8 +35,7 @@ namespace RalteRex.Tests
                     Ui.Box<TextBox>(screen, "txtCustNo").Text = "1341";
                     Assert.Contains("تم الحفظ", Ui.Save(screen));
                     Assert.Equal(9, Ui.StockOf("CB1", 41));
-                    main.Close();
-                }
+                });
             });
             Assert.Equal("966557654321 Shop 0634064306310627", sent);
         }
@@ -88,10 +85,8 @@ namespace RalteRex.Tests
             }
             try
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<Frm_Combination>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<Frm_Combination>(main);
                     Ui.Line(screen, 1, "CB3", 43, "1");
                     Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "50"));
                     Assert.Empty(Ui.Seen);
@@ -99,8 +94,7 @@ namespace RalteRex.Tests
                     Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "90"));
                     Assert.Equal(" يجب عدم تجاوز السعر 80 .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
                     Assert.Equal(80.0, Ui.Grid(screen).GetData(1, 8));
-                    main.Close();
-                }
+                });
             }
             finally
             {
@@ -122,27 +116,22 @@ namespace RalteRex.Tests
                 db.T_Items.Single(i => i.Itm_No == "CB5").ItmTax = 15;
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<Frm_Combination>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<Frm_Combination>(main);
                 Ui.Line(screen, 1, "CB5", 45, "1");
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 3;
                 Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "ChkPriceInTax").Value = true;
                 Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "69"));
                 Assert.Equal(60.0, (double)Ui.Grid(screen).GetData(1, 8), 2);
                 Assert.Equal(69, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void Combination_GuardsClosingOverAHeldOrder_AndDiscardsIt()
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<Frm_Combination>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<Frm_Combination>(main);
                 var held = typeof(Frm_Combination).GetField("data_this_ORDER4", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 held.SetValue(screen, new T_INVHED { InvNo = "9" });
                 Ui.Run(() => screen.Close(), Ui.Click("No"));
@@ -152,8 +141,7 @@ namespace RalteRex.Tests
                 Ui.Run(() => screen.Close());
                 Assert.Empty(Ui.Seen);
                 Assert.True(screen.IsDisposed);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -170,10 +158,8 @@ namespace RalteRex.Tests
                 db.T_INVHEDs.InsertOnSubmit(returned);
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<Frm_Combination>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<Frm_Combination>(main);
                 Ui.Run(() => Ui.Click("من صرف")(screen), Ui.Pick("InvNo", "I44"));
                 Assert.Equal("CB4", Ui.Grid(screen).GetData(1, 1));
                 Assert.Equal(60, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
@@ -184,8 +170,7 @@ namespace RalteRex.Tests
                 Assert.Equal(8, SharedSV.InvTypRt);
                 Assert.Equal("1344", Ui.Box<TextBox>(screen, "txtCustNo").Text);
                 Assert.Equal(40, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -194,17 +179,14 @@ namespace RalteRex.Tests
             Ui.Item("4301", 43, 10, 300);
             SalePointTests.WithPermissions(p => p.RepInv2 = "2", () =>
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<Frm_Combination>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<Frm_Combination>(main);
                     Ui.Line(screen, 1, "4301", 43, "2");
                     Assert.Equal("4301", Ui.Grid(screen).GetData(1, 1));
                     Assert.Contains("تم الحفظ", Ui.Save(screen));
                     Assert.Equal(8, Ui.StockOf("4301", 43));
                     Assert.Null(Ui.StockOf("300", 43));
-                    main.Close();
-                }
+                });
             });
         }
     }

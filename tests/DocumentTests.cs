@@ -28,10 +28,8 @@ namespace RalteRex.Tests
         public void TransferOut_SavesHeaderLinesAndStock_ShowsTheVoucherByItsNumber_AndEditsIt()
         {
             Ui.Item("OUT1", 1, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INVFrm_TransferOut>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INVFrm_TransferOut>(main);
                 string number = screen.Controls.Find("textBox_ID", true)[0].Text;
                 Set(screen, "txtStoreOutNo", "1");
                 Set(screen, "txtStoreInOn", "2");
@@ -59,8 +57,7 @@ namespace RalteRex.Tests
                 Ui.Type(Ui.Grid(screen), 1, 7, "3");
                 Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(7, Ui.StockOf("OUT1", 1));
-                main.Close();
-            }
+            });
         }
     
         [Fact]
@@ -68,10 +65,8 @@ namespace RalteRex.Tests
         {
             Ui.Item("VAL1", 1, 2);
             string start = SharedSV.Settings_Sys.AccSupDes, end = SharedSV.Settings_Sys.AccCusDes;
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INVFrm_TransferOut>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INVFrm_TransferOut>(main);
                 Set(screen, "txtStoreOutNo", "1");
                 Ui.Line(screen, 1, "VAL1", null, "1");
                 Assert.Contains("You Should Enter The Store", Ui.Save(screen));
@@ -102,8 +97,7 @@ namespace RalteRex.Tests
                 Assert.Equal(2, Ui.StockOf("VAL1", 1));
                 Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(1, Ui.StockOf("VAL1", 1));
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -117,16 +111,13 @@ namespace RalteRex.Tests
             }
             try
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INVFrm_TransferOut>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INVFrm_TransferOut>(main);
                     Set(screen, "txtStoreOutNo", "3");
                     Set(screen, "txtStoreInOn", "2");
                     Ui.Line(screen, 1, "BAR1", null, "1");
                     Assert.StartsWith("تم حظر استخدام المستودع رقم  [ 3 ]", Ui.Save(screen));
-                    main.Close();
-                }
+                });
             }
             finally
             {
@@ -199,10 +190,8 @@ namespace RalteRex.Tests
         public void OpeningQuantities_SavesTheStock_AndSetLinesShowsTheSavedVoucher()
         {
             Ui.Item("OPN1", 7, 0);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_MOpenQuantities>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_MOpenQuantities>(main);
                 string number = screen.Controls.Find("textBox_ID", true)[0].Text;
                 Ui.Type(Ui.Grid(screen), 1, 1, "OPN1");
                 Ui.Type(Ui.Grid(screen), 1, 6, "7");
@@ -220,8 +209,7 @@ namespace RalteRex.Tests
                 Assert.Equal(12.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 12)));
                 Assert.Equal("LOT1", Ui.Grid(screen).GetData(1, 35));
                 Assert.Equal(24.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
-                main.Close();
-            }
+            });
         }
     }
 }

@@ -65,17 +65,14 @@ namespace RalteRex.Tests
         public void IssueOrder_ToACustomer_NeedsTheCustomerAccount()
         {
             Data("PAY2", 8, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_MPaymentOrder>(order =>
             {
-                main.Show();
-                var order = Ui.Screen<INFrm_MPaymentOrder>(main);
                 ((ComboBox)order.Controls.Find("CmbInvSide", true)[0]).SelectedIndex = 1;
                 Ui.Type(Ui.Grid(order), 1, 1, "PAY2");
                 Ui.Type(Ui.Grid(order), 1, 6, "8");
                 Assert.StartsWith("يجب تحديد العميل / المورد", Ui.Save(order));
                 Assert.True(order.Controls.Find("txtCustNo", true)[0].Focused || !order.ContainsFocus);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -87,10 +84,8 @@ namespace RalteRex.Tests
             SharedSV.Settings_Sys.Seting = new string('0', 17) + "1" + new string('0', 20);
             try
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_Fact>(fact =>
                 {
-                    main.Show();
-                    var fact = Ui.Screen<INFrm_Fact>(main);
                     var price = (ComboBox)fact.Controls.Find("CmbInvPrice", true)[0];
                     price.SelectedIndex = 1;
                     Ui.Type(Ui.Grid(fact), 1, 1, "FCT1");
@@ -117,8 +112,7 @@ namespace RalteRex.Tests
                     Assert.Equal("", Ui.Grid(fact).GetData(2, 1) ?? "");
 
                     Assert.Contains("تم الحفظ", Ui.Save(fact));
-                    main.Close();
-                }
+                });
             }
             finally
             {

@@ -36,10 +36,8 @@ namespace RalteRex.Tests
                 db.SubmitChanges();
                 db.ExecuteCommand("INSERT INTO T_Net_Printer (Net_Print_Name, CAT_No, user_no) VALUES ({0}, {1}, {2})", "Coffee bar", "81", SharedSV.UserNo);
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<Frm_Pos>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<Frm_Pos>(main);
                 Scan(screen, "6281000000071");
                 Scan(screen, "6281000000071");
                 Scan(screen, "PS2");
@@ -61,8 +59,7 @@ namespace RalteRex.Tests
                 Assert.Equal(8, Ui.StockOf("PS1", 1));
                 Assert.Empty(Ui.Box<DataGridView>(screen, "DGVSaleItems").Rows);
                 Assert.Equal((int.Parse(number) + 1).ToString(), Ui.Box<TextBox>(screen, "textBox_ID").Text);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -97,10 +94,8 @@ namespace RalteRex.Tests
                 db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1374", Arb_Des = "زبون آجل فقط", Lev = 4, Sts = 0, StopInvTyp = 1 });
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<Frm_Pos>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<Frm_Pos>(main);
                 Scan(screen, "PS4");
                 Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
                 Assert.Equal("لا يمكن حفظ فاتورة آجلة بدون رقم حساب العميل", Ui.Save(screen));
@@ -118,8 +113,7 @@ namespace RalteRex.Tests
                     Assert.Equal(("0551000074", 4), (added.Mobile, added.Lev));
                     Assert.Equal(added.AccDef_No, db.T_INVHEDs.Where(h => h.InvTyp == 1).OrderByDescending(h => h.InvHed_ID).First().CusVenNo);
                 }
-                main.Close();
-            }
+            });
         }
     }
 }

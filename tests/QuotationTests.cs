@@ -30,10 +30,8 @@ namespace RalteRex.Tests
                 });
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_PuchaesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_PuchaesReturn>(main);
                 Ui.Line(screen, 1, "PR1", 11, "3");
                 Ui.Type(Ui.Grid(screen), 1, 8, "10.1");
                 Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
@@ -59,8 +57,7 @@ namespace RalteRex.Tests
                     Assert.Equal(20.2, head.NetworkPay);
                     Assert.Equal("2201", head.CusVenNo);
                 }
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -72,10 +69,8 @@ namespace RalteRex.Tests
             SharedSV.Settings_Sys.Seting = new string('0', 7) + "1" + new string('0', 30);
             try
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SuppQutation>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SuppQutation>(main);
                     Ui.Line(screen, 1, "SQ1", 12, "1250");
                     Assert.StartsWith("يجب تحديد المندوب", Ui.Save(screen));
                     SharedSV.Settings_Sys.Seting = seting;
@@ -85,8 +80,7 @@ namespace RalteRex.Tests
                     Assert.Contains("تم الحفظ", Ui.Save(screen));
                     Assert.Equal(new[] { 500.0, 500.0, 250.0 }, Enumerable.Range(1, 3).Select(r => Convert.ToDouble(Ui.Grid(screen).GetData(r, 7))));
                     Assert.Equal(5, Ui.StockOf("SQ1", 12));
-                    main.Close();
-                }
+                });
             }
             finally
             {
@@ -109,10 +103,8 @@ namespace RalteRex.Tests
             File.WriteAllText(script, "");
             try
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SuppQutation>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SuppQutation>(main);
                     Ui.Box<TextBox>(screen, "txtCustNo").Text = "2203";
                     Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
                     Ui.Line(screen, 1, "SQ2", 15, "700");
@@ -123,8 +115,7 @@ namespace RalteRex.Tests
                         Assert.Equal(0, head.IsCash);
                         Assert.Equal(new[] { (500.0, 1000.0), (200.0, 400.0) }, head.T_INVDETs.OrderBy(d => d.InvSer).Select(d => (d.RealQty ?? 0, d.Amount ?? 0)));
                     }
-                    main.Close();
-                }
+                });
             }
             finally
             {
@@ -136,18 +127,15 @@ namespace RalteRex.Tests
         public void CustomerQuotation_IsSaved()
         {
             Ui.Item("CQ1", 13, 5, 10, 6);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INVFrm_CustQutation>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INVFrm_CustQutation>(main);
                 Ui.Box<TextBox>(screen, "txtCustNo").Text = "1101";
                 Ui.Line(screen, 1, "CQ1", 13, "2");
                 Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal("1101", db.StockInvHead(7, screen.Controls.Find("textBox_ID", true)[0].Text).CusVenNo);
                 Assert.Equal(5, Ui.StockOf("CQ1", 13));
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -159,18 +147,15 @@ namespace RalteRex.Tests
                 flag.SetValue("vRemotly", "1");
             try
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INVFrm_CustQutation>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INVFrm_CustQutation>(main);
                     Ui.Line(screen, 1, "CQ2", 14, "2");
                     string number = screen.Controls.Find("textBox_ID", true)[0].Text;
                     Ui.Run(() => Ui.Click("Save")(screen));
                     Assert.Empty(Ui.Seen);
                     using (var db = Cls_EntityConnect.dbBranchCS)
                         Assert.Equal(0, db.StockInvHead(7, number).InvHed_ID);
-                    main.Close();
-                }
+                });
             }
             finally
             {

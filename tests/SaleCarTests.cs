@@ -22,10 +22,8 @@ namespace RalteRex.Tests
                 db.T_Items.Single(i => i.Itm_No == "SC1").ItmTax = 15;
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SaleCar>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SaleCar>(main);
                 Ui.Line(screen, 1, "SC1", 31, "2");
                 Assert.Equal(230, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
                 Assert.Equal(30, Ui.Box<DoubleInput>(screen, "txtTotTax").Value);
@@ -42,8 +40,7 @@ namespace RalteRex.Tests
                 Assert.Equal(8, Ui.StockOf("SC1", 31));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal("باترول", db.StockInvHead(1, Ui.Box<TextBox>(screen, "textBox_ID").Text).CarType);
-                main.Close();
-            }
+            });
         }
     
         [Fact]
@@ -64,10 +61,8 @@ namespace RalteRex.Tests
                 db.T_INVHEDs.InsertOnSubmit(quoted);
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SaleCar>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SaleCar>(main);
                 Ui.Run(() => Ui.Click("من مشتريات")(screen), Ui.Pick("InvNo", "P32"));
                 Assert.Equal("SC2", Ui.Grid(screen).GetData(1, 1));
                 Assert.Equal(460, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
@@ -91,8 +86,7 @@ namespace RalteRex.Tests
                 Assert.Equal("1332", Ui.Box<TextBox>(screen, "txtCustNo").Text);
                 Assert.Equal(115, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
                 Assert.Equal(FormState.New, screen.State);
-                main.Close();
-            }
+            });
         }
     
         [Fact]
@@ -134,10 +128,8 @@ namespace RalteRex.Tests
             }
             try
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SaleCar>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SaleCar>(main);
                     Ui.Line(screen, 1, "SC3", 33, "1");
                     Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "40"));
                     Assert.Equal("يجب البيع بسعر الجملة .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
@@ -154,8 +146,7 @@ namespace RalteRex.Tests
                     Ui.Run(() => screen.Close());
                     Assert.Empty(Ui.Seen);
                     Assert.True(screen.IsDisposed);
-                    main.Close();
-                }
+                });
             }
             finally
             {
@@ -178,17 +169,14 @@ namespace RalteRex.Tests
             }
             string sent = Ui.WithSmsGateway(() =>
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SaleCar>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SaleCar>(main);
                     Ui.Line(screen, 1, "SC4", 34, "1");
                     Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "هوندا";
                     Ui.Box<ComboBox>(screen, "CmbCarType").Text = "أكورد";
                     Ui.Box<TextBox>(screen, "txtCustNo").Text = "1334";
                     Assert.Contains("تم الحفظ", Ui.Save(screen));
-                    main.Close();
-                }
+                });
             });
             Assert.Equal("966551234567 Shop 0634064306310627", sent);
         }
@@ -219,15 +207,12 @@ namespace RalteRex.Tests
         /// <summary>Opens the car sales invoice from a shown main window, with the car's make and type given.</summary>
         private static void OnScreen(System.Action<INFrm_SaleCar> step)
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SaleCar>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SaleCar>(main);
                 Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "مازدا";
                 Ui.Box<ComboBox>(screen, "CmbCarType").Text = "3";
                 step(screen);
-                main.Close();
-            }
+            });
         }
 
         [Fact]

@@ -22,28 +22,23 @@ namespace RalteRex.Tests
                 db.T_Items.Single(i => i.Itm_No == "SP1").BarCod1 = "6281000000011";
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 var barcode = Ui.Box<TextBox>(screen, "textBox_Barcode");
                 barcode.Text = "6281000000011";
                 Ui.Raise(barcode, "OnLeave", System.EventArgs.Empty);
                 Assert.Equal("SP1", Ui.Grid(screen).GetData(1, 1));
                 Ui.Type(Ui.Grid(screen), 1, 7, "2");
                 Assert.Equal(40, Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalePoint_SavesTheSaleByItsSalesman_AndStartsTheNext()
         {
             Ui.Item("SP21", 21, 10, 20);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Line(screen, 1, "SP21", 21, "2");
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                 Assert.Contains("تم الحفظ", Ui.Save(screen));
@@ -51,8 +46,7 @@ namespace RalteRex.Tests
                 Assert.NotEqual(number, Ui.Box<TextBox>(screen, "textBox_ID").Text);
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(SharedSV.UserNo, db.StockInvHead(1, number).SalsManNo);
-                main.Close();
-            }
+            });
         }
     
         /// <summary>Sets the user's permissions for one test (the screens read them when they open) and puts them back.</summary>
@@ -85,10 +79,8 @@ namespace RalteRex.Tests
         {
             Ui.Item("SP2", 2, 0, 10);
             Ui.Item("SP3", 2, 5, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Line(screen, 1, "SP3", 2, "1");
                 Ui.Box<CheckBox>(screen, "checkBox_Credit").Checked = true;
                 Assert.Equal("لا يمكن حفظ فاتورة آجلة بدون رقم حساب العميل", Ui.Save(screen));
@@ -96,8 +88,7 @@ namespace RalteRex.Tests
                 Ui.Line(screen, 2, "SP2", 2, "1");
                 Assert.StartsWith("لا يمكن البيع بأكثر من الكمية", Ui.Save(screen));
                 Assert.Equal(0, Ui.Grid(screen).GetData(2, 7));
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -106,10 +97,8 @@ namespace RalteRex.Tests
             Ui.Item("SP4", 4, 10, 30);
             WithPermissions(p => { p.RepInv2 = "2"; p.MaxDiscountSals = 10; }, () =>
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SalePoint>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SalePoint>(main);
                     Ui.Line(screen, 1, "SP4", 4, "1");
                     Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "25"));
                     Assert.Equal("يجب البيع بسعر الجملة .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
@@ -121,8 +110,7 @@ namespace RalteRex.Tests
                     Ui.Run(() => Ui.Box<DoubleInput>(screen, "txtDiscountP").Value = 15);
                     Assert.StartsWith("لقد تجاوزت نسبة الخصم المسموحة لك", Ui.Seen.Single());
                     Assert.Equal(10, Ui.Box<DoubleInput>(screen, "txtDiscountP").Value);
-                    main.Close();
-                }
+                });
             });
         }
 
@@ -130,10 +118,8 @@ namespace RalteRex.Tests
         public void SalePoint_ShowsAnInvoiceReadByNumber_EditsIt_AndDeletesIt()
         {
             Ui.Item("SP5", 5, 10, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Line(screen, 1, "SP5", 5, "3");
                 string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                 Ui.Save(screen);
@@ -147,8 +133,7 @@ namespace RalteRex.Tests
                 Assert.Equal(10, Ui.StockOf("SP5", 5));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(1, db.StockInvHead(1, number).IfDel);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -165,10 +150,8 @@ namespace RalteRex.Tests
                 db.ExecuteCommand("INSERT INTO T_Net_Printer (Net_Print_Name, CAT_No, user_no) VALUES ({0}, {1}, {2})", "Kitchen", "61", SharedSV.UserNo);
                 db.ExecuteCommand("INSERT INTO T_Net_Printer (Net_Print_Name, CAT_No, user_no) VALUES ({0}, {1}, {2})", "Bar", "62", SharedSV.UserNo);
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Line(screen, 1, "SP6", 6, "1");
                 Ui.Line(screen, 2, "SP7", 6, "2");
                 var network = Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc");
@@ -184,18 +167,15 @@ namespace RalteRex.Tests
                 Assert.Contains("تم الحفظ", Ui.Seen.Single());
                 Assert.Empty(Application.OpenForms.OfType<FrmReport>().Where(f => f.Text == "Kitchen"));
                 Assert.Equal(8, Ui.StockOf("SP6", 6));
-                main.Close();
-            }
+            });
         }
     
         [Fact]
         public void SalePoint_AReturnNeedsTheSaleItReturns_ChosenByDate_AndIsSavedAsASalesReturn()
         {
             Ui.Item("SP9", 9, 10, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Line(screen, 1, "SP9", 9, "2");
                 string sale = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                 Ui.Save(screen);
@@ -219,29 +199,23 @@ namespace RalteRex.Tests
                 Assert.Equal(9, Ui.StockOf("SP9", 9));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(sale, db.StockInvHead(3, number).RefNo);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalePoint_ItemMovementReport_NeedsItsPermission_AndListsTheItemsMoves()
         {
             Ui.Item("SP10", 10, 10, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 Ui.Run(() => Ui.Click("حركة صنف")(screen));
                 Assert.Equal("لا يمكن اتمام هذه العملية .. الرجاء مراجعة صلاحيات المستخدمين !", Ui.Seen.Single());
-                main.Close();
-            }
+            });
             WithPermissions(p => p.StkRep = new string('0', 8) + "1", () =>
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SalePoint>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SalePoint>(main);
                     Ui.Line(screen, 1, "SP10", 10, "1");
                     Ui.Save(screen);
                     Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
@@ -254,8 +228,7 @@ namespace RalteRex.Tests
                     });
                     Assert.Equal(1, moves);
                     Assert.Equal(1, SharedSV.InvTyp);
-                    main.Close();
-                }
+                });
             });
         }
 
@@ -265,10 +238,8 @@ namespace RalteRex.Tests
             Ui.Item("SP22", 22, 10, 10);
             WithPermissions(p => p.SetStr = new string('0', 33) + "1", () =>
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SalePoint>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SalePoint>(main);
                     Ui.Line(screen, 1, "SP22", 22, "1");
                     string number = Ui.Box<TextBox>(screen, "textBox_ID").Text;
                     Ui.Save(screen);
@@ -276,8 +247,7 @@ namespace RalteRex.Tests
                     Ui.Run(() => Ui.Click("ترحيل")(screen), Ui.Click("Relay"));
                     using (var db = Cls_EntityConnect.dbBranchCS)
                         Assert.True(db.T_GDHEADs.Any(g => g.gdTyp == 1 && g.gdNo == number));
-                    main.Close();
-                }
+                });
             });
         }
 
@@ -286,10 +256,8 @@ namespace RalteRex.Tests
         {
             WithPermissions(p => p.FilStr = new string('0', 33) + "1", () =>
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SalePoint>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SalePoint>(main);
                     Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                     Ui.Run(() => Ui.Click("عميل جديد")(screen), customer =>
                     {
@@ -300,25 +268,21 @@ namespace RalteRex.Tests
                     });
                     using (var db = Cls_EntityConnect.dbBranchCS)
                         Assert.Equal(4, db.T_AccDefs.Single(a => a.AccDef_No == "1399").Lev);
-                    main.Close();
-                }
+                });
             });
         }
 
         [Fact]
         public void SalePoint_FastItemsListEveryItem()
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 int fast = 0;
                 Ui.Run(() => Ui.Click("أصناف سريعة")(screen), items => fast = Ui.All<DataGridView>(items).Single().Rows.Count);
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(db.T_Items.Count(), fast);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -334,10 +298,8 @@ namespace RalteRex.Tests
                 db.T_AccDefs.InsertOnSubmit(new T_AccDef { AccDef_No = "1398", Arb_Des = "عميل", Mobile = "0550000098", Lev = 4, Sts = 0 });
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 var tiles = Ui.Box<DevComponents.DotNetBar.SuperGrid.SuperGridControl>(screen, "CatSuperGrid");
                 var tile = tiles.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == "معلبات").Cells[1];
@@ -369,17 +331,14 @@ namespace RalteRex.Tests
                 Ui.Box<TextBox>(screen, "txtCustNo").Text = "1398";
                 Assert.Equal("0550000098", Ui.Box<TextBox>(screen, "text_Mobile").Text);
                 Assert.True(Ui.Box<TextBox>(screen, "txtCustName").ReadOnly);
-                main.Close();
-            }
+            });
         }
     
         [Fact]
         public void SalePoint_DiscardsAHeldOrder()
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 var field = typeof(INFrm_SalePoint).GetField("ORDER_ACC", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 var held = ((System.Collections.Generic.Dictionary<string, OrderAccounts>)field.GetValue(screen))["ORDER_3"];
                 held.ATxt1_D = held.ATag7_C = "1101";
@@ -390,79 +349,64 @@ namespace RalteRex.Tests
                 Ui.Click("3 x")(screen);
                 Assert.Equal(("", ""), (held.ATxt1_D, held.ATag7_C));
                 Assert.Equal(1, grid.Rows.Count);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalePoint_TheOrderSwitch_EnablesTheOrderKinds()
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<DevComponents.DotNetBar.SwitchButtonItem>(screen, "switchButtonItem_OrderSts").Value = true;
                 var menu = Ui.All<MenuStrip>(screen).Single().Items.OfType<ToolStripMenuItem>().Single().DropDownItems.OfType<ToolStripMenuItem>().Select(i => i.Enabled);
                 Assert.Equal(new[] { false, true, true, true }, menu);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalePoint_HidesTheTableAndDriverPanels_AndMarksAnOutsideOrder()
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 4;
                 Ui.Click("إخفاء")(screen);
                 Assert.False(Ui.Box<Panel>(screen, "panel_Table").Visible);
                 Ui.Box<Button>(screen, "buttonX2").PerformClick();
                 Assert.False(Ui.Box<Panel>(screen, "panel_Driver").Visible);
                 Assert.True(Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "switch_OutSide").Value);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalePoint_TheCommissionAndPointsSwitches_OpenTheirBoxes()
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<CheckBox>(screen, "checkBox_GaidBankComm").Checked = true;
                 Assert.True(Ui.Box<TextBox>(screen, "txtCredit7").Enabled);
                 Ui.Box<DevExpress.XtraEditors.ToggleSwitch>(screen, "switchButton_PointActiv").IsOn = true;
                 Assert.True(Ui.Box<DoubleInput>(screen, "txtDiscoundPoints").Enabled);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalePoint_TheSplitterAndTheWindowButton_ChangeTheView()
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 var splitter = Ui.Box<DevComponents.DotNetBar.ExpandableSplitter>(screen, "expandableSplitter1");
                 splitter.Expanded = false;
                 Assert.Equal(DockStyle.Bottom, splitter.Dock);
                 Ui.Raise(Ui.Box<PictureBox>(screen, "bunifuImageButton1"), "OnClick", System.EventArgs.Empty);
                 Assert.Equal(FormWindowState.Normal, screen.WindowState);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalePoint_SyncsTheMissingItems_OnlyInABranchOtherThanTheFirst()
         {
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Box<TabControl>(screen, "superTabControl_Info").SelectedIndex = 2;
                 Ui.Click("مزامنة")(screen);
                 Assert.Empty(Application.OpenForms.OfType<Clint_Frm_Syn>());
@@ -479,8 +423,7 @@ namespace RalteRex.Tests
                 Ui.Click("Sync")(sync);
                 Assert.Equal("0 صنف - items", Ui.All<Label>(sync).Single().Text);
                 sync.Close();
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -496,10 +439,8 @@ namespace RalteRex.Tests
             }
             WithPermissions(p => p.RepInv2 = "1", () =>
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SalePoint>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SalePoint>(main);
                     var barcode = Ui.Box<TextBox>(screen, "textBox_Barcode");
                     barcode.Text = "6281000000128";
                     Ui.Raise(barcode, "OnLeave", System.EventArgs.Empty);
@@ -507,8 +448,7 @@ namespace RalteRex.Tests
                     Assert.Equal("يجب البيع بسعر البيع الإفتراضي .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
                     Assert.Equal(25.0, Ui.Grid(screen).GetData(1, 8));
                     Assert.Equal(25, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
-                    main.Close();
-                }
+                });
             });
         }
 
@@ -517,18 +457,15 @@ namespace RalteRex.Tests
         {
             Ui.Item("SP13", 13, 10, 50.13);
             Ui.Item("SP14", 13, 10, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalePoint>(main);
                 Ui.Line(screen, 1, "SP13", 13, "1");
                 Ui.Line(screen, 2, "SP14", 13, "1");
                 Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc").Value = 30;
                 Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value = 30.13;
                 Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(9, Ui.StockOf("SP14", 13));
-                main.Close();
-            }
+            });
         }
     }
 }

@@ -40,10 +40,8 @@ namespace RalteRex.Tests
         public void SalesReturn_SavesLinesStockAndJournalHead_ListsItAndShowsItAgain()
         {
             Ui.Item("SR1", 21, 5, 100);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 Ui.Line(screen, 1, "SR1", 21, "2");
                 Assert.Equal(200, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
                 Assert.Equal(200, Ui.Box<DoubleInput>(screen, "txtPaymentLoc").Value);
@@ -65,8 +63,7 @@ namespace RalteRex.Tests
                 var list = Ui.Box<DevComponents.DotNetBar.SuperGrid.SuperGridControl>(screen, "DGV_Main");
                 Assert.Equal(number, list.PrimaryGrid.GetCell(list.Rows.Count - 1, 0).Value);
                 Assert.Equal("رقم الفاتورة", list.Columns["InvNo"].HeaderText);
-                main.Close();
-            }
+            });
         }
     
         /// <summary>A sales return opened from the main window with a line of item (price 100) and the customer 1301 chosen in the search list.</summary>
@@ -85,15 +82,12 @@ namespace RalteRex.Tests
         public void SalesReturn_StartsWithTheTypesAccounts()
         {
             Accounts();
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 Assert.Equal("1101", Ui.Box<TextBox>(screen, "txtCredit1").Tag);
                 Assert.Equal("الصندوق", Ui.Box<TextBox>(screen, "txtCredit1").Text);
                 Assert.Equal("4101", Ui.Box<TextBox>(screen, "txtDebit1").Tag);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -157,10 +151,8 @@ namespace RalteRex.Tests
         public void SalesReturn_IsFoundByDateOrScannedNumber_CopiedAndRenumbered()
         {
             Ui.Item("SR3", 23, 0, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 var number = Ui.Box<TextBox>(screen, "textBox_ID");
                 Ui.Line(screen, 1, "SR3", 23, "1");
                 Ui.Save(screen);
@@ -196,8 +188,7 @@ namespace RalteRex.Tests
                     Assert.Equal("77", db.T_INVHEDs.Single(h => h.InvHed_ID == screen.data_this.InvHed_ID).InvNo);
                     Assert.False(db.T_INVHEDs.Any(h => h.InvTyp == 3 && h.InvNo == copy));
                 }
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -209,10 +200,8 @@ namespace RalteRex.Tests
             SharedSV.Settings_Sys.Seting = new string('0', 69) + "1";
             try
             {
-                using (var main = new Frm_Main())
+                Ui.OnScreen<INFrm_SalesReturn>(screen =>
                 {
-                    main.Show();
-                    var screen = Ui.Screen<INFrm_SalesReturn>(main);
                     Ui.Line(screen, 1, "SR4", 24, "1");
                     Ui.Run(() => Ui.Box<Button>(screen, "button_SrchCustNo").PerformClick(), Ui.Pick("AccDef_No", "1301"));
                     Assert.True(Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "switchButton_PointActiv").Value);
@@ -236,8 +225,7 @@ namespace RalteRex.Tests
                     Assert.Equal(40, Ui.Box<DoubleInput>(screen, "txtPointCount").Value);
                     Assert.Equal(20, Ui.Box<DoubleInput>(screen, "txtDiscoundPoints").Value);
                     Assert.Equal(70, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
-                    main.Close();
-                }
+                });
             }
             finally
             {
@@ -249,10 +237,8 @@ namespace RalteRex.Tests
         public void SalesReturn_PrintsTheTickedReturns_OnThePrinterKindChosen()
         {
             Ui.Item("SR5", 25, 0, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 var numbers = new System.Collections.Generic.List<string>();
                 for (int i = 0; i < 2; i++)
                 {
@@ -279,18 +265,15 @@ namespace RalteRex.Tests
                 });
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(1, db.T_INVSETTINGs.Single(i => i.InvID == 3).nTyp);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalesReturn_IsSavedAfterThePrinterIsChosen()
         {
             Ui.Item("SR8", 28, 0, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 int kind = 0;
                 Ui.Run(() => Ui.Click("الطابعة")(screen), printer =>
                 {
@@ -302,18 +285,15 @@ namespace RalteRex.Tests
                 Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
                     Assert.Equal(kind, db.T_INVSETTINGs.Single(i => i.InvID == 3).nTyp);
-                main.Close();
-            }
+            });
         }
 
         [Fact]
         public void SalesReturn_AShownReturn_ShowsAndSavesAgainItsPaymentsPointsAndTaxEntry()
         {
             Ui.Item("SR9", 29, 0, 100);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 var number = Ui.Box<TextBox>(screen, "textBox_ID");
                 Ui.Line(screen, 1, "SR9", 29, "1");
                 Ui.Box<DoubleInput>(screen, "txtDiscoundPoints").Value = 10;
@@ -337,8 +317,7 @@ namespace RalteRex.Tests
                     T_INVHED head = db.StockInvHead(3, "79");
                     Assert.Equal((90, 30, 60, 10, true), (head.InvNet, head.CashPay, head.CreditPay, head.PointsValue, head.CostGaidTax));
                 }
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -346,10 +325,8 @@ namespace RalteRex.Tests
         {
             Accounts();
             Ui.Item("SR10", 30, 0, 10);
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 Ui.Line(screen, 1, "SR10", 30, "1");
                 Assert.Contains("تم الحفظ", Ui.Save(screen));
                 using (var db = Cls_EntityConnect.dbBranchCS)
@@ -357,8 +334,7 @@ namespace RalteRex.Tests
                     T_INVHED head = db.StockInvHead(3, Ui.Box<TextBox>(screen, "textBox_ID").Text);
                     Assert.Equal(("4101", "1101"), (head.DebitAcc, head.CreditAcc));
                 }
-                main.Close();
-            }
+            });
         }
 
         [Fact]
@@ -372,10 +348,8 @@ namespace RalteRex.Tests
                 db.T_Items.Single(i => i.Itm_No == "SR6").ItmTax = 15;
                 db.SubmitChanges();
             }
-            using (var main = new Frm_Main())
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
             {
-                main.Show();
-                var screen = Ui.Screen<INFrm_SalesReturn>(main);
                 Ui.Line(screen, 1, "SR6", 26, "1");
                 Ui.Line(screen, 2, "SR7", 26, "1");
                 Ui.Save(screen);
@@ -405,8 +379,7 @@ namespace RalteRex.Tests
                 Ui.Click("تعديل")(screen);
                 Assert.Equal(FormState.Saved, screen.State);
                 Assert.False(Ui.Box<Button>(screen, "Button_Save").Enabled);
-                main.Close();
-            }
+            });
         }
     }
 }

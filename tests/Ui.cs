@@ -251,6 +251,17 @@ namespace RalteRex.Tests
             return main.MdiChildren.OfType<T>().Last();
         }
 
+        /// <summary>Runs step on the screen T opened from a shown main window, then closes the main window.</summary>
+        public static void OnScreen<T>(Action<T> step) where T : Form
+        {
+            using (var main = new Frm_Main())
+            {
+                main.Show();
+                step(Screen<T>(main));
+                main.Close();
+            }
+        }
+
         /// <summary>Clicks the item name of the main window's radial settings menu.</summary>
         public static void Menu(Frm_Main main, string name)
         {
