@@ -148,6 +148,7 @@ namespace RalteRex.Forms
             this.checks = checks;
             this.setLines = setLines ?? ShowLines;
             grid = Find("FlxInv") as C1FlexGrid;
+            Taxed = Find("txtTotTax") != null;
             if (grid != null)
             {
                 SetUpGrid();
@@ -399,7 +400,7 @@ namespace RalteRex.Forms
         }
 
         /// <summary>Whether the screen has a tax total: only there is the lines grid's column 31 the line's tax rate.</summary>
-        private bool Taxed => Find("txtTotTax") != null;
+        private readonly bool Taxed;
 
         /// <summary>The totals of the lines: quantity, discount, tax and the net amount.</summary>
         public void Totals()
