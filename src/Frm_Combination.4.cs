@@ -66,7 +66,8 @@ namespace RalteRex.Forms
                             if (double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(_row, _col) + "")) != _Price && _Price > 0)
                             {
                                 if (_Sts) System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "يجب البيع بسعر البيع الإفتراضي .. راجع صلاحيات المستخدمين" : "You must sell at default selling .. Check the Users Authorizations", SharedSV.ProdectNam);
-                                // Level 1 restores PriceLoc instead of the looked-up unit price.
+                                // Level 1 restores PriceLoc, the item's price that the item entry put
+                                // on the line (column 19), instead of the looked-up unit price.
                                 // The other levels restore the level price itself.
                                 FlxInv.SetData(_row, _col, PriceLoc);
 
@@ -143,8 +144,8 @@ namespace RalteRex.Forms
                             if (double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(_row, _col) + "")) > _Price && _Price > 0)
                             {
                                 if (_Sts) System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "يجب البيع بسعر لا يتجاوز سعر البيع الإفتراضي .. راجع صلاحيات المستخدمين" : "You must sell at default selling .. Check the Users Authorizations", SharedSV.ProdectNam);
-                                // As in the fixed mode, level 1 restores PriceLoc, not the unit
-                                // price it compared against.
+                                // As in the fixed mode, level 1 restores PriceLoc (column 19), not
+                                // the unit price it compared against.
                                 FlxInv.SetData(_row, _col, PriceLoc);
 
                             }

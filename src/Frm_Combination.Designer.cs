@@ -55,6 +55,7 @@ namespace RalteRex.Forms
             {
                 if (e.Col == 1 || e.Col == 8)
                 {
+                    PriceLoc = Convert.ToDouble(FlxInv.GetData(e.Row, 19) ?? 0.0);
                     PermissionPrice(e.Row, 8, e.Col == 8);
                     document.PriceWithoutTax(e.Row, caltax);
                 }

@@ -85,10 +85,10 @@ namespace RalteRex.Forms
                     if (listStkQty.Count != 0)
                     {
                         _StksQty = listStkQty[0];
-                        // Column 24 holds this line's real quantity plus the current stock row for
-                        // the same store and item. Only the first matching stock row is used. When
-                        // no stock row exists, column 24 is left as it was.
-                        FlxInv.SetData(i, 24, _InvDet.RealQty.Value + _StksQty.stkQty.Value);
+                        // Column 24 holds the current stock row for the same store and item less
+                        // this line's real quantity: the stock before the voucher. Only the first
+                        // matching stock row is used. When no stock row exists, column 24 is left as it was.
+                        FlxInv.SetData(i, 24, _StksQty.stkQty.Value - _InvDet.RealQty.Value);
                     }
                 }
             }

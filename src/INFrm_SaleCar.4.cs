@@ -74,9 +74,9 @@ namespace RalteRex.Forms
                         if (double.Parse(SharedSV.TString.TEmpty(string.Concat(FlxInv.GetData(v._row, (int)CInv_Col.GRid_Pri)))) != D_Pri && D_Pri > 0)
                         {
                             if (_Sts) MessageBox.Show(LangArEn == 0 ? "يجب البيع بسعر البيع الإفتراضي .. راجع صلاحيات المستخدمين" : "You must sell at default selling .. Check the Users Authorizations", SharedSV.ProdectNam);
-                            // This level resets the cell to PriceLoc, not to the D_Pri it compared
-                            // against. If PriceLoc holds a different value, the corrected cell can
-                            // still differ from the required price.
+                            // This level resets the cell to PriceLoc, the item's price that the item
+                            // entry put on the line (column 19), not to the D_Pri it compared
+                            // against.
                             FlxInv.SetData(v._row, (int)CInv_Col.GRid_Pri, PriceLoc);
                         }
                     }
@@ -159,8 +159,8 @@ namespace RalteRex.Forms
                         if (double.Parse(SharedSV.TString.TEmpty(string.Concat(FlxInv.GetData(v._row, (int)CInv_Col.GRid_Pri)))) > D_Pri && D_Pri > 0)
                         {
                             if (_Sts) MessageBox.Show(LangArEn == 0 ? "يجب البيع بسعر لا يتجاوز سعر البيع الإفتراضي .. راجع صلاحيات المستخدمين" : "You must sell at default selling .. Check the Users Authorizations", SharedSV.ProdectNam);
-                            // As in the fixed branch, level 1 resets to PriceLoc rather than to
-                            // the ceiling just tested.
+                            // As in the fixed branch, level 1 resets to PriceLoc (column 19)
+                            // rather than to the ceiling just tested.
                             FlxInv.SetData(v._row, (int)CInv_Col.GRid_Pri, PriceLoc);
                         }
                     }

@@ -364,6 +364,7 @@ namespace RalteRex.Forms
             button_SrchCustNo.Click += new EventHandler(button_SrchCustNo_Click);
             checkBox_NetWork.CheckedChanged += new EventHandler(checkBox_NetWork_CheckedChanged);
             checkBox_CostGaidTax.CheckedChanged += new EventHandler(checkBox_CostGaidTax_CheckedChanged);
+            switchButton_Tax.ValueChanged += (s, e) => GetInvTot();
             txtCustNo.TextChanged += new EventHandler(txtCustNo_TextChanged);
             txtCustNo.KeyPress += new KeyPressEventHandler(txtCustNo_KeyPress);
             doubleInput_NetWorkLoc.Leave += new EventHandler(doubleInput_NetWorkLoc_Leave);

@@ -208,7 +208,7 @@ namespace RalteRex.Tests
                 Assert.Equal("OPN1", Ui.Grid(screen).GetData(1, 1));
                 Assert.Equal(12.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 12)));
                 Assert.Equal("LOT1", Ui.Grid(screen).GetData(1, 35));
-                Assert.Equal(24.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
+                Assert.Equal(0.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
             });
         }
     }

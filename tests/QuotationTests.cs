@@ -163,5 +163,38 @@ namespace RalteRex.Tests
                 Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(@"Software\PROFHRDW", false);
             }
         }
+
+        [Fact]
+        public void CustomerQuotation_StartsWithTheTypesAccounts_AndSavesAnAccountRetypedOnAShownQuotation()
+        {
+            Ui.Item("CQ3", 15, 5, 10);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                db.T_AccDefs.InsertAllOnSubmit(new[] { new T_AccDef { AccDef_No = "1701", Arb_Des = "عملاء العروض" }, new T_AccDef { AccDef_No = "4701", Arb_Des = "مبيعات العروض" }, new T_AccDef { AccDef_No = "4702", Arb_Des = "مبيعات أخرى" } });
+                T_INVSETTING setting = db.T_INVSETTINGs.Single(i => i.InvID == 7);
+                (setting.AccDebit, setting.AccCredit) = ("1701", "4701");
+                db.SubmitChanges();
+            }
+            Ui.OnScreen<INVFrm_CustQutation>(screen =>
+            {
+                var (number, credit) = (Ui.Box<TextBox>(screen, "textBox_ID"), Ui.Box<TextBox>(screen, "txtCredit1"));
+                Assert.Equal(("عملاء العروض", "مبيعات العروض"), (Ui.Box<TextBox>(screen, "txtDebit1").Text, credit.Text));
+                Ui.Line(screen, 1, "CQ3", 15, "2");
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
+                string saved = number.Text;
+                Ui.Click("New")(screen);
+                number.Text = saved;
+                Ui.Raise(number, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal("مبيعات العروض", credit.Text);
+                credit.Text = "4702";
+                Ui.Raise(credit, "OnLeave", EventArgs.Empty);
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    T_INVHED head = db.StockInvHead(7, saved);
+                    Assert.Equal(("1701", "4702"), (head.DebitAcc, head.CreditAcc));
+                }
+            });
+        }
     }
 }

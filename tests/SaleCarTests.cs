@@ -207,12 +207,15 @@ namespace RalteRex.Tests
         /// <summary>Opens the car sales invoice from a shown main window, with the car's make and type given.</summary>
         private static void OnScreen(System.Action<INFrm_SaleCar> step)
         {
-            Ui.OnScreen<INFrm_SaleCar>(screen =>
-            {
-                Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "مازدا";
-                Ui.Box<ComboBox>(screen, "CmbCarType").Text = "3";
-                step(screen);
-            });
+            Ui.OnScreen<INFrm_SaleCar>(screen => step(Car(screen)));
+        }
+
+        /// <summary>A car sales invoice with the car's make and type given.</summary>
+        private static INFrm_SaleCar Car(INFrm_SaleCar screen)
+        {
+            Ui.Box<ComboBox>(screen, "CmbCarComp").Text = "مازدا";
+            Ui.Box<ComboBox>(screen, "CmbCarType").Text = "3";
+            return screen;
         }
 
         [Fact]
@@ -272,6 +275,38 @@ namespace RalteRex.Tests
                 Ui.Type(Ui.Grid(screen), 1, 7, "40");
                 Assert.StartsWith("لا يمكن البيع بأكثر من الكمية", Ui.Save(screen));
                 Assert.Equal(-6, Ui.StockOf("SC10", 39));
+            });
+        }
+
+        [Fact]
+        public void SaleCar_TheLevelOnePriceRule_PutsBackTheItemsPrice()
+        {
+            Ui.Item("SC12", 42, 10, 100);
+            Ui.FirstUnitPrice("SC12", 13, 100);
+            SalePointTests.WithPermissions(p => p.RepInv2 = "1", () => OnScreen(screen =>
+            {
+                Ui.Line(screen, 1, "SC12", 42, "1");
+                Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "95"));
+                Assert.Equal(100.0, Ui.Grid(screen).GetData(1, 8));
+                Assert.Equal(100, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+            }));
+        }
+
+        [Fact]
+        public void SaleCar_TwoOpenInvoices_BookOnTheStockAsItIsNow()
+        {
+            Ui.Item("SC13", 43, 10, 10);
+            OnScreen(first =>
+            {
+                Ui.Line(first, 1, "SC13", 43, "1");
+                Assert.Contains("تم الحفظ", Ui.Save(first));
+                var second = Car(Ui.Screen<INFrm_SaleCar>((Frm_Main)first.MdiParent));
+                Ui.Line(second, 1, "SC13", 43, "2");
+                Assert.Contains("تم الحفظ", Ui.Save(second));
+                Ui.Click("جديد")(first);
+                Ui.Line(Car(first), 1, "SC13", 43, "3");
+                Assert.Contains("تم الحفظ", Ui.Save(first));
+                Assert.Equal(4, Ui.StockOf("SC13", 43));
             });
         }
     }

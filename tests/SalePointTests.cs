@@ -430,13 +430,7 @@ namespace RalteRex.Tests
         public void SalePoint_TheLevelOnePriceRule_PutsBackTheScannedItemsPrice()
         {
             Ui.Item("SP12", 12, 10, 25);
-            using (var db = Cls_EntityConnect.dbBranchCS)
-            {
-                db.GetTable<T_Unit>().InsertOnSubmit(new T_Unit { Unit_ID = 12, Arb_Des = "حبة" });
-                T_Item item = db.T_Items.Single(i => i.Itm_No == "SP12");
-                (item.Unit1, item.UntPri1, item.BarCod1) = (12, 25, "6281000000128");
-                db.SubmitChanges();
-            }
+            Ui.FirstUnitPrice("SP12", 12, 25, "6281000000128");
             WithPermissions(p => p.RepInv2 = "1", () =>
             {
                 Ui.OnScreen<INFrm_SalePoint>(screen =>

@@ -381,5 +381,34 @@ namespace RalteRex.Tests
                 Assert.False(Ui.Box<Button>(screen, "Button_Save").Enabled);
             });
         }
+
+        [Fact]
+        public void SalesReturn_TheTaxSwitchWorksOutTheTotals_AndThePaymentsAddUpToTheSavedNet()
+        {
+            Ui.Item("SR13", 33, 0, 25);
+            Ui.Item("SR14", 33, 0, 40);
+            using (var db = Cls_EntityConnect.dbBranchCS)
+            {
+                foreach (T_Item item in db.T_Items.Where(i => i.Itm_No == "SR13" || i.Itm_No == "SR14"))
+                    item.ItmTax = 15;
+                db.SubmitChanges();
+            }
+            Ui.OnScreen<INFrm_SalesReturn>(screen =>
+            {
+                Ui.Line(screen, 1, "SR13", 33, "1");
+                Ui.Line(screen, 2, "SR14", 33, "1");
+                Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "switchButton_Tax").Value = true;
+                Assert.Equal(74.75, Ui.Box<DoubleInput>(screen, "txtTotalAmLoc").Value);
+                var network = Ui.Box<DoubleInput>(screen, "doubleInput_NetWorkLoc");
+                network.Value = 20;
+                Ui.Raise(network, "OnLeave", System.EventArgs.Empty);
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    T_INVHED head = db.StockInvHead(3, Ui.Box<TextBox>(screen, "textBox_ID").Text);
+                    Assert.Equal((74.75, 54.75, 20), (head.InvNet, head.CashPay, head.NetworkPay));
+                }
+            });
+        }
     }
 }

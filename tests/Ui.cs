@@ -142,6 +142,18 @@ namespace RalteRex.Tests
             }
         }
 
+        /// <summary>Gives an item its first unit (a new unit unitId, named as the item's unit) at price, the price that price level 1 holds a line to, and a barcode.</summary>
+        public static void FirstUnitPrice(string item, int unitId, double price, string barcode = null)
+        {
+            using (var db = DbClasses.Cls_EntityConnect.dbBranchCS)
+            {
+                db.GetTable<DbClasses.linqC.T_Unit>().InsertOnSubmit(new DbClasses.linqC.T_Unit { Unit_ID = unitId, Arb_Des = "حبة" });
+                DbClasses.linqC.T_Item found = db.T_Items.Single(i => i.Itm_No == item);
+                (found.Unit1, found.UntPri1, found.BarCod1) = (unitId, price, barcode);
+                db.SubmitChanges();
+            }
+        }
+
         /// <summary>Types a line into a screen's grid: the item, its store when given, and the quantity.</summary>
         public static void Line(Form screen, int row, string item, int? store, string qty)
         {

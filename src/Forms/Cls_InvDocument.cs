@@ -95,7 +95,7 @@ namespace RalteRex.Forms
             return IsAccount(box) ? Convert.ToString(box.Tag) : box.Text;
         }
 
-        private static void Write(Control box, string value)
+        private void Write(Control box, string value)
         {
             if (box is ComboBox list && list.DropDownStyle == ComboBoxStyle.DropDownList)
             {
@@ -112,12 +112,13 @@ namespace RalteRex.Forms
                 check.Checked = value != "0";
                 return;
             }
-            box.Text = value;
             if (IsAccount(box))
-                box.Tag = value;
+                SetAccount(box.Name, value ?? "", LangArEn);
+            else
+                box.Text = value;
         }
 
-        /// <summary>An entry account box of the header (txtDebit1, txtCredit1): its text shows the account, its Tag keeps the number.</summary>
+        /// <summary>An entry account box of the header (txtDebit1, txtCredit1): its text shows the account's name, its Tag keeps the number.</summary>
         private static bool IsAccount(Control box)
         {
             return box.Name == "txtDebit1" || box.Name == "txtCredit1";
@@ -163,6 +164,15 @@ namespace RalteRex.Forms
                 newButton.Click += (s, e) => (NewDocument ?? New)();
             if (Find("button_Save") is Control saveButton)
                 saveButton.Click += (s, e) => Save();
+            foreach (var box in new[] { Find("txtDebit1"), Find("txtCredit1") }.OfType<TextBox>())
+            {
+                box.Leave += (s, e) =>
+                {
+                    if (doc.db.T_AccDefs.Any(a => a.AccDef_No == box.Text.Trim()))
+                        SetAccount(box.Name, box.Text.Trim(), LangArEn);
+                };
+                box.DoubleClick += (s, e) => PickAccount(box.Name, LangArEn);
+            }
             if (Find("checkBox_Chash") is CheckBox cashBox && Find("checkBox_Credit") is CheckBox creditBox)
             {
                 cashBox.CheckedChanged += (s, e) => { creditBox.Checked = !cashBox.Checked; Recalculate(); };
@@ -307,7 +317,7 @@ namespace RalteRex.Forms
                 return (db.Get_PermissionID(SharedSV.UserID).StorePr ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Trim()).ToList();
         }
 
-        /// <summary>A new document: the next number of the type, today's dates, one empty line.</summary>
+        /// <summary>A new document: the next number of the type, today's dates, the type's entry accounts, one empty line.</summary>
         public void New()
         {
             doc.State = FormState.New;
@@ -319,6 +329,8 @@ namespace RalteRex.Forms
             Find("textBox_ID").Text = (numbers.Select(n => int.TryParse(n, out int no) ? no : 0).DefaultIfEmpty(0).Max() + 1).ToString();
             Find("txtGDate").Text = SharedSV.Gdate;
             Find("txtHDate").Text = SharedSV.Hdate;
+            if (doc.db.T_INVSETTINGs.FirstOrDefault(i => i.InvID == InvTyp) is T_INVSETTING setting)
+                AutoGaidAcc(setting, "", LangArEn);
             if (grid != null)
             {
                 grid.Rows.Count = 1;
@@ -541,7 +553,7 @@ namespace RalteRex.Forms
             Split();
         }
 
-        /// <summary>The payment split of the net amount (see Recalculate); the payments stay as they are while a saved document is shown and while the totals are worked out again before a save.</summary>
+        /// <summary>The payment split of the net amount (see Recalculate); the payments stay as they are while a saved document is shown, and before a save unless the totals worked out again change the net.</summary>
         public void Split()
         {
             if (keepPayments)
@@ -559,7 +571,7 @@ namespace RalteRex.Forms
             credit.Value = cash.Checked ? 0 : rest;
         }
 
-        /// <summary>Moves the stock of the lines' stores by their quantities, each line counted with its sign (-1 takes a saved line back).</summary>
+        /// <summary>Moves the stock of the lines' stores by their quantities, each line counted with its sign (-1 takes a saved line back), on each stock row as the database holds it now.</summary>
         private void BookStock(IEnumerable<(T_INVDET line, int sign)> moves)
         {
             if (!StockSign.TryGetValue(InvTyp, out int direction))
@@ -567,7 +579,9 @@ namespace RalteRex.Forms
             foreach (var move in moves.GroupBy(m => new { m.line.ItmNo, m.line.StoreNo }))
             {
                 T_STKSQTY stock = doc.db.T_STKSQTies.FirstOrDefault(s => s.itmNo == move.Key.ItmNo && s.storeNo == move.Key.StoreNo);
-                if (stock == null)
+                if (stock != null)
+                    doc.db.Refresh(System.Data.Linq.RefreshMode.OverwriteCurrentValues, stock);
+                else
                     doc.db.T_STKSQTies.InsertOnSubmit(stock = new T_STKSQTY { itmNo = move.Key.ItmNo, storeNo = move.Key.StoreNo, stkQty = 0 });
                 stock.stkQty += direction * move.Sum(m => m.sign * (m.line.RealQty ?? 0));
             }
@@ -606,7 +620,7 @@ namespace RalteRex.Forms
             return lines;
         }
 
-        /// <summary>Runs the screen's checks, then saves the header and the lines and books their stock; each line's base quantity and amount are worked out for the checks and again for the lines that they leave (a lot split).</summary>
+        /// <summary>Runs the screen's checks, then saves the header and the lines and books their stock; each line's base quantity and amount are worked out for the checks and again for the lines that they leave (a lot split), and the payments are split again when the totals change the net.</summary>
         public bool Save()
         {
             SharedSV.InvTyp = InvTyp;
@@ -617,9 +631,13 @@ namespace RalteRex.Forms
                     LineQuantity(r);
             }
             LineQuantities();
+            (double?, double?) Nets() => ((Find("txtDueAmountLoc") as DoubleInput)?.Value, (Find("txtTotalAmLoc") as DoubleInput)?.Value);
+            var nets = Nets();
             keepPayments = true;
             Totals();
             keepPayments = false;
+            if (Nets() != nets)
+                Split();
             if (!checks())
                 return false;
             LineQuantities();
