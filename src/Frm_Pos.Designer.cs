@@ -45,7 +45,6 @@ namespace RalteRex.Forms
             {
                 LangArEn = Tag is int lang ? lang : 0;
                 _InvSetting = Cls_InvDocument.InvSettingOf(db, document.InvTyp);
-                document.AutoGaidAcc(_InvSetting, "", LangArEn);
             };
         }
 
@@ -65,7 +64,6 @@ namespace RalteRex.Forms
                 box.Text = "";
             txtPayment.Value = 0;
             document.New();
-            document.AutoGaidAcc(_InvSetting, "", LangArEn);
         }
 
         /// <summary>Prints the kitchen tickets of the last saved sale (P_invno) on the printers of its items' categories; called from the save's task, it runs on the screen's thread.</summary>

@@ -64,7 +64,6 @@ namespace RalteRex.Forms
             InitializeComponent();
             document = new Cls_InvDocument(this, 1, ValidData, SetLinesShow);
             document.Totalled = () => document.SeparateTaxTotals(Rcaltax);
-            document.NewDocument = Clear;
             document.HeldOrders(() => new[] { data_this_ORDER1, data_this_ORDER2, data_this_ORDER3, data_this_ORDER4, data_this_ORDER5 }, ORDER_ACC, buttonItem_Order1_Del_Click, buttonItem_Order2_Del_Click, buttonItem_Order3_Del_Click, buttonItem_Order4_Del_Click, buttonItem_Order5_Del_Click);
             FlxInv.AfterEdit += (s, e) =>
             {
@@ -84,7 +83,6 @@ namespace RalteRex.Forms
                 _StorePr = Cls_InvDocument.StoresBarred();
                 permission = db.Get_PermissionID(SharedSV.UserID);
                 Cls_InvDocument.FillLegates(CmbLegate, db, LangArEn);
-                AutoGaidAcc();
             };
         }
 
@@ -109,7 +107,6 @@ namespace RalteRex.Forms
         private void Clear()
         {
             document.New();
-            AutoGaidAcc();
         }
 
         /// <summary>The accounts configured for the type go into the entry slots.</summary>

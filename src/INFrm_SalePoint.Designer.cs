@@ -104,7 +104,6 @@ namespace RalteRex.Forms
             txtDiscountP.Value = 0;
             checkBox_NetWork.Checked = false;
             checkBox_Chash.Checked = true;
-            AutoGaidAcc();
         }
 
         /// <summary>The totals and the payment split (also when the network box is ticked).</summary>
