@@ -23,13 +23,13 @@ namespace RalteRex.Forms
         {
 
             without = amount;
-            // With TaxByNet on, a non-empty override text replaces the caller's percentage;
-            // double.Parse throws on non-numeric text. An empty override zeroes the rate only when
+            // With TaxByNet on, a non-empty override text that is a number replaces the caller's
+            // percentage; other text leaves it. An empty override zeroes the rate only when
             // neither total nor line tax is on.
             if (switchButton_TaxByNet.Value)
                 if (textBoxItem_TaxByNetValue.Text.ToString() != "")
                 {
-                    taxpercent = double.Parse(textBoxItem_TaxByNetValue.Text);
+                    taxpercent = double.TryParse(textBoxItem_TaxByNetValue.Text, out double rate) ? rate : taxpercent;
                 }
                 else
                     if (!switchButton_TaxByTotal.Value && !switchButton_TaxLines.Value) taxpercent = 0;
@@ -52,7 +52,7 @@ namespace RalteRex.Forms
             if (switchButton_TaxByNet.Value)
                 if (textBoxItem_TaxByNetValue.Text.ToString() != "")
                 {
-                    taxpercent = double.Parse(textBoxItem_TaxByNetValue.Text);
+                    taxpercent = double.TryParse(textBoxItem_TaxByNetValue.Text, out double rate) ? rate : taxpercent;
 
                 }
                 else if (!switchButton_TaxByTotal.Value && !switchButton_TaxLines.Value) taxpercent = 0;

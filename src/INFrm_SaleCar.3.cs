@@ -45,10 +45,10 @@ namespace RalteRex.Forms
                     without = amount;
                     if (switchButton_TaxByNet.Value)
                     {
-                        // A non-empty net rate replaces the line rate, and Double.Parse throws on
-                        // non-numeric text. With the rate empty and no other taxing mode on, the
+                        // A non-empty net rate that is a number replaces the line rate; other
+                        // text leaves it. With the rate empty and no other taxing mode on, the
                         // rate becomes zero.
-                        if (textBoxItem_TaxByNetValue.Text.ToString() != "") taxpercent = Double.Parse(textBoxItem_TaxByNetValue.Text);
+                        if (textBoxItem_TaxByNetValue.Text.ToString() != "") taxpercent = Double.TryParse(textBoxItem_TaxByNetValue.Text, out double rate) ? rate : taxpercent;
                         else if (!switchButton_TaxByTotal.Value && !switchButton_TaxLines.Value)
                             taxpercent = 0;
                     }
@@ -72,7 +72,7 @@ namespace RalteRex.Forms
                 {
                     if (switchButton_TaxByNet.Value)
                     {
-                        if (textBoxItem_TaxByNetValue.Text.ToString() != "") taxpercent = Double.Parse(textBoxItem_TaxByNetValue.Text);
+                        if (textBoxItem_TaxByNetValue.Text.ToString() != "") taxpercent = Double.TryParse(textBoxItem_TaxByNetValue.Text, out double rate) ? rate : taxpercent;
                         else if (!switchButton_TaxByTotal.Value && !switchButton_TaxLines.Value)
                             taxpercent = 0;
                     }

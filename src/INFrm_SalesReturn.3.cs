@@ -11,8 +11,8 @@ namespace RalteRex.Forms
     public partial class INFrm_SalesReturn : Form
     {        
         /// <summary>
-        /// Strips tax from a tax-inclusive amount. When net-level tax is on and its box has text,
-        /// that rate replaces the line rate; e.g. 115 at 15% gives 115 / 1.15 = 100.
+        /// Strips tax from a tax-inclusive amount. When net-level tax is on and its box has a
+        /// number, that rate replaces the line rate; e.g. 115 at 15% gives 115 / 1.15 = 100.
         /// </summary>
         private double caltax(double amount, double taxpercent) // Amount = value after tax invoice
         {
@@ -20,7 +20,7 @@ namespace RalteRex.Forms
             without = amount;
             if(switchButton_TaxByNet.Value)
                 if (textBoxItem_TaxByNetValue.Text.ToString() != string.Empty)
-                    taxpercent = Double.Parse(textBoxItem_TaxByNetValue.Text);
+                    taxpercent = Double.TryParse(textBoxItem_TaxByNetValue.Text, out double rate) ? rate : taxpercent;
                 else if (!switchButton_TaxByTotal.Value && !switchButton_TaxLines.Value)
                     taxpercent = 0;
 
@@ -41,7 +41,7 @@ namespace RalteRex.Forms
         {
             if (switchButton_TaxByNet.Value)
                 if (textBoxItem_TaxByNetValue.Text.ToString() != string.Empty)
-                    taxpercent = Double.Parse(textBoxItem_TaxByNetValue.Text);
+                    taxpercent = Double.TryParse(textBoxItem_TaxByNetValue.Text, out double rate) ? rate : taxpercent;
                 else if (!switchButton_TaxByTotal.Value && !switchButton_TaxLines.Value)
                     taxpercent = 0;
             if (!(taxpercent == 0))

@@ -124,6 +124,10 @@ namespace RalteRex.Tests
                 Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "69"));
                 Assert.Equal(60.0, (double)Ui.Grid(screen).GetData(1, 8), 2);
                 Assert.Equal(69, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
+                Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "switchButton_TaxByNet").Value = true;
+                Ui.Box<TextBox>(screen, "textBoxItem_TaxByNetValue").Text = "15%";
+                Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "69"));
+                Assert.Equal(69, Ui.Box<DoubleInput>(screen, "txtDueAmountLoc").Value);
             });
         }
 
