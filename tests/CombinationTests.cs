@@ -132,6 +132,20 @@ namespace RalteRex.Tests
         }
 
         [Fact]
+        public void Combination_ASavedInvoiceSavedAgain_CountsItsOwnQuantityOnce()
+        {
+            Ui.Item("CB7", 47, 10, 10);
+            Ui.OnScreen<Frm_Combination>(screen =>
+            {
+                Ui.Line(screen, 1, "CB7", 47, "10");
+                Assert.Contains("تم الحفظ", Ui.Save(screen));
+                Ui.Type(Ui.Grid(screen), 1, 7, "15");
+                Assert.StartsWith("لا يمكن البيع بأكثر من الكمية", Ui.Save(screen));
+                Assert.Equal(0, Ui.StockOf("CB7", 47));
+            });
+        }
+
+        [Fact]
         public void Combination_GuardsClosingOverAHeldOrder_AndDiscardsIt()
         {
             Ui.OnScreen<Frm_Combination>(screen =>

@@ -488,13 +488,16 @@ namespace RalteRex.Forms
         /// <summary>
         /// Saves a sale after its checks, then each separate entry that is ticked (tax: the type's
         /// tax accounts; discount: slot 6; bank commission: credit slot 7 against the network's
-        /// debit slot 3), then the SMS to the customer's mobile when SMS is set up.
+        /// debit slot 3), then the SMS to the customer's mobile when SMS is set up. The saved
+        /// invoice stays shown with its stores' stock after the save, as a shown invoice has it.
         /// </summary>
         public void SaveSale(T_INVSETTING setting, Action<string, string> taxEntry, Action<string, string> discountEntry, Action<string, string> commissionEntry, Func<string, bool> sendSms)
         {
             doc.data_this.PaymentOrderTyp = ((ComboBox)Find("CmbInvSide")).SelectedIndex > 0 ? 1 : 0;
             if (!Save())
                 return;
+            for (int r = 1; r <= LastDataRow(); r++)
+                grid.SetData(r, 24, StockIn(Convert.ToString(grid.GetData(r, 1)), (int)Number(grid.GetData(r, 6))));
             bool credit = ((CheckBox)Find("checkBox_Credit")).Checked;
             if (((CheckBox)Find("checkBox_CostGaidTax")).Checked)
                 taxEntry(credit ? setting.TaxCreditCredit : setting.TaxCredit, credit ? setting.TaxDebitCredit : setting.TaxDebit);
