@@ -276,7 +276,7 @@ namespace RalteRex.Forms
                 // commission fields are reset to zero.
                 if (this.switchButton_BankComm.Value && this.doubleInput_NetWorkLoc.Value > 0.0 && !string.IsNullOrEmpty(this.txtDebit3.Text))
                 {
-                    SqlConnection sqlConnection = new SqlConnection(SharedV.SharedSV.BranchCS);
+                    using SqlConnection sqlConnection = new SqlConnection(SharedV.SharedSV.BranchCS);
                     string sqlQuery = " select d.BankComm_Rate,d.BankComm_Tax from T_AccDef d where AccDef_No=@AccDef_No ";
                     // The card account number is read from txtDebit3.Tag, not from its text, so
                     // the Tag must hold the account number whenever txtDebit3 has text.
