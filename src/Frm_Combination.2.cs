@@ -418,12 +418,11 @@ namespace RalteRex.Forms
         //Converts char to unicode 4-digit hex code 
         string convertToUnicode(char ch)
         {
-            System.Text.UnicodeEncoding unicodeEncoding = new System.Text.UnicodeEncoding();
-            byte[] msg = unicodeEncoding.GetBytes(Convert.ToString(ch));
-            // UnicodeEncoding writes little-endian UTF-16, so the high byte is msg[1] and the low
+            byte[] msg = { (byte)ch, (byte)(ch >> 8) };
+            // The code unit's bytes are little-endian, so the high byte is msg[1] and the low
             // byte msg[0]; for example the char 'A' gives bytes 41 00 and comes out as "0041". A
             // char outside the Basic Multilingual Plane arrives here as a single surrogate, one
-            // code unit each.
+            // code unit each, and each comes out as its own code.
             return fourDigits(msg[1].ToString("X2") + msg[0].ToString("X2")); //format unicode string as 4-digit hex number 
         }
 

@@ -74,7 +74,7 @@ namespace RalteRex.Forms
                     ? "يجب تحديد العميل / المورد لهذه البضاعة قبل إتمام عملية الحفظ"
                     : "You must specify the Customer/Supplier of these goods ", SharedSV.ProdectNam,
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
-                CmbLegate.Focus();
+                txtCustNo.Focus();
                 _return = false;
             }
             else if (SharedSV.TString.ChkStatShow(_SysSetting.Seting, 7) && CmbLegate.SelectedIndex == 0)
@@ -1230,7 +1230,7 @@ namespace RalteRex.Forms
                                         : n.GDateAdd2(txtHDate.Text, int.Parse(SharedSV.Settings_Sys.AccCus.Trim()));
                                 }
                             }
-                            catch (SqlException xc)
+                            catch (Exception xc)
                             {
                                 SharedV.SharedSV.DebLog.writeLog("WritePayDate:", xc, true);
 

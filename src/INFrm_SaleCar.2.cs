@@ -539,10 +539,9 @@ namespace RalteRex.Forms
         }
         private string convertToUnicode(char ch)
         {
-            System.Text.UnicodeEncoding _unicode = new System.Text.UnicodeEncoding();
-            // UnicodeEncoding here is little-endian, so val[0] is the low byte and val[1] the high
-            // byte.
-            byte[] val = _unicode.GetBytes(System.Convert.ToString(ch));
+            // The code unit's bytes are little-endian, so val[0] is the low byte and val[1] the
+            // high byte; a surrogate keeps its own code.
+            byte[] val = { (byte)ch, (byte)(ch >> 8) };
             // The high byte is written first to give the code unit in big-endian order. For
             // example, the bytes 39 06 give "0639".
             return (fourDigits(val[1].ToString("X2") + val[0].ToString("X2")));

@@ -69,7 +69,7 @@ namespace RalteRex.Forms
             else if (CmbInvSide.SelectedIndex > 1 && txtCustNo.Text == "" && SharedSV.SSSLev != "M")
             {
                 System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "يجب تحديد العميل / المورد لهذه البضاعة قبل إتمام عملية الحفظ" : "You must specify the Customer/Supplier of these goods ", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
-                CmbLegate.Focus();
+                txtCustNo.Focus();
                 return false;
             }
             else if (SharedSV.TString.ChkStatShow(_SysSetting.Seting, 7) && CmbLegate.SelectedIndex == 0)
@@ -820,7 +820,7 @@ namespace RalteRex.Forms
                         txtDueDate.Text = SharedSV.Settings_Sys.Calendr == 0 || SharedSV.Settings_Sys.Calendr == null ? n.GDateAdd2(txtGDate.Text, int.Parse(SharedSV.Settings_Sys.AccCus.Trim())) : n.GDateAdd2(txtHDate.Text, int.Parse(SharedSV.Settings_Sys.AccCus.Trim()));
                     }
                 }
-                catch (SqlException ee)
+                catch (Exception ee)
                 {
                     SharedSV.DebLog.writeLog("WritePayDate:", ee, true);
                 }

@@ -78,7 +78,7 @@ namespace RalteRex.Forms
             if ((CmbInvSide.SelectedIndex > 1 && txtCustNo.Text == string.Empty) && SharedSV.SSSLev != "M")
             {
                 MessageBox.Show(LangArEn == 0 ? "يجب تحديد العميل / المورد لهذه البضاعة قبل إتمام عملية الحفظ" : "You must specify the Customer/Supplier of these goods ", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                CmbLegate.Focus();
+                txtCustNo.Focus();
                 return false;
             }
             // Setting 7 of the system settings makes an agent compulsory on every invoice,

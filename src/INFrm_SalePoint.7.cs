@@ -155,7 +155,7 @@ namespace RalteRex.Forms
                 {
                     MessageBox.Show(LangArEn == 0 ? "يجب تحديد العميل / المورد لهذه البضاعة قبل عرض الأصناف" : "You must specify the Customer/Supplier of these goods ", SharedV.SharedSV.ProdectNam,
                                       MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    CmbLegate.Focus();
+                    txtCustNo.Focus();
                     return;
                 }
                 var cell = e.GridCell;
