@@ -25,6 +25,7 @@ namespace RalteRex.Forms
                     // SubmitChanges has to run before the lines are inserted, because that is what
                     // fills gdhead_ID, and both lines use it as gdID.
                     _db.SubmitChanges();
+                    database.StartTransaction();
                 }
                 else
                 {
@@ -34,21 +35,18 @@ namespace RalteRex.Forms
                     _db.Log = RalteRex.SharedV.SharedSV.DebugLog;
                     _db.SubmitChanges(System.Data.Linq.ConflictMode.ContinueOnConflict);
                     // The old lines are read from the association through _db but deleted through
-                    // a separate connection, so each delete commits on its own. If the method
-                    // fails partway through, some old lines may already be gone.
+                    // a separate connection, in the transaction that then inserts the new lines.
+                    database.StartTransaction();
                     for (var i = 0; i < _GdHeadCostTax.T_GDDETs.Count; i++)
                     {
-                        database.StartTransaction();
                         database.ClearParameters();
                         database.AddParameter("GDDET_ID", System.Data.DbType.Int32, _GdHeadCostTax.T_GDDETs[i].GDDET_ID);
                         database.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_DELETE");
-                        database.EndTransaction();
                     }
                 }
 
-                // Each of the two lines commits in its own transaction. If the second insert
-                // fails, the first line stays and the voucher is unbalanced.
-                database.StartTransaction();
+                // The two lines commit together with the deletes of the old ones, so the voucher
+                // keeps either its old lines or both new ones.
                 database.ClearParameters();
                 database.AddParameter("GDDET_ID", System.Data.DbType.Int32, 0);
                 database.AddParameter("gdID", System.Data.DbType.Int32, _GdHeadCostTax.gdhead_ID);
@@ -63,8 +61,6 @@ namespace RalteRex.Forms
                 database.AddParameter("Lin", System.Data.DbType.Int32, 1);
                 database.AddParameter("AccNoDestruction", System.Data.DbType.String, null);
                 database.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_INSERT");
-                database.EndTransaction();
-                database.StartTransaction();
                 database.ClearParameters();
                 database.AddParameter("GDDET_ID", System.Data.DbType.Int32, 0);
                 database.AddParameter("gdID", System.Data.DbType.Int32, _GdHeadCostTax.gdhead_ID);
@@ -109,6 +105,7 @@ namespace RalteRex.Forms
                     // The head must be inserted first, so that gdhead_ID exists before the lines
                     // reference it.
                     _db.SubmitChanges();
+                    database.StartTransaction();
                 }
                 else
                 {
@@ -116,17 +113,15 @@ namespace RalteRex.Forms
                     GetDataGdCostDis();
                     _db.Log = RalteRex.SharedV.SharedSV.DebugLog;
                     _db.SubmitChanges(System.Data.Linq.ConflictMode.ContinueOnConflict);
+                    database.StartTransaction();
                     for (var i = 0; i < _GdHeadCostDis.T_GDDETs.Count; i++)
                     {
-                        database.StartTransaction();
                         database.ClearParameters();
                         database.AddParameter("GDDET_ID", System.Data.DbType.Int32, _GdHeadCostDis.T_GDDETs[i].GDDET_ID);
                         database.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_DELETE");
-                        database.EndTransaction();
                     }
                 }
 
-                database.StartTransaction();
                 database.ClearParameters();
                 database.AddParameter("GDDET_ID", System.Data.DbType.Int32, 0);
                 database.AddParameter("gdID", System.Data.DbType.Int32, _GdHeadCostDis.gdhead_ID);
@@ -141,8 +136,6 @@ namespace RalteRex.Forms
                 database.AddParameter("Lin", System.Data.DbType.Int32, 1);
                 database.AddParameter("AccNoDestruction", System.Data.DbType.String, null);
                 database.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_INSERT");
-                database.EndTransaction();
-                database.StartTransaction();
                 database.ClearParameters();
                 database.AddParameter("GDDET_ID", System.Data.DbType.Int32, 0);
                 database.AddParameter("gdID", System.Data.DbType.Int32, _GdHeadCostDis.gdhead_ID);
@@ -183,6 +176,7 @@ namespace RalteRex.Forms
                     _GdHeadCostComm.DATE_CREATED = DateTime.Now;
                     _db.T_GDHEADs.InsertOnSubmit(_GdHeadCostComm);
                     _db.SubmitChanges();
+                    database.StartTransaction();
                 }
                 else
                 {
@@ -190,19 +184,16 @@ namespace RalteRex.Forms
                     GetDataGdCostComm();
                     _db.Log = RalteRex.SharedV.SharedSV.DebugLog;
                     _db.SubmitChanges(System.Data.Linq.ConflictMode.ContinueOnConflict);
-                    // Each old line is deleted in its own committed transaction, before the new
-                    // lines are inserted.
+                    // The old lines are deleted in the transaction that then inserts the new lines.
+                    database.StartTransaction();
                     for (var i = 0; i < _GdHeadCostComm.T_GDDETs.Count; i++)
                     {
-                        database.StartTransaction();
                         database.ClearParameters();
                         database.AddParameter("GDDET_ID", System.Data.DbType.Int32, _GdHeadCostComm.T_GDDETs[i].GDDET_ID);
                         database.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_DELETE");
-                        database.EndTransaction();
                     }
                 }
 
-                database.StartTransaction();
                 database.ClearParameters();
                 database.AddParameter("GDDET_ID", System.Data.DbType.Int32, 0);
                 database.AddParameter("gdID", System.Data.DbType.Int32, _GdHeadCostComm.gdhead_ID);
@@ -217,8 +208,6 @@ namespace RalteRex.Forms
                 database.AddParameter("Lin", System.Data.DbType.Int32, 1);
                 database.AddParameter("AccNoDestruction", System.Data.DbType.String, null);
                 database.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_INSERT");
-                database.EndTransaction();
-                database.StartTransaction();
                 database.ClearParameters();
                 database.AddParameter("GDDET_ID", System.Data.DbType.Int32, 0);
                 database.AddParameter("gdID", System.Data.DbType.Int32, _GdHeadCostComm.gdhead_ID);
@@ -418,8 +407,8 @@ namespace RalteRex.Forms
         //Converts char to unicode 4-digit hex code 
         string convertToUnicode(char ch)
         {
-            byte[] msg = { (byte)ch, (byte)(ch >> 8) };
-            // The code unit's bytes are little-endian, so the high byte is msg[1] and the low
+            byte[] msg = BitConverter.GetBytes(ch);
+            // The code unit's own bytes come little-endian, so the high byte is msg[1] and the low
             // byte msg[0]; for example the char 'A' gives bytes 41 00 and comes out as "0041". A
             // char outside the Basic Multilingual Plane arrives here as a single surrogate, one
             // code unit each, and each comes out as its own code.

@@ -76,7 +76,7 @@ namespace RalteRex.Forms
 
                     FlxInv.SetData(i, 32, _InvDet.ItmTyp.Value);
                     FlxInv.SetData(i, 38, _InvDet.Amount.Value);
-                    FlxInv.SetData(i, 35, _InvDet.RunCod.Trim());
+                    FlxInv.SetData(i, 35, (_InvDet.RunCod == null ? "" : _InvDet.RunCod).Trim());
                     FlxInv.SetData(i, 36, _InvDet.LineDetails.Trim());
                     FlxInv.SetData(i, 31, _InvDet.ItmTax.Value);
                     // This runs one stock query per line, so load time grows with the number of

@@ -48,6 +48,7 @@ namespace RalteRex.Forms
                     // the header's gdhead_ID is only assigned on insert and both detail inserts
                     // use it as gdID.
                     db.SubmitChanges();
+                    db_i.StartTransaction();
 
                 }
                 else
@@ -61,20 +62,18 @@ namespace RalteRex.Forms
                     // lines are inserted. Without this, each re-save would add two more lines to
                     // the entry. The deletes go through the stored procedure and do not shrink
                     // T_GDDETs, so indexing the collection stays valid.
+                    db_i.StartTransaction();
                     for (int i = 0; i < _GdHeadCostTax.T_GDDETs.Count; i++)
                     {
-                        db_i.StartTransaction();
                         db_i.ClearParameters();
                         db_i.AddParameter("GDDET_ID", DbType.Int32, _GdHeadCostTax.T_GDDETs[i].GDDET_ID);
                         db_i.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_DELETE");
-                        db_i.EndTransaction();
                     }
                 }
                 #endregion
                 #region تفاصيل القيد الخاص بقيمة الضريبة
-                // Each detail line is written and committed in its own transaction, so the two
-                // lines are not committed together.
-                db_i.StartTransaction();
+                // Both detail lines are committed together, in the one transaction with the deletes
+                // of the old lines.
                 db_i.ClearParameters();
                 db_i.AddParameter("GDDET_ID", DbType.Int32, 0);
                 db_i.AddParameter("gdID", DbType.Int32, _GdHeadCostTax.gdhead_ID);
@@ -95,9 +94,7 @@ namespace RalteRex.Forms
                 db_i.AddParameter("Lin", DbType.Int32, 1);
                 db_i.AddParameter("AccNoDestruction", DbType.String, null);
                 db_i.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_INSERT");
-                db_i.EndTransaction();
 
-                db_i.StartTransaction();
                 db_i.ClearParameters();
                 db_i.AddParameter("GDDET_ID", DbType.Int32, 0);
                 db_i.AddParameter("gdID", DbType.Int32, _GdHeadCostTax.gdhead_ID);
@@ -151,6 +148,7 @@ namespace RalteRex.Forms
                     // This submit is required first so that gdhead_ID exists for the detail
                     // inserts.
                     db.SubmitChanges();
+                    db_i.StartTransaction();
 
                 }
                 else
@@ -161,18 +159,16 @@ namespace RalteRex.Forms
                     db.SubmitChanges(System.Data.Linq.ConflictMode.ContinueOnConflict);
                     // Old detail lines are removed so re-saving the invoice replaces the discount
                     // lines instead of duplicating them.
+                    db_i.StartTransaction();
                     for (int i = 0; i < _GdHeadCostDis.T_GDDETs.Count; i++)
                     {
-                        db_i.StartTransaction();
                         db_i.ClearParameters();
                         db_i.AddParameter("GDDET_ID", DbType.Int32, _GdHeadCostDis.T_GDDETs[i].GDDET_ID);
                         db_i.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_DELETE");
-                        db_i.EndTransaction();
                     }
                 }
                 #endregion
                 #region تفاصيل القيد الخاص بقيمة الخصم
-                db_i.StartTransaction();
                 db_i.ClearParameters();
                 db_i.AddParameter("GDDET_ID", DbType.Int32, 0);
                 db_i.AddParameter("gdID", DbType.Int32, _GdHeadCostDis.gdhead_ID);
@@ -189,9 +185,7 @@ namespace RalteRex.Forms
                 db_i.AddParameter("Lin", DbType.Int32, 1);
                 db_i.AddParameter("AccNoDestruction", DbType.String, null);
                 db_i.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_INSERT");
-                db_i.EndTransaction();
 
-                db_i.StartTransaction();
                 db_i.ClearParameters();
                 db_i.AddParameter("GDDET_ID", DbType.Int32, 0);
                 db_i.AddParameter("gdID", DbType.Int32, _GdHeadCostDis.gdhead_ID);
@@ -243,6 +237,7 @@ namespace RalteRex.Forms
                     db.T_GDHEADs.InsertOnSubmit(_GdHeadCostComm);
                     // Submitted before the detail lines so gdhead_ID is available to them.
                     db.SubmitChanges();
+                    db_i.StartTransaction();
 
                 }
                 else
@@ -253,18 +248,16 @@ namespace RalteRex.Forms
                     db.SubmitChanges(System.Data.Linq.ConflictMode.ContinueOnConflict);
                     // Clears the existing commission lines so a re-save leaves exactly two lines
                     // under the header.
+                    db_i.StartTransaction();
                     for (int i = 0; i < _GdHeadCostComm.T_GDDETs.Count; i++)
                     {
-                        db_i.StartTransaction();
                         db_i.ClearParameters();
                         db_i.AddParameter("GDDET_ID", DbType.Int32, _GdHeadCostComm.T_GDDETs[i].GDDET_ID);
                         db_i.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_DELETE");
-                        db_i.EndTransaction();
                     }
                 }
                 #endregion
                 #region تفاصيل القيد الخاص بقيمة العمولة
-                db_i.StartTransaction();
                 db_i.ClearParameters();
                 db_i.AddParameter("GDDET_ID", DbType.Int32, 0);
                 db_i.AddParameter("gdID", DbType.Int32, _GdHeadCostComm.gdhead_ID);
@@ -280,9 +273,7 @@ namespace RalteRex.Forms
                 db_i.AddParameter("Lin", DbType.Int32, 1);
                 db_i.AddParameter("AccNoDestruction", DbType.String, null);
                 db_i.ExecuteNonQueryWithoutCommit(true, "S_T_GDDET_INSERT");
-                db_i.EndTransaction();
 
-                db_i.StartTransaction();
                 db_i.ClearParameters();
                 db_i.AddParameter("GDDET_ID", DbType.Int32, 0);
                 db_i.AddParameter("gdID", DbType.Int32, _GdHeadCostComm.gdhead_ID);
@@ -539,9 +530,9 @@ namespace RalteRex.Forms
         }
         private string convertToUnicode(char ch)
         {
-            // The code unit's bytes are little-endian, so val[0] is the low byte and val[1] the
-            // high byte; a surrogate keeps its own code.
-            byte[] val = { (byte)ch, (byte)(ch >> 8) };
+            // The code unit's own bytes, a lone surrogate too, little-endian: val[0] is the low
+            // byte and val[1] the high byte.
+            byte[] val = BitConverter.GetBytes(ch);
             // The high byte is written first to give the code unit in big-endian order. For
             // example, the bytes 39 06 give "0639".
             return (fourDigits(val[1].ToString("X2") + val[0].ToString("X2")));

@@ -579,6 +579,8 @@ namespace RalteRex.Forms
                 catch (Exception ex)
                 {
                     OfferPrice = false;
+                    CmbInvSide.SelectedIndexChanged -= new EventHandler(this.CmbInvSide_SelectedIndexChanged);
+                    CmbInvSide.SelectedIndexChanged += new EventHandler(this.CmbInvSide_SelectedIndexChanged);
                     SharedSV.DebLog.writeLog("ButReturn_Click:", ex, true);
                     MessageBox.Show(ex.Message);
                 }
@@ -617,8 +619,8 @@ namespace RalteRex.Forms
                 SharedV.SharedSV.InvTyp = 2;
                 SFORM.TopMost = true;
                 SFORM.ShowDialog();
-                // A null header or a failing query throws inside the try block and is silently
-                // ignored, so no lines are added.
+                // A null header or a failing query throws inside the try block and shows its
+                // message, and no lines are added.
                 if (SFORM.SerachNo != "")
                 {
                     T_INVHED datodirect = db.StockInvHead(SharedV.SharedSV.InvTyp, SFORM.SerachNo);
@@ -627,7 +629,7 @@ namespace RalteRex.Forms
                     this.SetLinesShow(datodirect.T_INVDETs.ToList());
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
             // This runs after the try/catch, so InvTyp is restored even when the search or load
             // fails.
             SharedV.SharedSV.InvTyp = __typ;
@@ -669,7 +671,7 @@ namespace RalteRex.Forms
                     this.SetLinesShow(datodirect.T_INVDETs.ToList());
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
             SharedV.SharedSV.InvTyp = __typ;
         }
     }

@@ -208,8 +208,9 @@ namespace RalteRex.Forms
                             fin_price = _res.FirstOrDefault().UntPri5.Value;
                         }
 
-                        // Strictly greater: a price equal to the ceiling passes.
-                        if (double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(_row, 8) + "")) > fin_price && fin_price > 0)
+                        // Strictly greater: a price equal to the ceiling passes. With ChkPriceInTax
+                        // set, the ceiling is the unit price divided by 1.15, rounded to 2 places.
+                        if (double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(_row, 8) + "")) > (ChkPriceInTax.Value ? Math.Round(fin_price / 1.15, 2) : fin_price) && fin_price > 0)
                         {
                             if (_Sts)
                             {

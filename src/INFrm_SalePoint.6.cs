@@ -323,10 +323,11 @@ namespace RalteRex.Forms
             {
                 beforeeditprice = 1;
                 // Worked example: a price of 100 in column 8 and a rate of 15 in column 31 give
-                // 100 + 100 * 15 / 100 = 115, rounded to SharedSV.DecimalNo places. Both cells are
-                // read through ToString and double.Parse, so an empty cell or one holding null
-                // throws here, inside the StartEdit handler.
-                without = Math.Round(double.Parse(FlxInv.GetData(e.Row, 8).ToString()) + (double.Parse(FlxInv.GetData(e.Row, 8).ToString()) * (double.Parse(FlxInv.GetData(e.Row, 31).ToString()) / 100)), SharedV.SharedSV.DecimalNo);
+                // 100 + 100 * 15 / 100 = 115, rounded to SharedSV.DecimalNo places. An empty cell,
+                // or one holding null, counts as 0.
+                double.TryParse(Convert.ToString(FlxInv.GetData(e.Row, 8)), out double price);
+                double.TryParse(Convert.ToString(FlxInv.GetData(e.Row, 31)), out double rate);
+                without = Math.Round(price + (price * (rate / 100)), SharedV.SharedSV.DecimalNo);
             }
             if (e.Col == 38)
             {

@@ -90,9 +90,8 @@ namespace RalteRex.Forms
                         {
                             FlxInv.SetData(index, 33, false);
                         }
-                        // RunCod is trimmed without a null check, so a line with no run code
-                        // throws here and goes to the outer catch, which clears the whole grid.
-                        FlxInv.SetData(index, 35, _InvDet.RunCod.Trim());
+                        // A line with no run code shows an empty one.
+                        FlxInv.SetData(index, 35, (_InvDet.RunCod ?? string.Empty).Trim());
                         FlxInv.SetData(index, 3, _InvDet.ItmUnt.ToString());
                         FlxInv.SetData(index, 5, _InvDet.ItmUntE.ToString());
 
@@ -395,7 +394,7 @@ namespace RalteRex.Forms
                 try
                 {
                     // Any lookup failure, including an unknown account number, is swallowed and
-                    // leaves the previous mobile and tax values in place.
+                    // empties the mobile and tax values.
                     T_AccDef x = db.StockAccDefsByAcNO(txtCustNo.Text);
                     var m = x.Mobile;
                     text_Mobile.Text = m;
@@ -412,7 +411,7 @@ namespace RalteRex.Forms
 
 
                 }
-                catch (Exception) { }
+                catch (Exception) { text_Mobile.Text = p_TaxVan_Customer = ""; }
             }
             else
             {
@@ -542,13 +541,14 @@ namespace RalteRex.Forms
                 toolTip1.InitialDelay = 1000;
                 toolTip1.ReshowDelay = 500;
                 // Shows the Arabic name of the item's category. When there is no category row,
-                // Rows[0] throws, and the catch suppresses the tooltip without any message.
+                // Rows[0] throws, and the catch closes the connection without any message.
                 toolTip1.SetToolTip(FlxInv, "التصنيف: " + table.Rows[0][0].ToString());
                 connection.Close();
                 adapter.Dispose();
             }
             catch (Exception)
             {
+                connection.Close();
             }
         }
 

@@ -47,14 +47,15 @@ namespace RalteRex.Forms
             {
                 // STUFF drops the leading ", " left by FOR XML PATH, so categories 3 and 7 come
                 // back as "3, 7".
-                str = "SELECT STUFF(( SELECT ', ' + CONVERT( varchar,[CAT_No])  FROM [PROERP_default_1].[dbo].[T_Net_Printer] where [Net_Print_Name]=@PrintName  FOR XML PATH('')), 1, 2, '') AS CAT_No;";
+                str = "SELECT STUFF(( SELECT ', ' + CONVERT( varchar,[CAT_No])  FROM [dbo].[T_Net_Printer] where [Net_Print_Name]=@PrintName and [user_no]=@UserNo  FOR XML PATH('')), 1, 2, '') AS CAT_No;";
                 sqlDataAdapter = new SqlDataAdapter(str, con1);
                 sqlDataAdapter.SelectCommand.Parameters.AddWithValue("@PrintName", row["Net_Print_Name"].ToString());
+                sqlDataAdapter.SelectCommand.Parameters.AddWithValue("@UserNo", (object)_UserNo ?? DBNull.Value);
                 DataTable dataTable2 = new DataTable();
                 sqlDataAdapter.Fill(dataTable2);
                 sqlDataAdapter.Dispose();
-                // Each printer gets the full comma-separated list of every category linked to its
-                // name, across all users, not only the categories on this invoice.
+                // Each printer gets the full comma-separated list of every category that the user
+                // linked to its name, not only the categories on this invoice.
                 _PrintInv_rest(P_inv_no, _UserNo, dataTable2.Rows[0]["CAT_No"].ToString(), row["Net_Print_Name"].ToString());
             }
         }

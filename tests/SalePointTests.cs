@@ -24,6 +24,7 @@ namespace RalteRex.Tests
             }
             Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
+                Ui.Type(Ui.Grid(screen), 1, 7, "2");
                 var barcode = Ui.Box<TextBox>(screen, "textBox_Barcode");
                 barcode.Text = "6281000000011";
                 Ui.Raise(barcode, "OnLeave", System.EventArgs.Empty);
@@ -132,7 +133,16 @@ namespace RalteRex.Tests
                 Ui.Click("حذف")(screen);
                 Assert.Equal(10, Ui.StockOf("SP5", 5));
                 using (var db = Cls_EntityConnect.dbBranchCS)
+                {
                     Assert.Equal(1, db.StockInvHead(1, number).IfDel);
+                    var sale = new T_INVHED { InvNo = "SP5R", InvTyp = 1, IfDel = 0, GDat = SharedSV.Gdate };
+                    sale.T_INVDETs.Add(new T_INVDET { InvSer = 1, ItmNo = "SP5", ItmUnt = "حبة", ItmUntE = "Piece", StoreNo = 5, Qty = 2, ItmUntPak = 1, RealQty = 2 });
+                    db.T_INVHEDs.InsertOnSubmit(sale);
+                    db.SubmitChanges();
+                }
+                Ui.Run(() => Ui.Box<TextBox>(screen, "textBox_ID").Text = "SP5R");
+                Assert.Empty(Ui.Seen);
+                Assert.Equal(2.0, Ui.Grid(screen).GetData(1, 7));
             });
         }
 
@@ -149,6 +159,7 @@ namespace RalteRex.Tests
                 db.SubmitChanges();
                 db.ExecuteCommand("INSERT INTO T_Net_Printer (Net_Print_Name, CAT_No, user_no) VALUES ({0}, {1}, {2})", "Kitchen", "61", SharedSV.UserNo);
                 db.ExecuteCommand("INSERT INTO T_Net_Printer (Net_Print_Name, CAT_No, user_no) VALUES ({0}, {1}, {2})", "Bar", "62", SharedSV.UserNo);
+                db.ExecuteCommand("INSERT INTO T_Net_Printer (Net_Print_Name, CAT_No, user_no) VALUES ({0}, {1}, {2})", "Kitchen", "62", SharedSV.UserNo + "9");
             }
             Ui.OnScreen<INFrm_SalePoint>(screen =>
             {
@@ -160,6 +171,9 @@ namespace RalteRex.Tests
                 Assert.Contains("تم الحفظ", Ui.Seen.Single());
                 var printed = Application.OpenForms.OfType<FrmReport>().Where(f => f.Text == "Kitchen" || f.Text == "Bar").ToList();
                 Assert.Equal(new[] { "Bar", "Kitchen" }, printed.Select(f => f.Text).OrderBy(t => t));
+                // The kitchen's page holds its title, a blank line and the one line of category 61.
+                var kitchen = (System.Drawing.Bitmap)Ui.All<PictureBox>(printed.Single(f => f.Text == "Kitchen")).Single().Image;
+                Assert.True(Enumerable.Range(40, 300).All(x => Enumerable.Range(100, 15).All(y => kitchen.GetPixel(x, y).R == 255)));
                 printed.ForEach(f => f.Close());
                 Assert.Equal(9, Ui.StockOf("SP6", 6));
                 Ui.Line(screen, 1, "SP6", 6, "1");
@@ -170,6 +184,21 @@ namespace RalteRex.Tests
             });
         }
     
+        [Fact]
+        public void SalePoint_CapsAPriceThatIncludesTax_AtTheUnitPriceBeforeItsTax()
+        {
+            Ui.Item("SP15", 15, 10, 100);
+            Ui.FirstUnitPrice("SP15", 15, 115);
+            WithPermissions(p => p.RepInv4 = "1", () => Ui.OnScreen<INFrm_SalePoint>(screen =>
+            {
+                Ui.Line(screen, 1, "SP15", 15, "1");
+                Ui.Box<DevComponents.DotNetBar.SwitchButton>(screen, "ChkPriceInTax").Value = true;
+                Ui.Run(() => Ui.Type(Ui.Grid(screen), 1, 8, "110"));
+                Assert.Equal("يجب البيع بسعر لا يتجاوز سعر البيع الإفتراضي .. راجع صلاحيات المستخدمين", Ui.Seen.Single());
+                Assert.Equal(100.0, Ui.Grid(screen).GetData(1, 8));
+            }));
+        }
+
         [Fact]
         public void SalePoint_AReturnNeedsTheSaleItReturns_ChosenByDate_AndIsSavedAsASalesReturn()
         {
