@@ -76,8 +76,8 @@ namespace RalteRex.Forms
 
                     FlxInv.SetData(i, 32, _InvDet.ItmTyp.Value);
                     FlxInv.SetData(i, 38, _InvDet.Amount.Value);
-                    FlxInv.SetData(i, 35, (_InvDet.RunCod == null ? "" : _InvDet.RunCod).Trim());
-                    FlxInv.SetData(i, 36, _InvDet.LineDetails.Trim());
+                    FlxInv.SetData(i, 35, (_InvDet.RunCod ?? "").Trim());
+                    FlxInv.SetData(i, 36, (_InvDet.LineDetails ?? "").Trim());
                     FlxInv.SetData(i, 31, _InvDet.ItmTax.Value);
                     // This runs one stock query per line, so load time grows with the number of
                     // lines.
@@ -240,7 +240,7 @@ namespace RalteRex.Forms
                             // other state is reported as a suspended account.
                             List<T_AccDef> tAccDefList = (from  er in db.T_AccDefs
                                                           where er.Lev == 4 && er.Sts==0
-                                                          where er.AccDef_No == txtDebit1.Tag.ToString()
+                                                          where er.AccDef_No == Convert.ToString(txtDebit1.Tag)
                                                           orderby er.AccDef_No
                                                           select er).ToList();
                             if (tAccDefList.Count() > 0)

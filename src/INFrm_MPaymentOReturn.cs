@@ -250,9 +250,9 @@ namespace RalteRex.Forms
 						return false;
 					}
 					// This limit check adds the document total to the debit account's balance, so
-					// a balance of 900, a total of 100 and a limit of 1000 is refused. Any
-					// exception in this block, including a missing Tag, is caught and the save
-					// goes on without the check.
+					// a balance of 900, a total of 100 and a limit of 1000 is refused. A missing
+					// Tag finds no account and is refused as suspended. Any exception in this
+					// block is caught and the save goes on without the check.
 					try
 					{
 						if (this.txtDueAmountLoc.Value > 0.0)
@@ -260,7 +260,7 @@ namespace RalteRex.Forms
 							List<T_AccDef> list3 = (from er in this.db.T_AccDefs
 							where er.Lev == 4
 							where er.Sts == 0
-							where er.AccDef_No == this.txtDebit1.Tag.ToString()
+							where er.AccDef_No == Convert.ToString(this.txtDebit1.Tag)
 							orderby er.AccDef_No
 							select er).ToList<T_AccDef>();
 							if (list3.Count<T_AccDef>() <= 0)

@@ -602,7 +602,7 @@ namespace RalteRex.Forms
                             ListA = db.T_AccDefs
                                 .Where(er => er.Lev == 4)
                                 .Where(er => er.Sts == 0)
-                                .Where(er => er.AccDef_No == txtDebit1.Tag.ToString())
+                                .Where(er => er.AccDef_No == Convert.ToString(txtDebit1.Tag))
                                 .OrderBy(er => er.AccDef_No)
                                 .ToList();
                             if (ListA.Count <= 0)

@@ -304,8 +304,9 @@ namespace RalteRex.Forms
 
                     // Same limit test as for the supplier, applied to the debit-side account of
                     // the cash posting. The account number is read from txtDebit1.Tag, not from
-                    // its Text. Any exception in this block, including a null Tag, is caught, and
-                    // validation then carries on to the next posting.
+                    // its Text; a Tag with no account is refused as a suspended account. Any
+                    // exception in this block is caught, and validation then carries on to the
+                    // next posting.
                     try
                     {
 
@@ -313,7 +314,7 @@ namespace RalteRex.Forms
                         {
                             #region حالة الحساب
                             var det = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0);
-                            var _AccDef = det.Where(er => er.AccDef_No == txtDebit1.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                            var _AccDef = det.Where(er => er.AccDef_No == Convert.ToString(txtDebit1.Tag)).OrderBy(er => er.AccDef_No).ToList();
                             if (_AccDef.Count() > 0)
                             {
                                 try
@@ -375,7 +376,7 @@ namespace RalteRex.Forms
                         if (doubleInput_CreditLoc.Value > 0)
                         {
                             var det = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0);
-                            var _AccDef = det.Where(er => er.AccDef_No == txtDebit2.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                            var _AccDef = det.Where(er => er.AccDef_No == Convert.ToString(txtDebit2.Tag)).OrderBy(er => er.AccDef_No).ToList();
                             if (_AccDef.Count() > 0)
                             {
                                 try
@@ -435,7 +436,7 @@ namespace RalteRex.Forms
                         if (doubleInput_NetWorkLoc.Value > 0)
                         {
                             var det = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0);
-                            var _AccDef = det.Where(er => er.AccDef_No == txtDebit3.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                            var _AccDef = det.Where(er => er.AccDef_No == Convert.ToString(txtDebit3.Tag)).OrderBy(er => er.AccDef_No).ToList();
                             if (_AccDef.Count() > 0)
                             {
                                 try
@@ -566,9 +567,9 @@ namespace RalteRex.Forms
                     try
                     {
                         // The period check only runs when both settings parse as dates; if either
-                        // one does not, or if the conversion throws inside this try, execution
-                        // falls through to ValidData = true below, so the invoice is accepted
-                        // without a period check.
+                        // one does not, execution falls through to ValidData = true below, so the
+                        // invoice is accepted without a period check. A conversion that throws
+                        // inside this try is refused as a date outside the fiscal year.
                         if (SharedSV.CheckDate(SharedSV.Settings_Sys.AccCusDes.Trim()) && SharedSV.CheckDate(SharedSV.Settings_Sys.AccSupDes.Trim()))
                         {
 
@@ -592,7 +593,9 @@ namespace RalteRex.Forms
                     }
                     catch
                     {
-
+                        MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. لقد تخطيت السنة المالية المحدد للنظام \n يرجى التواصل مع الإدارة لإتمام عملية الإقفال السنوية " : "We can not complete the operation .. have you skip the fiscal year specified for the system", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        ValidData = false;
+                        goto amr;
                     }
 
                     ValidData = true;

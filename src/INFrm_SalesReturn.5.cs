@@ -118,7 +118,7 @@ namespace RalteRex.Forms
                             ifMultiPrint = false;
                         }
                     }
-                    catch { }
+                    catch { ifMultiPrint = false; }
                 }
             }
             catch { ifMultiPrint = false; }
@@ -303,14 +303,14 @@ namespace RalteRex.Forms
                     if (beforeeditprice == 1)
                     {
                         
-                        fs =double.Parse(  FlxInv.GetData(e.Row, 8).ToString());
+                        fs =double.Parse(  SharedV.SharedSV.TString.TEmpty(FlxInv.GetData(e.Row, 8) + ""));
                         without = fs;
                         beforeeditprice = 0;
 
                     }
                     else if (beforeeditprice ==2)
                     {
-                        enteredtotal = double.Parse(FlxInv.GetData(e.Row, 38).ToString());
+                        enteredtotal = double.Parse(SharedV.SharedSV.TString.TEmpty(FlxInv.GetData(e.Row, 38) + ""));
                         beforeeditprice = 0;
                     }
 

@@ -80,7 +80,7 @@ namespace RalteRex.Forms
 				// as it was. A search that was cancelled also lands here.
 				try
 				{
-					this.txtRemark.Text = this.txtRemark.Text + " فاتورة مبيعات رقم  : " + this.db.ExecuteQuery<string>("select t.InvNo from T_INVHED t where t.DeleteTime = {0}   ", new object[] { this.data_this.InvHed_ID.ToString() }).ToList<string>().First<string>();
+					this.txtRemark.Text = this.txtRemark.Text + " فاتورة مبيعات رقم  : " + this.db.ExecuteQuery<string>("select t.InvNo from T_INVHED t where t.InvHed_ID = {0}   ", new object[] { search.Serach_No }).ToList<string>().First<string>();
 				}
 				catch
 				{

@@ -225,7 +225,7 @@ namespace RalteRex.Forms
 
                         if (this.txtPaymentLoc.Value > 0)
                         {
-                            var _AccDef2 = (from er in db.T_AccDefs where er.Lev == 4 && er.Sts == 0 where (er.AccDef_No == this.txtDebit1.Tag.ToString()) orderby er.AccDef_No select er).ToList();
+                            var _AccDef2 = (from er in db.T_AccDefs where er.Lev == 4 && er.Sts == 0 where (er.AccDef_No == Convert.ToString(this.txtDebit1.Tag)) orderby er.AccDef_No select er).ToList();
                             if (!(_AccDef2.Count() > 0))
                             {
                                 MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -284,13 +284,11 @@ namespace RalteRex.Forms
                         if (SharedSV.CheckDate(SharedSV.Settings_Sys.AccCusDes.Trim()) == true && (SharedSV.CheckDate(SharedSV.Settings_Sys.AccSupDes.Trim()) == true))
                         {
                             // The Gregorian date must fall inside the range from AccSupDes to
-                            // AccCusDes, with both ends included. Passing this check returns true
-                            // at once, so the script-file checks and lot splitting below are
-                            // skipped.
+                            // AccCusDes, with both ends included. Passing this check carries on to
+                            // the script-file checks and lot splitting below.
                             if (Convert.ToDateTime(n.FormatGreg(this.txtGDate.Text, "yyyy/MM/dd")) <= Convert.ToDateTime(SharedSV.Settings_Sys.AccCusDes) && Convert.ToDateTime(n.FormatGreg(this.txtGDate.Text, "yyyy/MM/dd")) >= Convert.ToDateTime(SharedSV.Settings_Sys.AccSupDes))
                             {
                                 _bolret = true;
-                                goto rety;
                             }
                             else
                             {
@@ -318,9 +316,7 @@ namespace RalteRex.Forms
                     else
                     {
                         // Lot splitting runs only for new documents and only when this script file
-                        // is present. It is reached only when the fiscal-year dates below are not
-                        // both valid. In the normal fiscal case, validation has already returned
-                        // true.
+                        // is present.
                         if (System.IO.File.Exists(Application.StartupPath + @"\Script\SecriptStons.dll") && State == FormState.New)
                         {
                             try
@@ -385,10 +381,11 @@ namespace RalteRex.Forms
                                     // Each piece becomes its own grid row. The row copies every
                                     // column of the source line, and only the quantity in column 7
                                     // is replaced. Rows are written one after another from row 1,
-                                    // so the grid must have room for all pieces within its
+                                    // and the grid grows by a row when the pieces pass its
                                     // configured line count.
                                     for (int d = 0; d < doubleList.Count; d++)
                                     {
+                                        if (irow == FlxInv.Rows.Count) FlxInv.Rows.Count++;
                                         for (int j = 0; j < FlxInv.Cols.Count; j++)
                                         {
                                             FlxInv.SetData(irow, j, FlxInv2.GetData(i, j));

@@ -139,7 +139,7 @@ namespace RalteRex.Forms
                                     // Each query failure counts as 0 available, so an error can
                                     // only make the check stricter.
                                     if (DokTemq.Count > 0)
-                                    { MyOutOk = Math.Abs(DokTemq.Sum(g => g.stkQty.Value)); }
+                                    { MyOutOk = DokTemq.Sum(g => g.stkQty.Value); }
 
                                 }
                                 catch {  MyOutOk = 0; }
@@ -326,7 +326,7 @@ namespace RalteRex.Forms
                             {
                                 // The debit account is identified by txtDebit1.Tag, not by its
                                 // text. It must be active at level 4.
-                                var TDeb = (from er in db.T_AccDefs where er.Lev == 4 && er.Sts == 0 && er.AccDef_No == txtDebit1.Tag.ToString() orderby er.AccDef_No select er).ToList();
+                                var TDeb = (from er in db.T_AccDefs where er.Lev == 4 && er.Sts == 0 && er.AccDef_No == Convert.ToString(txtDebit1.Tag) orderby er.AccDef_No select er).ToList();
                                 if (!(TDeb.Count() > 0))
                                 {
                                     MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -28,9 +28,10 @@ namespace RalteRex.Tests
         public void TransferOut_SavesHeaderLinesAndStock_ShowsTheVoucherByItsNumber_AndEditsIt()
         {
             Ui.Item("OUT1", 1, 10);
+            string number = null;
             Ui.OnScreen<INVFrm_TransferOut>(screen =>
             {
-                string number = screen.Controls.Find("textBox_ID", true)[0].Text;
+                number = screen.Controls.Find("textBox_ID", true)[0].Text;
                 Set(screen, "txtStoreOutNo", "1");
                 Set(screen, "txtStoreInOn", "2");
                 Ui.Line(screen, 1, "OUT1", null, "4");
@@ -57,6 +58,19 @@ namespace RalteRex.Tests
                 Ui.Type(Ui.Grid(screen), 1, 7, "3");
                 Assert.Contains("تم الحفظ", Ui.Save(screen));
                 Assert.Equal(7, Ui.StockOf("OUT1", 1));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    db.T_STKSQTies.Single(s => s.itmNo == "OUT1" && s.storeNo == 1).stkQty = -1;
+                    db.SubmitChanges();
+                }
+            });
+            Ui.OnScreen<INVFrm_TransferOut>(screen =>
+            {
+                var id = (TextBox)screen.Controls.Find("textBox_ID", true)[0];
+                id.Text = number;
+                Ui.Raise(id, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Ui.Type(Ui.Grid(screen), 1, 7, "4");
+                Assert.StartsWith("الكمية المدخلة اكبر من الكمية الموجودة", Ui.Save(screen));
             });
         }
     
@@ -190,9 +204,10 @@ namespace RalteRex.Tests
         public void OpeningQuantities_SavesTheStock_AndSetLinesShowsTheSavedVoucher()
         {
             Ui.Item("OPN1", 7, 0);
+            string number = null;
             Ui.OnScreen<INFrm_MOpenQuantities>(screen =>
             {
-                string number = screen.Controls.Find("textBox_ID", true)[0].Text;
+                number = screen.Controls.Find("textBox_ID", true)[0].Text;
                 Ui.Type(Ui.Grid(screen), 1, 1, "OPN1");
                 Ui.Type(Ui.Grid(screen), 1, 6, "7");
                 Ui.Type(Ui.Grid(screen), 1, 7, "12");
@@ -208,6 +223,19 @@ namespace RalteRex.Tests
                 Assert.Equal("OPN1", Ui.Grid(screen).GetData(1, 1));
                 Assert.Equal(12.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 12)));
                 Assert.Equal("LOT1", Ui.Grid(screen).GetData(1, 35));
+                Assert.Equal(0.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
+                using (var db = Cls_EntityConnect.dbBranchCS)
+                {
+                    db.StockInvHead(10, number).T_INVDETs.Single().RunCod = null;
+                    db.SubmitChanges();
+                }
+            });
+            Ui.OnScreen<INFrm_MOpenQuantities>(screen =>
+            {
+                var id = (TextBox)screen.Controls.Find("textBox_ID", true)[0];
+                id.Text = number;
+                Ui.Run(() => Ui.Raise(id, "OnKeyDown", new KeyEventArgs(Keys.Enter)));
+                Assert.Empty(Ui.Seen);
                 Assert.Equal(0.0, Convert.ToDouble(Ui.Grid(screen).GetData(1, 24)));
             });
         }

@@ -3,8 +3,10 @@ using RalteRex.DbClasses.linqC;
 using RalteRex.Forms;
 using RalteRex.SharedV;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -57,6 +59,18 @@ namespace RalteRex.Tests
                     Assert.Equal(20.2, head.NetworkPay);
                     Assert.Equal("2201", head.CusVenNo);
                 }
+
+                var (from, to, culture) = (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes, Thread.CurrentThread.CurrentCulture);
+                (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes) = ("2000/01/01", "2000/12/31");
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("ar-SA");
+                try
+                {
+                    Assert.StartsWith("لا يمكن إتمام العملية .. لقد تخطيت السنة المالية", Ui.Save(screen));
+                }
+                finally
+                {
+                    (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes, Thread.CurrentThread.CurrentCulture) = (from, to, culture);
+                }
             });
         }
 
@@ -65,8 +79,10 @@ namespace RalteRex.Tests
         {
             Ui.Item("SQ1", 12, 5, 10, 6);
             string seting = SharedSV.Settings_Sys.Seting;
+            var (from, to, lines) = (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes, SharedSV.Settings_Sys.LineOfInvoices);
             string script = Path.Combine(Application.StartupPath, "Script", "SecriptStons.dll");
             SharedSV.Settings_Sys.Seting = new string('0', 7) + "1" + new string('0', 30);
+            (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes, SharedSV.Settings_Sys.LineOfInvoices) = ("2000/01/01", "2099/12/31", 3);
             try
             {
                 Ui.OnScreen<INFrm_SuppQutation>(screen =>
@@ -85,6 +101,7 @@ namespace RalteRex.Tests
             finally
             {
                 SharedSV.Settings_Sys.Seting = seting;
+                (SharedSV.Settings_Sys.AccSupDes, SharedSV.Settings_Sys.AccCusDes, SharedSV.Settings_Sys.LineOfInvoices) = (from, to, lines);
                 Directory.Delete(Path.GetDirectoryName(script), true);
             }
         }

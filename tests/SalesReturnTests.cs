@@ -63,6 +63,9 @@ namespace RalteRex.Tests
                 var list = Ui.Box<DevComponents.DotNetBar.SuperGrid.SuperGridControl>(screen, "DGV_Main");
                 Assert.Equal(number, list.PrimaryGrid.GetCell(list.Rows.Count - 1, 0).Value);
                 Assert.Equal("رقم الفاتورة", list.Columns["InvNo"].HeaderText);
+
+                Ui.Run(() => Ui.Click("Search")(screen), Ui.Click("OK"), Ui.Pick("InvNo", number));
+                Assert.EndsWith(" فاتورة مبيعات رقم  : " + number, Ui.Box<TextBox>(screen, "txtRemark").Text);
             });
         }
     
