@@ -40,7 +40,7 @@ namespace RalteRex.Tests
                 {
                     Ui.All<TextBox>(form).First().Text = "-1";
                     Ui.Run(() => Ui.Click("Activate")(form));
-                    Assert.Contains("not valid", Ui.Seen.Single());
+                    Assert.Contains("رقم التفعيل غير صحيح", Ui.Seen.Single());
                 });
                 Assert.Equal("2", Counter());
             }

@@ -60,7 +60,7 @@ namespace RalteRex
             try
             {
                 // A null sender leaves rdb null, so the first Name check throws and the outer
-                // catch ends the click without any message.
+                // catch shows the error.
                 RadialMenuItem rdb = sender == null ? null : (RadialMenuItem)sender;
                 #region radialMenuItem_Setting
 
@@ -270,7 +270,8 @@ namespace RalteRex
                                         // A failure in any step retries all three steps. TryCount
                                         // runs 0 to 5, so there are six attempts at most. After
                                         // that the last error ends the restore with the failure
-                                        // message of the catch below, and nothing restarts.
+                                        // message of the catch below, and nothing restarts. A
+                                        // failure puts the database back into MULTI_USER first.
                                         // SINGLE_USER WITH ROLLBACK IMMEDIATE drops the other
                                         // connections and rolls back their open work so RESTORE
                                         // can take the database. The pauses give the server time
@@ -285,6 +286,11 @@ namespace RalteRex
                                     }
                                     catch
                                     {
+                                        try
+                                        {
+                                            dbSec.ExecuteCommand("USE [master] ALTER DATABASE [" + RalteRex.SharedV.SharedSV.DBNo + "] SET MULTI_USER");
+                                        }
+                                        catch { }
                                         TryCount = TryCount + 1;
                                         if (TryCount > 5)
                                             throw;
@@ -675,7 +681,7 @@ namespace RalteRex
                     {
 
                         // Parsing throws if SSSActivationNo is missing or not numeric. The outer
-                        // catch then ends the click without showing the form.
+                        // catch then shows the error instead of the form.
                         long xtimev = long.Parse(Regcurrnt.GetValue("SSSActivationNo").ToString());
                         string strUUID = "";
                         try
@@ -869,7 +875,11 @@ namespace RalteRex
                 #endregion radialMenuItem_OpenCloseTheYear
                 // End Case Radial Menu Item
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, RalteRex.SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                RalteRex.SharedV.SharedSV.DebLog.writeLog("radialMenu_Setting_ItemClick:", ex, true);
+            }
         }
     }
 }
