@@ -523,17 +523,13 @@ namespace RalteRex.Forms
                 FrmSer.ShowDialog();
                 if (FrmSer.SerachNo != "")
                 {
-                    // If no header is found, Dtt is null and the next line throws. The empty catch
-                    // hides this, so the user sees nothing happen.
+                    // A failing query or line load throws, and the catch shows its message.
                     T_INVHED Dtt = db.StockInvHead(SharedSV.InvTyp, FrmSer.SerachNo);
 
                     SetLinesShow(Dtt.T_INVDETs.ToList());
                 }
             }
-            catch
-            {
-
-            }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
             // Restores the type so other parts that read SharedSV.InvTyp see the same value as
             // before this click.
             SharedSV.InvTyp = Old_Inv;
@@ -578,10 +574,7 @@ namespace RalteRex.Forms
                     SetLinesShow(Dtt.T_INVDETs.ToList());
                 }
             }
-            catch
-            {
-
-            }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
             SharedSV.InvTyp = Old_Inv;
 
         }
@@ -626,10 +619,7 @@ namespace RalteRex.Forms
                     SetLinesShow(Dtt.T_INVDETs.ToList());
                 }
             }
-            catch
-            {
-
-            }
+            catch (Exception ex) { MessageBox.Show(ex.Message); }
             SharedSV.InvTyp = Old_Inv;
         }
     }

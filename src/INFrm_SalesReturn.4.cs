@@ -207,8 +207,7 @@ namespace RalteRex.Forms
                 text_Mobile.ReadOnly = true;
                 try
                 {
-                    // Lookup errors are swallowed. The mobile number and tax number then keep
-                    // their previous values.
+                    // Lookup errors are swallowed and empty the mobile number and tax number.
                     var dt = db.StockAccDefsByAcNO(txtCustNo.Text);
                     text_Mobile.Text = dt.Mobile;
 
@@ -218,7 +217,7 @@ namespace RalteRex.Forms
                     else
                         p_TaxVan_Customer = Convert.ToString(dt.TaxNo);
                 }
-                catch { }
+                catch { text_Mobile.Text = p_TaxVan_Customer = ""; }
 
             }
             else
