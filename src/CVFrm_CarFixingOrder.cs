@@ -281,7 +281,7 @@ namespace RalteRex.Forms
                     if (txtPaymentLoc.Value > 0)
                     {
 
-                        var AccDef = (from er in db.T_AccDefs where er.Lev == 4 && er.Sts == 0 && er.AccDef_No == this.txtDebit1.Tag.ToString() orderby er.AccDef_No select er).ToList();
+                        var AccDef = (from er in db.T_AccDefs where er.Lev == 4 && er.Sts == 0 && er.AccDef_No == Convert.ToString(this.txtDebit1.Tag) orderby er.AccDef_No select er).ToList();
                         if (AccDef.Count() <= 0)
                         {
                             MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -855,7 +855,7 @@ namespace RalteRex.Forms
 
                         // Each paid amount is tested against the limit of its debit account, read
                         // from the Tag of txtDebit1, 2 or 3, using the same balance and limit rule
-                        // as the customer check. Any exception, including a null Tag, is swallowed
+                        // as the customer check; a null Tag finds no account. Any exception is swallowed
                         // and skips that account's check.
                         try
                         {
@@ -863,7 +863,7 @@ namespace RalteRex.Forms
                             {
                                 List<T_AccDef> AccMap = db.T_AccDefs.Where(er => er.Lev == 4)
                                     .Where(er => er.Sts == 0)
-                                    .Where(er => er.AccDef_No == txtDebit1.Tag.ToString())
+                                    .Where(er => er.AccDef_No == Convert.ToString(txtDebit1.Tag))
                                     .OrderBy(er => er.AccDef_No).ToList();
 
                                 if (AccMap.Count() <= 0)
@@ -928,7 +928,7 @@ namespace RalteRex.Forms
                             {
                                 List<T_AccDef> AccMap = db.T_AccDefs.Where(er => er.Lev == 4)
                                     .Where(er => er.Sts == 0)
-                                    .Where(er => er.AccDef_No == txtDebit2.Tag.ToString())
+                                    .Where(er => er.AccDef_No == Convert.ToString(txtDebit2.Tag))
                                     .OrderBy(er => er.AccDef_No).ToList();
                                 if (AccMap.Count() <= 0)
                                 {
@@ -991,7 +991,7 @@ namespace RalteRex.Forms
                             {
                                 List<T_AccDef> AccMap = db.T_AccDefs.Where(er => er.Lev == 4)
                                     .Where(er => er.Sts == 0)
-                                    .Where(er => er.AccDef_No == txtDebit3.Tag.ToString())
+                                    .Where(er => er.AccDef_No == Convert.ToString(txtDebit3.Tag))
                                     .OrderBy(er => er.AccDef_No).ToList();
 
 

@@ -591,14 +591,14 @@ namespace RalteRex.Forms
                 }
                 // Each payment type's debit account (read from the Tag of its text box) must be an
                 // active level 4 account and stay below its limit once the amount is added. The
-                // surrounding catch means an exception, such as a null Tag, lets the save
+                // surrounding catch means an exception lets the save (a null Tag finds no account)
                 // continue.
                 try
                 {
 
                     if (txtPaymentLoc.Value > 0)
                     {
-                        var ee = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0).Where(er => er.AccDef_No == txtDebit1.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                        var ee = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0).Where(er => er.AccDef_No == Convert.ToString(txtDebit1.Tag)).OrderBy(er => er.AccDef_No).ToList();
                         if (!(ee.Count() > 0))
                         {
                             System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
@@ -632,7 +632,7 @@ namespace RalteRex.Forms
                 {
                     if (doubleInput_CreditLoc.Value > 0)
                     {
-                        var ee = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0).Where(er => er.AccDef_No == txtDebit2.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                        var ee = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0).Where(er => er.AccDef_No == Convert.ToString(txtDebit2.Tag)).OrderBy(er => er.AccDef_No).ToList();
                         if (!(ee.Count() > 0))
                         {
                             System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
@@ -670,7 +670,7 @@ namespace RalteRex.Forms
                 {
                     if (doubleInput_NetWorkLoc.Value > 0)
                     {
-                        var ee = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0).Where(er => er.AccDef_No == txtDebit3.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                        var ee = db.T_AccDefs.Where(er => er.Lev == 4).Where(er => er.Sts == 0).Where(er => er.AccDef_No == Convert.ToString(txtDebit3.Tag)).OrderBy(er => er.AccDef_No).ToList();
                         if (!(ee.Count() > 0))
                         {
                             System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);

@@ -438,7 +438,7 @@ namespace RalteRex.Forms
                     return false;
                 }
                 // The debit account is looked up by the Tag of its text box, not by its text. If
-                // anything in this block throws, such as a null Tag, the empty catch lets the save
+                // anything in this block throws, the empty catch lets the save (a null Tag finds no account)
                 // continue without this check.
                 try
                 {
@@ -446,7 +446,7 @@ namespace RalteRex.Forms
                     {
                         // The same rules as the customer account apply here: level 4, Sts 0, and
                         // the balance plus this payment must stay under a non-zero MaxLemt.
-                        List<T_AccDef> Debitor = db.T_AccDefs.Where(er => er.Lev == 4 && er.Sts == 0).Where(er => er.AccDef_No == txtDebit1.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                        List<T_AccDef> Debitor = db.T_AccDefs.Where(er => er.Lev == 4 && er.Sts == 0).Where(er => er.AccDef_No == Convert.ToString(txtDebit1.Tag)).OrderBy(er => er.AccDef_No).ToList();
                         if (!(Debitor.Count() > 0))
                         {
                             MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -485,7 +485,7 @@ namespace RalteRex.Forms
                     // the credit amount. Exceptions are ignored in the same way.
                     if (doubleInput_CreditLoc.Value > 0)
                     {
-                        List<T_AccDef> Debitor = db.T_AccDefs.Where(er => er.Lev == 4 && er.Sts == 0).Where(er => er.AccDef_No == txtDebit2.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                        List<T_AccDef> Debitor = db.T_AccDefs.Where(er => er.Lev == 4 && er.Sts == 0).Where(er => er.AccDef_No == Convert.ToString(txtDebit2.Tag)).OrderBy(er => er.AccDef_No).ToList();
                         if (!(Debitor.Count() > 0))
                         {
                             MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -525,7 +525,7 @@ namespace RalteRex.Forms
                     // using the network amount.
                     if (doubleInput_NetWorkLoc.Value > 0)
                     {
-                        List<T_AccDef> Debitor = db.T_AccDefs.Where(er => er.Lev == 4 && er.Sts == 0).Where(er => er.AccDef_No == txtDebit3.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                        List<T_AccDef> Debitor = db.T_AccDefs.Where(er => er.Lev == 4 && er.Sts == 0).Where(er => er.AccDef_No == Convert.ToString(txtDebit3.Tag)).OrderBy(er => er.AccDef_No).ToList();
                         if (!(Debitor.Count() > 0))
                         {
                             MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, MessageBoxIcon.Hand);

@@ -326,7 +326,7 @@ namespace RalteRex.Forms
                         {
                             // The debit account is read from the Tag of txtDebit1, not its text.
                             // It must be an active level-4 account.
-                            var dtAccN = db.T_AccDefs.Where(er => er.Lev == 4 && er.Sts == 0).Where(er => er.AccDef_No == txtDebit1.Tag.ToString()).OrderBy(er => er.AccDef_No).ToList();
+                            var dtAccN = db.T_AccDefs.Where(er => er.Lev == 4 && er.Sts == 0).Where(er => er.AccDef_No == Convert.ToString(txtDebit1.Tag)).OrderBy(er => er.AccDef_No).ToList();
                             if (dtAccN.Count() <= 0)
                             {
                                 MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
