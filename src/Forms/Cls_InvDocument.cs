@@ -346,7 +346,7 @@ namespace RalteRex.Forms
             if (e.Col == 1)
                 EnterItem(row);
             if (e.Col == 6)
-                grid.SetData(row, 24, StockIn(Convert.ToString(grid.GetData(row, 1)), (int)Number(grid.GetData(row, 6))));
+                StoreStock(row);
             LineQuantity(row);
             if (row == grid.Rows.Count - 1 && !string.IsNullOrEmpty(Convert.ToString(grid.GetData(row, 1))))
                 grid.Rows.Count++;
@@ -358,6 +358,12 @@ namespace RalteRex.Forms
         {
             grid.SetData(row, 12, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 11)));
             grid.SetData(row, 38, Number(grid.GetData(row, 7)) * Number(grid.GetData(row, 8)));
+        }
+
+        /// <summary>Shows in column 24 the stock of the row's item in the row's store.</summary>
+        private void StoreStock(int row)
+        {
+            grid.SetData(row, 24, StockIn(Convert.ToString(grid.GetData(row, 1)), (int)Number(grid.GetData(row, 6))));
         }
 
         /// <summary>The stock of an item in a store.</summary>
@@ -497,7 +503,7 @@ namespace RalteRex.Forms
             if (!Save())
                 return;
             for (int r = 1; r <= LastDataRow(); r++)
-                grid.SetData(r, 24, StockIn(Convert.ToString(grid.GetData(r, 1)), (int)Number(grid.GetData(r, 6))));
+                StoreStock(r);
             bool credit = ((CheckBox)Find("checkBox_Credit")).Checked;
             if (((CheckBox)Find("checkBox_CostGaidTax")).Checked)
                 taxEntry(credit ? setting.TaxCreditCredit : setting.TaxCredit, credit ? setting.TaxDebitCredit : setting.TaxDebit);
