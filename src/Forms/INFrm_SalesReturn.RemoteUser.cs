@@ -3,8 +3,6 @@ using DevComponents.DotNetBar.SuperGrid;
 using System.Data.SqlClient;
 using FastReport;
 using System.Net.Http;
-using System.Windows.Forms;
-using System.Data.SqlClient;
 using System.Security.Cryptography.X509Certificates;
 
 namespace RalteRex.Forms
