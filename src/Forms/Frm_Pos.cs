@@ -28,21 +28,21 @@ namespace RalteRex.Forms
                 columns_Names_visible2.Add("Eng_Des", new ColumnDictinary("الاسم الانجليزي", "English Name", true, ""));
                 columns_Names_visible2.Add("AccDef_ID", new ColumnDictinary(" ", " ", false, ""));
                 columns_Names_visible2.Add("Mobile", new ColumnDictinary("الجوال", "Mobile", false, ""));
-                SFrm_Search sFrmSearch1 = new SFrm_Search();
-                sFrmSearch1.Tag = (object)LangArEn;
-                foreach (KeyValuePair<string, ColumnDictinary> keyValuePair in columns_Names_visible2)
-                    sFrmSearch1.columns_Names_visible.Add(keyValuePair.Key, new SFrm_Search.SColumnDictinary(keyValuePair.Value.AText, keyValuePair.Value.EText, keyValuePair.Value.IfDefault, ""));
+                SFrm_Search search = new SFrm_Search();
+                search.Tag = LangArEn;
+                foreach (KeyValuePair<string, ColumnDictinary> column in columns_Names_visible2)
+                    search.columns_Names_visible.Add(column.Key, new SFrm_Search.SColumnDictinary(column.Value.AText, column.Value.EText, column.Value.IfDefault, ""));
                 // The shared search form reads SFrmTyp and AccTyp to choose its source table and
                 // account type, so both must be set before ShowDialog.
                 SharedV.SharedSV.SFrmTyp = "T_AccDef";
                 SharedV.SharedSV.AccTyp = 4;
-                sFrmSearch1.TopMost = true;
-                int num1 = (int)sFrmSearch1.ShowDialog();
+                search.TopMost = true;
+                search.ShowDialog();
                 // An empty SerachNo means the search was closed without a choice, so the customer
                 // fields are cleared.
-                if (sFrmSearch1.SerachNo != "")
+                if (search.SerachNo != "")
                 {
-                    T_AccDef accDef = this.db.StockAccDefs(int.Parse(sFrmSearch1.Serach_No));
+                    T_AccDef accDef = this.db.StockAccDefs(int.Parse(search.Serach_No));
                     this.txtCustNo.Text = accDef.AccDef_No;
                     if (SharedV.SharedSV.CurrentLang.ToString() == "0" || SharedV.SharedSV.CurrentLang.ToString() == "")
                         this.txtCustName.Text = accDef.Arb_Des;
@@ -176,7 +176,7 @@ namespace RalteRex.Forms
             // when setting 36 is on.
             if (this.switch_InSide.Value && this.txtTable.Value == 0 && (this.State == SharedV.FormState.New && !SharedV.SharedSV.TString.ChkStatShow(SharedV.SharedSV.Settings_Sys.Seting, (byte)36)))
             {
-                int num = (int)MessageBox.Show(LangArEn == 0 ? "لا يمكن الحفظ بدون تحديد رقم الطاولة" : "Can not save without Table No", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "لا يمكن الحفظ بدون تحديد رقم الطاولة" : "Can not save without Table No", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 (this.txtTable as Control).Focus();
                 (this.txtTable as Control).Enabled = true;
                 return false;
@@ -297,13 +297,13 @@ namespace RalteRex.Forms
                     }
                     // Rows[0] assumes the account exists; an empty result throws, and the outer
                     // catch then leaves both commission fields at their previous values.
-                    double num1 = Convert.ToDouble(dataTable.Rows[0]["BankComm_Rate"]);
-                    double num2 = Convert.ToDouble(dataTable.Rows[0]["BankComm_Tax"]);
+                    double commissionRate = Convert.ToDouble(dataTable.Rows[0]["BankComm_Rate"]);
+                    double commissionTaxRate = Convert.ToDouble(dataTable.Rows[0]["BankComm_Tax"]);
                     // Commission is the rate percentage of the network (card) amount plus the
                     // account's fixed BankComm, and then tax as a percentage of that subtotal is
                     // added on top. Example: network 1000, rate 2, fixed 5, tax 15 gives (20 + 5)
                     // + 25 * 0.15 = 28.75.
-                    this.txtTotBankComm.Value = this.doubleInput_NetWorkLoc.Value * (num1 / 100.0) + (double)this.db.StockAccDefWithOutBalance(this.txtDebit3.Tag.ToString()).BankComm + (this.doubleInput_NetWorkLoc.Value * (num1 / 100.0) + (double)this.db.StockAccDefWithOutBalance(this.txtDebit3.Tag.ToString()).BankComm) * (num2 / 100.0);
+                    this.txtTotBankComm.Value = this.doubleInput_NetWorkLoc.Value * (commissionRate / 100.0) + (double)this.db.StockAccDefWithOutBalance(this.txtDebit3.Tag.ToString()).BankComm + (this.doubleInput_NetWorkLoc.Value * (commissionRate / 100.0) + (double)this.db.StockAccDefWithOutBalance(this.txtDebit3.Tag.ToString()).BankComm) * (commissionTaxRate / 100.0);
                     // The local-currency commission is rounded to the system decimal count when
                     // setting 49 is on, otherwise to 2 places.
                     this.txtTotBankCommLoc.Value = Math.Round(this.txtTotBankComm.Value * this.RateValue, SharedV.SharedSV.TString.ChkStatShow(SharedV.SharedSV.Settings_Sys.Seting, (byte)49) ? SharedV.SharedSV.DecimalNo : 2);
@@ -323,26 +323,26 @@ namespace RalteRex.Forms
         {
             if (this.textBox_ID.Text == "0" || this.textBox_ID.Text == string.Empty)
             {
-                int num = (int)MessageBox.Show(LangArEn == 0 ? "لا يمكن الحفظ بدون رقم الفاتورة - السند" : "Can not save without the invoice number", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "لا يمكن الحفظ بدون رقم الفاتورة - السند" : "Can not save without the invoice number", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.textBox_ID.Focus();
                 return false;
             }
             // A credit invoice needs a customer account, except at the M system level.
             if (this.checkBox_Credit.Checked && this.txtCustNo.Text == string.Empty && SharedV.SharedSV.SSSLev != "M")
             {
-                int num = (int)MessageBox.Show(LangArEn == 0 ? "لا يمكن حفظ فاتورة آجلة بدون رقم حساب العميل" : "Can not save without the customer's account number.", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "لا يمكن حفظ فاتورة آجلة بدون رقم حساب العميل" : "Can not save without the customer's account number.", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.txtCustNo.Focus();
                 return false;
             }
             // A zero total is allowed only when the user's setting 9 is on.
             if (!SharedV.SharedSV.TString.ChkStatShow(SharedV.SharedSV.UserPassQty, (byte)9) && this.TxtInvTotLocCur.Value == 0.0)
             {
-                int num = (int)MessageBox.Show(LangArEn == 0 ? "لا يمكن الحفظ والصافي يساوي صفر" : "Can not save, and the total is equal to zero", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "لا يمكن الحفظ والصافي يساوي صفر" : "Can not save, and the total is equal to zero", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }
             if (!(this.DGVSaleItems.Rows.Count > 0))
             {
-                int num = (int)MessageBox.Show(LangArEn == 0 ? "يجب ان لا يكون الكمية فارغة .. يرجى التأكد من وجود الأصناف في الفاتورة" : "We must not be empty value .. Please make sure there are items in the bill.", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "يجب ان لا يكون الكمية فارغة .. يرجى التأكد من وجود الأصناف في الفاتورة" : "We must not be empty value .. Please make sure there are items in the bill.", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return false;
             }
             // When setting 9 is off and a cash invoice has no cash or card amount, the whole total
@@ -351,7 +351,7 @@ namespace RalteRex.Forms
                 this.txtPayment.Value = this.TxtInvTotLocCur.Value;
             if (this.checkBox_Credit.Checked && this.doubleInput_CreditLoc.Value <= 0.0 && this.doubleInput_NetWorkLoc.Value <= 0.0)
             {
-                int num = (int)MessageBox.Show(LangArEn == 0 ? "لايمكن الحفظ كفاتورة آجلة واجمالي المدفوعات الآجلة أصغر من او يساوي الصفر " : "You can not save a bill futures and futures total payments smaller than or equal to zero", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "لايمكن الحفظ كفاتورة آجلة واجمالي المدفوعات الآجلة أصغر من او يساوي الصفر " : "You can not save a bill futures and futures total payments smaller than or equal to zero", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.superTabControl_Info.SelectedTabIndex = 1;
                 this.doubleInput_CreditLoc.Focus();
                 return false;
@@ -364,7 +364,7 @@ namespace RalteRex.Forms
                 this.checkBox_CostGaidTax.Checked = true;
             if (this.checkBox_CostGaidTax.Checked && this.txtTotTax.Value <= 0.0)
             {
-                int num = (int)MessageBox.Show(LangArEn == 0 ? "لايمكن انشاء سند محاسبي بقيمة الضريبة واجمالي الضريبة يساوي صفر" : "You can not set up an accounting support tax and the total tax is equal to zero.", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(LangArEn == 0 ? "لايمكن انشاء سند محاسبي بقيمة الضريبة واجمالي الضريبة يساوي صفر" : "You can not set up an accounting support tax and the total tax is equal to zero.", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 this.superTabControl_Info.SelectedTabIndex = 5;
                 return false;
             }
@@ -381,20 +381,19 @@ namespace RalteRex.Forms
             if (SharedV.SharedSV.SSSLev != "M" && this.State == SharedV.FormState.New)
             {
                 T_AccDef accDef = this.db.StockAccDefWithOutBalance(this.txtCustNo.Text);
-                int? stopInvTyp = accDef.StopInvTyp;
                 // StopInvTyp 1 blocks cash sales and 2 blocks credit sales for the customer; a
                 // null value blocks neither. The check runs only for new invoices.
-                if (stopInvTyp.GetValueOrDefault() == 1)
+                if (accDef.StopInvTyp == 1)
                 {
                     if (this.checkBox_Chash.Checked)
                     {
-                        int num = (int)MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل غير مصرح له البيع بالنقدي " : "Can not complete the operation .. This is because the customer's account is not authorized to Cash Sales", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                        MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل غير مصرح له البيع بالنقدي " : "Can not complete the operation .. This is because the customer's account is not authorized to Cash Sales", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return false;
                     }
                 }
-                else if (stopInvTyp.GetValueOrDefault() == 2 && this.checkBox_Credit.Checked)
+                else if (accDef.StopInvTyp == 2 && this.checkBox_Credit.Checked)
                 {
-                    int num = (int)MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل غير مصرح له البيع بالآجل " : "Can not complete the operation .. This is because the customer's account is not authorized to Future Sales", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل غير مصرح له البيع بالآجل " : "Can not complete the operation .. This is because the customer's account is not authorized to Future Sales", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
             }
