@@ -372,7 +372,7 @@ namespace RalteRex.Forms
         /// list, so categories added after that first load are not found. A code with no match
         /// returns an empty string.
         /// </summary>
-        private string getcatname(string i)
+        private string getcatname(string catNo)
         {
             if (LCat == null)
             {
@@ -381,7 +381,7 @@ namespace RalteRex.Forms
 
             string CatName = "";
             var query = from k in LCat
-                        where k.CAT_No == i.ToString()
+                        where k.CAT_No == catNo.ToString()
                         select k;
 
             if (query.Count() > 0)
@@ -496,28 +496,28 @@ namespace RalteRex.Forms
         /// </summary>
         private bool getMultiflage(T_Item i)
         {
-            int n2 = 0;
+            int unitCount = 0;
             if (i.Unit1 != null)
             {
-                n2++;
+                unitCount++;
             }
             if (i.Unit2 != null)
             {
-                n2++;
+                unitCount++;
             }
             if (i.Unit3 != null)
             {
-                n2++;
+                unitCount++;
             }
             if (i.Unit4 != null)
             {
-                n2++;
+                unitCount++;
             }
             if (i.Unit5 != null)
             {
-                n2++;
+                unitCount++;
             }
-            if (n2 > 1)
+            if (unitCount > 1)
             {
                 // This records T_CATEGORY.Arb_Des, while getcats compares cats against the name
                 // from getcatname. The two flags only line up when both give the same text for the
@@ -531,16 +531,16 @@ namespace RalteRex.Forms
         }
 
         /// <summary>
-        /// arb_Des receives the item number (Itm_No), not a description. The match is an exact
-        /// string comparison against the ItmNo and ItmUnt columns, so rr must contain both columns,
+        /// itemNo is the item number (Itm_No) and unitName the unit's name. The match is an exact
+        /// string comparison against the ItmNo and ItmUnt columns, so lines must contain both columns,
         /// and an empty table gives false.
         /// </summary>
-        private bool getflage(string arb_Des, string un, System.Data.DataTable r)
+        private bool getflage(string itemNo, string unitName, System.Data.DataTable lines)
         {
             bool flage = false;
-            foreach (System.Data.DataRow rr in r.Rows)
+            foreach (System.Data.DataRow line in lines.Rows)
             {
-                if (rr["ItmNo"].ToString() == arb_Des && rr["ItmUnt"].ToString() == un)
+                if (line["ItmNo"].ToString() == itemNo && line["ItmUnt"].ToString() == unitName)
                 {
                     flage = true;
                     break;
