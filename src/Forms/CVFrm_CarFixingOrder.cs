@@ -249,11 +249,11 @@ namespace RalteRex.Forms
                 // Balance and MaxLemt are nullable, and .Value throws if either is null. Balance
                 // is always assigned above, but a null MaxLemt would escape this method as an
                 // exception.
-                T_AccDef dr = AccDef[0];
+                T_AccDef account = AccDef[0];
                 // The limit test only applies when MaxLemt is nonzero, so a zero limit means
                 // unlimited. A balance equal to the limit is already rejected; for example, a
                 // balance of 5000 against a limit of 5000 fails.
-                if (dr.Balance.Value >= dr.MaxLemt.Value && (dr.MaxLemt.Value != 0.0 || dr.MaxLemt.Value != 0.0 || dr.MaxLemt.Value != 0.0))
+                if (account.Balance.Value >= account.MaxLemt.Value && (account.MaxLemt.Value != 0.0 || account.MaxLemt.Value != 0.0 || account.MaxLemt.Value != 0.0))
                 {
                     MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل / المورد تخطى الحد الأعلى " : "You can not complete the operation .. This is because the upper limit of the customer's / Supplier's account", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
@@ -311,12 +311,12 @@ namespace RalteRex.Forms
                         {
                             AccDef.First().Balance = 0;
                         }
-                        T_AccDef dr = AccDef[0];
+                        T_AccDef account = AccDef[0];
 
                         // The payment is added before the comparison, so the check is against the
                         // balance after this invoice posts. For example, a balance of 4000 plus a
                         // payment of 1500 against a limit of 5000 fails.
-                        if (dr.Balance.Value + txtPaymentLoc.Value >= dr.MaxLemt.Value && (dr.MaxLemt.Value != 0.0 || dr.MaxLemt.Value != 0.0 || dr.MaxLemt.Value != 0.0))
+                        if (account.Balance.Value + txtPaymentLoc.Value >= account.MaxLemt.Value && (account.MaxLemt.Value != 0.0 || account.MaxLemt.Value != 0.0 || account.MaxLemt.Value != 0.0))
                         {
                             MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل / المورد تخطى الحد الأعلى " : "You can not complete the operation .. This is because the upper limit of the customer's / Supplier's account", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return false;
