@@ -501,9 +501,9 @@ namespace RalteRex.Forms
                                         // At least one T_StoreMnds row must exist for this item,
                                         // delegate and store, otherwise the goods were never
                                         // issued to that side from this store.
-                                        var x = db.T_StoreMnds.Where(er => er.itmNo == FlxInv.GetData(iiCnt, 1).ToString()).Where(er => er.MndNo == int.Parse(CmbLegate.SelectedValue.ToString())).Where(er => er.storeNo == int.Parse(SharedSV.TString.TEmpty("" + FlxInv.GetData(iiCnt, 6).ToString()))).OrderBy(er => er.itmNo).ToList();
+                                        var issuedStock = db.T_StoreMnds.Where(er => er.itmNo == FlxInv.GetData(iiCnt, 1).ToString()).Where(er => er.MndNo == int.Parse(CmbLegate.SelectedValue.ToString())).Where(er => er.storeNo == int.Parse(SharedSV.TString.TEmpty("" + FlxInv.GetData(iiCnt, 6).ToString()))).OrderBy(er => er.itmNo).ToList();
 
-                                        if (x.Count <= 0)
+                                        if (issuedStock.Count <= 0)
                                         {
                                             MessageBox.Show(LangArEn == 0
                                                 ? "الصنف المدخل في السطر [ " + iiCnt + " ] لم يتم اصدار فاتورة صرف بضاعة  له حسب رقم المستودع  "
@@ -580,9 +580,9 @@ namespace RalteRex.Forms
                                             return false;
                                         }
 
-                                        var x = db.T_StoreMnds.Where(er => er.itmNo == FlxInv.GetData(iiCnt, 1).ToString()).Where(er => er.CusVenNo == txtCustNo.Text).Where(er => er.storeNo == int.Parse(SharedSV.TString.TEmpty("" + FlxInv.GetData(iiCnt, 6).ToString()))).OrderBy(er => er.itmNo).ToList();
+                                        var issuedStock = db.T_StoreMnds.Where(er => er.itmNo == FlxInv.GetData(iiCnt, 1).ToString()).Where(er => er.CusVenNo == txtCustNo.Text).Where(er => er.storeNo == int.Parse(SharedSV.TString.TEmpty("" + FlxInv.GetData(iiCnt, 6).ToString()))).OrderBy(er => er.itmNo).ToList();
 
-                                        if (x.Count <= 0)
+                                        if (issuedStock.Count <= 0)
                                         {
                                             MessageBox.Show(LangArEn == 0
                                                 ? "الصنف المدخل في السطر [ " + iiCnt + " ] لم يتم اصدار فاتورة صرف بضاعة  له حسب رقم المستودع  "
@@ -1188,8 +1188,8 @@ namespace RalteRex.Forms
                         // invoices.
                         if (SharedV.SharedSV.SSSLev != "M" && State == FormState.New)
                         {
-                            var dd = db.StockAccDefWithOutBalance(txtCustNo.Text);
-                            if (dd.StopInvTyp == 1)//لا يقبل بيع نقدى
+                            var customer = db.StockAccDefWithOutBalance(txtCustNo.Text);
+                            if (customer.StopInvTyp == 1)//لا يقبل بيع نقدى
                             {
                                 if (checkBox_Chash.Checked)
                                 {
@@ -1200,7 +1200,7 @@ namespace RalteRex.Forms
                                     return false;
                                 }
                             }
-                            else if (dd.StopInvTyp == 2)//لا يقبل بيع اجل
+                            else if (customer.StopInvTyp == 2)//لا يقبل بيع اجل
                             {
                                 if (checkBox_Credit.Checked)
                                 {
