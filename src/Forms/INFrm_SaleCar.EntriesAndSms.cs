@@ -54,7 +54,7 @@ namespace RalteRex.Forms
                 else
                 {
                     // First() throws if the stored TaxGaidID no longer matches a header.
-                    _GdHeadCostTax = db.StockGdHeadid((int)(data_this.TaxGaidID.Value)).First();
+                    _GdHeadCostTax = db.StockGdHeadid(data_this.TaxGaidID.Value).First();
                     GetDataGdCostTax();
                     db.Log = SharedSV.DebugLog;
                     db.SubmitChanges(System.Data.Linq.ConflictMode.ContinueOnConflict);
@@ -153,7 +153,7 @@ namespace RalteRex.Forms
                 }
                 else
                 {
-                    _GdHeadCostDis = db.StockGdHeadid((int)(data_this.DisGaidID1.Value)).First();
+                    _GdHeadCostDis = db.StockGdHeadid(data_this.DisGaidID1.Value).First();
                     GetDataGdCostDis();
                     db.Log = SharedSV.DebugLog;
                     db.SubmitChanges(System.Data.Linq.ConflictMode.ContinueOnConflict);
@@ -242,7 +242,7 @@ namespace RalteRex.Forms
                 }
                 else
                 {
-                    _GdHeadCostComm = db.StockGdHeadid((int)(data_this.CommGaidID.Value)).First();
+                    _GdHeadCostComm = db.StockGdHeadid(data_this.CommGaidID.Value).First();
                     GetDataGdCostComm();
                     db.Log = SharedSV.DebugLog;
                     db.SubmitChanges(System.Data.Linq.ConflictMode.ContinueOnConflict);
@@ -374,13 +374,13 @@ namespace RalteRex.Forms
 
                 // Converts the local number to international form by dropping the leading 0 and
                 // prefixing the country code. For example, 0551234567 becomes 966551234567.
-                string _retnos = "966" + _Moile.Substring(1);
+                string internationalNumber = "966" + _Moile.Substring(1);
 
                 // هذه بيانات الدخول إلى حساب موبايلي
 
                 string sms_res = SendMessage(SharedSV.Settings_Sys.smsUserName, SharedSV.Settings_Sys.smsPass,
                    ConvertToUnicode(SmsMessage),
-                          SharedSV.Settings_Sys.smsSenderName.Trim(), _retnos);
+                          SharedSV.Settings_Sys.smsSenderName.Trim(), internationalNumber);
 
                 // The gateway's result code is shown before it is tested, so every failure code
                 // reaches the user.
@@ -519,14 +519,14 @@ namespace RalteRex.Forms
         /// </summary>
         string ConvertToUnicode(string val)
         {
-            string v1 = string.Empty;
+            string hex = string.Empty;
             for (int i = 0; i < val.Length; i++)
             {
                 // Works one UTF-16 unit at a time, so a character outside the basic plane produces
                 // two four-digit groups, one for each surrogate.
-                v1 += convertToUnicode(System.Convert.ToChar(val.Substring(i, 1)));
+                hex += convertToUnicode(System.Convert.ToChar(val.Substring(i, 1)));
             }
-            return v1;
+            return hex;
         }
         private string convertToUnicode(char ch)
         {

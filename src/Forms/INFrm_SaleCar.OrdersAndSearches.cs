@@ -543,8 +543,8 @@ namespace RalteRex.Forms
                 {
                     // The header is fetched by the return type chosen above and the number picked
                     // in the search form.
-                    var datxx = dbReturn.StockInvHead(SharedV.SharedSV.InvTypRt, SFORM.Serach_No);
-                    if (datxx != null && !string.IsNullOrEmpty(datxx.InvNo))
+                    var returnHead = dbReturn.StockInvHead(SharedV.SharedSV.InvTypRt, SFORM.Serach_No);
+                    if (returnHead != null && !string.IsNullOrEmpty(returnHead.InvNo))
                     {
                         // The SelectedIndexChanged handler is detached while Clear runs and the
                         // return data is loaded, so resetting the side combo does not fire its
@@ -557,7 +557,7 @@ namespace RalteRex.Forms
                         // OfferPrice is true only while DataThisRe is assigned, and both exit
                         // paths reset it to false.
                         this.OfferPrice = true;
-                        this.DataThisRe = datxx;
+                        this.DataThisRe = returnHead;
                         // The handler is attached again before the accounts are filled, so later
                         // user changes to the side combo are handled as usual.
                         CmbInvSide.SelectedIndexChanged += new EventHandler(this.CmbInvSide_SelectedIndexChanged);
@@ -594,7 +594,7 @@ namespace RalteRex.Forms
         {
             // The shared InvTyp is saved here and restored at the end. Both the search form and
             // StockInvHead read the shared value, so it has to be switched temporarily.
-            int __typ = SharedSV.InvTyp;
+            int savedInvTyp = SharedSV.InvTyp;
             try
             {
                 this.columns_Names_visible2.Clear();
@@ -632,7 +632,7 @@ namespace RalteRex.Forms
             catch (Exception ex) { MessageBox.Show(ex.Message); }
             // This runs after the try/catch, so InvTyp is restored even when the search or load
             // fails.
-            SharedV.SharedSV.InvTyp = __typ;
+            SharedV.SharedSV.InvTyp = savedInvTyp;
         }
         /// <summary>
         /// This works the same way as ButPurchaseShow_Click, except that it searches and copies
@@ -640,7 +640,7 @@ namespace RalteRex.Forms
         /// </summary>
         private void ButEnterGoodShow_Click(object sender, EventArgs e)
         {
-            int __typ = SharedSV.InvTyp;
+            int savedInvTyp = SharedSV.InvTyp;
             try
             {
                 this.columns_Names_visible2.Clear();
@@ -672,7 +672,7 @@ namespace RalteRex.Forms
                 }
             }
             catch (Exception ex) { MessageBox.Show(ex.Message); }
-            SharedV.SharedSV.InvTyp = __typ;
+            SharedV.SharedSV.InvTyp = savedInvTyp;
         }
     }
 }

@@ -121,7 +121,6 @@ namespace RalteRex.Forms
             }
             catch { }
             #region Validate all Records
-            List<string> ids = new List<string>();
             int iiCnt = 1;
 
             // Row 0 is the grid header. Rows whose item cell (column 1) is empty are skipped, so
@@ -338,8 +337,8 @@ namespace RalteRex.Forms
                                 // grid row with the same item and store, must cover the total
                                 // returned on live type 3 invoices. Otherwise this edit would
                                 // leave the returns larger than the sales.
-                                double ssFF = invMndQty + invMndSalesRev;
-                                if (ssFF < invMndSales)
+                                double totalSold = invMndQty + invMndSalesRev;
+                                if (totalSold < invMndSales)
                                 {
                                     System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "الصنف المدخل في السطر [ " + iiCnt.ToString() + " ] عليه حركة مرتجع مبيعات لجهة صرف  " : "The line item entered in the line [" + iiCnt.ToString() + "] has a sales return movement", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                                     return false;
@@ -406,8 +405,8 @@ namespace RalteRex.Forms
                                 #endregion
                                 // Same balance rule as the delegate branch, keyed on the
                                 // customer/supplier number in txtCustNo instead of the delegate.
-                                double ssFF = invMndQty + invMndSalesRev;
-                                if (ssFF < invMndSales)
+                                double totalSold = invMndQty + invMndSalesRev;
+                                if (totalSold < invMndSales)
                                 {
                                     System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "الصنف المدخل في السطر [ " + iiCnt.ToString() + " ] عليه حركة مرتجع مبيعات لجهة صرف  " : "The line item entered in the line [" + iiCnt.ToString() + "] has a sales return movement", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                                     return false;
@@ -472,10 +471,10 @@ namespace RalteRex.Forms
             #endregion
             if (State == FormState.Edit)
             {
-                T_INVHED hh = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
+                T_INVHED sameNumberHead = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
                 // The invoice number must not belong to another header of the same invoice type.
                 // The row found here is compared by ID, so the invoice's own number is allowed.
-                if ((!(string.IsNullOrEmpty(hh.InvNo)) || hh.InvHed_ID > 0) && hh.InvHed_ID != data_this.InvHed_ID)
+                if ((!(string.IsNullOrEmpty(sameNumberHead.InvNo)) || sameNumberHead.InvHed_ID > 0) && sameNumberHead.InvHed_ID != data_this.InvHed_ID)
                 {
                     System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "Employee No It's a existing", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     textBox_ID.Focus();
@@ -496,8 +495,8 @@ namespace RalteRex.Forms
                 }
                 // Once a journal voucher linked to this invoice exists, the invoice is locked
                 // against edits.
-                T_GDHEAD gg = db.Ck_StockGaidInv("" + data_this.InvHed_ID);
-                if (gg != null && !(string.IsNullOrEmpty(gg.gdNo)))
+                T_GDHEAD linkedEntry = db.Ck_StockGaidInv("" + data_this.InvHed_ID);
+                if (linkedEntry != null && !(string.IsNullOrEmpty(linkedEntry.gdNo)))
                 {
                     System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "لا يمكن تعديل السجل .. لانه مرتبط بسندات قبض مدفوعة" : "The record can not be modified ... because it is linked to paid-up bills", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     return false;
@@ -789,8 +788,8 @@ namespace RalteRex.Forms
             // and 2 forbids credit sales. Users at level "M" skip this check.
             if (SharedSV.SSSLev != "M" && State == FormState.New)
             {
-                T_AccDef nn = db.StockAccDefWithOutBalance(txtCustNo.Text);
-                if (nn.StopInvTyp == 1)
+                T_AccDef customerAccount = db.StockAccDefWithOutBalance(txtCustNo.Text);
+                if (customerAccount.StopInvTyp == 1)
                 {
                     if (checkBox_Chash.Checked)
                     {
@@ -798,7 +797,7 @@ namespace RalteRex.Forms
                         return false;
                     }
                 }
-                else if (nn.StopInvTyp == 2)
+                else if (customerAccount.StopInvTyp == 2)
                 {
                     if (checkBox_Credit.Checked)
                     {
@@ -848,7 +847,6 @@ namespace RalteRex.Forms
                 System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. لقد تخطيت السنة المالية المحدد للنظام \n يرجى التواصل مع الإدارة لإتمام عملية الإقفال السنوية " : "We can not complete the operation .. have you skip the fiscal year specified for the system", SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return false;
             }
-            bool ss = false;
             return true;
         }
     }
