@@ -253,8 +253,8 @@ namespace RalteRex.Forms
                     return;
                 }
                 OrgenalInv_no = sFrm_Search.Serach_No;
-                T_INVHED dataThisReports = dbReturn.StockInvHead(1, sFrm_Search.Serach_No);
-                if (dataThisReports != null && !string.IsNullOrEmpty(dataThisReports.InvNo))
+                T_INVHED originalInvoice = dbReturn.StockInvHead(1, sFrm_Search.Serach_No);
+                if (originalInvoice != null && !string.IsNullOrEmpty(originalInvoice.InvNo))
                 {
                     // The selection-changed handler is detached while the form is cleared and the
                     // original invoice is loaded, so that clearing does not run side-change logic.
@@ -262,10 +262,10 @@ namespace RalteRex.Forms
                     CmbInvSide.SelectedIndexChanged -= CmbInvSide_SelectedIndexChanged;
                     State = FormState.Saved;
                     Clear();
-                    DataThisRe = dataThisReports;
+                    DataThisRe = originalInvoice;
                     // The price-includes-tax setting is taken from the original invoice so the
                     // return is priced the same way.
-                    ChkPriceInTax.Value = dataThisReports.PriceIncludTax.Value;
+                    ChkPriceInTax.Value = originalInvoice.PriceIncludTax.Value;
                     ChkPriceInTax.Enabled = true;
                     CmbInvSide.SelectedIndexChanged += CmbInvSide_SelectedIndexChanged;
 
@@ -395,18 +395,17 @@ namespace RalteRex.Forms
                 {
                     // Any lookup failure, including an unknown account number, is swallowed and
                     // empties the mobile and tax values.
-                    T_AccDef x = db.StockAccDefsByAcNO(txtCustNo.Text);
-                    var m = x.Mobile;
-                    text_Mobile.Text = m;
+                    T_AccDef account = db.StockAccDefsByAcNO(txtCustNo.Text);
+                    text_Mobile.Text = account.Mobile;
                     // The customer's tax number is kept as an empty string when the account has
                     // none.
-                    if (x.TaxNo == null)
+                    if (account.TaxNo == null)
                     {
                         p_TaxVan_Customer = "";
                     }
                     else
                     {
-                        p_TaxVan_Customer = Convert.ToString(x.TaxNo);
+                        p_TaxVan_Customer = Convert.ToString(account.TaxNo);
                     }
 
 

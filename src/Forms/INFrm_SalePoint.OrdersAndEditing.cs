@@ -252,7 +252,7 @@ namespace RalteRex.Forms
                     // The query compares the typed text vNewNo, not the parsed number, with InvNo.
                     // Input such as "007" passes the numeric check but only matches a stored InvNo
                     // with the same exact text.
-                    var gg = db.T_INVHEDs
+                    var invoices = db.T_INVHEDs
                         .Where(t => t.InvNo == vNewNo)
                         .Where(t => t.InvTyp == RalteRex.SharedV.SharedSV.InvTyp)
                         .Where(t => t.IfDel == 0)
@@ -260,7 +260,7 @@ namespace RalteRex.Forms
                         .Where(t => t.PaymentOrderTyp == 0)
                         .ToList();
 
-                    if (gg.Count <= 0)
+                    if (invoices.Count <= 0)
                     {
                         MessageBox.Show(INFrm_SalePoint.LangArEn == 0 ? " رقم الفاتورة غير موجود في النظام" : "The invoice number does not exist in the system", RalteRex.SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         textBox_ID.Focus();

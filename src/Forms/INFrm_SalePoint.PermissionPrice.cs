@@ -79,11 +79,11 @@ namespace RalteRex.Forms
                         // floating-point differences from raising the warning.
                         if (ChkPriceInTax.Value)
                         {
-                            double dd = Math.Round(double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(_row, 8) + "")), 2);
-                            double ee = Math.Round((fin_price) / 1.15, 2);
+                            double enteredPrice = Math.Round(double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(_row, 8) + "")), 2);
+                            double priceBeforeTax = Math.Round((fin_price) / 1.15, 2);
                             // A zero or negative target means no price is set for that unit, so
                             // the line passes.
-                            if (dd != ee && ee > 0)
+                            if (enteredPrice != priceBeforeTax && priceBeforeTax > 0)
                             {
                                 if (_Sts)
                                 {

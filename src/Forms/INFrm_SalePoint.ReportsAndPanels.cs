@@ -38,8 +38,7 @@ namespace RalteRex.Forms
             frm.Tag = LangArEn;
             frm.StartPosition = FormStartPosition.CenterScreen;
             Utilites.addBars(frm);
-            var _with79 = frm;
-            _with79.ShowDialog();
+            frm.ShowDialog();
             // Restores the shared InvTyp to this form's P_InvTyp after the report closes, since
             // the report runs against shared state.
             SharedV.SharedSV.InvTyp = P_InvTyp;
@@ -76,7 +75,7 @@ namespace RalteRex.Forms
             frm.TopMost = true;
             Utilites.addBars(frm);
             frm.ShowDialog();
-            ((Control)textBox_Barcode).Focus();
+            textBox_Barcode.Focus();
         }
         #endregion
         #region ExpandableSplitter
@@ -86,11 +85,11 @@ namespace RalteRex.Forms
             // The splitter docks to the top when expanded and to the bottom when collapsed.
             if (expandableSplitter1.Expanded)
             {
-                ((Control)expandableSplitter1).Dock = DockStyle.Top;
+                expandableSplitter1.Dock = DockStyle.Top;
             }
             else
             {
-                ((Control)expandableSplitter1).Dock = DockStyle.Bottom;
+                expandableSplitter1.Dock = DockStyle.Bottom;
             }
         }
         #endregion

@@ -33,7 +33,7 @@ namespace RalteRex.Forms
         {
             // A blank customer tax number marks the invoice as one for a customer without a tax
             // number; a null value throws here.
-            Local_Cls_Functions.Is_Percon_Inv = ((p_TaxVan_Customer.Trim().Length <= 0) ? true : false);
+            Local_Cls_Functions.Is_Percon_Inv = p_TaxVan_Customer.Trim().Length <= 0;
             // One row per printer name, restricted to the current user's printers for categories
             // that appear on this invoice.
             string str = " select distinct n.Net_Print_Name from T_Net_Printer  n where n.CAT_No in (  select distinct i.ItmCat from T_INVDET t , T_Items i  where t.ItmNo = i.Itm_No and t.invid = @InvId  ) and n.user_no=@UserNo ";
