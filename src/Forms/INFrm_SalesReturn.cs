@@ -100,17 +100,17 @@ namespace RalteRex.Forms
 			{
 				return;
 			}
-			int num = 0;
+			int displayIndex = 0;
 			foreach (string name in this.columns_Names_visible.Keys)
 			{
 				try
 				{
-					this.DGV_Main.PrimaryGrid.Columns[name].DisplayIndex = num;
+					this.DGV_Main.PrimaryGrid.Columns[name].DisplayIndex = displayIndex;
 				}
 				catch
 				{
 				}
-				num++;
+				displayIndex++;
 			}
 		}
 
@@ -180,11 +180,9 @@ namespace RalteRex.Forms
 				if (this.controls[i].GetType() == typeof(DateTimePicker))
 				{
 					int? calendr = SharedSV.Settings_Sys.Calendr;
-					int? num = calendr;
-					int num2 = 0;
 					// Calendr of 0 fills the date with today's Gregorian date. Null or any other
 					// value uses the Hijri text instead.
-					if (num.GetValueOrDefault() == num2 & num != null)
+					if (calendr == 0)
 					{
 						(this.controls[i] as DateTimePicker).Value = Convert.ToDateTime(this.n.GDateNow());
 					}
@@ -275,9 +273,7 @@ namespace RalteRex.Forms
 				// InvMod of 0 starts the invoice as cash and any other value as credit. A failure
 				// here also falls back to cash.
 				int? invMod = this._SysSetting.InvMod;
-				int? num = invMod;
-				int num2 = 0;
-				if (num.GetValueOrDefault() == num2 & num != null)
+				if (invMod == 0)
 				{
 					this.checkBox_Chash.Checked = true;
 				}
@@ -528,11 +524,9 @@ namespace RalteRex.Forms
 							if (this.db.StockAccDefs(int.Parse(search.Serach_No)).Mnd.HasValue)
 							{
 								int? mnd_Typ = this.db.StockAccDefs(int.Parse(search.Serach_No)).T_Mndob.Mnd_Typ;
-								int? num = mnd_Typ;
-								int num2 = 0;
 								// A rep whose Mnd_Typ is 0 keeps side 0, and any other rep moves
 								// the side to 1. A missing rep falls back to the first entry.
-								if (num.GetValueOrDefault() == num2 & num != null)
+								if (mnd_Typ == 0)
 								{
 									this.CmbInvSide.SelectedIndex = 0;
 									this.CmbLegate.SelectedValue = this.db.StockAccDefs(int.Parse(search.Serach_No)).Mnd;
