@@ -275,13 +275,13 @@ namespace RalteRex.Forms
                                     tAccDefList.First().Balance = 0;
                                 }
 
-                                T_AccDef accDefss = tAccDefList[0];
-                                // The condition reduces to: reject when balance plus this amount
+                                T_AccDef account = tAccDefList[0];
+                                // Rejected when balance plus this amount
                                 // reaches the limit and the limit is not zero. A limit of 0 means
                                 // no limit. For example, a balance of 900 plus a due amount of 150
                                 // gives 1050, which is at or above a limit of 1000, so the save is
                                 // refused.
-                                if ((((accDefss.Balance.Value + txtDueAmountLoc.Value >= accDefss.MaxLemt.Value) ? 1 : 0) & (((accDefss.MaxLemt.Value == 0 && accDefss.MaxLemt.Value==0) ? (accDefss.MaxLemt.Value != 0) : true) ? 1 : 0)) != 0)
+                                if (account.Balance.Value + txtDueAmountLoc.Value >= account.MaxLemt.Value && account.MaxLemt.Value != 0)
                                 {
                                     MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل / المورد تخطى الحد الأعلى " : "You can not complete the operation .. This is because the upper limit of the customer's / Supplier's account", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                     flag = false;
