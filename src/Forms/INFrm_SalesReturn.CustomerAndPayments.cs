@@ -208,14 +208,14 @@ namespace RalteRex.Forms
                 try
                 {
                     // Lookup errors are swallowed and empty the mobile number and tax number.
-                    var dt = db.StockAccDefsByAcNO(txtCustNo.Text);
-                    text_Mobile.Text = dt.Mobile;
+                    var account = db.StockAccDefsByAcNO(txtCustNo.Text);
+                    text_Mobile.Text = account.Mobile;
 
                     // A missing tax number is stored as an empty string rather than null.
-                    if (dt.TaxNo == null)
+                    if (account.TaxNo == null)
                         p_TaxVan_Customer = "";
                     else
-                        p_TaxVan_Customer = Convert.ToString(dt.TaxNo);
+                        p_TaxVan_Customer = Convert.ToString(account.TaxNo);
                 }
                 catch { text_Mobile.Text = p_TaxVan_Customer = ""; }
 
@@ -304,10 +304,10 @@ namespace RalteRex.Forms
 
                 // Details for this item on invoices of the current type are ordered newest header
                 // first. The first row therefore names the latest invoice.
-                var ss = db.T_INVDETs.Where(t => t.T_INVHED.InvTyp == SharedSV.InvTyp).Where(t => t.ItmNo == vItm.Itm_No).OrderByDescending(t => t.T_INVHED.InvHed_ID).Select(t => new { t.InvNo, t.Price, t.ItmUnt, t.ItmUntE, t.InvSer }).ToList();
-                if (ss.Count > 0)
+                var itemLines = db.T_INVDETs.Where(t => t.T_INVHED.InvTyp == SharedSV.InvTyp).Where(t => t.ItmNo == vItm.Itm_No).OrderByDescending(t => t.T_INVHED.InvHed_ID).Select(t => new { t.InvNo, t.Price, t.ItmUnt, t.ItmUntE, t.InvSer }).ToList();
+                if (itemLines.Count > 0)
                 {
-                    var Gethed = db.StockInvHead(SharedSV.InvTyp, ss.First().InvNo);
+                    var Gethed = db.StockInvHead(SharedSV.InvTyp, itemLines.First().InvNo);
                     // The stored price is divided by the rate and then rounded. It uses the system
                     // decimal count when setting 49 is on, otherwise 3 places. Example: 12.34567
                     // at rate 1 shows as 12.346.
@@ -507,8 +507,8 @@ namespace RalteRex.Forms
                 {
                     // Only invoices of the current type that are not deleted count as duplicates.
                     // A deleted invoice's number can be reused.
-                    var gg = (from t in db.T_INVHEDs where t.InvNo == vNewNo && t.InvTyp == SharedSV.InvTyp && t.IfDel == 0 select t).ToList();
-                    if (gg.Count > 0)
+                    var sameNumber = (from t in db.T_INVHEDs where t.InvNo == vNewNo && t.InvTyp == SharedSV.InvTyp && t.IfDel == 0 select t).ToList();
+                    if (sameNumber.Count > 0)
                     {
                         MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it"
                 , SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);

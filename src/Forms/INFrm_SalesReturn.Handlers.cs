@@ -151,8 +151,8 @@ namespace RalteRex.Forms
             {
 
                 // Only non-deleted invoices of the current invoice type count as found.
-                var Talvh = ((from t in db.T_INVHEDs where t.InvNo == vNewNo && t.InvTyp == SharedV.SharedSV.InvTyp && t.IfDel == 0 select t)).ToList();
-                if (Talvh.Count <= 0)
+                var invoices = ((from t in db.T_INVHEDs where t.InvNo == vNewNo && t.InvTyp == SharedV.SharedSV.InvTyp && t.IfDel == 0 select t)).ToList();
+                if (invoices.Count <= 0)
                 {
                     MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة غير موجود في النظام" : "The invoice number does not exist in the system", SharedV.SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     this.textBox_ID.Focus();
@@ -218,9 +218,9 @@ namespace RalteRex.Forms
 
         private void printersettings_Click(object sender, EventArgs e)
         {
-            DroBoxSync.Frm_PrinterShow frmdkj = new DroBoxSync.Frm_PrinterShow(SharedV.SharedSV.InvTyp);
-            frmdkj.TopMost = true;
-            frmdkj.ShowDialog();
+            DroBoxSync.Frm_PrinterShow printerForm = new DroBoxSync.Frm_PrinterShow(SharedV.SharedSV.InvTyp);
+            printerForm.TopMost = true;
+            printerForm.ShowDialog();
             // Reads the invoice settings that the dialog saved, then copies its printer choice into them.
             db.Refresh(RefreshMode.OverwriteCurrentValues, this._InvSetting);
             this._InvSetting.InvpRINTERInfo.nTyp = DroBoxSync.Frm_PrinterShow.PLSetting;
