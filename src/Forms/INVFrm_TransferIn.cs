@@ -53,11 +53,11 @@ namespace RalteRex.Forms
                 // The duplicate-number check runs only when editing.
                 if (State == FormState.Edit)
                 {
-                    var dt = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
+                    var existing = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
 
                     // A header found for this number with a different ID means another voucher
                     // already holds it. A match on the voucher's own ID is allowed.
-                    if ((!string.IsNullOrEmpty(dt.InvNo) || dt.InvHed_ID > 0) && dt.InvHed_ID != data_this.InvHed_ID)
+                    if ((!string.IsNullOrEmpty(existing.InvNo) || existing.InvHed_ID > 0) && existing.InvHed_ID != data_this.InvHed_ID)
                     {
                         MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         textBox_ID.Focus();
@@ -286,10 +286,10 @@ namespace RalteRex.Forms
                     }
                     catch { dtAccN.First().Balance = 0.0; }
 
-                    var dt = dtAccN[0];
+                    var account = dtAccN[0];
                     // A MaxLemt of 0 means no limit. Otherwise the balance reaching the limit
                     // blocks the save. This check does not add the current amount.
-                    if (dt.Balance.Value >= dt.MaxLemt.Value && (dt.MaxLemt.Value != 0 && dt.MaxLemt.Value != 0))
+                    if (account.Balance.Value >= account.MaxLemt.Value && (account.MaxLemt.Value != 0 && account.MaxLemt.Value != 0))
                     {
                         MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل / المورد تخطى الحد الأعلى " : "You can not complete the operation .. This is because the upper limit of the customer's / Supplier's account", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         bRtn = false;
@@ -354,11 +354,11 @@ namespace RalteRex.Forms
                             }
                             catch { dtAccN.First().Balance = 0.0; }
 
-                            var dt = dtAccN[0];
+                            var account = dtAccN[0];
                             // This limit check includes the voucher's own amount. For example, a
                             // balance of 900 plus a due amount of 200 against a limit of 1000
                             // gives 1100, which blocks the save.
-                            if (dt.Balance.Value + txtDueAmountLoc.Value >= dt.MaxLemt.Value && (dt.MaxLemt.Value != 0 && dt.MaxLemt.Value != 0))
+                            if (account.Balance.Value + txtDueAmountLoc.Value >= account.MaxLemt.Value && (account.MaxLemt.Value != 0 && account.MaxLemt.Value != 0))
                             {
                                 MessageBox.Show(LangArEn == 0 ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل / المورد تخطى الحد الأعلى " : "You can not complete the operation .. This is because the upper limit of the customer's / Supplier's account", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                 bRtn = false;

@@ -60,10 +60,10 @@ namespace RalteRex.Forms
                 // the voucher's own header counts as a pass.
                 if (State == FormState.Edit)
                 {
-                    T_INVHED db_dt = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
-                    if (!String.IsNullOrEmpty(db_dt.InvNo) || db_dt.InvHed_ID > 0)
+                    T_INVHED existing = db.StockInvHead(SharedSV.InvTyp, textBox_ID.Text);
+                    if (!String.IsNullOrEmpty(existing.InvNo) || existing.InvHed_ID > 0)
                     {
-                        if (db_dt.InvHed_ID != data_this.InvHed_ID)
+                        if (existing.InvHed_ID != data_this.InvHed_ID)
                         {
 
                             MessageBox.Show(LangArEn == 0 ? " رقم الفاتورة مكرر يرجى تغييره" : "The invoice number is repeated, please change it", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -129,7 +129,7 @@ namespace RalteRex.Forms
                                 // counted twice. Available = stock in the source store + the
                                 // RealQty already saved for this item on this voucher (type 6, not
                                 // deleted).
-                                double MyInOk = 0, MyOutOk = 0;
+                                double qtyOnThisVoucher = 0, stockInStore = 0;
                                 try
                                 {
                                     List<T_STKSQTY> DokTemq = (from t in db.T_STKSQTies
@@ -139,10 +139,10 @@ namespace RalteRex.Forms
                                     // Each query failure counts as 0 available, so an error can
                                     // only make the check stricter.
                                     if (DokTemq.Count > 0)
-                                    { MyOutOk = DokTemq.Sum(g => g.stkQty.Value); }
+                                    { stockInStore = DokTemq.Sum(g => g.stkQty.Value); }
 
                                 }
-                                catch {  MyOutOk = 0; }
+                                catch {  stockInStore = 0; }
                                 try
                                 {
                                     List<T_INVDET> DokTem = (from t in db.T_INVDETs
@@ -154,14 +154,14 @@ namespace RalteRex.Forms
                                                                     select t).ToList();
                                     if (DokTem.Count > 0)
                                     {
-                                        MyInOk = Math.Abs(DokTem.Sum(g => g.RealQty.Value));
+                                        qtyOnThisVoucher = Math.Abs(DokTem.Sum(g => g.RealQty.Value));
                                     }
 
 
                                 }
                                 catch
                                 {
-                                    MyInOk = 0;
+                                    qtyOnThisVoucher = 0;
                                 }
                                 // Column 12 is recalculated as column 7 × column 11 before it is
                                 // compared with stock. Example: a quantity of 5 with a factor of
@@ -171,7 +171,7 @@ namespace RalteRex.Forms
                                 // Example: stock of 40 plus 30 already on this voucher gives 70
                                 // available. A row needing 60 passes, and one needing 75 is
                                 // rejected.
-                                if (MyOutOk + MyInOk < double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(iiCnt, 12) + "")))
+                                if (stockInStore + qtyOnThisVoucher < double.Parse(SharedSV.TString.TEmpty(FlxInv.GetData(iiCnt, 12) + "")))
                                 {
                                     MessageBox.Show("الكمية المدخلة اكبر من الكمية الموجودة \n Quantity input is greater than the amount found ", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Error);
                                     FlxInv.Row = iiCnt;
