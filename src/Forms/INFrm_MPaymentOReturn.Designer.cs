@@ -20,9 +20,9 @@ namespace RalteRex.Forms
         private Cls_InvDocument document;
 
         /// <summary>The state that ValidData's line query reads: the form and the row being checked.</summary>
-        private sealed class pk
+        private sealed class LineCheckState
         {
-            public INFrm_MPaymentOReturn cxp;
+            public INFrm_MPaymentOReturn form;
             public int iiCnt;
         }
 

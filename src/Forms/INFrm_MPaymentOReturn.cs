@@ -19,8 +19,8 @@ namespace RalteRex.Forms
 		{
 			// The row index is kept on this object rather than in a local, so the LINQ query below
 			// reads the current row through it while the loop advances it.
-			INFrm_MPaymentOReturn.pk closure = new INFrm_MPaymentOReturn.pk();
-			closure.cxp = this;
+			INFrm_MPaymentOReturn.LineCheckState closure = new INFrm_MPaymentOReturn.LineCheckState();
+			closure.form = this;
 			bool result;
 			// Both "0" and an empty box count as no document number.
 			if (this.textBox_ID.Text == "0" || this.textBox_ID.Text == "")
@@ -31,9 +31,7 @@ namespace RalteRex.Forms
 			}
 			else if (!this.checkBox_Chash.Checked && this.txtCustNo.Text == "")
 			{
-				string text = "عفواً لا يمكن حفظ الفاتورة بدون رقم الحساب \n Sorry , You Can't Save if The Account is off";
-				string prodectNam = SharedSV.ProdectNam;
-				MessageBox.Show(text, prodectNam);
+				MessageBox.Show("عفواً لا يمكن حفظ الفاتورة بدون رقم الحساب \n Sorry , You Can't Save if The Account is off", SharedSV.ProdectNam);
 				this.txtCustNo.Focus();
 				result = false;
 			}
@@ -78,9 +76,7 @@ namespace RalteRex.Forms
 				// in column 1 is skipped as a blank line.
 				for (;;)
 				{
-					int iiCnt = closure.iiCnt;
-					C1.Win.C1FlexGrid.RowColCollection rows = this.FlxInv.Rows;
-					if (iiCnt >= rows.Count)
+					if (closure.iiCnt >= this.FlxInv.Rows.Count)
 					{
 						break;
 					}
@@ -144,14 +140,14 @@ namespace RalteRex.Forms
 						// document's own earlier quantities. On a new document there are no rows
 						// and the sum stays 0. RealQty.Value throws if a saved row has a null
 						// quantity.
-						double num = 0.0;
-						List<T_INVDET> list = (from t in this.db.T_INVDETs
+						double savedQty = 0.0;
+						List<T_INVDET> savedLines = (from t in this.db.T_INVDETs
 						where t.InvId == this.data_this.InvHed_ID && t.ItmNo == this.FlxInv.GetData(closure.iiCnt, 1).ToString()
 						where t.StoreNo == int.Parse(this.FlxInv.GetData(closure.iiCnt, 6).ToString())
 						select t).ToList<T_INVDET>();
-						if (list.Count > 0)
+						if (savedLines.Count > 0)
 						{
-							num = list.Sum((T_INVDET g) => g.RealQty.Value);
+							savedQty = savedLines.Sum((T_INVDET g) => g.RealQty.Value);
 						}
 						// A representative return is checked against what that representative
 						// holds; any other side is checked against what the chosen account holds.
@@ -159,7 +155,7 @@ namespace RalteRex.Forms
 						// int.Parse and double.Parse throw on text that is not a number.
 						if (this.CmbInvSide.SelectedIndex == 0)
 						{
-							if (!this.db.StockStoreMndReturn(string.Concat(this.FlxInv.GetData(closure.iiCnt, 1)), int.Parse(this.CmbLegate.SelectedValue.ToString()), double.Parse(SharedSV.TString.TEmpty(string.Concat(this.FlxInv.GetData(closure.iiCnt, 12)))), int.Parse(SharedSV.TString.TEmpty(this.FlxInv.GetData(closure.iiCnt, 6).ToString())), Math.Abs(num)))
+							if (!this.db.StockStoreMndReturn(string.Concat(this.FlxInv.GetData(closure.iiCnt, 1)), int.Parse(this.CmbLegate.SelectedValue.ToString()), double.Parse(SharedSV.TString.TEmpty(string.Concat(this.FlxInv.GetData(closure.iiCnt, 12)))), int.Parse(SharedSV.TString.TEmpty(this.FlxInv.GetData(closure.iiCnt, 6).ToString())), Math.Abs(savedQty)))
 							{
 								MessageBox.Show((this.LangArEn == 0) ? ("كمية الصنف المدخلة في السطر [ " + closure.iiCnt.ToString() + " ] أكبر من الكمية الفعلية الذي يمتلكه هذا المندوب ") : ("Amount of product was introduced in the line [" + closure.iiCnt.ToString() + "] is greater than the actual amount, which is owned by the delegate"), SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								this.FlxInv.Row = closure.iiCnt;
@@ -168,7 +164,7 @@ namespace RalteRex.Forms
 								return false;
 							}
 						}
-						else if (!this.db.StockStoreCustReturn(string.Concat(this.FlxInv.GetData(closure.iiCnt, 1)), this.txtCustNo.Text, double.Parse(SharedSV.TString.TEmpty(string.Concat(this.FlxInv.GetData(closure.iiCnt, 12)))), int.Parse(SharedSV.TString.TEmpty(this.FlxInv.GetData(closure.iiCnt, 6).ToString())), Math.Abs(num)))
+						else if (!this.db.StockStoreCustReturn(string.Concat(this.FlxInv.GetData(closure.iiCnt, 1)), this.txtCustNo.Text, double.Parse(SharedSV.TString.TEmpty(string.Concat(this.FlxInv.GetData(closure.iiCnt, 12)))), int.Parse(SharedSV.TString.TEmpty(this.FlxInv.GetData(closure.iiCnt, 6).ToString())), Math.Abs(savedQty)))
 						{
 							MessageBox.Show((this.LangArEn == 0) ? ("كمية الصنف المدخلة في السطر [ " + closure.iiCnt.ToString() + " ] أكبر من الكمية الفعلية الذي يمتلكه هذا العميل / المورد ") : ("Amount of product was introduced in the line [" + closure.iiCnt.ToString() + "] is greater than the actual amount, which is owned by the Cust / Supp"), SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 							this.FlxInv.Row = closure.iiCnt;
@@ -183,11 +179,11 @@ namespace RalteRex.Forms
 				// level 4 with status 0, which the message treats as active.
 				if (!this.checkBox_Chash.Checked)
 				{
-					List<T_AccDef> list2 = (from er in this.db.T_AccDefs
+					List<T_AccDef> customerAccounts = (from er in this.db.T_AccDefs
 					where er.Lev == 4 && er.Sts == 0 && er.AccDef_No == this.txtCustNo.Text
 					orderby er.AccDef_No
 					select er).ToList<T_AccDef>();
-					if (list2.Count<T_AccDef>() <= 0)
+					if (customerAccounts.Count<T_AccDef>() <= 0)
 					{
 						MessageBox.Show((this.LangArEn == 0) ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						return false;
@@ -198,35 +194,35 @@ namespace RalteRex.Forms
 					// -200 Debit is 500, Credit is 200 and Balance is 300.
 					try
 					{
-						list2.First<T_AccDef>().Debit = new double?((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.gdValue > 0 and T_GDDET.AccNo = {0}", new object[] { list2.First<T_AccDef>().AccDef_No })
+						customerAccounts.First<T_AccDef>().Debit = new double?((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.gdValue > 0 and T_GDDET.AccNo = {0}", new object[] { customerAccounts.First<T_AccDef>().AccDef_No })
 					select g).FirstOrDefault<double>());
 					}
 					catch
 					{
-						list2.First<T_AccDef>().Debit = new double?(0.0);
+						customerAccounts.First<T_AccDef>().Debit = new double?(0.0);
 					}
 					try
 					{
-						list2.First<T_AccDef>().Credit = new double?(Math.Abs((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.gdValue < 0 and T_GDDET.AccNo = {0}", new object[] { list2.First<T_AccDef>().AccDef_No })
+						customerAccounts.First<T_AccDef>().Credit = new double?(Math.Abs((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.gdValue < 0 and T_GDDET.AccNo = {0}", new object[] { customerAccounts.First<T_AccDef>().AccDef_No })
 					select g).FirstOrDefault<double>()));
 					}
 					catch
 					{
-						list2.First<T_AccDef>().Credit = new double?(0.0);
+						customerAccounts.First<T_AccDef>().Credit = new double?(0.0);
 					}
 					try
 					{
-						list2.First<T_AccDef>().Balance = new double?((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.AccNo = {0}", new object[] { list2.First<T_AccDef>().AccDef_No })
+						customerAccounts.First<T_AccDef>().Balance = new double?((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.AccNo = {0}", new object[] { customerAccounts.First<T_AccDef>().AccDef_No })
 					select g).FirstOrDefault<double>());
 					}
 					catch
 					{
-						list2.First<T_AccDef>().Balance = new double?(0.0);
+						customerAccounts.First<T_AccDef>().Balance = new double?(0.0);
 					}
-					T_AccDef ch = list2[0];
+					T_AccDef customerAccount = customerAccounts[0];
 					// A MaxLemt of 0 means no limit. Otherwise the account is refused once its
 					// balance has reached the limit; the document's own amount is not added here.
-					if (ch.Balance.Value >= ch.MaxLemt.Value && (ch.MaxLemt.Value != 0.0 || ch.MaxLemt.Value != 0.0) && ch.MaxLemt.Value != 0.0)
+					if (customerAccount.Balance.Value >= customerAccount.MaxLemt.Value && customerAccount.MaxLemt.Value != 0.0)
 					{
 						MessageBox.Show((this.LangArEn == 0) ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل / المورد تخطى الحد الأعلى " : "You can not complete the operation .. This is because the upper limit of the customer's / Supplier's account", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 						return false;
@@ -257,46 +253,46 @@ namespace RalteRex.Forms
 					{
 						if (this.txtDueAmountLoc.Value > 0.0)
 						{
-							List<T_AccDef> list3 = (from er in this.db.T_AccDefs
+							List<T_AccDef> debitAccounts = (from er in this.db.T_AccDefs
 							where er.Lev == 4
 							where er.Sts == 0
 							where er.AccDef_No == Convert.ToString(this.txtDebit1.Tag)
 							orderby er.AccDef_No
 							select er).ToList<T_AccDef>();
-							if (list3.Count<T_AccDef>() <= 0)
+							if (debitAccounts.Count<T_AccDef>() <= 0)
 							{
 								MessageBox.Show((this.LangArEn == 0) ? "لا يمكن إتمام العملية .. وذلك لأن حساب المدين لا يعمل - موقوف " : "You can not complete the operation .. This is because the debtor's account does not work - Suspended", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								return false;
 							}
 							try
 							{
-								list3.First<T_AccDef>().Debit = new double?((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.gdValue > 0 and T_GDDET.AccNo = {0}", new object[] { list3.First<T_AccDef>().AccDef_No })
+								debitAccounts.First<T_AccDef>().Debit = new double?((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.gdValue > 0 and T_GDDET.AccNo = {0}", new object[] { debitAccounts.First<T_AccDef>().AccDef_No })
 								select g).FirstOrDefault<double>());
 							}
 							catch
 							{
-								list3.First<T_AccDef>().Debit = new double?(0.0);
+								debitAccounts.First<T_AccDef>().Debit = new double?(0.0);
 							}
 							try
 							{
-								list3.First<T_AccDef>().Credit = new double?(Math.Abs((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.gdValue < 0 and T_GDDET.AccNo = {0}", new object[] { list3.First<T_AccDef>().AccDef_No })
+								debitAccounts.First<T_AccDef>().Credit = new double?(Math.Abs((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.gdValue < 0 and T_GDDET.AccNo = {0}", new object[] { debitAccounts.First<T_AccDef>().AccDef_No })
 							select g).FirstOrDefault<double>()));
 							}
 							catch
 							{
-								list3.First<T_AccDef>().Credit = new double?(0.0);
+								debitAccounts.First<T_AccDef>().Credit = new double?(0.0);
 							}
 							try
 							{
-								list3.First<T_AccDef>().Balance = new double?((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.AccNo = {0}", new object[] { list3.First<T_AccDef>().AccDef_No })
+								debitAccounts.First<T_AccDef>().Balance = new double?((from g in this.db.ExecuteQuery<double>(" select sum(T_GDDET.gdValue) from T_GDDET INNER JOIN  T_GDHEAD ON T_GDDET.gdID = T_GDHEAD.gdhead_ID where T_GDHEAD.gdLok = 0 and T_GDDET.AccNo = {0}", new object[] { debitAccounts.First<T_AccDef>().AccDef_No })
 							select g).FirstOrDefault<double>());
 							}
 							catch
 							{
-								list3.First<T_AccDef>().Balance = new double?(0.0);
+								debitAccounts.First<T_AccDef>().Balance = new double?(0.0);
 							}
-							T_AccDef ee = list3[0];
-							if (ee.Balance.Value + this.txtDueAmountLoc.Value >= ee.MaxLemt.Value && (ee.MaxLemt.Value != 0.0 || ee.MaxLemt.Value != 0.0) && ee.MaxLemt.Value != 0.0)
+							T_AccDef debitAccount = debitAccounts[0];
+							if (debitAccount.Balance.Value + this.txtDueAmountLoc.Value >= debitAccount.MaxLemt.Value && debitAccount.MaxLemt.Value != 0.0)
 							{
 								MessageBox.Show((this.LangArEn == 0) ? "لا يمكن إتمام العملية .. وذلك لأن حساب العميل / المورد تخطى الحد الأعلى " : "You can not complete the operation .. This is because the upper limit of the customer's / Supplier's account", SharedSV.ProdectNam, MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								return false;

@@ -79,16 +79,16 @@ namespace RalteRex.DbClasses.linqC
             return Sum(17) - Sum(20) - Sum(1) + Sum(3);
         }
 
-        /// <summary>True when the representative holds at least qty of the item from the store, counting num (what the document being edited already returned) as held.</summary>
-        public bool StockStoreMndReturn(string itmNo, int mndNo, double qty, int storeNo, double num)
+        /// <summary>True when the representative holds at least qty of the item from the store, counting curQty (what the document being edited already returned) as held.</summary>
+        public bool StockStoreMndReturn(string itmNo, int mndNo, double qty, int storeNo, double curQty)
         {
-            return Held(itmNo, storeNo, d => d.T_INVHED.MndNo == mndNo) + num >= qty;
+            return Held(itmNo, storeNo, d => d.T_INVHED.MndNo == mndNo) + curQty >= qty;
         }
 
         /// <summary>The same for a customer or supplier account.</summary>
-        public bool StockStoreCustReturn(string itmNo, string custNo, double qty, int storeNo, double num)
+        public bool StockStoreCustReturn(string itmNo, string custNo, double qty, int storeNo, double curQty)
         {
-            return Held(itmNo, storeNo, d => d.T_INVHED.CusVenNo == custNo) + num >= qty;
+            return Held(itmNo, storeNo, d => d.T_INVHED.CusVenNo == custNo) + curQty >= qty;
         }
 
         /// <summary>The representative holds qty of the item, counting curQty (what the invoice being edited already took) as held.</summary>
