@@ -787,8 +787,8 @@ namespace RalteRex
                     catch { }
                     // The list holds main databases only. Year-end archives ("_Endsyr_") and the
                     // database currently open are excluded, so neither can be chosen for deletion.
-                    var result1 = Cls_EntityConnect.dbBranchRt.ExecuteQuery<string>("select name From master..sysdatabases Where name like 'DBPROERP_%' and name not like '%_Endsyr_%' and name <> {0} order by name ", RalteRex.SharedV.SharedSV.DBNo).ToList();
-                    Forms.SFrm_DeleteDataBase frm = new Forms.SFrm_DeleteDataBase(result1);
+                    var databaseNames = Cls_EntityConnect.dbBranchRt.ExecuteQuery<string>("select name From master..sysdatabases Where name like 'DBPROERP_%' and name not like '%_Endsyr_%' and name <> {0} order by name ", RalteRex.SharedV.SharedSV.DBNo).ToList();
+                    Forms.SFrm_DeleteDataBase frm = new Forms.SFrm_DeleteDataBase(databaseNames);
                     frm.Tag = LangArEn;
                     frm.TopMost = true;
                     showChild(frm);
@@ -846,15 +846,15 @@ namespace RalteRex
                         // '.', so BranchNum holds the text after it: "a.lck_12" gives "lck_12".
                         // If there is no '.', Substring(-1) throws and the empty catch skips
                         // setting the branch.
-                        int QuryStr1 = RalteRex.SharedV.SharedSV.brNm.Length - 1;
-                        while (QuryStr1 < 10000)
+                        int charIndex = RalteRex.SharedV.SharedSV.brNm.Length - 1;
+                        while (charIndex < 10000)
                         {
-                            if (RalteRex.SharedV.SharedSV.brNm.Substring(QuryStr1, 1) == ".")
+                            if (RalteRex.SharedV.SharedSV.brNm.Substring(charIndex, 1) == ".")
                             {
                                 break;
                             }
-                            BranchNum = RalteRex.SharedV.SharedSV.brNm.Substring(QuryStr1, 1) + BranchNum;
-                            QuryStr1 = QuryStr1 - 1;
+                            BranchNum = RalteRex.SharedV.SharedSV.brNm.Substring(charIndex, 1) + BranchNum;
+                            charIndex = charIndex - 1;
                         }
                         // A result of four characters or fewer leaves BranchNumber unchanged and
                         // branch selection enabled.
