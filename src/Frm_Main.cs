@@ -323,7 +323,7 @@ namespace RalteRex
                             }
                             // CR09262017-001 End
                             int HandelTry = 0;
-                            int TryCount1 = 0;
+                            int backslashIndex = 0;
                             string ServerN = "";
                             if (RalteRex.SharedV.SharedSV.gUserName == "runsetting")
                             {
@@ -333,21 +333,21 @@ namespace RalteRex
                             }
                             else
                             {
-                                TryCount1 = 0;
+                                backslashIndex = 0;
                                 // ServerN is the text after the first backslash of gServerName, so
-                                // "PC\SQLEXPRESS" gives "SQLEXPRESS". With no backslash, TryCount1
+                                // "PC\SQLEXPRESS" gives "SQLEXPRESS". With no backslash, backslashIndex
                                 // equals the length, Substring throws, and ServerN becomes empty.
-                                while (TryCount1 < RalteRex.SharedV.SharedSV.gServerName.Length)
+                                while (backslashIndex < RalteRex.SharedV.SharedSV.gServerName.Length)
                                 {
-                                    if (RalteRex.SharedV.SharedSV.gServerName.Substring(TryCount1, 1) == "\\")
+                                    if (RalteRex.SharedV.SharedSV.gServerName.Substring(backslashIndex, 1) == "\\")
                                     {
                                         break;
                                     }
-                                    TryCount1 = TryCount1 + 1;
+                                    backslashIndex = backslashIndex + 1;
                                 }
                                 try
                                 {
-                                    ServerN = RalteRex.SharedV.SharedSV.gServerName.Substring(TryCount1 + 1);
+                                    ServerN = RalteRex.SharedV.SharedSV.gServerName.Substring(backslashIndex + 1);
                                 }
                                 catch { ServerN = ""; }
                             }

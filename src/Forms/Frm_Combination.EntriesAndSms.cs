@@ -265,10 +265,10 @@ namespace RalteRex.Forms
                 // The number must be exactly 10 ASCII-free digits (\d also matches other Unicode
                 // digits) and start with "05". It is then turned into international form by
                 // dropping the leading 0: "0501234567" becomes "966501234567".
-                System.Text.RegularExpressions.Regex objAlphaPattern =
+                System.Text.RegularExpressions.Regex tenDigits =
                     new System.Text.RegularExpressions.Regex("^\\d{10}$");
-                System.Text.RegularExpressions.Match objAlphaMatch = objAlphaPattern.Match(_Moile);
-                if (!objAlphaMatch.Success)
+                System.Text.RegularExpressions.Match match = tenDigits.Match(_Moile);
+                if (!match.Success)
                 {
                     _Moile = "";
                     System.Windows.Forms.MessageBox.Show(LangArEn == 0 ? "لم يتم ارسال رسالة نصية الى جوال المدير .. يرجى التأكد من صحة بيانات إعدادات الرسائل النصية" : "SMS Message was not sent to the Boss .. Please make sure the settings information is correct.", RalteRex.SharedV.SharedSV.ProdectNam, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);

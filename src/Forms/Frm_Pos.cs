@@ -8,7 +8,6 @@ namespace RalteRex.Forms
     using System.Threading.Tasks;
     using DevComponents.DotNetBar;
     using RalteRex.DbClasses;
-    using RalteRex.Forms;
     using RalteRex.DbClasses.linqC;
     using System.Data.SqlClient;
     using RalteRex.DbClasses.New_Classes;
@@ -51,7 +50,7 @@ namespace RalteRex.Forms
                     this.txtAddress.Text = accDef.Adders == null ? "" : accDef.Adders;
                     (this.txtTele as Control).Text = accDef.Telphone1 == null ? "" : accDef.Telphone1;
                     this.text_Mobile.Text = accDef.Mobile;
-                    if ((object)accDef.TaxNo == null)
+                    if (accDef.TaxNo == null)
                         this.p_TaxVan_Customer = "";
                     else
                         this.p_TaxVan_Customer = Convert.ToString(accDef.TaxNo);
@@ -218,8 +217,8 @@ namespace RalteRex.Forms
                     catch
                     {
                     }
-                    // This Tag/Text pair is reversed here, but lines 231-232 overwrite both right
-                    // after, so txtDebit2 always ends with name in Text and number in Tag.
+                    // This Tag/Text pair is reversed here, but the two lines before SaveData() overwrite
+                    // both, so txtDebit2 always ends with name in Text and number in Tag.
                     this.txtDebit2.Tag = (object)this.txtCustName.Text;
                     this.txtDebit2.Text = this.txtCustNo.Text;
                     if (this.checkBox_CostGaidTax.Checked && SharedV.SharedSV.SSSTyp != 0)

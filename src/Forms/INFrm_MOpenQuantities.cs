@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using RalteRex.DbClasses;
 using RalteRex.DbClasses.linqC;
 using RalteRex.SharedV;
-using RalteRex.Forms;
 using SSSDateTime.Date.HijriGreg;
 
 namespace RalteRex.Forms

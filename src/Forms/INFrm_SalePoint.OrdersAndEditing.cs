@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
-using RalteRex.Forms;
 namespace RalteRex.Forms
 {
     public partial class INFrm_SalePoint
